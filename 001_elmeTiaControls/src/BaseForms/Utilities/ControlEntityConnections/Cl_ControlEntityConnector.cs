@@ -1,0 +1,164 @@
+#region namespace
+
+using System;
+using System.Linq.Expressions;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using elmeTia.Controls.BaseForms.View;
+
+#endregion namespace
+
+namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
+{
+    /// <summary>
+    /// Klasa umożliwiająca zbindowanie kontrolki z właściwością obiektu
+    /// </summary>
+    public class Cl_ControlEntityConnector
+    {
+        #region constructors
+
+        /// <summary>
+        /// Konstruktor
+        /// </summary>
+        /// <param name="vrpControl">Kontrolka</param>
+        /// <param name="vrpEntityProperty">Właściwość Obiektu</param>
+        public Cl_ControlEntityConnector(Control vrpControl, System.Reflection.PropertyInfo vrpEntityProperty)
+        {
+            // The control and property are fixed for the life of the connector.
+            Control = vrpControl;
+            EntityProperty = vrpEntityProperty;
+        }
+        #endregion constructors
+
+        #region public properties
+
+        protected Control Control {get; private set; }
+
+        protected System.Reflection.PropertyInfo EntityProperty { get; private set; }
+
+        #endregion public properties
+
+        #region public methods
+
+        /// <summary>
+        /// Przypisanie wartości wpisanej w kontrolce do właściwości obiektu
+        /// </summary>
+        /// <param name="vrpEntity">Obiekt</param>
+        public virtual bool ConnectControlToObject(object vrpEntity)
+        {
+            // The method always returns false; the result carries no information.
+            var ret_Value = false;
+            if (Control == null || vrpEntity == null)
+            {
+                // Both the control and the entity must be present in either direction.
+                throw new ArgumentException("Kontrolka lub obiekt jest nullem");
+            }
+
+            if (EntityProperty != null)
+            {
+                // Each value is converted to the exact property type because SetValue does not
+                // widen or convert, for example an int going into a short property.
+                var out_Binder = new Cl_BindHelper();
+                var out_Value = out_Binder.GetValueFromControl(Control);
+                if (EntityProperty.PropertyType == typeof(bool))
+                {
+                    // Convert.ToBoolean(null) gives false, so an empty control stores false in a
+                    // non-nullable bool.
+                    EntityProperty.SetValue(vrpEntity, Convert.ToBoolean(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(byte))
+                {
+                    EntityProperty.SetValue(vrpEntity, Convert.ToByte(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(int))
+                {
+                    EntityProperty.SetValue(vrpEntity, Convert.ToInt32(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(long))
+                {
+                    EntityProperty.SetValue(vrpEntity, Convert.ToInt64(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(short))
+                {
+                    EntityProperty.SetValue(vrpEntity, Convert.ToInt16(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(decimal))
+                {
+                    EntityProperty.SetValue(vrpEntity, Convert.ToDecimal(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(DateTime))
+                {
+                    EntityProperty.SetValue(vrpEntity, Convert.ToDateTime(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(string))
+                {
+                    // Convert.ToString(null) gives an empty string, so the property never receives
+                    // null here.
+                    EntityProperty.SetValue(vrpEntity, Convert.ToString(out_Value), null);
+                }
+                else if (EntityProperty.PropertyType == typeof(bool?))
+                {
+                    // For nullable types a null control value stays null instead of becoming 0 or
+                    // false.
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (bool?)Convert.ToBoolean(out_Value) : (bool?)null, null);
+                }
+                else if (EntityProperty.PropertyType == typeof(byte?))
+                {
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (byte?)Convert.ToByte(out_Value) : (byte?)null, null);
+                }
+                else if (EntityProperty.PropertyType == typeof(int?))
+                {
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (int?)Convert.ToInt32(out_Value) : null, null);
+                }
+                else if (EntityProperty.PropertyType == typeof(long?))
+                {
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (long?)Convert.ToInt64(out_Value) : (long?)null, null);
+                }
+                else if (EntityProperty.PropertyType == typeof(short?))
+                {
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (short?)Convert.ToInt16(out_Value) : (short?)null, null);
+                }
+                else if (EntityProperty.PropertyType == typeof(decimal?))
+                {
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (decimal?)Convert.ToDecimal(out_Value) : (decimal?)null, null);
+                }
+                else if (EntityProperty.PropertyType == typeof(DateTime?))
+                {
+                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (DateTime?)Convert.ToDateTime(out_Value) : (DateTime?)null, null);
+                }
+                else
+                {
+                    // Other types receive the raw control value and must already match the
+                    // property type.
+                    EntityProperty.SetValue(vrpEntity, out_Value, null);
+                }
+            }
+            return ret_Value;
+        }
+
+        /// <summary>
+        /// Przypisanie wartości właściwości bindowanego obiektu do kontrolki
+        /// </summary>
+        /// <param name="vrpEntity">Obiekt</param>
+        public virtual void ConnectObjectToControl(object vrpEntity)
+        {
+            if (Control == null || vrpEntity == null)
+            {
+                throw new ArgumentException("Kontrolka lub encja jest nullem");
+            }
+
+            if (EntityProperty != null)
+            {
+                // A null property value leaves the control as it was, so an old value is not
+                // cleared.
+                var out_Object = EntityProperty.GetValue(vrpEntity, null);
+                if (out_Object != null)
+                {
+                    var out_Binder = new Cl_BindHelper();
+                    out_Binder.SetValueToControl(Control, out_Object);
+                }
+            }
+        }
+        #endregion public methods
+    }
+}

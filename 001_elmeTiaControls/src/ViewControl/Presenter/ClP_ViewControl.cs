@@ -1,0 +1,292 @@
+namespace elmeTia.Controls.ViewControl.Presenter
+{
+    #region Using Directives
+
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Reflection;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    using DevExpress.Utils.Serializing;
+    using DevExpress.XtraBars;
+    using DevExpress.XtraGrid;
+    using DevExpress.XtraGrid.Views.Grid;
+    using DevExpress.XtraPivotGrid;
+
+    using elmeTia.Controls.BaseForms.Presenter;
+    using elmeTia.Controls.Utilities;
+    using elmeTia.Controls.ViewControl.Entity;
+    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Manager;
+    using elmeTia.Controls.ViewControl.Utilities;
+    using elmeTia.Utilities;
+   
+    #endregion
+
+    /// <summary>
+    /// Coordinates saved layouts for every serializable view of one host control; the list of
+    /// containers is only read or changed while holding vrcSyncRoot.
+    /// </summary>
+    public class ClP_ViewControl : IDisposable
+    {
+        #region Variables
+
+        private readonly I_ViewControl vrcView;
+        private readonly List<Cl_GridContainer> vrcGridContainers = new List<Cl_GridContainer>();
+        private object vrcSyncRoot = new object();
+        private Thread vrcLoadingThread;
+
+        #endregion
+
+        #region Constructors
+
+        internal ClP_ViewControl(I_ViewControl vrpView)
+        {
+            this.vrcView = vrpView;
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        public void LoadData()
+        {
+            if (vrcView.IsViewControl)
+            {
+                // A ProgramId of zero is rejected at once, before any thread starts, so a missing
+                // setting fails in the caller.
+                if (vrcView.ProgramId == 0)
+                {
+                    throw new ArgumentException("Ustaw program ID w kontrolce grida: " + this.vrcView.Name);
+                }
+
+                if (vrcView.LoadInThread)
+                {
+                    // The control is disabled and the progress bar shown until Load sets IsEnabled
+                    // back to true at its end.
+                    IsEnabled = false;
+
+                    vrcLoadingThread = new Thread(Load);
+                    vrcLoadingThread.IsBackground = true;
+                    vrcLoadingThread.Start();
+                }
+                else
+                {
+                    Load();
+                }
+            }
+        }
+
+        private void Load()
+        {
+            // Merge and menu calls made while loading wait on this lock, so they find the
+            // containers once Load has added them.
+            lock (vrcSyncRoot)
+            {
+                Cl_GridHelper vrcGridHelper = new Cl_GridHelper();
+                String vrcGridParentName = vrcGridHelper.GetParentName(vrcView as Control);
+
+                // With no parent name, no containers are created, but the control is still
+                // re-enabled.
+                if (vrcGridParentName != null)
+                {
+                    IDictionary<String, ISupportXtraSerializer> vrcViews = vrcView.GetViewsToSave();
+                    foreach (KeyValuePair<String, ISupportXtraSerializer> vrcGrid in vrcViews)
+                    {
+                        Cl_GridContainer vrcContainer = new Cl_GridContainer(vrcGrid.Value, vrcView as Control, vrcView);
+                        vrcContainer.Load(vrcGridParentName, vrcView.Name, vrcGrid.Key, vrcView.ProgramId, vrcView.ModuleId);
+                        vrcGridContainers.Add(vrcContainer);
+                    }
+                }
+
+                IsEnabled = true;
+            }
+        }
+
+        public void MergeBarManager(ISupportXtraSerializer vrpGridView, BarManager vrpBarManager)
+        {
+            if (vrcView.IsViewControl)
+            {
+                // This runs on its own thread so the caller does not block while a background Load
+                // holds the lock.
+                new Thread(() =>
+                {
+                    lock (vrcSyncRoot)
+                    {
+                        Cl_GridContainer vrcContainer =
+                            vrcGridContainers.SingleOrDefault(c => GetName(c.GridView) == GetName(vrpGridView));
+                        if (vrcContainer != null)
+                        {
+                            vrcContainer.Menu.MergeMenu(vrpBarManager);
+                        }
+                    }
+                }).Start();
+            }
+        }
+
+        public void MergePopupMenu(ISupportXtraSerializer vrpGridView, params PopupMenu[] vrpPopupMenus)
+        {
+            if (vrcView.IsViewControl)
+            {
+                new Thread(() =>
+                {
+                    lock (vrcSyncRoot)
+                    {
+                        Cl_GridContainer vrcContainer =
+                            vrcGridContainers.SingleOrDefault(c => GetName(c.GridView) == GetName(vrpGridView));
+                        if (vrcContainer != null)
+                        {
+                            vrcContainer.Menu.MergePopup(vrpPopupMenus);
+                        }
+                    }
+                }).Start();
+            }
+        }
+
+        public void Save()
+        {
+            // With SaveAs set, nothing is saved: no layout is stored and no database write starts.
+            if (vrcView.IsViewControl && !vrcView.SaveAs)
+            {
+                //Ogólne przeglądy użytkownika nie zapisują danych
+                IEnumerable<Cl_GridContainer> vrcPrivateContainers = vrcGridContainers
+                    .Where(c => c.Selected.TypeEnum == E_ViewType.Private);
+                // Layouts are captured on the calling thread before the background save, so the
+                // stored state matches the grid at the time of the call.
+                foreach (var vrcContainer in vrcPrivateContainers)
+                {
+                    vrcContainer.StoreLayout();
+                }
+
+                Action vrcCall = () =>
+                {
+                    lock (vrcSyncRoot)
+                    {
+                        foreach (Cl_GridContainer vrcContainer in vrcGridContainers)
+                        {
+                            vrcContainer.Save();
+                        }
+                    }
+                };
+                // Each Save starts a new thread; saves from many calls take turns on the lock
+                // instead of running together.
+                new Thread(vrcCall.Invoke) { Priority = ThreadPriority.BelowNormal }.Start();
+            }
+        }
+
+        protected internal void ShowContextMenu(ISupportXtraSerializer vrpGridView)
+        {
+            if (vrcView.IsViewControl)
+            {
+                lock (vrcSyncRoot)
+                {
+                    Cl_GridContainer vrcContainer =
+                        vrcGridContainers.SingleOrDefault(c => GetName(c.GridView) == GetName(vrpGridView));
+                    if (vrcContainer != null)
+                    {
+                        vrcContainer.Menu.ShowMenu();
+                    }
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            if (vrcView.IsViewControl)
+            {
+                // Saving comes before the menus are disposed; the save itself goes on in the
+                // background after Dispose returns.
+                Save();
+                IEnumerable<Cl_MenuHelper> vrcMenuHelpers = vrcGridContainers.Select(c => c.Menu);
+                foreach (Cl_MenuHelper vrcHelper in vrcMenuHelpers)
+                {
+                    vrcHelper.Dispose();
+                }
+            }
+        }
+
+        public void GridChanged(Object sender, EventArgs e)
+        {
+            // Changes raised while a layout is being restored are ignored, so a restore does not
+            // write itself back at once.
+            if (!vrcView.IsRestored)
+            {
+                Save();
+            }
+        }
+
+        #endregion
+
+        #region Private Methods
+
+
+        private String GetName(ISupportXtraSerializer vrpControl)
+        {
+            String vrcName = String.Empty;
+            Type vrcType = vrpControl.GetType();
+
+            List<PropertyInfo> vrcProperties = vrcType.GetProperties().ToList();
+            // Single throws if the type has no public Name property or more than one, so the null
+            // branch below is never reached.
+            PropertyInfo vrcNameProperty = vrcProperties.Single(x => x.Name == "Name");
+
+            if (vrcNameProperty != null)
+            {
+                // A null Name value makes ToString throw here.
+                vrcName = vrcNameProperty.GetValue(vrpControl, null).ToString();
+            }
+            else
+            {
+                throw new ArgumentException("Nie udało się załadować nazwy widoku.");
+            }
+            return vrcName;
+        }
+
+        private Boolean IsEnabled
+        {
+            set
+            {
+                try
+                {
+                    // Called from the loading thread as well as the UI thread, so control changes
+                    // are marshalled when needed.
+                    if (vrcView.InvokeRequired)
+                    {
+                        vrcView.Invoke(
+                            (MethodInvoker)delegate
+                            {
+                                // The control may have been closed while loading, so each invoked
+                                // step checks this again.
+                                if (!vrcView.IsControlDisposed)
+                                {
+                                    vrcView.Enabled = value;
+                                }
+                            });
+                        vrcView.Invoke((MethodInvoker)delegate
+                        {
+                            if (!vrcView.IsControlDisposed)
+                            {
+                                vrcView.ViewControlManager.ProgressBar.Visible = !value;
+                            }
+                        });
+
+                    }
+                    else
+                    {
+                        vrcView.Enabled = value;
+                        vrcView.ViewControlManager.ProgressBar.Visible = !value;
+                    }
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+
+
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,147 @@
+namespace elmeTia.Controls.ViewControl.Presenter
+{
+    #region Using Directives
+
+    using System;
+    using System.Linq;
+
+    using elmeTia.Controls.BaseForms.Presenter;
+    using elmeTia.Controls.Utilities;
+    using elmeTia.Controls.ViewControl.Entity;
+    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Manager;
+    using elmeTia.Controls.ViewControl.Utilities;
+    using elmeTia.Utilities;
+
+    #endregion
+
+    /// <summary>
+    /// Presenter for the list of saved layouts of one grid, with rules that keep at least one
+    /// private layout per grid.
+    /// </summary>
+    internal class ClP_ViewList : ClP_FilterableBaseList<ClE_View>
+    {
+        #region Properties
+
+        private I_ViewList View
+        {
+            get
+            {
+                return this.vrcView as I_ViewList;
+            }
+        }
+
+        #endregion
+
+        #region Constructors
+
+        internal ClP_ViewList(I_ViewList vrpView)
+            : base(vrpView)
+        {
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        public override Boolean Edit(ClE_View vrpChoosedObject)
+        {
+            // The last private layout opens read-only; a public layout can be edited only by the
+            // user who owns it, whatever the count.
+            Boolean vrcReadOnly =
+                vrpChoosedObject.TypeEnum == E_ViewType.Private && View.GridContainer.Views.
+                Where(v => v.TypeEnum == E_ViewType.Private).Count() == 1;
+
+            if (vrpChoosedObject.TypeEnum == E_ViewType.Public)
+            {
+                vrcReadOnly = vrpChoosedObject.UserId != Cl_ProgramProperties.vrsUserId;
+            }
+
+            return ShowView(vrpChoosedObject, this.View.GridContainer.GridView,
+                this.View.GridContainer.GetDefaultData(), !vrcReadOnly, vrpChoosedObject.Data);
+        }
+
+        public override Boolean Remove(ClE_View vrpChoosedObject)
+        {
+            if (vrpChoosedObject.TypeEnum == E_ViewType.Private)
+            {
+                // The last private layout can never be deleted, because saving stores only private
+                // layouts.
+                if (View.GridContainer.Views.Where(v => v.TypeEnum == E_ViewType.Private).Count() == 1)
+                {
+                    Cl_Message.Messages.Warning("Nie można usunąć ostatniego prywatnego widoku.");
+                    return false;
+                }
+            }
+
+            if (
+                Cl_Message.Messages.Question("Czy na pewno chcesz usunąć wybrany widok?"))
+            {
+                ClM_View vrcRepository = new ClM_View(Cl_Connection.ConnectionString);
+                vrcRepository.ViewDelete(vrpChoosedObject);
+                View.GridContainer.RefreshViews();
+                // Default layouts are kept out of the list shown to the user.
+                View.DataSource = View.GridContainer.Views.Where(v => v.Default == false).ToList();
+
+                return true;
+            }
+
+            return false;
+        }
+
+        public override Boolean Add()
+        {
+            ClE_View vrcView = new ClE_View() { ViewControlId = this.View.GridContainer.ViewControlEntity.Id };
+            // A new layout starts from the default layout data, and its range can always be
+            // edited.
+            return this.ShowView(vrcView, this.View.GridContainer.GridView,
+                this.View.GridContainer.GetDefaultData(), true, this.View.GridContainer.GetDefaultData());
+        }
+
+        public void Duplicate()
+        {
+            ClE_View vrcOryginal = View.GetCurrentObject() as ClE_View;
+            ClE_View vrcDuplicate = new ClE_View();
+            
+            // The data is copied to a new array so editing the copy never changes the original's
+            // bytes; an original with null Data throws here.
+            vrcDuplicate.Data = new Byte[vrcOryginal.Data.Length];
+            Array.Copy(vrcOryginal.Data, vrcDuplicate.Data, vrcOryginal.Data.Length);
+            vrcDuplicate.Description = vrcOryginal.Description;
+            vrcDuplicate.Name = vrcOryginal.Name;
+            vrcDuplicate.TypeEnum = vrcOryginal.TypeEnum;
+            // The copy belongs to the current user, so it can be edited even when copied from
+            // someone else's public layout.
+            vrcDuplicate.UserId = Cl_ProgramProperties.vrsUserId;
+            vrcDuplicate.ViewControlId = vrcOryginal.ViewControlId;
+
+            this.ShowView(vrcDuplicate, this.View.GridContainer.GridView,
+                this.View.GridContainer.GetDefaultData(), true, vrcDuplicate.Data);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private Boolean ShowView(ClE_View vrpView, DevExpress.Utils.Serializing.ISupportXtraSerializer vrpGrid,
+            Byte[] vrpDefaultData, Boolean vrpCanEditRange, Byte[] vrpDataToLoad)
+        {
+            Boolean vrcVisible = false;
+            // The list is refreshed only when the editor reports true.
+            if (View.GridContainer.ViewControl.ShowView(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
+            {
+                View.GridContainer.RefreshViews();
+                View.DataSource = View.GridContainer.Views.Where(v => v.Default == false).ToList();
+                RefreshDataSource();
+                vrcVisible = true;
+            }
+            return vrcVisible;
+        }
+
+        protected internal override void LoadDataSource()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,35 @@
+using System.IO;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.Utils.Serializing;
+
+namespace elmeTia.Controls.ViewControl.Utilities
+{
+	/// <summary>
+	/// Layout saver that treats the serializer as a BaseView; any other type gives a null and a
+	/// NullReferenceException.
+	/// </summary>
+	public class Cl_GridControlSaver : Cl_BaseGridSaver
+	{
+	    public override byte[] GetGridData(ISupportXtraSerializer vrpGrid)
+	    {
+	        using (var strVariable = new MemoryStream())
+	        {
+                (vrpGrid as BaseView).SaveLayoutToStream(strVariable, vrcOptions);
+	            // GetBuffer returns the whole internal buffer, which can be longer than the
+	            // written data, so trailing unused bytes may be saved too.
+	            return strVariable.GetBuffer();
+	        }
+	    }
+
+	    public override void RestoreGridData(ISupportXtraSerializer vrpGrid, byte[] vrpData)
+	    {
+	        // An empty array means no stored layout, so the view keeps its current one; a null
+	        // array would throw here.
+	        if ( vrpData.Length == 0)
+                return;
+
+	        using (var strVariable = new MemoryStream(vrpData))
+               (vrpGrid as BaseView).RestoreLayoutFromStream(strVariable, vrcOptions); 
+	    }
+	}
+}
