@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using elmeTia.Utilities.Security;
 using elmeTia.Utilities.Utilities;
-using elmeTia.Utilities.Message;
 using elmeTia.Utilities;
 using elmeTia.Utilities.License;
 

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using elmeTia.Utilities.Security;
 using elmeTia.Utilities.Utilities;
-using elmeTia.Utilities.Message;
 using elmeTia.Utilities;
 
 namespace elmeTia.Utilities.License

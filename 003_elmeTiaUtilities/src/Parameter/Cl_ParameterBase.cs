@@ -14,7 +14,7 @@ namespace elmeTia.Utilities.Parameter
     {
         private readonly int vrcProgramId;
         private readonly ICollection<string> vrcInitializedParameters = new List<string>();
-        private Dictionary<ClE_Parameter, ClE_ParameterValue> vrcParameters;
+        private Dictionary<Entity.ClE_Parameter, ClE_ParameterValue> vrcParameters;
 
         public Cl_ParameterBase(I_LicenseDetails vrpLicense) : this(vrpLicense.ProgramId) {}
 
@@ -67,13 +67,13 @@ namespace elmeTia.Utilities.Parameter
         {
             // A fresh dictionary and an empty init list mean names dropped from Init since the
             // last load do not survive a reload.
-            vrcParameters = new Dictionary<ClE_Parameter, ClE_ParameterValue>();
+            vrcParameters = new Dictionary<Entity.ClE_Parameter, ClE_ParameterValue>();
             vrcInitializedParameters.Clear();
 
-            ClM_Parameter _modelParameter = new ClM_Parameter();
-            List<ClE_Parameter> _parameters = _modelParameter.LoadParameters(0, vrcProgramId, String.Empty).ToList();
+            Business.ClM_Parameter _modelParameter = new Business.ClM_Parameter();
+            List<Entity.ClE_Parameter> _parameters = _modelParameter.LoadParameters(0, vrcProgramId, String.Empty).ToList();
 
-            foreach (ClE_Parameter _parameter in _parameters)
+            foreach (Entity.ClE_Parameter _parameter in _parameters)
             {
                 vrcParameters.Add(_parameter, LoadParam(_parameter));
             }
@@ -89,15 +89,15 @@ namespace elmeTia.Utilities.Parameter
 
         private void RemoveNonValidParams()
         {
-            List<KeyValuePair<ClE_Parameter, ClE_ParameterValue>> _toRemove = vrcParameters.Where(p => !vrcInitializedParameters.Contains(p.Key.Name)).ToList();
+            List<KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue>> _toRemove = vrcParameters.Where(p => !vrcInitializedParameters.Contains(p.Key.Name)).ToList();
 
-            foreach (KeyValuePair<ClE_Parameter, ClE_ParameterValue> _param in _toRemove)
+            foreach (KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _param in _toRemove)
             {
                 vrcParameters.Remove(_param.Key);
             }
         }
 
-        private ClE_ParameterValue LoadParam(ClE_Parameter vrpDefaultParam)
+        private ClE_ParameterValue LoadParam(Entity.ClE_Parameter vrpDefaultParam)
         {
             ClM_ParameterValue _modelParameterValue = new ClM_ParameterValue();
             switch (vrpDefaultParam.TypeEnum)
@@ -133,11 +133,11 @@ namespace elmeTia.Utilities.Parameter
             String _defaultValue = vrpDefaultValue == null ? null : vrpDefaultValue.ToString();
             // Lookup matches name, program and type, so a stored row with the same name but
             // another type is not matched; a new one is added and both stay in the dictionary.
-            KeyValuePair<ClE_Parameter, ClE_ParameterValue> _pair = vrcParameters.SingleOrDefault(p => p.Key.Name == vrpParamName && p.Key.ProgramId == vrcProgramId && p.Key.TypeEnum == vrpType);
+            KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair = vrcParameters.SingleOrDefault(p => p.Key.Name == vrpParamName && p.Key.ProgramId == vrcProgramId && p.Key.TypeEnum == vrpType);
 
             if (_pair.Key == null)
             {
-                ClE_Parameter _newParameter = CreateDefault(vrpParamName, _defaultValue, vrpType, vrpDescription, vrpAllowNullParam);
+                Entity.ClE_Parameter _newParameter = CreateDefault(vrpParamName, _defaultValue, vrpType, vrpDescription, vrpAllowNullParam);
                 ClE_ParameterValue _newValue = CreateDefaultValue(_newParameter);
 
                 vrcParameters.Add(_newParameter, _newValue);
@@ -171,7 +171,7 @@ namespace elmeTia.Utilities.Parameter
             InitParam(vrpParamName, null, vrpType, vrpDescription, true);
         }
 
-        private void UpdateDefault(ClE_Parameter vrpDefaultParameter, String vrpDefaultValue, String vrpDescription)
+        private void UpdateDefault(Entity.ClE_Parameter vrpDefaultParameter, String vrpDefaultValue, String vrpDescription)
         {
             if (vrpDefaultParameter.TypeEnum != E_DefaultValueType.Global)
             {
@@ -180,9 +180,9 @@ namespace elmeTia.Utilities.Parameter
             vrpDefaultParameter.Description = vrpDescription;
         }
 
-        private ClE_Parameter CreateDefault(String vrpParamName, String vrpDefaultValue, E_DefaultValueType vrpType, String vrpDescription, Boolean vrpAllowNullParam)
+        private Entity.ClE_Parameter CreateDefault(String vrpParamName, String vrpDefaultValue, E_DefaultValueType vrpType, String vrpDescription, Boolean vrpAllowNullParam)
         {
-            return new ClE_Parameter()
+            return new Entity.ClE_Parameter()
             {
                 DefaultValue = vrpDefaultValue,
                 Description = vrpDescription,
@@ -193,7 +193,7 @@ namespace elmeTia.Utilities.Parameter
             };
         }
 
-        private ClE_ParameterValue CreateDefaultValue(ClE_Parameter vrpDefaultParameter)
+        private ClE_ParameterValue CreateDefaultValue(Entity.ClE_Parameter vrpDefaultParameter)
         {
             ClE_ParameterValue _value = new ClE_ParameterValue();
             _value.Value = vrpDefaultParameter.DefaultValue;
@@ -232,13 +232,13 @@ namespace elmeTia.Utilities.Parameter
                 throw new InvalidOperationException("Nie można zapisać nieprawidłowo wypełnionych parametrów." + Environment.NewLine + String.Join(Environment.NewLine, _nonValidParams.ToArray()));
             }
 
-            ClM_Parameter _modelParameter = new ClM_Parameter();
+            Business.ClM_Parameter _modelParameter = new Business.ClM_Parameter();
             ClM_ParameterValue _modelParameterValue = new ClM_ParameterValue();
 
             // All parameter and value writes commit together or none do.
             using (TransactionScope _scope = new TransactionScope())
             {
-                foreach (KeyValuePair<ClE_Parameter, ClE_ParameterValue> _pair in vrcParameters)
+                foreach (KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair in vrcParameters)
                 {
 
                     _modelParameter.UpdateParameter(_pair.Key);
@@ -297,7 +297,7 @@ namespace elmeTia.Utilities.Parameter
         {
             get
             {
-                KeyValuePair<ClE_Parameter, ClE_ParameterValue> _pair = FindParameter(vrpParameterName);
+                KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair = FindParameter(vrpParameterName);
 
                 // Global reads the parameter row itself; other types read this user's or
                 // workstation's value row.
@@ -310,7 +310,7 @@ namespace elmeTia.Utilities.Parameter
             }
             set
             {
-                KeyValuePair<ClE_Parameter, ClE_ParameterValue> _pair = FindParameter(vrpParameterName);
+                KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair = FindParameter(vrpParameterName);
 
                 if (_pair.Key.TypeEnum == E_DefaultValueType.Global)
                 {
@@ -324,7 +324,7 @@ namespace elmeTia.Utilities.Parameter
             }
         }
 
-        private KeyValuePair<ClE_Parameter, ClE_ParameterValue> FindParameter(String vrpParameterName)
+        private KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> FindParameter(String vrpParameterName)
         {
             if (vrcParameters == null)
             {
@@ -333,7 +333,7 @@ namespace elmeTia.Utilities.Parameter
 
             // Matches by name alone, so the same name initialised under two types makes
             // SingleOrDefault throw.
-            KeyValuePair<ClE_Parameter, ClE_ParameterValue> _pair = vrcParameters.SingleOrDefault(p => p.Key.Name == vrpParameterName);
+            KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair = vrcParameters.SingleOrDefault(p => p.Key.Name == vrpParameterName);
 
             if (_pair.Key == null)
             {

@@ -5,7 +5,6 @@ using elmeTia.Controls.Utilities;
 using elmeTia.Utilities;
 using elmeTia.Utilities.Database;
 using elmeTia.Utilities.Files;
-using elmeTia.Utilities.Forms;
 using elmeTia.Utilities.Utilities;
 
 namespace elmeTia.Controls.SelectDatabase.Utilities

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using elmeTia.Utilities.Parameter.Entity;
 
 namespace elmeTia.Utilities.Parameter.Business
 {
+    using elmeTia.Utilities.Parameter.Entity;
     /// <summary>
     /// Reads and writes program parameters through stored procedures. The overloads without a
     /// connection open and dispose one per call.

@@ -4,7 +4,6 @@ using System.Linq;
 using elmeTia.Utilities.Parameter.Entity;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using elmeTia.Utilities.Parameter.DataAccess;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraEditors;
 
