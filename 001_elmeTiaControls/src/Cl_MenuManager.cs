@@ -44,11 +44,11 @@ namespace elmeTia.Controls
         internal IEnumerable<I_Module> GetModules(E_GetModuleType vrpType)
         {
             foreach (var vrlGroup in vrcGroups)
-                foreach (Interface.I_Module vrlModule in vrlGroup.Modules)
+                foreach (I_Module vrlModule in vrlGroup.Modules)
                 {
                     // With Both, a module's submodules are returned before the module itself.
                     if (vrpType == E_GetModuleType.Submodule || vrpType == E_GetModuleType.Both)
-                        foreach (Interface.I_Module vrlSubmodule in ((Cl_Module)vrlModule).Submodules)
+                        foreach (I_Module vrlSubmodule in ((Cl_Module)vrlModule).Submodules)
                             yield return vrlSubmodule;
 
                     if (vrpType == E_GetModuleType.Module || vrpType == E_GetModuleType.Both)
@@ -62,7 +62,7 @@ namespace elmeTia.Controls
             // The modules are sorted by Type and then by Position, so groups, modules and
             // submodules are each added in stored order. Child lists keep that order because Where
             // keeps source order.
-            List<ClE_Module> vrlModules = Business.ClM_Modules.ModulesGet(vrcCommon.CurrentLicense.ProgramId, UserId)  // Wszystkie moduły.
+            List<ClE_Module> vrlModules = ClM_Modules.ModulesGet(vrcCommon.CurrentLicense.ProgramId, UserId)  // Wszystkie moduły.
                 .OrderBy(vrlMod => vrlMod.Type).
                 ThenBy(vrlMod => vrlMod.Position).ToList();
 

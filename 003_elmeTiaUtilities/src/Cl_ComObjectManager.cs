@@ -13,7 +13,7 @@ namespace elmeTia.Utilities
         /// <param name="vrpObject">Obiekt do usunięcia</param>
         public static void ReleaseObject(object vrpObject)
         {
-            if (vrpObject != null)
+            if (vrpObject != null && Marshal.IsComObject(vrpObject))
             {
                 // Decrements the runtime wrapper count; the object must not be used afterwards.
                 // Setting the parameter to null does not clear the caller's variable.

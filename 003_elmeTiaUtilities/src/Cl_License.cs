@@ -128,7 +128,8 @@ namespace elmeTia.Utilities
 			else
 				vrlSaveLicense = true;
 
-			vrlEnDecryptedFile = Cl_DataEncryption.DecryptFile(vrcLicenseFile);
+			try { vrlEnDecryptedFile = Cl_DataEncryption.DecryptFile(vrcLicenseFile); }
+			catch (Exception) { return -2; }
 			if (string.IsNullOrEmpty(vrlEnDecryptedFile))
 				return -2;
 

@@ -103,7 +103,7 @@ namespace elmeTia.Utilities.Sphere
         {
             if (vrpObject != null)
             {
-                Marshal.ReleaseComObject(vrpObject);
+                Cl_ComObjectManager.ReleaseObject(vrpObject);
             }
         }
         /// <summary>
@@ -129,16 +129,16 @@ namespace elmeTia.Utilities.Sphere
                     if (vrcSubiekt != null)
                     {
                         vrcSubiekt.Zakoncz();
-                        Marshal.ReleaseComObject(vrcSubiekt);
+                        Cl_ComObjectManager.ReleaseObject(vrcSubiekt);
                         vrcSubiekt = null;
                     }
                     if (vrcNavireo != null)
                     {
                         vrcNavireo.Zakoncz();
-                        Marshal.ReleaseComObject(vrcNavireo);
+                        Cl_ComObjectManager.ReleaseObject(vrcNavireo);
                         vrcNavireo = null;
                     }
-                    Marshal.ReleaseComObject(vrcOGT);
+                    Cl_ComObjectManager.ReleaseObject(vrcOGT);
                     vrcOGT = null;
                 }
                 vrcMustDispose = false;
@@ -287,7 +287,7 @@ namespace elmeTia.Utilities.Sphere
                 {
                     if (TableEncrypt != null)
                     {
-                        Marshal.ReleaseComObject(TableEncrypt);
+                        Cl_ComObjectManager.ReleaseObject(TableEncrypt);
                         TableEncrypt = null;
                     }
                 }
@@ -317,14 +317,14 @@ namespace elmeTia.Utilities.Sphere
             if (vrcSubiekt != null)
             {
                 vrcSubiekt.Zakoncz();
-                Marshal.ReleaseComObject(vrcSubiekt);
+                Cl_ComObjectManager.ReleaseObject(vrcSubiekt);
                 vrcSubiekt = null;
             }
 
             if (vrcNavireo != null)
             {
                 vrcNavireo.Zakoncz();
-                Marshal.ReleaseComObject(vrcNavireo);
+                Cl_ComObjectManager.ReleaseObject(vrcNavireo);
                 vrcNavireo = null;
             }
         }
@@ -378,7 +378,7 @@ namespace elmeTia.Utilities.Sphere
             }
             finally
             {
-                Marshal.ReleaseComObject(suDokMager);
+                Cl_ComObjectManager.ReleaseObject(suDokMager);
                 suDokMager = null;
             }
 
@@ -399,7 +399,7 @@ namespace elmeTia.Utilities.Sphere
             }
             finally
             {
-                Marshal.ReleaseComObject(inwMag);
+                Cl_ComObjectManager.ReleaseObject(inwMag);
             }
         }
         #endregion
@@ -688,7 +688,7 @@ namespace elmeTia.Utilities.Sphere
                 {
                     if (TableEncrypt != null)
                     {
-                        Marshal.ReleaseComObject(TableEncrypt);
+                        Cl_ComObjectManager.ReleaseObject(TableEncrypt);
                         TableEncrypt = null;
                     }
                 }

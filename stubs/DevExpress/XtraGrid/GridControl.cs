@@ -99,10 +99,12 @@ namespace DevExpress.XtraGrid
             base.OnBindingContextChanged(e);
         }
 
+        /// <summary>Load fires when the grid is first displayed: after the Load of the control or form holding it.</summary>
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
-            Load?.Invoke(this, EventArgs.Empty);
+            MethodInvoker vrlLoad = () => { if (!IsDisposed) Load?.Invoke(this, EventArgs.Empty); };
+            if (IsHandleCreated) BeginInvoke(vrlLoad); else vrlLoad();
         }
 
         #region Export and printing

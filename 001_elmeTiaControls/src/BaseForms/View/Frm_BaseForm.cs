@@ -96,7 +96,7 @@ namespace elmeTia.Controls.BaseForms.View {
 
 		private Boolean HasControlsWarning(Control.ControlCollection vrpControlCollection) {
 			foreach(Control vrlControl in vrpControlCollection) {
-				if(vrcErrorProvider.GetAllControlsWithErrors().Any(c => c == vrlControl) ||
+				if(vrcErrorProvider.GetAllControlsWithWarnings().Any(c => c == vrlControl) ||
 					vrlControl.HasChildren && this.HasControlsWarning(vrlControl.Controls)) {
 					return true;
 				}

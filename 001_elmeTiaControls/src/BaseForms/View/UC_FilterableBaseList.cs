@@ -202,6 +202,14 @@ namespace elmeTia.Controls.BaseForms.View
                 return new List<T>();
             }
         }
+
+        /// <summary>
+        /// Wszystkie obiekty listy, także odfiltrowane (czytane przez Cl_BindHelper).
+        /// </summary>
+        public object GetAllEntities()
+        {
+            return PresenterBase.GetType().GetMethod("GetMergedDataSource").Invoke(PresenterBase, null);
+        }
         #endregion
 
         #region Dispose

@@ -2,7 +2,6 @@ using elmeTia.Controls.BaseForms.Interface;
 using elmeTia.Controls.BaseLookUp.Presenter;
 using elmeTia.Controls.Utilities;
 using System.Collections.Generic;
-using elmeTia.Controls.DictionaryEnumLookUpEdit.Interface;
 using System.Reflection;
 
 namespace elmeTia.Controls.DictionaryEnumLookUpEdit.Presenter

@@ -1,4 +1,3 @@
-using FormManager.Utilities;
 using elmeTia.Controls.FormManager.Interface;
 using elmeTia.Controls.FormManager.Utilities;
 using elmeTia.Controls.MenuManager.Business;

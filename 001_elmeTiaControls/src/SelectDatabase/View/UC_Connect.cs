@@ -107,7 +107,7 @@ namespace elmeTia.Controls.SelectDatabase.View
 
             // Only an explicit file choice changes Result. Unlike ChangeDatabase, this path does
             // not restart the program itself.
-            if (vrlLicense.SwitchLicenseFile(true, true) == E_LicenseVerification.explicitSelect)
+            if (vrlLicense.SwitchLicenseFile(true, true) == E_LicenseVerification.LicenseOK)
             {
 
                 Result = E_ConnectResult.LicenseSelected;

@@ -6,7 +6,9 @@ using System.Reflection;
 using elmeTia.Controls.Loader.Utilities;
 using elmeTia.Controls.SelectDatabase.Utilities;
 using elmeTia.Utilities;
+using elmeTia.Utilities.Database;
 using elmeTia.Utilities.ExceptionHandler;
+using elmeTia.Utilities.Files;
 using elmeTia.Utilities.License;
 using elmeTia.Utilities.Parameter.Business;
 using elmeTia.Utilities.Parameter.Entity;
@@ -91,8 +93,8 @@ namespace elmeTia.Controls.SelectDatabase.View
             // Navireo is closed only after an explicit file choice.
             // Cl_ProgramProperties.vrsNavireo must already hold the running instance, otherwise
             // this throws NullReferenceException.
-            if (vrlLicenseNavireo.SwitchLicenseFile(CreateNew: false, SelectFile: true) ==
-                E_LicenseVerification.explicitSelect)
+            if (vrlLicenseNavireo.SwitchLicenseFile(false, true) ==
+                E_LicenseVerification.LicenseOK)
             {
 
                 //wymuszenie restartu programu w navireo.

@@ -37,6 +37,12 @@ namespace elmeTia.Controls.ViewControl.Presenter
         { }
 
         /// <summary>
+        /// Przygotowuje podgląd edytowanego widoku na kontrolce widoku edytora.
+        /// </summary>
+        public virtual void InitView(DevExpress.Utils.Serializing.ISupportXtraSerializer vrpOryginalView, byte[] vrpDataToLoad)
+        { }
+
+        /// <summary>
         /// Applies the default layout passed to the constructor, not a layout read from the
         /// database.
         /// </summary>

@@ -166,7 +166,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
         {
             int index;
             
-            foreach (PopupMenu menu in vrpPopupMenus.Reverse())
+            foreach (PopupMenu menu in Enumerable.Reverse(vrpPopupMenus))
             {
                 index = 0;
                 foreach (BarItemLink link in menu.ItemLinks)

@@ -1,0 +1,10 @@
+namespace elmeTia.Controls.BaseForms.Utilities
+{
+    /// <summary>
+    /// Kontrolka, która sama obsługuje swoje zablokowanie.
+    /// </summary>
+    public interface I_CustomBlockableControl
+    {
+        void BlockMe();
+    }
+}

@@ -1,0 +1,7 @@
+namespace elmeTia.Controls.FormManager.Interface
+{
+    public interface I_MainBaseForm
+    {
+        void ShowAdministration();
+    }
+}

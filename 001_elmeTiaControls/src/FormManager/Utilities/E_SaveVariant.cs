@@ -1,0 +1,8 @@
+namespace elmeTia.Controls.FormManager.Utilities
+{
+    public enum E_SaveVariant
+    {
+        Save,
+        SaveAs
+    }
+}

@@ -1,0 +1,9 @@
+namespace elmeTia.Controls.SelectDatabase.Utilities
+{
+    public enum E_ConnectResult
+    {
+        None,
+        DatabaseSelected,
+        LicenseSelected
+    }
+}

@@ -1,0 +1,11 @@
+using elmeTia.Controls.BaseForms.Interface;
+using elmeTia.Controls.ViewControl.Entity;
+using elmeTia.Controls.ViewControl.Utilities;
+
+namespace elmeTia.Controls.ViewControl.Inteface
+{
+    public interface I_ViewList : I_BaseList<ClE_View>
+    {
+        Cl_GridContainer GridContainer { get; }
+    }
+}

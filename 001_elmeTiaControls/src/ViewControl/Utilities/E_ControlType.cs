@@ -1,0 +1,9 @@
+namespace elmeTia.Controls.ViewControl.Utilities
+{
+    public enum E_ControlType
+    {
+        Grid = 0,
+        GridView = Grid,
+        PivotGrid = 1
+    }
+}
