@@ -5,7 +5,7 @@ cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
 out=tests/bin/Debug
-xvfb-run -a mono "$out/xunit.console.exe" "$out/Tests.dll" -noshadow -xml "$out/results.xml" "$@"
+timeout 2700 xvfb-run -a mono "$out/xunit.console.exe" "$out/Tests.dll" -noshadow -xml "$out/results.xml" "$@"
 rc=$?
 if [ -f "$out/results.xml" ]; then
   python3 - "$out/results.xml" <<'PY'

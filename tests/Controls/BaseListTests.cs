@@ -71,10 +71,10 @@ namespace Tests.Controls
                 Ui.Click(vrlList, "btnRemove");
                 Assert.Equal(4, vrlList.GridView.RowCount);
 
-                vrlPresenter.SetCurrentObject(new Item { Id = 1 }, x => x.Id);
+                vrlPresenter.SetCurrentObject(new Item { Id = 4 }, x => x.Id);
                 Ui.Click(vrlList, "btnRemove");
                 Assert.Equal(3, vrlList.GridView.RowCount);
-                Assert.Equal(new[] { 1 }, vrlRemoved);
+                Assert.Equal(new[] { 4 }, vrlRemoved);
             }
         }
 

@@ -233,7 +233,7 @@ namespace elmeTia
             try
             {
                 //Operacja usunięcia pliku
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://" + host + "/" + nazwaPliku);
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(BiezacaSciezka + "/" + nazwaPliku);
                 request.Method = "DELE";
                 request.Credentials = new NetworkCredential(username, haslo);
                 request.KeepAlive = false;
@@ -263,7 +263,7 @@ namespace elmeTia
             WebClient klient = new WebClient();
             try
             {                
-                // Unlike PobierzSynchronicznie, the remote name is resolved against the current
+                // Like PobierzSynchronicznie, the remote name is resolved against the current
                 // folder.
                 Uri adres = new Uri(ftpsciezka + "/" + FTPnazwaPliku);
                 FileInfo plik = new FileInfo(nazwaPliku);
@@ -318,7 +318,7 @@ namespace elmeTia
                     return;
                 }
                 //Obsluga operacji pobierania pliku z serwera FTP
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://" + host + "/" + FTPnazwaPliku);
+                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(BiezacaSciezka + "/" + FTPnazwaPliku);
                 request.Method = "RETR";
                 request.Credentials = new NetworkCredential(username, haslo);
                 request.KeepAlive = false;

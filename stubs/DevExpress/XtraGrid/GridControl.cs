@@ -95,7 +95,8 @@ namespace DevExpress.XtraGrid
 
         protected override void OnBindingContextChanged(EventArgs e)
         {
-            if (vrcOwnContext && BindingContext != null) { vrcOwnContext = false; Grid.BindingContext = null; }
+            // Mono's DataGridView would stay hooked to the list's manager of the context it leaves: it is unbound from it first.
+            if (vrcOwnContext && BindingContext != null) { var s = Grid.DataSource; Grid.DataSource = null; vrcOwnContext = false; Grid.BindingContext = null; Grid.DataSource = s; }
             base.OnBindingContextChanged(e);
         }
 

@@ -41,7 +41,8 @@ namespace Tests.Controls
         /// <summary>Runs show(); types the path into the file dialog it opens and confirms it.</summary>
         public static void Answer(Action vrpShow, string vrpPath)
         {
-            Timer vrlTimer = new Timer { Interval = 50 };
+            // Mono's dialog lists the folder on a worker thread; answering before it is done can crash that thread.
+            Timer vrlTimer = new Timer { Interval = 1000 };
             vrlTimer.Tick += (s, e) =>
             {
                 Form vrlDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);

@@ -94,6 +94,8 @@ namespace elmeTia.Controls.SelectDatabase.Presenter
             vrlBuilder.DataSource = vrcView.ServerText.Trim();
             vrlBuilder.InitialCatalog = vrpDatabase;
             vrlBuilder.IntegratedSecurity = vrcView.AuthorizationChecked;
+            // Mono's System.Transactions rolls back a committed TransactionScope (Cl_ParameterBase.SaveParameters).
+            vrlBuilder.Enlist = false;
             if (!vrcView.AuthorizationChecked)
             {
                 vrlBuilder.UserID = vrcView.UserText;

@@ -85,7 +85,7 @@ namespace KomunikacjaZEDI.Ftp
                 }
                 else
                 {
-                   this.ftp.BiezacaSciezka = Cl_Common.Parameter[KomunikacjaZEDICommon.Cl_ParameterName.cnsFTKZ].ToString();
+                   this.ftp.BiezacaSciezka = Cl_Common.Parameter[KomunikacjaZEDICommon.Cl_ParameterName.cnsFTKF].ToString();
                    listaPlikow = this.ftp.PobierzZawartosc();
                 }
 

@@ -69,8 +69,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             BuildColumns();
             if (vrcGrid.DataSource != dataSource) vrcGrid.DataSource = dataSource;
             else Manager?.Refresh();
+            if (Manager != null) { Manager.MetaDataChanged -= ClampPosition; Manager.MetaDataChanged += ClampPosition; }
             ApplyOptions();
         }
+
+        /// <summary>A list swapped under a BindingSource rebuilds Mono's rows before the manager's position is clamped to the new end: refreshing the manager clamps it first.</summary>
+        static void ClampPosition(object sender, EventArgs e) { var m = (CurrencyManager)sender; if (m.Position >= m.Count) m.Refresh(); }
 
         internal void Detach()
         {

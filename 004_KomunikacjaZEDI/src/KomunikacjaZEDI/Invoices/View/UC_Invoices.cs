@@ -377,7 +377,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                 vrcSuPozycja.IloscJm = 0;
                                                 if (vrcSuPozycja != null)
                                                 {
-                                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycja);
+                                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycja);
                                                     vrcSuPozycja = null;
                                                 }
                                             }
@@ -388,12 +388,12 @@ namespace KomunikacjaZEDI.Invoices.View
                                             // COM release not used objects
                                             if (vrcSuPozycja != null)
                                             {
-                                                System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycja);
+                                                elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycja);
                                                 vrcSuPozycja = null;
                                             }
                                             if (vrcSuPozycjeForUpdate != null)
                                             {
-                                                System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycjeForUpdate);
+                                                elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycjeForUpdate);
                                                 vrcSuPozycjeForUpdate = null;
                                             }
                                         }
@@ -657,22 +657,22 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             // Releases the position, product and purchase
                                                                             // objects after each line item, whichever branch was
                                                                             // taken.
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycja);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycja);
                                                                             vrcSuPozycja = null;
                                                                         }
                                                                         if (vrcTowar != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTowar);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTowar);
                                                                             vrcTowar = null;
                                                                         }
                                                                         if (vrcTwZakup != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakup);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakup);
                                                                             vrcTwZakup = null;
                                                                         }
                                                                         if (vrcTwZakupy != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakupy);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakupy);
                                                                             vrcTwZakupy = null;
                                                                         }
                                                                     }
@@ -784,27 +784,27 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     // COM release not used objects
                                                                     if (vrcSuPozycja != null)
                                                                     {
-                                                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycja);
+                                                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycja);
                                                                         vrcSuPozycja = null;
                                                                     }
                                                                     if (vrcTowar != null)
                                                                     {
-                                                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTowar);
+                                                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTowar);
                                                                         vrcTowar = null;
                                                                     }
                                                                     if (vrcTwZakup != null)
                                                                     {
-                                                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakup);
+                                                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakup);
                                                                         vrcTwZakup = null;
                                                                     }
                                                                     if (vrcTwZakupy != null)
                                                                     {
-                                                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakupy);
+                                                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakupy);
                                                                         vrcTwZakupy = null;
                                                                     }
                                                                     if (vrcIstnejacaSuPozycja != null)
                                                                     {
-                                                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcIstnejacaSuPozycja);
+                                                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcIstnejacaSuPozycja);
                                                                         vrcIstnejacaSuPozycja = null;
                                                                     }
                                                                 }
@@ -970,22 +970,22 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         // COM release not used objects
                                                                         if (vrcSuPozycja != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycja);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycja);
                                                                             vrcSuPozycja = null;
                                                                         }
                                                                         if (vrcTowar != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTowar);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTowar);
                                                                             vrcTowar = null;
                                                                         }
                                                                         if (vrcTwZakup != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakup);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakup);
                                                                             vrcTwZakup = null;
                                                                         }
                                                                         if (vrcTwZakupy != null)
                                                                         {
-                                                                            System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakupy);
+                                                                            elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakupy);
                                                                             vrcTwZakupy = null;
                                                                         }
                                                                     }
@@ -1131,12 +1131,12 @@ namespace KomunikacjaZEDI.Invoices.View
                                         // Releases the document and its positions after each
                                         // invoice, so the next invoice starts with fresh
                                         // references.
-                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuDokument);
+                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuDokument);
                                         vrcSuDokument = null;
                                     }
                                     if (vrcSuPozycje != null)
                                     {
-                                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycje);
+                                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycje);
                                         vrcSuPozycje = null;
                                     }
                                 }
@@ -1185,47 +1185,47 @@ namespace KomunikacjaZEDI.Invoices.View
                     {
                         // Releases every COM reference still held when the loop ended or an
                         // exception left it.
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuDokumentyManager);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuDokumentyManager);
                         vrcSuDokumentyManager = null;
                     }
                     if (vrcSuDokument != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuDokument);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuDokument);
                         vrcSuDokument = null;
                     }
                     if (vrcTowaryManager != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTowaryManager);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTowaryManager);
                         vrcTowaryManager = null;
                     }
                     if (vrcTowar != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTowar);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTowar);
                         vrcTowar = null;
                     }
                     if (vrcTowaryListaProduktow != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTowaryListaProduktow);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTowaryListaProduktow);
                         vrcTowaryListaProduktow = null;
                     }
                     if (vrcTwZakupy != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakupy);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakupy);
                         vrcTwZakupy = null;
                     }
                     if (vrcTwZakup != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcTwZakup);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcTwZakup);
                         vrcTwZakup = null;
                     }
                     if (vrcSuPozycje != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycje);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycje);
                         vrcSuPozycje = null;
                     }
                     if (vrcSuPozycja != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(vrcSuPozycja);
+                        elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrcSuPozycja);
                         vrcSuPozycja = null;
                     }
                 }

@@ -362,13 +362,13 @@ namespace KomunikacjaZEDI.Orders.View
                                 // Sphere object is disposed.
                                 if (vlrKontrahenciManager != null)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(vlrKontrahenciManager);
+                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vlrKontrahenciManager);
                                     vlrKontrahenciManager = null;
                                 }
 
                                 if (vlrKontrahent != null)
                                 {
-                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(vlrKontrahent);
+                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vlrKontrahent);
                                     vlrKontrahent = null;
                                 }
                             }

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using elmeTia.Controls.FormManager.Presenter;
+using elmeTia.Utilities;
+using elmeTia.Utilities.Utilities;
+using KomunikacjaZEDICommon;
+
+namespace KomunikacjaZEDI
+{
+    /// <summary>
+    /// Prezenter formy głównej: dane programu i jego licencje
+    /// </summary>
+    public class ClP_Main : ClP_MainBaseForm
+    {
+        public ClP_Main(Frm_Main vrpView) : base(vrpView)
+        {
+        }
+
+        public override I_Common GetCommonObject()
+        {
+            return Cl_Common.Common;
+        }
+
+        public override IEnumerable<I_LicenseDetails> GetLicenses()
+        {
+            return new I_LicenseDetails[] { new Cl_LicenseDetails() };
+        }
+    }
+}

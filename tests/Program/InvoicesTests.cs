@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
+using KomunikacjaZEDI.Invoices.View;
+using KomunikacjaZEDICommon;
+using Xunit;
+
+namespace Tests.Program
+{
+    public class InvoicesTests
+    {
+        internal static string Invoice(string vrpNumber, string vrpSalesDate, string vrpSeller)
+        {
+            return "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Document-Invoice><Invoice-Header><InvoiceNumber>" + vrpNumber + "</InvoiceNumber><InvoiceDate>" + vrpSalesDate +
+                "</InvoiceDate><SalesDate>" + vrpSalesDate + "</SalesDate><InvoiceCurrency>PLN</InvoiceCurrency></Invoice-Header><Invoice-Parties><Seller><ILN>5901234567890</ILN><TaxID>5556667788</TaxID><Name>" +
+                vrpSeller + "</Name></Seller></Invoice-Parties><Invoice-Lines><Line><Line-Item><LineNumber>1</LineNumber><EAN>5900000000011</EAN></Line-Item></Line></Invoice-Lines></Document-Invoice>";
+        }
+
+        [Fact]
+        public void Invoices_ListsInboxFilesWithNumberDateSupplier_SelectAllAndClear()
+        {
+            Zedi.Database();
+            string vrlInbox = Zedi.Folder();
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_1.xml"), Invoice("FV 1/2024", "2024-03-05", "Hurtownia A"));
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_2.xml"), Invoice("FV 2/2024", "2024-03-06", "Hurtownia B"));
+            File.WriteAllText(Path.Combine(vrlInbox, "opis.txt"), "nie faktura");
+            Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrlInbox;
+            using (Form vrlHost = new Form())
+            using (UC_Invoices vrlInvoices = new UC_Invoices())
+            {
+                vrlHost.Controls.Add(vrlInvoices);
+                vrlHost.Show();
+                Application.DoEvents();
+                GridView vrlGrid = Zedi.Field<GridView>(vrlInvoices, "grvInvoices");
+                Assert.Equal(new[] { "FV 1/2024 2024-03-05 Hurtownia A", "FV 2/2024 2024-03-06 Hurtownia B" },
+                    Enumerable.Range(0, vrlGrid.RowCount).Select(i => vrlGrid.GetDataRow(i)).Select(r => r["InvoiceNumber"] + " " + r["SalesDate"] + " " + r["Nazwa"]).OrderBy(s => s));
+
+                vrlInvoices.GetBarManager().Items.First(i => i.Name == "mmiChoiceAll").PerformClick();
+                Assert.All(Enumerable.Range(0, vrlGrid.RowCount), i => Assert.True((bool)vrlGrid.GetDataRow(i)["importuj"]));
+                vrlInvoices.GetBarManager().Items.First(i => i.Name == "ttbClear").PerformClick();
+                Assert.All(Enumerable.Range(0, vrlGrid.RowCount), i => Assert.False((bool)vrlGrid.GetDataRow(i)["importuj"]));
+            }
+        }
+    }
+}
