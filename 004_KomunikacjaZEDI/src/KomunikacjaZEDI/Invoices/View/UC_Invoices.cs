@@ -1101,12 +1101,10 @@ namespace KomunikacjaZEDI.Invoices.View
                                         // already there, the source stays in place and shows up
                                         // again on the next reload.
                                         if (!System.IO.File.Exists(Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsKFZ])
-                                            + "\\" + ITvrcInvoice_Header.plik.Substring(ITvrcInvoice_Header.plik.LastIndexOf(@"\") + 1,
-                                            ITvrcInvoice_Header.plik.Length - ITvrcInvoice_Header.plik.LastIndexOf(@"\") - 1)))
+                                            + "\\" + vrcFile.Name))
                                         {
                                             vrcFile.MoveTo(Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsKFZ])
-                                            + "\\" + ITvrcInvoice_Header.plik.Substring(ITvrcInvoice_Header.plik.LastIndexOf(@"\") + 1,
-                                            ITvrcInvoice_Header.plik.Length - ITvrcInvoice_Header.plik.LastIndexOf(@"\") - 1));
+                                            + "\\" + vrcFile.Name);
                                         }
                                         else
                                         {
