@@ -11,9 +11,15 @@ namespace KomunikacjaZEDI
     /// </summary>
     public class ClP_Main : ClP_MainBaseForm
     {
+        #region Constructors
+
         public ClP_Main(Frm_Main vrpView) : base(vrpView)
         {
         }
+
+        #endregion
+
+        #region Methods
 
         public override I_Common GetCommonObject()
         {
@@ -24,5 +30,7 @@ namespace KomunikacjaZEDI
         {
             return new I_LicenseDetails[] { new Cl_LicenseDetails() };
         }
+
+        #endregion
     }
 }

@@ -11,10 +11,16 @@ namespace KomunikacjaZEDI
     /// </summary>
     public class Frm_Main : Frm_MainBaseForm
     {
+        #region Constructors
+
         public Frm_Main()
         {
             Text = Cl_Common.Common.ProgramName;
         }
+
+        #endregion
+
+        #region Methods
 
         protected override ClP_MainBaseForm CreatePresenter()
         {
@@ -37,5 +43,7 @@ namespace KomunikacjaZEDI
             using (Frm_Administration vrlForm = new Frm_Administration())
                 vrlForm.ShowDialog(this);
         }
+
+        #endregion
     }
 }

@@ -37,6 +37,12 @@ namespace KomunikacjaZEDI.Administration.View
             this.frstrDespatchAdviceNumberField = AddEdit(tabInvoices, "Pole własne na numer awizo dostawy", new DevExpress.XtraEditors.TextEdit());
             this.frbitDefultPaymentType = AddEdit(tabInvoices, "Domyślna forma płatności (bez wyboru innej)", new DevExpress.XtraEditors.CheckEdit());
             // 
+            // btnSave, btnCancel, tabSettings
+            // 
+            this.btnSave.Location = new System.Drawing.Point(377, 389);
+            this.btnCancel.Location = new System.Drawing.Point(458, 389);
+            this.tabSettings.Size = new System.Drawing.Size(562, 382);
+            // 
             // Frm_Administration
             // 
             this.ClientSize = new System.Drawing.Size(570, 420);

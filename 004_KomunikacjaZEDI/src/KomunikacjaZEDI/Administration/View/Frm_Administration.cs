@@ -88,8 +88,8 @@ namespace KomunikacjaZEDI.Administration.View
             LabelControl vrlLabel = new LabelControl();
             vrlLabel.Text = vrpEdit is CheckEdit ? string.Empty : vrpCaption;
             vrlLabel.Location = new Point(10, vrlTop + 3);
-            vrpEdit.Location = new Point(vrpEdit is CheckEdit ? 10 : 230, vrlTop);
-            vrpEdit.Size = new Size(vrpEdit is CheckEdit ? 520 : 300, 20);
+            vrpEdit.Location = new Point(vrpEdit is CheckEdit ? 10 : 250, vrlTop);
+            vrpEdit.Size = new Size(vrpEdit is CheckEdit ? 520 : 290, 20);
             vrpPage.Controls.Add(vrlLabel);
             vrpPage.Controls.Add(vrpEdit);
             return vrpEdit;
