@@ -12,21 +12,12 @@ dotnet build 004_KomunikacjaZEDI/KomunikacjaZEDI.csproj -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 mkdir -p "$DATA/sql" "$DATA/ftp/zamowienia" "$DATA/ftp/faktury"
 
-mono stubs/SqlServer/bin/Debug/SqlServerStandIn.exe "$SQL_PORT" "$DATA/sql" $$ &
+mono stubs/SqlServer/bin/Debug/SqlServerStandIn.exe "$SQL_PORT" "$DATA/sql" $$ --create Firma stubs/SqlServer/host.sql &
 SQL_PID=$!
 /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p "$FTP_PORT" -u edi -P edi -d "$DATA/ftp" -w >"$DATA/ftp.log" 2>&1 &
 FTP_PID=$!
 trap 'kill $SQL_PID $FTP_PID 2>/dev/null || true' EXIT
 for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/"$SQL_PORT") 2>/dev/null && break; sleep 0.1; done
-
-if [ ! -f "$DATA/sql/Firma.db" ]; then
-  cat >"$DATA/host.cs" <<CS
-var vrlServer = "Data Source=127.0.0.1,$SQL_PORT;User ID=sa;Password=sa;Initial Catalog=";
-using (var c = new System.Data.SqlClient.SqlConnection(vrlServer + "master")) { c.Open(); new System.Data.SqlClient.SqlCommand("CREATE DATABASE [Firma]", c).ExecuteNonQuery(); }
-using (var c = new System.Data.SqlClient.SqlConnection(vrlServer + "Firma")) { c.Open(); foreach (var b in System.Text.RegularExpressions.Regex.Split(System.IO.File.ReadAllText("stubs/SqlServer/host.sql"), @"^\s*GO\s*$", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.IgnoreCase)) if (b.Trim().Length > 0) new System.Data.SqlClient.SqlCommand(b, c).ExecuteNonQuery(); }
-CS
-  csharp -r:System.Data "$DATA/host.cs"
-fi
 
 EXE=004_KomunikacjaZEDI/bin/Debug/KomunikacjaZEDI.exe
 if [ -z "${DISPLAY:-}" ]; then xvfb-run -a mono "$EXE"; else mono "$EXE"; fi
