@@ -2,7 +2,7 @@
 # Builds the parts and the tests, runs all tests under Xvfb on mono, prints "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")/.."
-export MONO_IOMAP=all
+export MONO_IOMAP=all LANG=pl_PL.UTF-8
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
 out=tests/bin/Debug
 timeout 2700 xvfb-run -a mono "$out/xunit.console.exe" "$out/Tests.dll" -noshadow -xml "$out/results.xml" "$@"

@@ -29,16 +29,17 @@ namespace Tests.Program
                 "INSERT INTO adr__Ewid (adr_IdObiektu, adr_TypAdresu, adr_Symbol, adr_Nazwa, adr_NIP) VALUES (1, 1, 'DOST', 'Dostawca', '555-666-77-88'); " +
                 "INSERT INTO tw__Towar (tw_Symbol, tw_Nazwa, tw_PodstKodKresk, tw_IdVatZak) VALUES ('KAB', 'Kabel', '5900000000011', 1); " +
                 "INSERT INTO tw__Towar (tw_Symbol, tw_Nazwa, tw_PodstKodKresk, tw_IdVatZak) VALUES ('SRU', 'Śruba', '5900000000028', 1)");
-            Cl_ProgramProperties.vrsUserNameSub = "Szef";
+            Cl_Common.Parameter[Cl_ParameterName.cnsOperator] = "Szef";
+            Cl_Common.SetSphereOperator();
         }
 
-        private static string Invoice(string vrpNumber, string vrpSeller, string vrpOrder)
+        private static string Invoice(string vrpNumber, string vrpSeller, string vrpOrder, string vrpQuantity = "4", string vrpPrice = "12")
         {
             return "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Document-Invoice><Invoice-Header><InvoiceNumber>" + vrpNumber + "</InvoiceNumber><InvoiceDate>2024-03-15</InvoiceDate>" +
                 "<SalesDate>2024-03-14</SalesDate><InvoiceCurrency>PLN</InvoiceCurrency><InvoicePaymentDueDate>2024-04-14</InvoicePaymentDueDate><BuyerOrderNumber>" + vrpOrder +
                 "</BuyerOrderNumber><BuyerOrderDate>2024-03-10</BuyerOrderDate><Delivery><DespatchNumber>WZ 11</DespatchNumber><DespatchAdviceNumber>AW 12</DespatchAdviceNumber></Delivery>" +
                 "</Invoice-Header><Invoice-Parties><Seller><ILN>" + vrpSeller + "</ILN><TaxID>" + vrpSeller + "</TaxID><Name>Dostawca</Name></Seller></Invoice-Parties><Invoice-Lines><Line><Line-Item>" +
-                "<LineNumber>1</LineNumber><EAN>5900000000011</EAN><ItemDescription>Kabel</ItemDescription><InvoiceQuantity>4</InvoiceQuantity><InvoiceUnitNetPrice>12</InvoiceUnitNetPrice>" +
+                "<LineNumber>1</LineNumber><EAN>5900000000011</EAN><ItemDescription>Kabel</ItemDescription><InvoiceQuantity>" + vrpQuantity + "</InvoiceQuantity><InvoiceUnitNetPrice>" + vrpPrice + "</InvoiceUnitNetPrice>" +
                 "</Line-Item></Line></Invoice-Lines></Document-Invoice>";
         }
 
@@ -107,23 +108,42 @@ namespace Tests.Program
         }
 
         [Fact]
-        public void Import_ByREGON_UnknownSupplierSkipped_ExistingNumberAskedThenImportedAsPZv()
+        public void Import_ByREGON_UnknownSupplierSkipped_ExistingNumberAskedThenImportedAsPZv_FractionalAmounts()
         {
             Seed();
             Zedi.Sql("INSERT INTO dok__Dokument (dok_Typ, dok_NrPelny, dok_NrPelnyOryg, dok_DataWyst, dok_DataMag) VALUES (10, 'PZ 1/2024', 'FV 8/2024', @p0, @p0)", new DateTime(2024, 3, 1));
             Cl_Common.Parameter[Cl_ParameterName.cnsTypKon] = "1";
             Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp] = "1";
             string vrlInbox = Zedi.Folder();
-            File.WriteAllText(Path.Combine(vrlInbox, "FV_8.xml"), Invoice("FV 8/2024", "5901234567890", ""));
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_8.xml"), Invoice("FV 8/2024", "5901234567890", "", "12.5", "9.90"));
             File.WriteAllText(Path.Combine(vrlInbox, "FV_9.xml"), Invoice("FV 9/2024", "5909999999999", ""));
 
             MessageBoxes vrlBoxes = Import(vrlInbox, Zedi.Folder(), DialogResult.No);
 
             Assert.Contains("W bazie danych znajduje się już dokument o numerze oryginalnym: FV 8/2024. Czy przerwać import?", vrlBoxes.Texts);
             Assert.Contains("Nie odnaleziono kontrahenta o numerze REGON: 5909999999999.", vrlBoxes.Texts);
-            Assert.Equal(new object[] { "PZv 1/2024", 1, 1, 48m }, Row("SELECT dok_NrPelny, dok_PlatnikId, dok_OdbiorcaId, dok_WartNetto FROM dok__Dokument WHERE dok_Podtyp = 1"));
+            Assert.Equal(new object[] { "PZv 1/2024", 1, 1, 123.75m }, Row("SELECT dok_NrPelny, dok_PlatnikId, dok_OdbiorcaId, dok_WartNetto FROM dok__Dokument WHERE dok_Podtyp = 1"));
+            Assert.Equal(new object[] { 12.5m, 9.9m }, Row("SELECT ob_Ilosc, ob_CenaNetto FROM dok_Pozycja INNER JOIN dok__Dokument ON ob_DokHanId = dok_Id WHERE dok_Podtyp = 1"));
             Assert.Equal(0, Convert.ToInt32(Zedi.Sql("SELECT COUNT(*) FROM dok__Dokument WHERE dok_NrPelnyOryg = 'FV 9/2024'")));
             Assert.True(File.Exists(Path.Combine(vrlInbox, "FV_9.xml")));
+        }
+
+        [Fact]
+        public void Import_WithoutOperatorInSettings_RefusedWithMessage_NothingImported()
+        {
+            Seed();
+            Cl_Common.Parameter[Cl_ParameterName.cnsOperator] = "";
+            Cl_Common.SetSphereOperator();
+            Cl_Common.Parameter[Cl_ParameterName.cnsTypKon] = "0";
+            Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp] = "0";
+            string vrlInbox = Zedi.Folder();
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_7.xml"), Invoice("FV 7/2024", "555-666-77-88", ""));
+
+            MessageBoxes vrlBoxes = Import(vrlInbox, Zedi.Folder(), DialogResult.OK);
+
+            Assert.Contains(vrlBoxes.Texts, t => t.Contains("Cl_ProgramProperties.vrsUserNameSub nie może być pusta."));
+            Assert.Equal(0, Convert.ToInt32(Zedi.Sql("SELECT COUNT(*) FROM dok__Dokument")));
+            Assert.True(File.Exists(Path.Combine(vrlInbox, "FV_7.xml")));
         }
 
         [Fact]

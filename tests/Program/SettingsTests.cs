@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using elmeTia.Controls.BaseForms.Utilities.ErrorProvider;
+using elmeTia.Utilities;
 using KomunikacjaZEDI.Administration.View;
 using KomunikacjaZEDICommon;
 using Tests.Controls;
@@ -19,6 +20,7 @@ namespace Tests.Program
             foreach (string vrlName in new[] { "frstrKZ", "frstrKF", "frstrKFZ" }) Zedi.Field<TextEdit>(vrpForm, vrlName).Text = @"C:\EDI\" + vrlName;
             Zedi.Field<TextEdit>(vrpForm, "frstrGLND").Text = vrpGln;
             Zedi.Field<TextEdit>(vrpForm, "frstrADFT").Text = "127.0.0.1";
+            Zedi.Field<TextEdit>(vrpForm, "frstrOperator").Text = "Szef";
             foreach (string vrlName in new[] { "frintTypKon", "frintDokTyp", "frintFieldIdent", "frintMatchFieldBy", "frintSKUTEK" })
                 Zedi.Field<BaseEdit>(vrpForm, vrlName).EditValue = 1;
             Zedi.Field<CheckEdit>(vrpForm, "frbitDodKK").Checked = true;
@@ -34,11 +36,13 @@ namespace Tests.Program
                 Ui.OnDialog<Frm_Administration>(() => vrlForm.ShowDialog(), f => Fill(f, "5900000000001"));
                 Assert.Equal(DialogResult.OK, vrlForm.DialogResult);
             }
+            Assert.Equal("Szef", Cl_ProgramProperties.vrsUserNameSub);
 
             Cl_Common.Parameter.ReloadParameters();
             Assert.Equal(@"C:\EDI\frstrKZ", Cl_Common.Parameter[Cl_ParameterName.cnsKZ]);
             Assert.Equal("5900000000001", Cl_Common.Parameter[Cl_ParameterName.cnsGLND]);
             Assert.Equal("127.0.0.1", Cl_Common.Parameter[Cl_ParameterName.cnsADFT]);
+            Assert.Equal("Szef", Cl_Common.Parameter[Cl_ParameterName.cnsOperator]);
             Assert.Equal(1, Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]));
             Assert.True(Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsDodKK]));
             Assert.False(Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsEPU]));

@@ -18,6 +18,8 @@ namespace Tests.Program
         {
             Zedi.Config(Zedi.Database());
             Cl_Common.Parameter[Cl_ParameterName.cnsKZ] = Zedi.Folder();
+            Cl_Common.Parameter[Cl_ParameterName.cnsOperator] = "Szef";
+            Cl_ProgramProperties.vrsUserNameSub = "";
             try
             {
                 using (Frm_Main vrlForm = new Frm_Main())
@@ -30,6 +32,7 @@ namespace Tests.Program
                     Assert.IsType<UC_Orders>(vrlForm.MainPanel.Controls[0]);
                     Assert.Contains("Ustawienia", vrlForm.BarManager.Bars["MainMenu"].ItemLinks.Select(l => l.Item.Caption));
                     Assert.Empty(vrlBoxes.Texts);
+                    Assert.Equal("Szef", Cl_ProgramProperties.vrsUserNameSub);
                 }
             }
             finally { Zedi.Config(null); }

@@ -31,6 +31,14 @@ namespace KomunikacjaZEDI
             return new I_LicenseDetails[] { new Cl_LicenseDetails() };
         }
 
+        /// <summary>
+        /// Po sprawdzeniu licencji: operator systemu ERP z parametrów programu
+        /// </summary>
+        public override void ProgramLoaded()
+        {
+            Cl_Common.SetSphereOperator();
+        }
+
         #endregion
     }
 }

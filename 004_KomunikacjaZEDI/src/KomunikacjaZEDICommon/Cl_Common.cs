@@ -23,6 +23,15 @@ namespace KomunikacjaZEDICommon
         {
             get { return vrsParameter ?? (vrsParameter = new Cl_Parameter()); }
         }
+
+        /// <summary>
+        /// Operator systemu ERP z parametrów programu, jako który Cl_Sphere łączy się z systemem (po starcie i po zapisie ustawień)
+        /// </summary>
+        public static void SetSphereOperator()
+        {
+            Cl_ProgramProperties.vrsUserNameSub = System.Convert.ToString(Parameter[Cl_ParameterName.cnsOperator]);
+            Cl_ProgramProperties.vrsUserPasswordSub = System.Convert.ToString(Parameter[Cl_ParameterName.cnsOperatorPassword]);
+        }
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ namespace KomunikacjaZEDICommon
             InitParam(Cl_ParameterName.cnsBladTow, "Zapis dokumentu mimo błędnych pozycji", false);
             InitParam(Cl_ParameterName.cnsDefultPaymentType, "Domyślna forma płatności", false);
 
-            // Nieobowiązkowe: FTP, pola własne i miejsce wystawienia
+            // Nieobowiązkowe: FTP, pola własne, miejsce wystawienia i operator systemu ERP
             InitOptionalParam(Cl_ParameterName.cnsADFT, "Adres serwera FTP");
             InitOptionalParam(Cl_ParameterName.cnsLOG, "Login FTP");
             InitOptionalParam(Cl_ParameterName.cnsHAS, "Hasło FTP");
@@ -45,6 +45,8 @@ namespace KomunikacjaZEDICommon
             InitOptionalParam(Cl_ParameterName.cnsDespatchNumberField, "Pole własne na numer dokumentu dostawy");
             InitOptionalParam(Cl_ParameterName.cnsDespatchAdviceNumberField, "Pole własne na numer awizo dostawy");
             InitOptionalParam(Cl_ParameterName.cnsCity, "Miejsce wystawienia dokumentu");
+            InitOptionalParam(Cl_ParameterName.cnsOperator, "Operator systemu ERP");
+            InitOptionalParam(Cl_ParameterName.cnsOperatorPassword, "Hasło operatora systemu ERP");
         }
 
         /// <summary>

@@ -72,6 +72,10 @@ namespace KomunikacjaZEDICommon
         public const string cnsDespatchAdviceNumberField = "DespatchAdviceNumberField";
         /// <summary>Domyślna forma płatności (bez wyboru innej)</summary>
         public const string cnsDefultPaymentType = "DefultPaymentType";
+        /// <summary>Operator systemu ERP (uz_Identyfikator), jako który importowane są faktury</summary>
+        public const string cnsOperator = "Operator";
+        /// <summary>Hasło operatora systemu ERP</summary>
+        public const string cnsOperatorPassword = "OperatorPassword";
 
         #endregion
     }

@@ -121,6 +121,7 @@ namespace DevExpress.XtraEditors
             TextBox vrlBox = (TextBox)InnerControl;
             if (vrlBox.Text != Text) vrlBox.Text = Text;
             vrlBox.ReadOnly = Properties.ReadOnly;
+            vrlBox.PasswordChar = Properties.PasswordChar;
         }
     }
 

@@ -19,7 +19,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemCollection : Utils.CollectionWithChanges<RepositoryItem> { }
 
-    public class RepositoryItemTextEdit : RepositoryItem { }
+    public class RepositoryItemTextEdit : RepositoryItem
+    {
+        private char vrcPasswordChar;
+        public char PasswordChar { get { return vrcPasswordChar; } set { vrcPasswordChar = value; OnPropertiesChanged(); } }
+    }
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit { }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit

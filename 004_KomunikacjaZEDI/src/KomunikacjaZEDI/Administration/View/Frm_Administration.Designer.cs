@@ -36,16 +36,19 @@ namespace KomunikacjaZEDI.Administration.View
             this.frstrDespatchNumberField = AddEdit(tabInvoices, "Pole własne na numer dokumentu dostawy", new DevExpress.XtraEditors.TextEdit());
             this.frstrDespatchAdviceNumberField = AddEdit(tabInvoices, "Pole własne na numer awizo dostawy", new DevExpress.XtraEditors.TextEdit());
             this.frbitDefultPaymentType = AddEdit(tabInvoices, "Domyślna forma płatności (bez wyboru innej)", new DevExpress.XtraEditors.CheckEdit());
+            this.frstrOperator = AddEdit(tabInvoices, "Operator systemu ERP", new DevExpress.XtraEditors.TextEdit());
+            this.frstrOperatorPassword = AddEdit(tabInvoices, "Hasło operatora systemu ERP", new DevExpress.XtraEditors.TextEdit());
+            this.frstrOperatorPassword.Properties.PasswordChar = '*';
             // 
             // btnSave, btnCancel, tabSettings
             // 
-            this.btnSave.Location = new System.Drawing.Point(377, 389);
-            this.btnCancel.Location = new System.Drawing.Point(458, 389);
-            this.tabSettings.Size = new System.Drawing.Size(562, 382);
+            this.btnSave.Location = new System.Drawing.Point(377, 441);
+            this.btnCancel.Location = new System.Drawing.Point(458, 441);
+            this.tabSettings.Size = new System.Drawing.Size(562, 434);
             // 
             // Frm_Administration
             // 
-            this.ClientSize = new System.Drawing.Size(570, 420);
+            this.ClientSize = new System.Drawing.Size(570, 472);
             this.Name = "Frm_Administration";
             this.ResumeLayout(false);
         }
@@ -81,5 +84,7 @@ namespace KomunikacjaZEDI.Administration.View
         private DevExpress.XtraEditors.TextEdit frstrDespatchNumberField;
         private DevExpress.XtraEditors.TextEdit frstrDespatchAdviceNumberField;
         private DevExpress.XtraEditors.CheckEdit frbitDefultPaymentType;
+        private DevExpress.XtraEditors.TextEdit frstrOperator;
+        private DevExpress.XtraEditors.TextEdit frstrOperatorPassword;
     }
 }

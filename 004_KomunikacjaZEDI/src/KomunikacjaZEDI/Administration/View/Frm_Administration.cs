@@ -48,7 +48,18 @@ namespace KomunikacjaZEDI.Administration.View
                 .Bind(frbitOneDate, Cl_ParameterName.cnsOneDate).Bind(frstrCity, Cl_ParameterName.cnsCity)
                 .Bind(frbitBladTow, Cl_ParameterName.cnsBladTow).Bind(frbitDefultPaymentType, Cl_ParameterName.cnsDefultPaymentType)
                 .Bind(frstrDespatchNumberField, Cl_ParameterName.cnsDespatchNumberField)
-                .Bind(frstrDespatchAdviceNumberField, Cl_ParameterName.cnsDespatchAdviceNumberField);
+                .Bind(frstrDespatchAdviceNumberField, Cl_ParameterName.cnsDespatchAdviceNumberField)
+                .Bind(frstrOperator, Cl_ParameterName.cnsOperator).Bind(frstrOperatorPassword, Cl_ParameterName.cnsOperatorPassword);
+        }
+
+        /// <summary>
+        /// Zapisany operator systemu ERP obowiązuje od razu (import faktur)
+        /// </summary>
+        protected override bool OnSaving()
+        {
+            if (!base.OnSaving()) return false;
+            Cl_Common.SetSphereOperator();
+            return true;
         }
 
         /// <summary>
