@@ -61,6 +61,16 @@ namespace Tests.Controls
             Assert.False(vrlSetupNeeded);
             Assert.Equal("1.0", vrlConfig.ProgramVersion);
             Assert.Contains(vrlDatabase, Cl_Connection.ConnectionString);
+
+            // Opened again, the dialog keeps the SQL login, and "Połącz" with it lists the databases.
+            using (new MessageBoxes(DialogResult.OK))
+                Ui.OnDialog<Frm_SelectDatabase>(() => new Cl_DatabaseSelection().SelectDatabase(true, true, new[] { new Cl_TestLicense() }, Part2.Common(), null, true, ""), f =>
+                {
+                    Assert.False(f.AuthorizationChecked);
+                    Assert.Equal("sa", f.UserText);
+                    Ui.Click(f, "btnConnect");
+                    Assert.Contains(f.DatabasesDataSource, d => d.Name == vrlDatabase);
+                });
         }
 
         [Fact]

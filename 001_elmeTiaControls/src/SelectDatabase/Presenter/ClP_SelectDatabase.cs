@@ -93,7 +93,8 @@ namespace elmeTia.Controls.SelectDatabase.Presenter
             SqlConnectionStringBuilder vrlBuilder = new SqlConnectionStringBuilder();
             vrlBuilder.DataSource = vrcView.ServerText.Trim();
             vrlBuilder.InitialCatalog = vrpDatabase;
-            vrlBuilder.IntegratedSecurity = vrcView.AuthorizationChecked;
+            // Frm_SelectDatabase ticks Windows sign-in when the key is present at all, so it is written only when ticked.
+            if (vrcView.AuthorizationChecked) vrlBuilder.IntegratedSecurity = true;
             // Mono's System.Transactions rolls back a committed TransactionScope (Cl_ParameterBase.SaveParameters).
             vrlBuilder.Enlist = false;
             if (!vrcView.AuthorizationChecked)
