@@ -51,6 +51,7 @@ namespace Tests.Controls
                     Ui.Click(f, "btnSave");
                 });
                 Assert.Equal(new[] { new DateTime(2024, 1, 10), new DateTime(2024, 1, 21) }, new[] { vrlEdit.PeriodFrom, vrlEdit.PeriodTo });
+                Assert.Equal("Od " + new DateTime(2024, 1, 10).ToShortDateString() + " do " + new DateTime(2024, 1, 20).ToShortDateString(), vrlEdit.Text);
 
                 // A cancelled dialog keeps the previous choice.
                 Ui.OnDialog<Frm_MonthSelect>(() => vrlEdit.EditValue = 8, f => Ui.Click(f, "btnCancel"));
@@ -90,7 +91,8 @@ namespace Tests.Controls
                 vrlEdit.RestoreControlData(vrlSaved);
                 Assert.Equal(9, vrlEdit.PeriodType);
                 Assert.Equal(new[] { new DateTime(2024, 1, 10), new DateTime(2024, 1, 21) }, new[] { vrlEdit.PeriodFrom, vrlEdit.PeriodTo });
-                Assert.StartsWith("Od ", vrlEdit.Text);
+                // The stored end is exclusive; the description shows the last included day, as the dialog does.
+                Assert.Equal("Od " + new DateTime(2024, 1, 10).ToShortDateString() + " do " + new DateTime(2024, 1, 20).ToShortDateString(), vrlEdit.Text);
             }
         }
     }

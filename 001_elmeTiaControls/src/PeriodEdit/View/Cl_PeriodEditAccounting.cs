@@ -140,7 +140,7 @@ namespace elmeTia.Controls.PeriodEdit.View
           case 9:
             this.IsBeingRestored = true;
             this.EditValue = vrpType;
-            this.vrcPresenter.CreateDescription(this.PeriodFrom, this.PeriodTo);
+            this.vrcPresenter.CreateDescription(this.PeriodFrom, this.PeriodTo.AddDays(-1));
             break;
 
           default:
