@@ -183,6 +183,18 @@ namespace SqlServerStandIn
         }
 
         void Exec(string sql) { lastSql = sql; using (var c = new SqliteCommand(sql, Db)) c.ExecuteNonQuery(); }
+
+        /// <summary>Declared types of a table's columns by name, in column order (none when there is no such table).</summary>
+        public List<KeyValuePair<string, string>> ColumnTypes(string table)
+        {
+            var r = new List<KeyValuePair<string, string>>();
+            using (var c = new SqliteCommand("SELECT name, type FROM pragma_table_info(@t)", Db))
+            {
+                c.Parameters.AddWithValue("@t", table);
+                using (var rd = c.ExecuteReader()) while (rd.Read()) r.Add(new KeyValuePair<string, string>(rd.GetString(0), rd.GetString(1)));
+            }
+            return r;
+        }
         #endregion
 
         #region Transactions

@@ -99,6 +99,7 @@ namespace SqlServerStandIn
             if (v is string s)
             {
                 s = s.Trim();
+                if (s.Length == 0) return new DateTime(1900, 1, 1);
                 string[] formats = { DateFormat, "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd HH:mm", "yyyy-MM-dd", "yyyyMMdd", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm:ss.fff", "yyyyMMdd HH:mm:ss" };
                 if (DateTime.TryParseExact(s, formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return d;
                 return DateTime.Parse(s, CultureInfo.InvariantCulture);

@@ -121,7 +121,7 @@ namespace SqlServerStandIn
             // EXISTS((SELECT ...)) and IN((SELECT ...)): one level of parentheses too many for SQLite.
             foreach (var x in r) if (x.Kids != null && x.Kids.Count == 1 && x.Kids[0].Kids != null && x.Kids[0].Kids.Count > 0 && x.Kids[0].Kids[0].Is("SELECT")) x.Kids = x.Kids[0].Kids;
             Top(r);
-            if (top) Dml(r);
+            if (top) { Dml(r); Dates(r, s); }
             return Plus(r);
         }
 
@@ -198,6 +198,35 @@ namespace SqlServerStandIn
             if (r[0].Is("DELETE") && !r[1].Is("FROM")) r.Insert(1, Node.Word("FROM"));
             if (r[0].Is("TRUNCATE")) { r.RemoveRange(0, 2); r.InsertRange(0, new[] { Node.Word("DELETE"), Node.Word("FROM") }); }
         }
+
+        /// <summary>A string literal put into a datetime column by INSERT ... VALUES or UPDATE ... SET is converted as CAST converts it, as SQL Server does on the way in.</summary>
+        static void Dates(List<Node> r, Session s)
+        {
+            bool insert = r[0].Is("INSERT");
+            int at = insert || r[0].Is("UPDATE") ? r.FindIndex(n => n.Is(insert ? "VALUES" : "SET")) : -1;
+            if (at < 0) return;
+            var found = new List<Tuple<List<Node>, int, int>>(); // list, place of the literal, place of its column in the INSERT (-1: the name before "=")
+            if (insert)
+            {
+                foreach (var row in r.Skip(at + 1).Where(n => n.Kids != null))
+                    for (int k = 0, col = 0; k < row.Kids.Count; k++) if (row.Kids[k].Is(",")) col++; else if (Lone(row.Kids, k)) found.Add(Tuple.Create(row.Kids, k, col));
+            }
+            else
+                for (int i = at + 3; i < r.Count && !r[i].Is("FROM") && !r[i].Is("WHERE"); i++) if (r[i - 1].Is("=") && r[i - 2].IsWord && Lone(r, i)) found.Add(Tuple.Create(r, i, -1));
+            if (found.Count == 0) return;
+            var types = s.ColumnTypes(r.Take(at).Last(n => n.Kids == null && n.Tok.IsIdent).Tok.Text);
+            var names = insert && r[at - 1].Kids != null ? Args(r[at - 1].Kids).Select(a => a.Last().Tok.Text).ToList() : types.Select(t => t.Key).ToList();
+            foreach (var f in found)
+            {
+                string column = f.Item3 < 0 ? f.Item1[f.Item2 - 2].Tok.Text : names.ElementAtOrDefault(f.Item3);
+                string type = types.FirstOrDefault(c => c.Key.Equals(column, StringComparison.OrdinalIgnoreCase)).Value;
+                if (SqlType.FromDeclared(type)?.Code == SqlType.DateTimeN) f.Item1[f.Item2] = Node.Raw("__convert(" + Lit(type.ToLowerInvariant()) + ", " + Sql(f.Item1[f.Item2].Tok) + ")");
+            }
+        }
+
+        /// <summary>A string literal that is a whole value: after "(", "," or "=", before ")", ",", WHERE or FROM.</summary>
+        static bool Lone(List<Node> list, int k) => list[k].Tok?.Kind == Tk.Str && (k == 0 || list[k - 1].Is(",") || list[k - 1].Is("="))
+            && (k + 1 == list.Count || list[k + 1].Is(",") || list[k + 1].Is("WHERE") || list[k + 1].Is("FROM"));
 
         static bool Boundary(Node n) => n.Tok != null && ((n.Tok.Kind == Tk.Sym && !"+-*/%.".Contains(n.Tok.Text)) || (n.Tok.Kind == Tk.Word && Keywords.Contains(n.Tok.Text)));
 
