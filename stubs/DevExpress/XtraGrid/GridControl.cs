@@ -50,7 +50,26 @@ namespace DevExpress.XtraGrid
         public object DataSource
         {
             get { return vrcDataSource; }
-            set { vrcDataSource = value; Rebind(); }
+            set
+            {
+                if (vrcDataSource is IBindingList old) old.ListChanged -= DataSource_ListChanged;
+                vrcDataSource = value;
+                if (value is IBindingList list) list.ListChanged += DataSource_ListChanged;
+                Rebind();
+            }
+        }
+
+        /// <summary>A view with no columns takes them from the data source once it has any (e.g. a BindingSource given its list later), as the real grid does.</summary>
+        void DataSource_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (vrcMainView is GridView view && view.Columns.Count == 0 && (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
+                && ListBindingHelper.GetListItemProperties(vrcDataSource).Count > 0) Rebind();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && vrcDataSource is IBindingList list) list.ListChanged -= DataSource_ListChanged;
+            base.Dispose(disposing);
         }
 
         public BaseView MainView
