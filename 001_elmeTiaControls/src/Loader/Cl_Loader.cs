@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
 using elmeTia.Controls.Loader.View;
 using elmeTia.Utilities;
@@ -8,7 +6,8 @@ using elmeTia.Utilities;
 namespace elmeTia.Controls.Loader.Utilities
 {
     /// <summary>
-    /// Wykonuje akcję w osobnym wątku, pokazując w tym czasie okno oczekiwania.
+    /// Wykonuje akcję, pokazując w tym czasie okno oczekiwania. Akcja działa w wątku wywołującym (okien), bo jej
+    /// wywołujący zmieniają w niej kontrolki i pokazują komunikaty (WinForms na Mono nie znosi tego z innego wątku).
     /// </summary>
     public class Cl_Loader
     {
@@ -40,41 +39,27 @@ namespace elmeTia.Controls.Loader.Utilities
         }
 
         /// <summary>
-        /// Uruchamia akcję i czeka na jej koniec; wyjątek akcji jest rzucany dalej.
+        /// Uruchamia akcję przy otwartym oknie oczekiwania; wyjątek akcji jest rzucany dalej.
         /// </summary>
         public void Execute(string vrpCaption)
         {
-            Exception vrlError = null;
             IWin32Window vrlOwner = vrcMessages != null ? vrcMessages.OwnerForm : null;
             vrcForm = new Frm_Loader(vrpCaption);
-            vrcForm.Shown += (s, e) => new Thread(() =>
-            {
-                try
-                {
-                    vrcAction(this);
-                }
-                catch (Exception ex)
-                {
-                    vrlError = ex;
-                }
-                vrcForm.BeginInvoke(new MethodInvoker(vrcForm.Finish));
-            }) { IsBackground = true }.Start();
-
             try
             {
                 if (vrcMessages != null)
                     vrcMessages.OwnerForm = vrcForm;
-                vrcForm.ShowDialog();
+                vrcForm.Show();
+                vrcForm.Update();
+                vrcAction(this);
             }
             finally
             {
                 if (vrcMessages != null)
                     vrcMessages.OwnerForm = vrlOwner;
+                vrcForm.Finish();
                 vrcForm.Dispose();
             }
-
-            if (vrlError != null)
-                ExceptionDispatchInfo.Capture(vrlError).Throw();
         }
 
         public void CreateProgress(int vrpMinimum, int vrpMaximum)
@@ -94,10 +79,8 @@ namespace elmeTia.Controls.Loader.Utilities
 
         private void UpdateForm(Action vrpAction)
         {
-            if (vrcForm.InvokeRequired)
-                vrcForm.Invoke(new MethodInvoker(() => vrpAction()));
-            else
-                vrpAction();
+            vrpAction();
+            vrcForm.Update();
         }
         #endregion
     }
