@@ -5,6 +5,10 @@ cd "$(dirname "$0")/.."
 export MONO_IOMAP=all LANG=pl_PL.UTF-8
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
 out=tests/bin/Debug
+# Mono's file dialogs keep their last folder under $HOME/.mono; one that is gone (an earlier clone) stops them with a
+# message box, so the tests get a home of their own.
+export HOME=$(mktemp -d)
+trap 'rm -rf "$HOME"' EXIT
 timeout 2700 xvfb-run -a mono "$out/xunit.console.exe" "$out/Tests.dll" -noshadow -xml "$out/results.xml" "$@"
 rc=$?
 if [ -f "$out/results.xml" ]; then
