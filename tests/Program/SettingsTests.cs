@@ -31,6 +31,7 @@ namespace Tests.Program
         public void Administration_SavesEnteredSettings_ReadBackByParameter()
         {
             Zedi.Database();
+            Cl_ProgramProperties.vrsUserNameSub = "";
             using (Frm_Administration vrlForm = new Frm_Administration())
             {
                 Ui.OnDialog<Frm_Administration>(() => vrlForm.ShowDialog(), f => Fill(f, "5900000000001"));
