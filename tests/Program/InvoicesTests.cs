@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
 using KomunikacjaZEDI.Invoices.View;
@@ -23,7 +24,8 @@ namespace Tests.Program
             Zedi.Database();
             string vrlInbox = Zedi.Folder();
             File.WriteAllText(Path.Combine(vrlInbox, "FV_1.xml"), Invoice("FV 1/2024", "2024-03-05", "Hurtownia A"));
-            File.WriteAllText(Path.Combine(vrlInbox, "FV_2.xml"), Invoice("FV 2/2024", "2024-03-06", "Hurtownia B"));
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_2.xml"), Invoice("FV 2/2024", "2024-03-06", "Hurtownia Żak"));
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_3.xml"), Invoice("FV 3/2024", "2024-03-07", "Hurtownia Łódź").Replace("UTF-8", "windows-1250"), Encoding.GetEncoding(1250));
             File.WriteAllText(Path.Combine(vrlInbox, "opis.txt"), "nie faktura");
             Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrlInbox;
             using (Form vrlHost = new Form())
@@ -33,7 +35,7 @@ namespace Tests.Program
                 vrlHost.Show();
                 Application.DoEvents();
                 GridView vrlGrid = Zedi.Field<GridView>(vrlInvoices, "grvInvoices");
-                Assert.Equal(new[] { "FV 1/2024 2024-03-05 Hurtownia A", "FV 2/2024 2024-03-06 Hurtownia B" },
+                Assert.Equal(new[] { "FV 1/2024 2024-03-05 Hurtownia A", "FV 2/2024 2024-03-06 Hurtownia Żak", "FV 3/2024 2024-03-07 Hurtownia Łódź" },
                     Enumerable.Range(0, vrlGrid.RowCount).Select(i => vrlGrid.GetDataRow(i)).Select(r => r["InvoiceNumber"] + " " + r["SalesDate"] + " " + r["Nazwa"]).OrderBy(s => s));
 
                 vrlInvoices.GetBarManager().Items.First(i => i.Name == "mmiChoiceAll").PerformClick();

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.IO;
 using DevExpress.XtraGrid.Views.Grid;
@@ -1502,14 +1503,18 @@ namespace KomunikacjaZEDI.Invoices.View
                             MemoryStream vrcStreamMemory = null;
 
                             // Otwieranie pliku
-                            using (StreamReader vrcSr = new StreamReader(fileInfoItem.FullName))
+                            // ISO-8859-1 maps each byte to one character and back, so the bytes reach
+                            // ReadXml unchanged and it decodes them in the file's own encoding (byte order
+                            // mark or XML declaration, else UTF-8).
+                            using (StreamReader vrcSr = new StreamReader(fileInfoItem.FullName, Encoding.GetEncoding(28591), false))
                             {
                                 // Naprawiamy plik
                                 string vrcFileContent = vrcSr.ReadToEnd();
-                                // Every '&' is removed before parsing, so a stray unescaped
-                                // ampersand cannot make ReadXml reject the whole file.
-                                vrcFileContent = vrcFileContent.Replace("&", "");
-                                byte[] vrcByte = Encoding.ASCII.GetBytes(vrcFileContent);
+                                // Every '&' that does not begin an entity or character reference is removed
+                                // before parsing, so a stray unescaped ampersand cannot make ReadXml reject
+                                // the whole file.
+                                vrcFileContent = Regex.Replace(vrcFileContent, "&(?!#?[A-Za-z0-9_.:-]+;)", "");
+                                byte[] vrcByte = Encoding.GetEncoding(28591).GetBytes(vrcFileContent);
 
                                 // Tworzymy z powstałego Stringa Memory Stream
                                 vrcStreamMemory = new MemoryStream(vrcByte);
