@@ -48,6 +48,7 @@ namespace Tests.Program
             string vrlFolder = Zedi.Folder();
             Cl_Common.Parameter[Cl_ParameterName.cnsKZ] = vrlFolder;
             Cl_Common.Parameter[Cl_ParameterName.cnsGLND] = "5909999999999";
+            Cl_Common.Parameter[Cl_ParameterName.cnsInvoiceFieldIdent] = null;   // no field for the ultimate customer
             using (Form vrlHost = new Form())
             using (UC_Orders vrlOrders = new UC_Orders())
             using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))

@@ -133,6 +133,7 @@ namespace KomunikacjaZEDI.Orders.View
             }
             catch (Exception vrlE)
             {
+                this.Cursor = Cursors.Default;
                 Cl_Common.Log.HandleException(vrlE);
             }
         }
@@ -304,6 +305,7 @@ namespace KomunikacjaZEDI.Orders.View
                         // only after the loop ends.
                         if (Cl_Common.Parameter[Cl_ParameterName.cnsGLND] == null || Cl_Common.Parameter[Cl_ParameterName.cnsGLND].ToString() == string.Empty)
                         {
+                            this.Cursor = Cursors.Default;
                             if (Cl_Common.Messages.Question("Nie ustawiono poprawnie parametrów aplikacji. Czy zrobić to teraz?",
                                                             E_WhitespaceCharacterType.BREAK_LINE))
                             {
@@ -339,7 +341,7 @@ namespace KomunikacjaZEDI.Orders.View
                         vrlOrder.za_gln_miejsca_dost = Cl_Common.Parameter[Cl_ParameterName.cnsGLND].ToString();
 
                         //Ostateczny odbiorca
-                        string vrlAddressId = PobierzPoleWlasneRozszerzone(item.dok_Id, Cl_Common.Parameter[Cl_ParameterName.cnsInvoiceFieldIdent].ToString(), -7);
+                        string vrlAddressId = PobierzPoleWlasneRozszerzone(item.dok_Id, Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsInvoiceFieldIdent]), -7);
                         if (vrlAddressId != "")
                         {
                             // A Sphere session is opened once for each document that has an
@@ -445,6 +447,7 @@ namespace KomunikacjaZEDI.Orders.View
             catch (Exception vrlE)
             {
                 // Any error while collecting orders ends the export before any file is written.
+                this.Cursor = Cursors.Default;
                 Cl_Common.Log.HandleException(vrlE);
                 return;
             }
