@@ -22,8 +22,8 @@ CREATE PROCEDURE sp_pro_ProductLoad
     @WarehouseId int,
     @StateType int,
     @status tinyint,
-    @AttributeIdSet varchar(100),
-    @CategoryIdSet varchar(100)
+    @AttributeIdSet varchar(max),
+    @CategoryIdSet varchar(max)
 AS
 BEGIN
     SELECT t.tw_Id, t.tw_Zablokowany, t.tw_Rodzaj, t.tw_Symbol, t.tw_Nazwa, t.tw_Opis, t.tw_DostSymbol, t.tw_UrzNazwa, t.tw_PodstKodKresk,

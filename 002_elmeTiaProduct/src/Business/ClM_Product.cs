@@ -106,11 +106,10 @@ namespace elmeTia.Product.Business
             vrType.Direction = ParameterDirection.Input;
             SqlParameter vrAttributeId = new SqlParameter("@AttributeId", SqlDbType.Int);
             vrAttributeId.Direction = ParameterDirection.Input;
-            // The id sets are VarChar(100), so a longer comma-joined list is cut to 100 characters
-            // when sent.
-            SqlParameter vrAttributeIdSet = new SqlParameter("@AttributeIdSet", SqlDbType.VarChar, 100);
+            // The id sets are VarChar(max), so a comma-joined list of any length is sent whole.
+            SqlParameter vrAttributeIdSet = new SqlParameter("@AttributeIdSet", SqlDbType.VarChar, -1);
             vrAttributeIdSet.Direction = ParameterDirection.Input;
-            SqlParameter vrCategoryIdSet = new SqlParameter("@CategoryIdSet", SqlDbType.VarChar, 100);
+            SqlParameter vrCategoryIdSet = new SqlParameter("@CategoryIdSet", SqlDbType.VarChar, -1);
             vrCategoryIdSet.Direction = ParameterDirection.Input;
             SqlParameter vrCategoryId = new SqlParameter("@CategoryId", SqlDbType.Int);
             vrCategoryId.Direction = ParameterDirection.Input;
