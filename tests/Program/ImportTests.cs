@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
+using elmeTia.Controls.FormManager.Helper;
+using elmeTia.Product.Entity;
 using elmeTia.Utilities;
 using KomunikacjaZEDI.Invoices.View;
 using KomunikacjaZEDI.Orders.View;
@@ -33,18 +35,25 @@ namespace Tests.Program
             Cl_Common.SetSphereOperator();
         }
 
-        private static string Invoice(string vrpNumber, string vrpSeller, string vrpOrder, string vrpQuantity = "4", string vrpPrice = "12")
+        private static string Line(string vrpEan, string vrpQuantity, string vrpPrice)
+        {
+            return "<Line><Line-Item><LineNumber>1</LineNumber><EAN>" + vrpEan + "</EAN><ItemDescription>Towar</ItemDescription><InvoiceQuantity>" + vrpQuantity +
+                "</InvoiceQuantity><InvoiceUnitNetPrice>" + vrpPrice + "</InvoiceUnitNetPrice></Line-Item></Line>";
+        }
+
+        private static string Invoice(string vrpNumber, string vrpSeller, string vrpOrder, string vrpQuantity = "4", string vrpPrice = "12", string vrpLines = null)
         {
             return "<?xml version=\"1.0\" encoding=\"UTF-8\"?><Document-Invoice><Invoice-Header><InvoiceNumber>" + vrpNumber + "</InvoiceNumber><InvoiceDate>2024-03-15</InvoiceDate>" +
                 "<SalesDate>2024-03-14</SalesDate><InvoiceCurrency>PLN</InvoiceCurrency><InvoicePaymentDueDate>2024-04-14</InvoicePaymentDueDate><BuyerOrderNumber>" + vrpOrder +
                 "</BuyerOrderNumber><BuyerOrderDate>2024-03-10</BuyerOrderDate><Delivery><DespatchNumber>WZ 11</DespatchNumber><DespatchAdviceNumber>AW 12</DespatchAdviceNumber></Delivery>" +
-                "</Invoice-Header><Invoice-Parties><Seller><ILN>" + vrpSeller + "</ILN><TaxID>" + vrpSeller + "</TaxID><Name>Dostawca</Name></Seller></Invoice-Parties><Invoice-Lines><Line><Line-Item>" +
-                "<LineNumber>1</LineNumber><EAN>5900000000011</EAN><ItemDescription>Kabel</ItemDescription><InvoiceQuantity>" + vrpQuantity + "</InvoiceQuantity><InvoiceUnitNetPrice>" + vrpPrice + "</InvoiceUnitNetPrice>" +
-                "</Line-Item></Line></Invoice-Lines></Document-Invoice>";
+                "</Invoice-Header><Invoice-Parties><Seller><ILN>" + vrpSeller + "</ILN><TaxID>" + vrpSeller + "</TaxID><Name>Dostawca</Name></Seller></Invoice-Parties><Invoice-Lines>" +
+                (vrpLines ?? Line("5900000000011", vrpQuantity, vrpPrice)) + "</Invoice-Lines></Document-Invoice>";
         }
 
-        /// <summary>Ticks every invoice of the inbox in the panel and imports them with the dialog's warehouse and transfer payment.</summary>
-        private static MessageBoxes Import(string vrpInbox, string vrpImported, DialogResult vrpAnswer)
+        /// <summary>Ticks every invoice of the inbox in the panel and imports them with the dialog's warehouse and payment form (transfer unless given);
+        /// message boxes get the answer (or the answers by text), a product list shown is handled by choose.</summary>
+        private static MessageBoxes Import(string vrpInbox, string vrpImported, DialogResult vrpAnswer, int vrpPaymentForm = 1, Func<string, DialogResult> vrpAnswers = null,
+            Action<Frm_ProductList> vrpChoose = null)
         {
             Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrpInbox;
             Cl_Common.Parameter[Cl_ParameterName.cnsKFZ] = vrpImported;
@@ -53,7 +62,7 @@ namespace Tests.Program
             Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy] = "3";
             Cl_Common.Parameter[Cl_ParameterName.cnsDespatchNumberField] = "pwd_Tekst01";
             Cl_Common.Parameter[Cl_ParameterName.cnsDespatchAdviceNumberField] = "pwd_Tekst02";
-            MessageBoxes vrlBoxes = new MessageBoxes(vrpAnswer);
+            MessageBoxes vrlBoxes = new MessageBoxes(vrpAnswers ?? (t => vrpAnswer));
             using (Form vrlHost = new Form())
             using (UC_Invoices vrlInvoices = new UC_Invoices())
             {
@@ -61,13 +70,14 @@ namespace Tests.Program
                 vrlHost.Show();
                 Application.DoEvents();
                 vrlInvoices.GetBarManager().Items.First(i => i.Name == "mmiChoiceAll").PerformClick();
-                Ui.OnDialog<Frm_ParametryFaktur>(() => vrlInvoices.GetBarManager().Items.First(i => i.Name == "ttbImport").PerformClick(), f =>
+                Action vrlImport = () => Ui.OnDialog<Frm_ParametryFaktur>(() => vrlInvoices.GetBarManager().Items.First(i => i.Name == "ttbImport").PerformClick(), f =>
                 {
                     Zedi.Field<LookUpEdit>(f, "frintWarehouse").EditValue = 1;
                     Zedi.Field<CheckEdit>(f, "frbitInnaFormaPlatnosci").Checked = true;
-                    Zedi.Field<LookUpEdit>(f, "frintTypPlatnosci").EditValue = 1;
+                    Zedi.Field<LookUpEdit>(f, "frintTypPlatnosci").EditValue = vrpPaymentForm;
                     Zedi.Field<SimpleButton>(f, "btnOK").PerformClick();
                 });
+                if (vrpChoose == null) vrlImport(); else Ui.OnDialog(vrlImport, vrpChoose);
             }
             vrlBoxes.Dispose();
             return vrlBoxes;
@@ -126,6 +136,62 @@ namespace Tests.Program
             Assert.Equal(new object[] { 12.5m, 9.9m }, Row("SELECT ob_Ilosc, ob_CenaNetto FROM dok_Pozycja INNER JOIN dok__Dokument ON ob_DokHanId = dok_Id WHERE dok_Podtyp = 1"));
             Assert.Equal(0, Convert.ToInt32(Zedi.Sql("SELECT COUNT(*) FROM dok__Dokument WHERE dok_NrPelnyOryg = 'FV 9/2024'")));
             Assert.True(File.Exists(Path.Combine(vrlInbox, "FV_9.xml")));
+        }
+
+        [Fact]
+        public void Import_PaymentTypeOfTheChosenForm_CardPaidInvoiceWithDueDateHasNoCredit()
+        {
+            Seed();
+            Zedi.Sql("INSERT INTO sl_FormaPlatnosci (fp_Nazwa, fp_Typ) VALUES ('Karta', 2)");
+            Cl_Common.Parameter[Cl_ParameterName.cnsTypKon] = "0";
+            Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp] = "0";
+            string vrlInbox = Zedi.Folder();
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_7.xml"), Invoice("FV 7/2024", "555-666-77-88", ""));
+            Import(vrlInbox, Zedi.Folder(), DialogResult.OK);
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_8.xml"), Invoice("FV 8/2024", "555-666-77-88", ""));
+            Import(vrlInbox, Zedi.Folder(), DialogResult.OK, 2);
+
+            Assert.Equal(new object[] { "FV 7/2024", 0m, 59.04m, 1, "FV 8/2024", 59.04m, 0m, 2 },
+                Row("SELECT dok_NrPelnyOryg, dok_KwKarta, dok_KwKredyt, ISNULL(dok_KredytId, dok_KartaId) FROM dok__Dokument ORDER BY dok_Id"));
+        }
+
+        [Fact]
+        public void Import_TwoLinesOfOneProductKept_BlockedProductOrUnreadableQuantity_InvoiceNotSaved()
+        {
+            Seed();
+            Zedi.Sql("UPDATE tw__Towar SET tw_Zablokowany = 1 WHERE tw_Symbol = 'SRU'");
+            Cl_Common.Parameter[Cl_ParameterName.cnsTypKon] = "0";
+            Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp] = "0";
+            string vrlInbox = Zedi.Folder();
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_7.xml"), Invoice("FV 7/2024", "555-666-77-88", "", vrpLines: Line("5900000000011", "4", "12") + Line("5900000000011", "2", "11")));
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_8.xml"), Invoice("FV 8/2024", "555-666-77-88", "", vrpLines: Line("5900000000028", "1", "4")));
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_9.xml"), Invoice("FV 9/2024", "555-666-77-88", "", "cztery"));
+
+            Import(vrlInbox, Zedi.Folder(), DialogResult.OK);
+
+            Assert.Equal(new object[] { "FV 7/2024" }, Row("SELECT dok_NrPelnyOryg FROM dok__Dokument"));
+            Assert.Equal(new object[] { 1, 4m, 12m, 1, 2m, 11m }, Row("SELECT ob_TowId, ob_Ilosc, ob_CenaNetto FROM dok_Pozycja ORDER BY ob_Id"));
+        }
+
+        [Fact]
+        public void Import_UnknownEANLinkedToProductWithoutBarcode_EANNotMadeBasic_PositionOfThatProduct()
+        {
+            Seed();
+            Zedi.Sql("INSERT INTO tw__Towar (tw_Symbol, tw_Nazwa, tw_PodstKodKresk, tw_IdVatZak) VALUES ('AAA', 'Akcesoria', '', 1); " +
+                "INSERT INTO tw__Towar (tw_Symbol, tw_Nazwa, tw_PodstKodKresk, tw_IdVatZak) VALUES ('ZAW', 'Zawias', '', 1)");
+            Cl_Common.Parameter[Cl_ParameterName.cnsTypKon] = "0";
+            Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp] = "0";
+            string vrlInbox = Zedi.Folder();
+            File.WriteAllText(Path.Combine(vrlInbox, "FV_7.xml"), Invoice("FV 7/2024", "555-666-77-88", "", vrpLines: Line("5900000000099", "3", "5")));
+
+            Import(vrlInbox, Zedi.Folder(), DialogResult.OK, vrpAnswers: t => t.Contains("jako podstawowy") ? DialogResult.No : DialogResult.Yes, vrpChoose: f =>
+            {
+                GridView vrlGrid = Zedi.Field<GridView>(f, "grvProducts");
+                vrlGrid.FocusedRowHandle = Enumerable.Range(0, vrlGrid.RowCount).First(i => ((ClE_Product)vrlGrid.GetRow(i)).Symbol == "ZAW");
+                Zedi.Field<SimpleButton>(f, "btnChoose").PerformClick();
+            });
+
+            Assert.Equal(new object[] { 4, 3m, 5m }, Row("SELECT ob_TowId, ob_Ilosc, ob_CenaNetto FROM dok_Pozycja"));
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace Tests.Program
     internal static class Zedi
     {
         public static readonly string[] Scripts = { "003_elmeTiaUtilities/Scripts/elmeTia.Utilities.sql", "001_elmeTiaControls/Scripts/elmeTia.Controls.Part1.sql",
-            "001_elmeTiaControls/Scripts/elmeTia.Controls.Part2.sql", "004_KomunikacjaZEDI/Scripts/KomunikacjaZEDI.sql" };
+            "001_elmeTiaControls/Scripts/elmeTia.Controls.Part2.sql", "002_elmeTiaProduct/Scripts/elmeTia.Product.sql", "004_KomunikacjaZEDI/Scripts/KomunikacjaZEDI.sql" };
 
         /// <summary>New database; the licence set on the common object (tests begin behind the check) or cleared; parameters read from it.</summary>
         public static string Database(bool vrpLicensed = true)

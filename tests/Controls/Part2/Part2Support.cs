@@ -63,7 +63,10 @@ namespace Tests.Controls
         private readonly Timer vrcTimer = new Timer { Interval = 50 };
         public readonly List<string> Texts = new List<string>();
 
-        public MessageBoxes(DialogResult vrpAnswer)
+        public MessageBoxes(DialogResult vrpAnswer) : this(t => vrpAnswer) { }
+
+        /// <summary>Answers each box by its text.</summary>
+        public MessageBoxes(Func<string, DialogResult> vrpAnswer)
         {
             vrcTimer.Tick += (s, e) =>
             {
@@ -73,8 +76,9 @@ namespace Tests.Controls
                 foreach (Form vrlBox in vrlBoxes)
                 {
                     vrlBox.Tag = this;
-                    lock (Texts) Texts.Add((string)vrlBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vrlBox));
-                    MethodInvoker vrlClose = () => vrlBox.DialogResult = vrpAnswer;
+                    string vrlText = (string)vrlBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vrlBox);
+                    lock (Texts) Texts.Add(vrlText);
+                    MethodInvoker vrlClose = () => vrlBox.DialogResult = vrpAnswer(vrlText);
                     if (vrlBox.InvokeRequired) vrlBox.BeginInvoke(vrlClose); else vrlClose();
                 }
             };

@@ -60,10 +60,9 @@ namespace KomunikacjaZEDI.Invoices.View
                 }
 
                 this.vrcFormaPlatnosci = (Int32)this.frintTypPlatnosci.EditValue;
-                // Reads fp_Typ from the binding source's current row; this assumes that row is the
-                // one whose fp_Id was just taken from the lookup, since both share
-                // slFormaPlatnosciBindingSource.
-                this.vrcTypPlatnosci = Convert.ToInt32(((System.Data.DataRowView)this.slFormaPlatnosciBindingSource.Current).Row["fp_Typ"]);
+                // Reads fp_Typ from the binding source's row whose fp_Id was just taken from the
+                // lookup; the lookup does not move the binding source's current row.
+                this.vrcTypPlatnosci = Convert.ToInt32(((System.Data.DataRowView)this.slFormaPlatnosciBindingSource[this.slFormaPlatnosciBindingSource.Find("fp_Id", this.vrcFormaPlatnosci)]).Row["fp_Typ"]);
             }
 
             // Setting DialogResult closes a modal dialog; the early returns above keep it open

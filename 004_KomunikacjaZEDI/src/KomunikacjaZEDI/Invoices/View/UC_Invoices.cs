@@ -521,14 +521,13 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         if (vrlProductList.DialogResult == DialogResult.OK)
                                                                         {
                                                                             vrcTowar = (InsERT.Towar)vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
-                                                                            // The id used for the position comes from a lookup
-                                                                            // by the chosen product's basic barcode, not from
-                                                                            // the selection itself.
+                                                                            // The id used for the position is the chosen product's
+                                                                            // own id, also when it has no basic barcode.
                                                                             vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
 
                                                                             // The product is saved after its id is read, before
                                                                             // the position is added.
-                                                                            vrlIntTowarId = Convert.ToInt32(vrcQA.PobierzIdTowaru(vrlStrIdentifier));
+                                                                            vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
                                                                             vrcTowar.Zapisz();
                                                                             if (!CheckIfActive(vrlIntTowarId))
                                                                             {
@@ -610,9 +609,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             {
                                                                                 vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
 
-                                                                                // As with linked products, the new product's id is
-                                                                                // looked up again through its basic barcode.
-                                                                                vrlIntTowarId = Convert.ToInt32(vrcQA.PobierzIdTowaru(vrlStrIdentifier));
+                                                                                // As with linked products, the position takes the new
+                                                                                // product's own id; it may have no basic barcode.
+                                                                                vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
 
                                                                                 stbLog.Append("Dodaje do bazy danych towar o  kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
 
@@ -649,6 +648,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     catch (Exception vrlExcep)
                                                                     {
                                                                         Cl_Common.Log.HandleException(vrlExcep);
+                                                                        vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
                                                                     }
                                                                     finally
                                                                     {
@@ -747,11 +747,13 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 try
                                                                 {
                                                                     // Sprawdzam czy pozycja nie została już dodana
+                                                                    // Only a position still at quantity 0 (taken from the order and zeroed)
+                                                                    // is reused; a position filled by an earlier line stays as it is.
                                                                     for (Int32 vrlInt32i = 1; vrlInt32i <= vrcSuPozycje.Liczba; ++vrlInt32i)
                                                                     {
                                                                         vrcIstnejacaSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.get_Element(vrlInt32i);
 
-                                                                        if ((Int32)vrcIstnejacaSuPozycja.TowarId == vrlIntTowarId)
+                                                                        if ((Int32)vrcIstnejacaSuPozycja.TowarId == vrlIntTowarId && vrcIstnejacaSuPozycja.IloscJm == 0)
                                                                         {
                                                                             vrcSuPozycja = vrcIstnejacaSuPozycja;
                                                                         }
@@ -778,7 +780,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 }
                                                                 catch (Exception vrlExcep)
                                                                 {
+                                                                    // A line that failed half way counts as an error, like a line that was not added.
                                                                     Cl_Common.Log.HandleException(vrlExcep);
+                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
                                                                 }
                                                                 finally
                                                                 {
@@ -847,7 +851,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             // invoice EAN as its basic one; otherwise the EAN
                                                                             // can be added as an extra barcode. Either way,
                                                                             // Zapisz below stores the product, and the position
-                                                                            // is then found through the basic barcode.
+                                                                            // then takes the product's id.
                                                                             if ((vrcTowar.KodyKreskowe.Podstawowy).ToString() == "")
                                                                             {
                                                                                 if (Cl_Common.Messages.Question("Dodać kod EAN \"" + vrlStrIdentifier + "\" jako podstawowy kod kreskowy towaru?"))
@@ -866,11 +870,11 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             }
 
                                                                             vrcTowar.Zapisz();
-                                                                            // After saving, the position uses the id found by
-                                                                            // the product's basic barcode.
+                                                                            // After saving, the position uses the chosen product's
+                                                                            // own id, also when it got no basic barcode.
                                                                             vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
 
-                                                                            vrlIntTowarId = Convert.ToInt32(vrcQA.PobierzIdTowaru(vrlStrIdentifier));
+                                                                            vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
 
                                                                             if (!this.CheckIfActive(vrlIntTowarId))
                                                                             {
@@ -965,6 +969,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     catch (Exception vrlExcep)
                                                                     {
                                                                         Cl_Common.Log.HandleException(vrlExcep);
+                                                                        vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
                                                                     }
                                                                     finally
                                                                     {
@@ -1053,11 +1058,12 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                     // This runs for both document types and after the split above.
                                     // Whenever a due date is present, the credit term is set and
-                                    // the credit amount becomes the gross value.
+                                    // the credit amount becomes the part of the gross value not
+                                    // paid in cash or by card.
                                     if (ITvrcInvoice_Header.InvoicePaymentDueDate != null)
                                     {
                                         vrcSuDokument.PlatnoscKredytTermin = ITvrcInvoice_Header.InvoicePaymentDueDate;
-                                        vrcSuDokument.PlatnoscKredytKwota = vrcSuDokument.WartoscBrutto;
+                                        vrcSuDokument.PlatnoscKredytKwota = vrcSuDokument.WartoscBrutto - vrcSuDokument.PlatnoscGotowkaKwota - vrcSuDokument.PlatnoscKartaKwota;
                                     }
 
                                     // With cnsBladTow set, a document with failed lines is saved
@@ -1280,7 +1286,7 @@ namespace KomunikacjaZEDI.Invoices.View
             _conn.ConnectionString = Cl_Connection.ConnectionString;
 
             SqlCommand _command = new SqlCommand();
-            _command.CommandText = "select tw_Zablokowany from tw__Towar WHERE tw_Id = " + vrpTwId + " AND tw_Zablokowany = 0";
+            _command.CommandText = "select tw_Zablokowany from tw__Towar WHERE tw_Id = " + vrpTwId + " AND tw_Zablokowany = 1";
             _command.CommandType = CommandType.Text;
 
             try
