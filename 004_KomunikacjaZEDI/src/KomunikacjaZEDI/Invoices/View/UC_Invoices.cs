@@ -71,6 +71,8 @@ namespace KomunikacjaZEDI.Invoices.View
             StringBuilder stbLog = new StringBuilder();
             // Tworzymy zmienną informującą o powodzeniu importu
             int vrlIloscPozycjiFaktury = 0;
+            // Błędy faktur przetworzonych wcześniej w tym imporcie
+            int vrlIloscBledowPoprzednichFaktur = 0;
 
             // Sprawdzamy czy dokonano konfiguracji aplikacji
             if (Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsKFZ]) == null || Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsKFZ]) == string.Empty || Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK] == null)
@@ -159,6 +161,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     stbLog.Append("Rozpoczynam import faktury o numerze " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
 
                                     // Zlicza błędne pozycje faktury
+                                    vrlIloscBledowPoprzednichFaktur += vrlIloscPozycjiFaktury;
                                     vrlIloscPozycjiFaktury = 0;
 
                                     // Identyfikator Kontrahenta w bazie danych (dla FA)
@@ -230,9 +233,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                         {
                                             Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrRegON + ".");
                                             stbLog.Append("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrRegON + ".");
-                                            // An invoice whose supplier is not found is skipped,
-                                            // and its error counter stays 0. The skip shows only
-                                            // as a warning and a report line.
+                                            // An invoice whose supplier is not found is skipped
+                                            // and counted as an error.
+                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
                                             continue;
                                         }
 
@@ -298,6 +301,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                         {
                                             Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze REGON: " + vrlStrILN + ".");
                                             stbLog.Append("Nie odnaleziono kontrahenta o numerze REGON: " + vrlStrILN + ".");
+                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
                                             continue;
                                         }
 
@@ -1258,10 +1262,9 @@ namespace KomunikacjaZEDI.Invoices.View
                 srSw.Flush();
                 srSw.Close();
 
-                // The counter is reset for each invoice, so this message reflects only the last
-                // invoice that was processed. Errors in earlier invoices appear only in the
-                // report.
-                if (vrlIloscPozycjiFaktury == 0)
+                // The counter is reset for each invoice, after adding its errors to those of the
+                // earlier invoices, so this message reflects every invoice processed.
+                if (vrlIloscPozycjiFaktury + vrlIloscBledowPoprzednichFaktur == 0)
                     Cl_Common.Messages.Message("Zakończono import faktur.");
                 else
                     Cl_Common.Messages.Message("Podczas importu pojawiły się błędy. Szczegóły znajdują się w raporcie w katalogu z fakturami.");
