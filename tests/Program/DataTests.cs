@@ -1,8 +1,12 @@
+using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Text;
+using InsERT;
 using KomunikacjaZEDI.Faktury;
+using Tests.Support;
 using Xunit;
 
 namespace Tests.Program
@@ -37,6 +41,25 @@ namespace Tests.Program
             Assert.Empty(vrlData.Delivery.Select("id = " + vrlData._Invoice_Header.Single(h => h.InvoiceNumber == "FV 1").id));
             Assert.Equal(new[] { "222", "333" }, vrlData.Line.Where(l => l._Invoice_Lines_Id == vrlLines._Invoice_Lines_Id)
                 .Select(l => vrlData._Line_Item.Single(i => i.Line_Id == l.Line_Id).EAN));
+        }
+
+        [Fact]
+        public void SferaGT1_SqlLoginConnectionString_BothOverloadsLogInWithItsDatabaseUserAndPassword()
+        {
+            string vrlDatabase = new SqlConnectionStringBuilder(TestDatabase.Create()).InitialCatalog;
+            Zedi.Sql("INSERT INTO pd_Uzytkownik (uz_Imie, uz_Nazwisko, uz_Identyfikator) VALUES ('Jan', 'Nowak', 'Szef'); INSERT INTO sl_Magazyn (mag_Symbol) VALUES ('MAG')");
+            string vrlConnection = "Data Source=" + TestDatabase.Server + ";User ID=Edi;Password=TajneHaslo;Initial Catalog=" + vrlDatabase;
+            Type vrlType = typeof(KomunikacjaZEDI.Ftp.Frm_FTP).Assembly.GetType("elmeTia.Sfera.Cl_SferaGT1");
+            foreach (object[] vrlArguments in new[] { new object[] { vrlConnection, "Szef", "" }, new object[] { vrlConnection, "Szef", "", 1 } })
+            {
+                using (IDisposable vrlSfera = (IDisposable)Activator.CreateInstance(vrlType, true))
+                {
+                    Assert.Equal(0, vrlType.GetMethod("Polacz", vrlArguments.Select(a => a.GetType()).ToArray()).Invoke(vrlSfera, vrlArguments));
+                    GT vrlGT = Zedi.Field<GT>(vrlSfera, "ogt");
+                    Assert.Equal(new object[] { vrlDatabase, "Edi", new DodatkiClass().Szyfruj("TajneHaslo"), AutentykacjaEnum.gtaAutentykacjaMieszana },
+                        new object[] { vrlGT.Baza, vrlGT.Uzytkownik, vrlGT.UzytkownikHaslo, vrlGT.Autentykacja });
+                }
+            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using InsERT;
 using System.Data.SqlClient;
-using System.Text.RegularExpressions;
 
 namespace elmeTia.Sfera
 {
@@ -66,41 +65,22 @@ namespace elmeTia.Sfera
             {
                 try
                 {
-                    SqlConnection polaczenie = new SqlConnection(subConnectionString);
-                    // SqlConnection is used only to parse the server name and is never opened.
+                    // The connection string is only parsed here (keys in any case, values as given), never opened.
+                    SqlConnectionStringBuilder polaczenie = new SqlConnectionStringBuilder(subConnectionString);
                     ogt.Serwer = polaczenie.DataSource;
-                    string subBaza = "";
-                    string subUzytkownik = "";
-                    string subUzytkownikHaslo = "";
-
                     //Interpretacja stringa połączeniowego aby połączyć się z Bazą subiekta
-                    MatchCollection mc = Regex.Matches(subConnectionString.ToLower(), @"initial catalog=(?<baza>.*?);");
-                    foreach (Match m in mc)
-                    {
-                        subBaza = m.Groups["baza"].Value;
-                    }
+                    string subBaza = polaczenie.InitialCatalog;
+                    string subUzytkownik = polaczenie.UserID;
+                    string subUzytkownikHaslo = polaczenie.Password;
 
-                    mc = Regex.Matches(subConnectionString.ToLower(), @"user id=(?<login>.*?);");
-                    foreach (Match m in mc)
-                    {
-                        subUzytkownik = m.Groups["login"].Value;
-                    }
-
-                    mc = Regex.Matches(subConnectionString.ToLower(), @"password=(?<haslo>.*?)(;|$)");
-                    foreach (Match m in mc)
-                    {
-                        subUzytkownikHaslo = m.Groups["haslo"].Value;
-                    }
-
-                    // Only "persist security info=true" selects mixed (SQL) login; anything else
-                    // means Windows login, and the login and password read above are then not
-                    // relied on.
-                    if (subConnectionString.ToLower().Contains("persist security info=true")) ogt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaMieszana;
+                    // Integrated Security selects Windows login, and the login and password read
+                    // above are then not relied on; otherwise they make the SQL (mixed) login.
+                    if (!polaczenie.IntegratedSecurity) ogt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaMieszana;
                     else ogt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaWindows;
 
                     ogt.Baza = subBaza;
                     ogt.Uzytkownik = subUzytkownik;
-                    ogt.UzytkownikHaslo = subUzytkownikHaslo;
+                    ogt.UzytkownikHaslo = new DodatkiClass().Szyfruj(subUzytkownikHaslo);
                     ogt.Operator = subOperator;
 
                     ogt.OperatorHaslo = subOperatorHaslo;
@@ -124,37 +104,19 @@ namespace elmeTia.Sfera
             {
                 try
                 {
-                    SqlConnection polaczenie = new SqlConnection(subConnectionString);
+                    SqlConnectionStringBuilder polaczenie = new SqlConnectionStringBuilder(subConnectionString);
                     ogt.Serwer = polaczenie.DataSource;
-                    string subBaza = "";
-                    string subUzytkownik = "";
-                    string subUzytkownikHaslo = "";
-
                     //Interpretacja stringa połączeniowego aby połączyć się z Bazą subiekta
-                    MatchCollection mc = Regex.Matches(subConnectionString.ToLower(), @"initial catalog=(?<baza>.*?);");
-                    foreach (Match m in mc)
-                    {
-                        subBaza = m.Groups["baza"].Value;
-                    }
+                    string subBaza = polaczenie.InitialCatalog;
+                    string subUzytkownik = polaczenie.UserID;
+                    string subUzytkownikHaslo = polaczenie.Password;
 
-                    mc = Regex.Matches(subConnectionString.ToLower(), @"user id=(?<login>.*?);");
-                    foreach (Match m in mc)
-                    {
-                        subUzytkownik = m.Groups["login"].Value;
-                    }
-
-                    mc = Regex.Matches(subConnectionString.ToLower(), @"password=(?<haslo>.*?)(;|$)");
-                    foreach (Match m in mc)
-                    {
-                        subUzytkownikHaslo = m.Groups["haslo"].Value;
-                    }
-
-                    if (subConnectionString.ToLower().Contains("persist security info=true")) ogt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaMieszana;
+                    if (!polaczenie.IntegratedSecurity) ogt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaMieszana;
                     else ogt.Autentykacja = AutentykacjaEnum.gtaAutentykacjaWindows;
 
                     ogt.Baza = subBaza;
                     ogt.Uzytkownik = subUzytkownik;
-                    ogt.UzytkownikHaslo = subUzytkownikHaslo;
+                    ogt.UzytkownikHaslo = new DodatkiClass().Szyfruj(subUzytkownikHaslo);
                     ogt.Operator = subOperator;
                     
                     ogt.OperatorHaslo = subOperatorHaslo;                    
