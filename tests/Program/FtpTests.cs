@@ -39,21 +39,22 @@ namespace Tests.Program
         private static void Click(I_Panel vrpPanel, string vrpItem) => vrpPanel.GetBarManager().Items.First(i => i.Name == vrpItem).PerformClick();
 
         [Fact]
-        public void SendToFtp_UploadsOrderFilesAndDeletesLocal_RefusedLoginWritesReport()
+        public void SendToFtp_UploadsOrderFilesUnchangedAndDeletesLocal_RefusedLoginWritesReport()
         {
             Cl_Common.Parameter[Cl_ParameterName.cnsFTKZ] = Settings(out string vrlServer);
             string vrlFolder = Zedi.Folder();
             Cl_Common.Parameter[Cl_ParameterName.cnsKZ] = vrlFolder;
             Cl_Common.Parameter[Cl_ParameterName.cnsEPU] = "True";
             File.WriteAllText(Path.Combine(vrlFolder, "ZD_1_2024.xml"), "<Document-Order>1</Document-Order>");
-            File.WriteAllText(Path.Combine(vrlFolder, "ZD_2_2024.xml"), "<Document-Order>2</Document-Order>");
+            byte[] vrlOrder = Encoding.GetEncoding(1250).GetBytes("<?xml version=\"1.0\" encoding=\"windows-1250\"?><Document-Order>Zażółć</Document-Order>");
+            File.WriteAllBytes(Path.Combine(vrlFolder, "ZD_2_2024.xml"), vrlOrder);
             File.WriteAllText(Path.Combine(vrlFolder, "notatka.txt"), "-");
             using (UC_Orders vrlOrders = new UC_Orders())
             using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
             {
                 Click(vrlOrders, "ttpEksportNaFtp");
                 Assert.Equal(new[] { "ZD_1_2024.xml", "ZD_2_2024.xml" }, Names(vrlServer));
-                Assert.Equal("<Document-Order>2</Document-Order>", File.ReadAllText(Path.Combine(vrlServer, "ZD_2_2024.xml")));
+                Assert.Equal(vrlOrder, File.ReadAllBytes(Path.Combine(vrlServer, "ZD_2_2024.xml")));
                 Assert.Equal(new[] { "notatka.txt" }, Names(vrlFolder));
                 Assert.Empty(vrlBoxes.Texts);
 

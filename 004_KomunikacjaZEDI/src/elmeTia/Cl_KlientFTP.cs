@@ -162,10 +162,9 @@ namespace elmeTia
                                 //Sprawdzenie koncowki zwroconej informacji o katalogu 
                                 foreach (string pozycja in lista)
                                 {
-                                    // Matching by line ending can add a name more than once, or
-                                    // add a file whose name is the tail of a folder name, such as
-                                    // "a" when the folder is "data".
-                                    if (katalogPlik.EndsWith(pozycja)) katalogi.Add(pozycja);
+                                    // The whole name after <DIR> must match, so a file whose name is
+                                    // the tail of a folder name, such as "a" for "data", is not added.
+                                    if (katalogPlik.Substring(katalogPlik.IndexOf("<DIR>") + 5).Trim() == pozycja) katalogi.Add(pozycja);
                                 }
                             }
 
@@ -239,13 +238,13 @@ namespace elmeTia
                 request.KeepAlive = false;
                 request.UsePassive = trybPasywny;
 
-                // The response is never closed, and KeepAlive is off, so each delete leaves its
-                // response open until it is collected.
-                FtpWebResponse responser = (FtpWebResponse)request.GetResponse();
-                Stream rStream = responser.GetResponseStream();
+                using (FtpWebResponse responser = (FtpWebResponse)request.GetResponse())
+                {
+                    Stream rStream = responser.GetResponseStream();
 
-                // Returns the server's text reply, for example "250 ...", for display.
-                return responser.StatusDescription;
+                    // Returns the server's text reply, for example "250 ...", for display.
+                    return responser.StatusDescription;
+                }
             }
             catch (Exception e)
             {                
@@ -324,36 +323,40 @@ namespace elmeTia
                 request.KeepAlive = false;
                 request.UsePassive = true;
 
-                FtpWebResponse responser = (FtpWebResponse)request.GetResponse();
-                Stream rStream = responser.GetResponseStream();
-                //Bufor do zapisywania danych
-                const int buffer = 1024;
-                byte[] buforZapisu = new byte[buffer];
-
-                //Anulacja procesu 
-                if (worker.CancellationPending == true)
+                using (FtpWebResponse responser = (FtpWebResponse)request.GetResponse())
+                using (Stream rStream = responser.GetResponseStream())
                 {
-                    e.Cancel = true;
-                    return;
+                    //Bufor do zapisywania danych
+                    const int buffer = 1024;
+                    byte[] buforZapisu = new byte[buffer];
+
+                    //Anulacja procesu 
+                    if (worker.CancellationPending == true)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
+                    //Tworzenie obsługi do zapisania pliku na dysku!            
+                    using (FileStream fsZapis = new FileStream(nazwaPliku, FileMode.Create))
+                    {
+                        int odczyt = 0;
+                        //Zapis pliku na dysku
+                        do
+                        {
+                            // A read of 0 marks the end of the stream; writing 0 bytes on that last pass
+                            // does nothing.
+                            odczyt = rStream.Read(buforZapisu, 0, buforZapisu.Length);
+                            fsZapis.Write(buforZapisu, 0, odczyt);
+                        } while (odczyt != 0);
+
+                        fsZapis.Flush();
+                        fsZapis.Close();
+                    }
+
+                    rStream.Flush();
+                    rStream.Close();
+                    responser.Close();
                 }
-                //Tworzenie obsługi do zapisania pliku na dysku!            
-                FileStream fsZapis = new FileStream(nazwaPliku, FileMode.Create);
-                int odczyt = 0;
-                //Zapis pliku na dysku
-                do
-                {
-                    // A read of 0 marks the end of the stream; writing 0 bytes on that last pass
-                    // does nothing.
-                    odczyt = rStream.Read(buforZapisu, 0, buforZapisu.Length);
-                    fsZapis.Write(buforZapisu, 0, odczyt);
-                } while (odczyt != 0);
-
-                fsZapis.Flush();
-                 fsZapis.Close();
-
-                rStream.Flush();
-                rStream.Close();
-                responser.Close();
             }
             catch (Exception ex)
             {                
@@ -403,21 +406,14 @@ namespace elmeTia
                     return;
                 }
                 //Przeslanie pliku na serwer FTP
-                StreamReader sourceStream = new StreamReader(nazwaPliku);
-                // The file is read as text and re-encoded as UTF-8, so binary files are altered
-                // and text in other encodings is converted; the whole file is held in memory.
-                byte[] fileContents = Encoding.UTF8.GetBytes(sourceStream.ReadToEnd());
-                sourceStream.Close();
+                // The file's bytes are sent unchanged; the whole file is held in memory.
+                byte[] fileContents = File.ReadAllBytes(nazwaPliku);
                 request.ContentLength = fileContents.Length;
 
-                Stream requestStream = request.GetRequestStream();
-                requestStream.Write(fileContents, 0, fileContents.Length);
-                requestStream.Close();
-              
-                // The stream is already closed above; these repeated calls have no further effect.
-                requestStream.Flush();
-                requestStream.Close();
-                sourceStream.Close();
+                using (Stream requestStream = request.GetRequestStream())
+                {
+                    requestStream.Write(fileContents, 0, fileContents.Length);
+                }
 
             }
             catch (Exception ex)
@@ -442,9 +438,8 @@ namespace elmeTia
                 // The target keeps only the local file name, placed in the current server folder.
                 Uri adres = new Uri((BiezacaSciezka + "/" + plik.Name).ToString());
                 klient.Credentials = new NetworkCredential(username, haslo);
-                // Set to false even when the local file is missing and no upload starts, so the
-                // flag then stays false.
-                wyslane = false;
+                // Set to false only when the local file exists and the upload starts.
+                wyslane = !plik.Exists;
                 if (plik.Exists)
                 {
                     klient.UploadFileCompleted += new UploadFileCompletedEventHandler(klient_UploadFileCompleted);
