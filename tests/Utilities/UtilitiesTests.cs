@@ -74,15 +74,26 @@ namespace Tests.Utilities
             Assert.Equal(new[] { Cl_Kinds.Order, Cl_Kinds.Invoice }, vrlList);
         }
 
-        [Fact]
-        public void DataEncryption_EncryptedTextDecryptsBack()
+        private class Cl_NoName : I_ProgramName
         {
-            string vrlText = "Program testowy\r\n1234567890\r\nPełne\r\nFirma Żółć sp. z o.o.\r\n\r\n2030-12-31\r\n3\r\n1.0.0.0";
+            public string ProgramName => "";
+        }
 
-            string vrlEncrypted = Cl_DataEncryption.EncryptText(vrlText);
+        [Fact]
+        public void EventLogHandler_SourceCannotBeCreated_SwallowsTheFailure()
+        {
+            new Cl_EventLogHandler(new Cl_NoName()).HandleException(Thrown(new InvalidOperationException("Błąd")));
+        }
 
-            Assert.NotEqual(vrlText, vrlEncrypted);
-            Assert.Equal(vrlText, Cl_DataEncryption.DecryptText(vrlEncrypted));
+        [Theory]
+        [InlineData("Program testowy\r\n1234567890\r\nPełne\r\nFirma Żółć sp. z o.o.\r\n\r\n2030-12-31\r\n3\r\n1.0.0.0")]
+        [InlineData("28304 zamówień")] // its ciphertext begins with the bytes of a UTF-16 byte order mark
+        public void DataEncryption_EncryptedTextDecryptsBack(string vrpText)
+        {
+            string vrlEncrypted = Cl_DataEncryption.EncryptText(vrpText);
+
+            Assert.NotEqual(vrpText, vrlEncrypted);
+            Assert.Equal(vrpText, Cl_DataEncryption.DecryptText(vrlEncrypted));
         }
 
         [Fact]

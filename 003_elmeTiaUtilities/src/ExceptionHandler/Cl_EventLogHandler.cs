@@ -66,10 +66,10 @@ namespace elmeTia.Utilities.ExceptionHandler
 											EventLogEntryType.Information);
 					}
 				}
-				catch(ArgumentException)
+				catch(ArgumentException) when (!vrpProgramName.StartsWith("."))
 				{
 					// If the log name is rejected, the attempt is retried once with a dot prefix;
-					// a name that already starts with a dot can still repeat this.
+					// a rejected dot-prefixed name reaches HandleException, which swallows it.
 					return CheckSourceExists(vrpSource, String.Format(".{0}", vrpProgramName));
 				}
 			}

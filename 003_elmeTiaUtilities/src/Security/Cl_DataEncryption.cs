@@ -94,7 +94,8 @@ namespace elmeTia.Utilities.Security
             {
                 using (CryptoStream csCryptoStream = new CryptoStream(msMemoryStream, des.CreateEncryptor(des.Key, des.IV), CryptoStreamMode.Read))
                 {
-                    using (StreamReader srStreamReader = new StreamReader(csCryptoStream, Encoding.GetEncoding(1250)))
+                    // szyfrogram to bajty, nie tekst: bez wykrywania znacznika BOM każdy bajt staje się jednym znakiem 1250
+                    using (StreamReader srStreamReader = new StreamReader(csCryptoStream, Encoding.GetEncoding(1250), false))
                     {
                         result = srStreamReader.ReadToEnd();
                     }
