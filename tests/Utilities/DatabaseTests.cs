@@ -36,6 +36,28 @@ namespace Tests.Utilities
             }
         }
 
+        private class Cl_RetypedParameters : Cl_ParameterBase
+        {
+            public Cl_RetypedParameters() : base(77) { }
+
+            protected override void Init()
+            {
+                InitParam("Folder", (object)"C:\\EDI", E_DefaultValueType.User);
+            }
+        }
+
+        private class Cl_OptionalParameters : Cl_ParameterBase
+        {
+            public Cl_OptionalParameters() : base(79) { }
+
+            protected override void Init()
+            {
+                InitAllowNullParam("Uwagi", "Uwagi do zamówień");
+                InitParam("Kopie", (object)"1");
+                InitParam("Podglad", (object)"False", E_DefaultValueType.User);
+            }
+        }
+
         [Fact]
         public void SaveParameters_EachScope_IsReadBackByNewInstanceForItsUserAndWorkstation()
         {
@@ -73,6 +95,48 @@ namespace Tests.Utilities
             Assert.True(vrlParameters.AreParametersValid());
             vrlParameters.SaveParameters();
             Assert.Equal("srv", new Cl_RequiredParameters()["Serwer"]);
+        }
+
+        [Fact]
+        public void Parameters_EmptyAllowNullAndNonTextValues_AreValidAndSaved()
+        {
+            TestDatabase.Create(cnsScript);
+            Cl_ProgramProperties.vrsUserId = 5;
+            var vrlParameters = new Cl_OptionalParameters();
+            Assert.True(vrlParameters.AreParametersValid());
+
+            vrlParameters["Kopie"] = 3;
+            vrlParameters["Podglad"] = true;
+            vrlParameters.SaveParameters();
+
+            var vrlRead = new Cl_OptionalParameters();
+            Assert.Equal(new object[] { null, "3", "True" }, new[] { vrlRead["Uwagi"], vrlRead["Kopie"], vrlRead["Podglad"] });
+        }
+
+        [Fact]
+        public void Init_StoredRowOfAnotherType_GivesWayToTheDeclaredOne()
+        {
+            TestDatabase.Create(cnsScript);
+            Cl_ProgramProperties.vrsUserId = 5;
+            new Cl_TestParameters().SaveParameters();
+
+            var vrlParameters = new Cl_RetypedParameters();
+            vrlParameters["Folder"] = "D:\\Moje";
+            vrlParameters.SaveParameters();
+
+            Assert.Equal("D:\\Moje", new Cl_RetypedParameters()["Folder"]);
+        }
+
+        [Fact]
+        public void UpdateParameter_TextValidationRule_IsSavedAndReadBack()
+        {
+            TestDatabase.Create(cnsScript);
+            Cl_ProgramProperties.vrsUserId = 5;
+            var vrlModel = new elmeTia.Utilities.Parameter.Business.ClM_Parameter();
+
+            vrlModel.UpdateParameter(new elmeTia.Utilities.Parameter.Entity.ClE_Parameter { Name = "Kod", ProgramId = 77, TypeEnum = E_DefaultValueType.Global, ValidationRule = "^[0-9]+$" });
+
+            Assert.Equal("^[0-9]+$", vrlModel.LoadParameter(0, 77, "Kod").ValidationRule);
         }
 
         [Fact]

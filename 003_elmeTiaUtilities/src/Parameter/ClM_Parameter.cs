@@ -419,10 +419,9 @@ namespace elmeTia.Utilities.Parameter
                         vrlConnection.Open();
                         vrlId.Value = vrpParameter.Id;
                         vrlName.Value = vrpParameter.Name;
-                        // The value is passed as text. A null Value may reach the command with no
-                        // conversion to DBNull.
-                        vrlValue.Value = vrpParameter.Value;
-                        vrlDescription.Value = vrpParameter.Description;
+                        // The value is passed as text; a null Value or Description is sent as NULL.
+                        vrlValue.Value = vrpParameter.Value ?? DBNull.Value;
+                        vrlDescription.Value = (object)vrpParameter.Description ?? DBNull.Value;
                         vrlPrId.Value = vrpParameter.PrId;
                         vrlUserId.Value = vrpParameter.UserIdUpdate;
                         vrlUserName.Value = vrpParameter.UserNameUpdate;
@@ -497,8 +496,8 @@ namespace elmeTia.Utilities.Parameter
                 vrlCommand.Connection = vrpConnection;
                 vrlId.Value = vrpParameter.Id;
                 vrlName.Value = vrpParameter.Name;
-                vrlValue.Value = vrpParameter.Value;
-                vrlDescription.Value = vrpParameter.Description;
+                vrlValue.Value = vrpParameter.Value ?? DBNull.Value;
+                vrlDescription.Value = (object)vrpParameter.Description ?? DBNull.Value;
                 vrlPrId.Value = vrpParameter.PrId;
                 vrlUserId.Value = vrpParameter.UserIdUpdate;
                 vrlUserName.Value = vrpParameter.UserNameUpdate;
@@ -550,8 +549,8 @@ namespace elmeTia.Utilities.Parameter
                     // procedure.
                     vrlId.Value = vrpParameter.Id;
                     vrlName.Value = vrpParameter.Name;
-                    vrlValue.Value = vrpParameter.Value;
-                    vrlDescription.Value = vrpParameter.Description;
+                    vrlValue.Value = vrpParameter.Value ?? DBNull.Value;
+                    vrlDescription.Value = (object)vrpParameter.Description ?? DBNull.Value;
                     vrlPrId.Value = vrpParameter.PrId;
                     vrlUserId.Value = vrpParameter.UserIdInsert;
                     vrlUserName.Value = vrpParameter.UserNameInsert;
@@ -616,8 +615,8 @@ namespace elmeTia.Utilities.Parameter
             {
                 vrlId.Value = vrpParameter.Id;
                 vrlName.Value = vrpParameter.Name;
-                vrlValue.Value = vrpParameter.Value;
-                vrlDescription.Value = vrpParameter.Description;
+                vrlValue.Value = vrpParameter.Value ?? DBNull.Value;
+                vrlDescription.Value = (object)vrpParameter.Description ?? DBNull.Value;
                 vrlPrId.Value = vrpParameter.PrId;
                 vrlUserId.Value = vrpParameter.UserIdInsert;
                 vrlUserName.Value = vrpParameter.UserNameInsert;

@@ -132,8 +132,11 @@ namespace elmeTia.Utilities.Parameter
 
             String _defaultValue = vrpDefaultValue == null ? null : vrpDefaultValue.ToString();
             // Lookup matches name, program and type, so a stored row with the same name but
-            // another type is not matched; a new one is added and both stay in the dictionary.
+            // another type is not matched; it is dropped from memory, like rows Init does not
+            // declare, and the declared type is added or kept.
             KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair = vrcParameters.SingleOrDefault(p => p.Key.Name == vrpParamName && p.Key.ProgramId == vrcProgramId && p.Key.TypeEnum == vrpType);
+            foreach (Entity.ClE_Parameter _other in vrcParameters.Keys.Where(p => p.Name == vrpParamName && p.TypeEnum != vrpType).ToList())
+                vrcParameters.Remove(_other);
 
             if (_pair.Key == null)
             {
@@ -263,15 +266,14 @@ namespace elmeTia.Utilities.Parameter
                 ReloadParameters();
             }
 
-            // Unlike GetNonValidParameters this ignores AllowNullValue, so an allow-null parameter
-            // left empty makes this false while saving still succeeds.
-            if (vrcParameters.Any(p => p.Key.TypeEnum == E_DefaultValueType.Global && p.Key.DefaultValue == null))
+            // Like GetNonValidParameters, an allow-null parameter left empty is valid.
+            if (vrcParameters.Any(p => p.Key.TypeEnum == E_DefaultValueType.Global && p.Key.DefaultValue == null && !p.Key.AllowNullValue))
             {
                 return false;
             }
 
             // Only User values are checked; Workstation and UserWorkstation values may be null.
-            if (vrcParameters.Any(p => p.Key.TypeEnum == E_DefaultValueType.User && p.Value.Value == null))
+            if (vrcParameters.Any(p => p.Key.TypeEnum == E_DefaultValueType.User && p.Value.Value == null && !p.Key.AllowNullValue))
             {
                 return false;
             }
@@ -314,13 +316,12 @@ namespace elmeTia.Utilities.Parameter
 
                 if (_pair.Key.TypeEnum == E_DefaultValueType.Global)
                 {
-                    // Only strings are stored; a non-string value becomes null through the as
-                    // cast.
-                    _pair.Key.DefaultValue = value as String;
+                    // Values are stored as text, as InitParam stores defaults; null stays null.
+                    _pair.Key.DefaultValue = value == null ? null : value.ToString();
                     return;
                 }
 
-                _pair.Value.Value = value as String;
+                _pair.Value.Value = value == null ? null : value.ToString();
             }
         }
 
@@ -331,8 +332,7 @@ namespace elmeTia.Utilities.Parameter
                 ReloadParameters();
             }
 
-            // Matches by name alone, so the same name initialised under two types makes
-            // SingleOrDefault throw.
+            // Matches by name alone; InitParam keeps each name under one type only.
             KeyValuePair<Entity.ClE_Parameter, ClE_ParameterValue> _pair = vrcParameters.SingleOrDefault(p => p.Key.Name == vrpParameterName);
 
             if (_pair.Key == null)

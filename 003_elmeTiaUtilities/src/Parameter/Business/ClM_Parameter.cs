@@ -152,7 +152,7 @@ namespace elmeTia.Utilities.Parameter.Business
             vrpLevelParameter.Direction = ParameterDirection.Input;
             SqlParameter vrpValueTypeParameter = new SqlParameter("@pa_valuetype", SqlDbType.TinyInt);
             vrpValueTypeParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpValidationRuleParameter = new SqlParameter("@pa_validationrule", SqlDbType.TinyInt);
+            SqlParameter vrpValidationRuleParameter = new SqlParameter("@pa_validationrule", SqlDbType.VarChar);
             vrpValidationRuleParameter.Direction = ParameterDirection.Input;
 
             vrcSaveCMD.Parameters.Add(vrpNameParameter);
