@@ -40,5 +40,16 @@ namespace Tests.Utilities
             Assert.Null(vrlSphere.Subiekt);
             Assert.Throws<InvalidOperationException>(() => vrlUnsaved.Zapisz());
         }
+
+        [Fact]
+        public void Sphere_SqlLoginThatPersistsSecurityInfo_LogsInWithTheSqlLogin()
+        {
+            Cl_Connection.ConnectionString = TestDatabase.Create() + ";Persist Security Info=True";
+            Zedi.Sql("INSERT INTO pd_Uzytkownik (uz_Imie, uz_Nazwisko, uz_Identyfikator) VALUES ('Jan', 'Nowak', 'Szef')");
+            Cl_ProgramProperties.vrsUserNameSub = "Szef";
+
+            using (Cl_Sphere vrlSphere = new Cl_Sphere(E_SystemType.Subiekt))
+                Assert.NotNull(vrlSphere.Subiekt);
+        }
     }
 }

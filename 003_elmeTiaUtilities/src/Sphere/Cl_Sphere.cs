@@ -141,6 +141,12 @@ namespace elmeTia.Utilities.Sphere
                     Cl_ComObjectManager.ReleaseObject(vrcOGT);
                     vrcOGT = null;
                 }
+                else if (vrcOGT != null)
+                {
+                    // obiekt GT z konstruktora należy do tej instancji także przy współdzielonym obiekcie Navireo
+                    Cl_ComObjectManager.ReleaseObject(vrcOGT);
+                    vrcOGT = null;
+                }
                 vrcMustDispose = false;
             }
             vrcDisposed = true;
@@ -205,36 +211,13 @@ namespace elmeTia.Utilities.Sphere
             {
                 SqlConnection Connection = new SqlConnection(vrpSubCiagPolaczenia);
                 vrcOGT.Serwer = Connection.DataSource; 
+                SqlConnectionStringBuilder vrlBuilder = new SqlConnectionStringBuilder(vrpSubCiagPolaczenia);
 
-                String Baza = "";
-                String sqluser = "";
-                String sqlpass = "";
+                String Baza = vrlBuilder.InitialCatalog;
+                String sqluser = vrlBuilder.UserID;
+                String sqlpass = vrlBuilder.Password;
 
-                MatchCollection mcCollection = Regex.Matches(vrpSubCiagPolaczenia,
-                                      "initial catalog=(?<baza>.*?);", RegexOptions.IgnoreCase);
-                foreach (Match m in mcCollection)
-                {
-                    Baza = m.Groups["baza"].Value;
-
-                }
-
-                mcCollection = Regex.Matches(vrpSubCiagPolaczenia,
-                                      "user id=(?<login>.*?);", RegexOptions.IgnoreCase);
-                foreach (Match m in mcCollection)
-                {
-                    sqluser = m.Groups["login"].Value;
-
-                }
-
-                mcCollection = Regex.Matches(vrpSubCiagPolaczenia,
-                                      "password=(?<haslo>.*?)(;|$)", RegexOptions.IgnoreCase);
-                foreach (Match m in mcCollection)
-                {
-                    sqlpass = m.Groups["haslo"].Value;
-
-                }
-
-                if (vrpSubCiagPolaczenia.ToLower().Contains("persist security info=true"))
+                if (vrlBuilder.IntegratedSecurity)
                 {
 
                     vrcOGT.Autentykacja = AutentykacjaEnum.gtaAutentykacjaWindows;
@@ -266,8 +249,8 @@ namespace elmeTia.Utilities.Sphere
                     else if (vrcSystemType == elmeTia.Utilities.Utilities.E_SystemType.Navireo)
                     {
                         Navireo = new NavireoClass();
-                        String authenticationMode = vrpSubCiagPolaczenia.ToLower().Remove(vrpSubCiagPolaczenia.ToLower().IndexOf(';')).Remove(0, 12);
-                        if (vrpSubCiagPolaczenia.ToLower().Contains("persist security info=true"))
+                        String authenticationMode = Connection.DataSource;
+                        if (vrlBuilder.IntegratedSecurity)
                         {
                             Navireo.Zaloguj(authenticationMode, AutentykacjaEnum.gtaAutentykacjaWindows, sqluser, sqlpass, Baza, "", "", AutentykacjaEnum.gtaAutentykacjaWindows, Cl_ProgramProperties.vrsUserId, Cl_ProgramProperties.vrsUserPassword);
                         }
@@ -634,7 +617,7 @@ namespace elmeTia.Utilities.Sphere
         #region Metody
 
         /// <summary>
-        /// Inicjalizuje właściwości obiektu, z użyciem klasy SqlConnection oraz Regex.
+        /// Inicjalizuje właściwości obiektu, z użyciem klas SqlConnection oraz SqlConnectionStringBuilder.
         /// </summary>
         public void InitProperties()
         {
@@ -648,28 +631,12 @@ namespace elmeTia.Utilities.Sphere
                 DbUserPasswordEncrypted = String.Empty;
 
                 // inicjujemy Database, DbUser, DbUserPassword
-                MatchCollection mcCollection = Regex.Matches(vrcConnectionString, @"initial catalog=(?<baza>.*?);", RegexOptions.IgnoreCase);
-                foreach (Match m in mcCollection)
-                {
-                    Database = m.Groups["baza"].Value;
+                SqlConnectionStringBuilder vrlBuilder = new SqlConnectionStringBuilder(vrcConnectionString);
+                Database = vrlBuilder.InitialCatalog;
+                DbUser = vrlBuilder.UserID;
+                DbUserPassword = vrlBuilder.Password;
 
-                }
-
-                mcCollection = Regex.Matches(vrcConnectionString, @"user id=(?<login>.*?);", RegexOptions.IgnoreCase);
-                foreach (Match m in mcCollection)
-                {
-                    DbUser = m.Groups["login"].Value;
-
-                }
-
-                mcCollection = Regex.Matches(vrcConnectionString, @"password=(?<haslo>.*?)(;|$)", RegexOptions.IgnoreCase);
-                foreach (Match m in mcCollection)
-                {
-                    DbUserPassword = m.Groups["haslo"].Value;
-
-                }
-
-                if (vrcConnectionString.ToLower().Contains(@"persist security info=true"))
+                if (vrlBuilder.IntegratedSecurity)
                 {
                     Authentication = AutentykacjaEnum.gtaAutentykacjaWindows;
                 }
