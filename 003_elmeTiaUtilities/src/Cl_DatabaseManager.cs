@@ -46,13 +46,15 @@ namespace elmeTia.Utilities
             Boolean czyIstnieje;
             try
             {
-                SqlCommand cmd = new SqlCommand(@"select case when exists((select * from information_schema.tables where table_name = @tableName)) then 1 else 0 end");
-                cmd.Parameters.AddWithValue("@tableName", vrpTableName ?? String.Empty);
-                cmd.Connection = new SqlConnection(vrcConnectionString);
+                using (SqlCommand cmd = new SqlCommand(@"select case when exists((select * from information_schema.tables where table_name = @tableName)) then 1 else 0 end"))
+                using (cmd.Connection = new SqlConnection(vrcConnectionString))
+                {
+                    cmd.Parameters.AddWithValue("@tableName", vrpTableName ?? String.Empty);
 
-                cmd.Connection.Open();
-                czyIstnieje = ((Int32)cmd.ExecuteScalar() == 1);
-                cmd.Connection.Close();
+                    cmd.Connection.Open();
+                    czyIstnieje = ((Int32)cmd.ExecuteScalar() == 1);
+                    cmd.Connection.Close();
+                }
             }
             catch
             {

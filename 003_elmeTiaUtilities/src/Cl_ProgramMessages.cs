@@ -80,9 +80,7 @@ namespace elmeTia.Utilities
         public bool Question(string vrpMessage, MessageBoxIcon vrpIcon, E_WhitespaceCharacterType vrpWhitespaceCharAtEnd = E_WhitespaceCharacterType.QuestionMark)
         {
             DialogResult vrlDialog = DialogResult.None;
-            // The ending is always a question mark here; the vrpWhitespaceCharAtEnd argument does
-            // not affect the text.
-            string vrlQuestion = AddWhitespaceCharacterAtTheEnd(vrpMessage, E_WhitespaceCharacterType.QuestionMark);
+            string vrlQuestion = AddWhitespaceCharacterAtTheEnd(vrpMessage, vrpWhitespaceCharAtEnd);
 
             if (OwnerForm != null)
             {
