@@ -22,6 +22,7 @@ namespace Tests.Controls
             public decimal? Amount { get; set; }
             public DateTime Born { get; set; }
             public int Kind { get; set; }
+            public int? Group { get; set; }
             public Address Address { get; set; }
             public List<BaseListTests.Item> Items { get; set; }
         }
@@ -95,6 +96,41 @@ namespace Tests.Controls
                 Assert.Equal(new KeyValuePair<int, string>(1, "Hurt"), vrlEdit.GetCurrentObject());
                 vrlBinder.ConnectControlValuesToEntity();
                 Assert.Equal(1, vrlPerson.Kind);
+            }
+        }
+
+        [Fact]
+        public void EntityWithEmptyValues_ClearsWhatTheEntityBeforeShowed()
+        {
+            using (Form vrlHost = new Form())
+            {
+                TextEdit vrlName = new TextEdit();
+                CalcEdit vrlAmount = new CalcEdit();
+                Cl_DictionaryEnumLookUpEdit vrlGroup = new Cl_DictionaryEnumLookUpEdit();
+                vrlHost.Controls.AddRange(new Control[] { vrlName, vrlAmount, vrlGroup });
+                vrlHost.Show();
+                vrlGroup.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Kinds));
+                Cl_Binder<Person> vrlBinder = new Cl_Binder<Person>().Bind(p => p.Name, vrlName).Bind(p => p.Amount, vrlAmount).Bind(p => p.Group, vrlGroup);
+                vrlBinder.ConnectEntityValuesToControl(new Person { Name = "Jan", Amount = 12.5m, Group = 2 });
+
+                Person vrlNext = new Person();
+                vrlBinder.ConnectEntityValuesToControl(vrlNext);
+                Assert.Equal(new object[] { "", null }, new object[] { vrlName.Text, vrlGroup.EditValue });
+                vrlBinder.ConnectControlValuesToEntity(vrlNext);
+                Assert.Equal(new object[] { "", null, null }, new object[] { vrlNext.Name, vrlNext.Amount, vrlNext.Group });
+            }
+        }
+
+        [Fact]
+        public void NestedBinder_LeavesAChildObjectThatIsNull()
+        {
+            using (TextEdit vrlCity = new TextEdit())
+            {
+                Person vrlPerson = new Person();
+                Cl_Binder<Person> vrlBinder = new Cl_Binder<Person>().AddionalBinder(p => p.Address, new Cl_Binder<Address>().Bind(a => a.City, vrlCity));
+                vrlBinder.ConnectEntityValuesToControl(vrlPerson);
+                vrlBinder.ConnectControlValuesToEntity(vrlPerson);
+                Assert.Null(vrlPerson.Address);
             }
         }
     }

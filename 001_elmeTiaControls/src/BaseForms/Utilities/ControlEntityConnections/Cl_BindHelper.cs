@@ -33,8 +33,8 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             {
                 int out_DictionaryId;
                 // Anything whose text is not an integer clears the selection; for example "7"
-                // selects 7 and "abc" sets null.
-                if (int.TryParse(vrpValue.ToString(), out out_DictionaryId))
+                // selects 7, and "abc" or null sets null.
+                if (int.TryParse(Convert.ToString(vrpValue), out out_DictionaryId))
                 {
                     ((Cl_DictionaryEnumLookUpEdit)vrpControl).EditValue = out_DictionaryId;
                 }
@@ -49,8 +49,8 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             else if (vrpControl.GetType() == typeof(TextEdit) || vrpControl.GetType() == typeof(MemoEdit) || vrpControl.GetType() == typeof(LabelControl))
             {
                 // The exact-type comparison means subclasses of TextEdit such as ButtonEdit skip
-                // this branch.
-                vrpControl.Text = vrpValue.ToString();
+                // this branch. Null shows as empty text.
+                vrpControl.Text = Convert.ToString(vrpValue);
             }
             #endregion TextEdit, MemoEdit, LabelControl
 
@@ -94,7 +94,8 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             #region CalcEdit
             else if (vrpControl is CalcEdit)
             {
-                ((CalcEdit)vrpControl).Value = Convert.ToDecimal(vrpValue);
+                // Null leaves the editor empty rather than 0, so it is read back as null.
+                ((CalcEdit)vrpControl).EditValue = vrpValue != null ? (object)Convert.ToDecimal(vrpValue) : null;
             }
             #endregion CalcEdit
 
@@ -110,7 +111,7 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             else if (vrpControl is LookUpEdit)
             {
                 int out_Int;
-                if (int.TryParse(vrpValue.ToString(), out out_Int))
+                if (int.TryParse(Convert.ToString(vrpValue), out out_Int))
                 {
                     // Zero is treated as no selection, so an id of 0 shows as empty.
                     if (out_Int == 0)

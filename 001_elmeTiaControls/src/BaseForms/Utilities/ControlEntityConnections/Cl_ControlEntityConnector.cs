@@ -149,14 +149,11 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
 
             if (EntityProperty != null)
             {
-                // A null property value leaves the control as it was, so an old value is not
-                // cleared.
+                // A null property value is passed on too, so it clears the value an earlier
+                // entity left in the control.
                 var out_Object = EntityProperty.GetValue(vrpEntity, null);
-                if (out_Object != null)
-                {
-                    var out_Binder = new Cl_BindHelper();
-                    out_Binder.SetValueToControl(Control, out_Object);
-                }
+                var out_Binder = new Cl_BindHelper();
+                out_Binder.SetValueToControl(Control, out_Object);
             }
         }
         #endregion public methods
