@@ -122,8 +122,11 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
 
             foreach (var cAddionalBinder in vrcAddionalBinders)
             {
-                // If the child property is null, the nested binder receives null.
-                cAddionalBinder.Value.ConnectControlValuesToEntity(cAddionalBinder.Key.GetValue(vrpEntity, null));
+                // A child property that is null has nothing to write into, so its nested binder is
+                // skipped.
+                var vrlChild = cAddionalBinder.Key.GetValue(vrpEntity, null);
+                if (vrlChild != null)
+                    cAddionalBinder.Value.ConnectControlValuesToEntity(vrlChild);
             }
         }
 
@@ -141,8 +144,11 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
 
             foreach (var cAddionalBinder in vrcAddionalBinders)
             {
-                // The child object is read from the entity and handed on to the nested binder.
-                cAddionalBinder.Value.ConnectEntityValuesToControl(cAddionalBinder.Key.GetValue(vrpEntity, null));
+                // The child object is read from the entity and handed on to the nested binder;
+                // a null child is skipped, as in the opposite direction.
+                var vrlChild = cAddionalBinder.Key.GetValue(vrpEntity, null);
+                if (vrlChild != null)
+                    cAddionalBinder.Value.ConnectEntityValuesToControl(vrlChild);
             }
         }
 
