@@ -50,6 +50,9 @@ namespace Tests.Controls
             }
         }
 
+        /// <summary>A form that gets no presenter: its load fails.</summary>
+        private class FormWithoutPresenter : Frm_BaseForm { }
+
         [Fact]
         public void Save_FailedValidationKeepsFormOpen_ThenSavesThroughPresenter()
         {
@@ -91,6 +94,19 @@ namespace Tests.Controls
                 Assert.Equal(E_DialogResult.Cancel, vrlResult);
                 Assert.Equal(0, vrlForm.P.Saved);
                 Assert.Equal(1, vrlForm.P.Closed);
+            }
+        }
+
+        [Fact]
+        public void Cancel_ClosesAFormWhoseLoadFailed()
+        {
+            using (FormWithoutPresenter vrlForm = new FormWithoutPresenter())
+            using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
+            {
+                E_DialogResult vrlResult = E_DialogResult.None;
+                Ui.OnDialog<FormWithoutPresenter>(() => vrlResult = vrlForm.ShowDialogWindow(), f => Ui.Click(f, "btnCancel"));
+                Assert.Single(vrlBoxes.Texts);
+                Assert.Equal(E_DialogResult.Cancel, vrlResult);
             }
         }
 

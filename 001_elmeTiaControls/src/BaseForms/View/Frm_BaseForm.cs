@@ -73,14 +73,15 @@ namespace elmeTia.Controls.BaseForms.View {
 
 		//Metoda decydująca czy można zamknąć forme lub nie
 		protected virtual Boolean OnClosing() {
-			// The presenter must exist here; it is created during load or assigned through
-			// Presenter.
-			return this.vrcPresenter.OnClosing();
+			// The presenter is created during load or assigned through Presenter; a form whose
+			// load failed has none and closes freely.
+			return this.vrcPresenter == null || this.vrcPresenter.OnClosing();
 		}
 
 		//Metoda zamknięcia okna
 		protected virtual void OnClosed() {
-			this.vrcPresenter.OnClosed();
+			if(this.vrcPresenter != null)
+				this.vrcPresenter.OnClosed();
 		}
 
 		private Boolean HasControlsError(Control.ControlCollection vrpControlCollection) {
