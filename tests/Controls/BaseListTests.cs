@@ -28,16 +28,20 @@ namespace Tests.Controls
             public ItemsPresenter Presenter { get { return (ItemsPresenter)PresenterBase; } }
 
             protected override ClP_BaseList CreatePresenter() { return new ItemsPresenter(this); }
+
+            public void Recreate() { RecreateHandle(); }
         }
 
         public class ItemsPresenter : ClP_FilterableBaseList<Item>
         {
             public List<Item> Items = new List<Item> { new Item { Id = 1, Name = "Ala" }, new Item { Id = 2, Name = "Bob" }, new Item { Id = 3, Name = "Ania" } };
+            public int Disposed;
             public ItemsPresenter(I_BaseList<Item> vrpView) : base(vrpView) { }
             public override bool Add() { Items.Add(new Item { Id = 4, Name = "Nowy" }); return true; }
             public override bool Edit(Item vrpItem) { vrpItem.Name += "*"; return true; }
             public override bool Remove(Item vrpItem) { return Items.Remove(vrpItem); }
             protected override void LoadDataSource() { vrcView.DataSource = Items; }
+            protected override void Dispose(bool disposing) { Disposed++; }
         }
 
         private static ItemList Show(Form vrpHost)
@@ -89,6 +93,26 @@ namespace Tests.Controls
                 Assert.Equal(2, vrlList.GridView.RowCount);
                 Assert.Equal(new[] { 1, 3 }, vrlList.Presenter.GetFilteredDataSource().Select(i => i.Id));
                 Assert.Equal(3, vrlList.Presenter.GetMergedDataSource().Count());
+            }
+        }
+
+        [Fact]
+        public void HandleDestroyed_ReleasesThePresenterOnlyWhenTheListGoes()
+        {
+            using (Form vrlHost = new Form())
+            using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
+            {
+                ItemList vrlList = Show(vrlHost);
+                // A list without a presenter: its Load only warns.
+                UC_BaseList vrlBroken = new UC_BaseList();
+                vrlHost.Controls.Add(vrlBroken);
+                Assert.Single(vrlBoxes.Texts);
+                vrlBroken.Dispose();
+
+                vrlList.Recreate();
+                Assert.Equal(0, vrlList.Presenter.Disposed);
+                vrlHost.Dispose();
+                Assert.Equal(1, vrlList.Presenter.Disposed);
             }
         }
     }

@@ -773,9 +773,11 @@ namespace elmeTia.Controls.BaseForms.View
 
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            if (!Cl_Utilities.IsInDesignMode())
+            base.OnHandleDestroyed(e);
+            // A handle that is only recreated keeps the presenter; a list whose presenter failed
+            // in Load has none to release.
+            if (!Cl_Utilities.IsInDesignMode() && !RecreatingHandle && PresenterBase != null)
             {
-                base.OnHandleDestroyed(e);
                 PresenterBase.Dispose();
             }
         }
