@@ -356,20 +356,33 @@ namespace elmeTia.Controls.BaseForms.View
                 // With LoadDataSource off, the data is bound from outside and the presenter only
                 // supplies it. With it on, the presenter loads the data itself between the
                 // BeforeLoad and AfterLoad hooks.
+                // EndUpdate runs in finally, so a load that throws does not leave the grid locked.
                 if (!vrcLoadDataSource)
                 {
                     grcGridControl.BeginUpdate();
-                    vrcPresenter.GetDataSource();
-                    grvGridView.RefreshData();
-                    grcGridControl.EndUpdate();
+                    try
+                    {
+                        vrcPresenter.GetDataSource();
+                        grvGridView.RefreshData();
+                    }
+                    finally
+                    {
+                        grcGridControl.EndUpdate();
+                    }
                 }
                 else
                 {
                     grcGridControl.BeginUpdate();
-                    vrcPresenter.BeforeLoad();
-                    vrcPresenter.LoadDataSource();
-                    vrcPresenter.AfterLoad();
-                    grcGridControl.EndUpdate();
+                    try
+                    {
+                        vrcPresenter.BeforeLoad();
+                        vrcPresenter.LoadDataSource();
+                        vrcPresenter.AfterLoad();
+                    }
+                    finally
+                    {
+                        grcGridControl.EndUpdate();
+                    }
                 }
 
                 // Row handles are positions, not record keys, so after a reload focus and scroll
