@@ -407,8 +407,8 @@ namespace elmeTia.Controls.BaseForms.View
             {
                 case ExpressionType.MemberAccess:
                     var propertyInfo = (PropertyInfo)((MemberExpression)expression).Member;
-                    for (int i = 0; i < GridView.RowCount; i++)
-                        if (propertyInfo.GetValue(vrpObject, null).Equals(propertyInfo.GetValue(GridView.GetRow(i), null)))
+                    for (int i = 0; i < GridView.DataRowCount; i++)
+                        if (Equals(propertyInfo.GetValue(vrpObject, null), propertyInfo.GetValue(GridView.GetRow(i), null)))
                         {
                             GridView.FocusedRowHandle = i;
                             break;
