@@ -180,9 +180,10 @@ namespace elmeTia.Controls.BaseForms.View
         /// </summary>
         private void UC_List_Load(object sender, EventArgs e)
         {
-            // This size is what FullGrid restores when it is switched off, so it is taken before
-            // anything can widen the grid.
-            this.vrcGridControlSize = grcGridControl.Size;
+            // This size is what FullGrid restores when it is switched off; a grid already widened
+            // by FullGrid keeps the size taken when FullGrid was switched on.
+            if (!vrcFullGrid)
+                this.vrcGridControlSize = grcGridControl.Size;
 
             if (!this.DesignMode)
             {
@@ -583,9 +584,12 @@ namespace elmeTia.Controls.BaseForms.View
                 {
                     // The grid is widened to the control width minus 8 and keeps its height. For
                     // example, a 484-pixel control gives a 476-pixel grid, which covers the
-                    // buttons at x = 440. Switching back restores the size captured in Load.
+                    // buttons at x = 440. Switching back restores the size captured here or in Load.
                     if (value)
+                    {
+                        vrcGridControlSize = grcGridControl.Size;
                         grcGridControl.Size = new Size(this.Size.Width - 8, grcGridControl.Size.Height);
+                    }
                     else
                         grcGridControl.Size = new Size(vrcGridControlSize.Width, vrcGridControlSize.Height);
 
