@@ -180,9 +180,10 @@ namespace elmeTia.Controls.BaseForms.View
         /// </summary>
         private void UC_List_Load(object sender, EventArgs e)
         {
-            // This size is what FullGrid restores when it is switched off, so it is taken before
-            // anything can widen the grid.
-            this.vrcGridControlSize = grcGridControl.Size;
+            // This size is what FullGrid restores when it is switched off; a grid already widened
+            // by FullGrid keeps the size taken when FullGrid was switched on.
+            if (!vrcFullGrid)
+                this.vrcGridControlSize = grcGridControl.Size;
 
             if (!this.DesignMode)
             {
@@ -356,20 +357,33 @@ namespace elmeTia.Controls.BaseForms.View
                 // With LoadDataSource off, the data is bound from outside and the presenter only
                 // supplies it. With it on, the presenter loads the data itself between the
                 // BeforeLoad and AfterLoad hooks.
+                // EndUpdate runs in finally, so a load that throws does not leave the grid locked.
                 if (!vrcLoadDataSource)
                 {
                     grcGridControl.BeginUpdate();
-                    vrcPresenter.GetDataSource();
-                    grvGridView.RefreshData();
-                    grcGridControl.EndUpdate();
+                    try
+                    {
+                        vrcPresenter.GetDataSource();
+                        grvGridView.RefreshData();
+                    }
+                    finally
+                    {
+                        grcGridControl.EndUpdate();
+                    }
                 }
                 else
                 {
                     grcGridControl.BeginUpdate();
-                    vrcPresenter.BeforeLoad();
-                    vrcPresenter.LoadDataSource();
-                    vrcPresenter.AfterLoad();
-                    grcGridControl.EndUpdate();
+                    try
+                    {
+                        vrcPresenter.BeforeLoad();
+                        vrcPresenter.LoadDataSource();
+                        vrcPresenter.AfterLoad();
+                    }
+                    finally
+                    {
+                        grcGridControl.EndUpdate();
+                    }
                 }
 
                 // Row handles are positions, not record keys, so after a reload focus and scroll
@@ -394,8 +408,8 @@ namespace elmeTia.Controls.BaseForms.View
             {
                 case ExpressionType.MemberAccess:
                     var propertyInfo = (PropertyInfo)((MemberExpression)expression).Member;
-                    for (int i = 0; i < GridView.RowCount; i++)
-                        if (propertyInfo.GetValue(vrpObject, null).Equals(propertyInfo.GetValue(GridView.GetRow(i), null)))
+                    for (int i = 0; i < GridView.DataRowCount; i++)
+                        if (Equals(propertyInfo.GetValue(vrpObject, null), propertyInfo.GetValue(GridView.GetRow(i), null)))
                         {
                             GridView.FocusedRowHandle = i;
                             break;
@@ -570,9 +584,12 @@ namespace elmeTia.Controls.BaseForms.View
                 {
                     // The grid is widened to the control width minus 8 and keeps its height. For
                     // example, a 484-pixel control gives a 476-pixel grid, which covers the
-                    // buttons at x = 440. Switching back restores the size captured in Load.
+                    // buttons at x = 440. Switching back restores the size captured here or in Load.
                     if (value)
+                    {
+                        vrcGridControlSize = grcGridControl.Size;
                         grcGridControl.Size = new Size(this.Size.Width - 8, grcGridControl.Size.Height);
+                    }
                     else
                         grcGridControl.Size = new Size(vrcGridControlSize.Width, vrcGridControlSize.Height);
 
@@ -773,9 +790,11 @@ namespace elmeTia.Controls.BaseForms.View
 
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            if (!Cl_Utilities.IsInDesignMode())
+            base.OnHandleDestroyed(e);
+            // A handle that is only recreated keeps the presenter; a list whose presenter failed
+            // in Load has none to release.
+            if (!Cl_Utilities.IsInDesignMode() && !RecreatingHandle && PresenterBase != null)
             {
-                base.OnHandleDestroyed(e);
                 PresenterBase.Dispose();
             }
         }
