@@ -342,7 +342,7 @@ GO
 IF EXISTS (SELECT * FROM sys.objects WHERE name = 'sp_vwi_ModuleViewSave' AND type = 'P') DROP PROCEDURE sp_vwi_ModuleViewSave
 GO
 CREATE PROCEDURE sp_vwi_ModuleViewSave
-    @mv_id int = 0,
+    @mv_id int = 0 OUTPUT,
     @mv_md_id int,
     @mv_parentname varchar(500) = NULL,
     @mv_gridcontrolname varchar(255) = NULL,
@@ -358,7 +358,10 @@ BEGIN
             mv_defaultdata = @mv_defaultdata, mv_userid = @mv_userid
         WHERE mv_id = @mv_id
     ELSE
+    BEGIN
         INSERT INTO tb_vwi_ModuleView (mv_md_id, mv_parentname, mv_gridcontrolname, mv_name, mv_defaultdata, mv_userid)
         VALUES (@mv_md_id, @mv_parentname, @mv_gridcontrolname, @mv_name, @mv_defaultdata, @mv_userid)
+        SET @mv_id = SCOPE_IDENTITY()
+    END
 END
 GO

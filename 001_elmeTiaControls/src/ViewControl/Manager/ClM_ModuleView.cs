@@ -92,11 +92,11 @@ namespace elmeTia.Controls.ViewControl.Manager
                            CommandType = CommandType.StoredProcedure
                        };
 
-            // The save procedure receives the id as an input value, and the id is copied back into
-            // the entity after the call.
+            // The save procedure receives the id and sends back the id of an inserted row, which is
+            // copied back into the entity after the call.
             var _LnkMd_Id = new SqlParameter("@mv_id", SqlDbType.Int)
                                 {
-                                    Direction = ParameterDirection.Input
+                                    Direction = ParameterDirection.InputOutput
                                 };
 
             var _LnkMdId = new SqlParameter("@mv_md_id", SqlDbType.Int)
