@@ -15,9 +15,8 @@ namespace elmeTia.Controls.ViewControl.Utilities
 	        using (var strVariable = new MemoryStream())
 	        {
                 (vrpGrid as BaseView).SaveLayoutToStream(strVariable, vrcOptions);
-	            // GetBuffer returns the whole internal buffer, which can be longer than the
-	            // written data, so trailing unused bytes may be saved too.
-	            return strVariable.GetBuffer();
+	            // ToArray returns only the written data, without the unused end of the buffer.
+	            return strVariable.ToArray();
 	        }
 	    }
 

@@ -22,9 +22,9 @@ namespace elmeTia.Controls.ViewControl.Utilities
                 {
                     (vrpGrid as DevExpress.XtraPivotGrid.PivotGridControl).SaveLayoutToStream(vrlStream, this.vrcOptions);
                     
-                    // GetBuffer returns the whole internal buffer, which can be longer than the
-                    // written data and padded with zero bytes; RestoreGridData strips those.
-                    return vrlStream.GetBuffer();
+                    // ToArray returns only the written data, without the zero bytes that pad the
+                    // internal buffer.
+                    return vrlStream.ToArray();
                 }
             }
             finally
