@@ -18,8 +18,8 @@ namespace elmeTia.Controls.ViewControl.Utilities
     public class Cl_MenuHelper : IDisposable
     {
         /// <summary>
-        /// This manager is replaced by CreateMenus, and only the instance held here is disposed by
-        /// Dispose.
+        /// This manager is replaced by CreateMenus, which disposes the one it replaces; Dispose
+        /// disposes the instance held here.
         /// </summary>
         protected BarManager vrcBarManager = new BarManager();
         /// <summary>
@@ -60,11 +60,17 @@ namespace elmeTia.Controls.ViewControl.Utilities
         }
 
         /// <summary>
-        /// Builds a fresh bar manager, view buttons and popup on each call; the popup holds "Ustaw
+        /// Disposes the previous bar manager with its items and popup, and builds a fresh bar
+        /// manager, view buttons and popup on each call; the popup holds "Ustaw
         /// widok", "Widoki" and "Operacje na liście" in that order.
         /// </summary>
         public virtual void CreateMenus(Control vrpGridControl)
         {
+            if (this.vrcBarManager != null)
+            {
+                this.vrcBarManager.Dispose();
+            }
+
             this.vrcBarManager = new BarManager();
             this.vrcBarManager.Form = vrpGridControl;
             this.vrcButtonsViews = new Dictionary<BarCheckItem, ClE_View>();
@@ -455,7 +461,8 @@ namespace elmeTia.Controls.ViewControl.Utilities
 
         public void RemoveView(ClE_View vrpView)
         {
-            // The dictionary entry stays after removal; only the menu link is taken away.
+            // The menu link and the dictionary entry are both taken away, so the view can be added
+            // and removed again.
             if (!vrpView.Default && this.vrcButtonsViews.ContainsValue(vrpView))
             {
                 BarCheckItem vrlCheckItem = this.vrcButtonsViews.Single(c => c.Value == vrpView).Key;
@@ -471,6 +478,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
                 }
 
                 this.mciViewsSub.RemoveLink(linkToRemove);
+                this.vrcButtonsViews.Remove(vrlCheckItem);
             }
         }
     }
