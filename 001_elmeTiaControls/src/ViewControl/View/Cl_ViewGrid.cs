@@ -214,11 +214,13 @@ namespace elmeTia.Controls.ViewControl.View
 												{
 														if (ViewCollection[vlpI] is GridView)
 														{
-																// Setting true twice subscribes the handlers twice,
-																// so GridChanged then fires twice for each sort,
-																// width change or column move.
+																// The handlers are taken off first, so setting true
+																// twice still leaves one subscription each.
 																if (value)
 																{
+																		(ViewCollection[vlpI] as GridView).EndSorting -= vrcPresenter.GridChanged;
+																		(ViewCollection[vlpI] as GridView).ColumnWidthChanged -= vrcPresenter.GridChanged;
+																		(ViewCollection[vlpI] as GridView).ColumnPositionChanged -= vrcPresenter.GridChanged;
 																		(ViewCollection[vlpI] as GridView).EndSorting += vrcPresenter.GridChanged;
 																		(ViewCollection[vlpI] as GridView).ColumnWidthChanged += vrcPresenter.GridChanged;
 																		(ViewCollection[vlpI] as GridView).ColumnPositionChanged += vrcPresenter.GridChanged;

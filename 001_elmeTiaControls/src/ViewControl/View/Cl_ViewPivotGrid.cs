@@ -196,9 +196,9 @@ namespace elmeTia.Controls.ViewControl.View
 										{
 												if (value)
 												{
-														// Setting true more than once stacks the
-														// subscriptions, so each layout change would trigger
-														// GridChanged once per subscription.
+														// The handler is taken off first, so setting true
+														// more than once still leaves one subscription.
+														GridLayout -= vrcPresenter.GridChanged;
 														GridLayout += vrcPresenter.GridChanged;
 												}
 												else
