@@ -27,14 +27,15 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
     /// <summary>
     /// Coordinates saved layouts for every serializable view of one host control; the list of
-    /// containers is only read or changed while holding vrcSyncRoot.
+    /// containers is only replaced while holding vrcSyncRoot, never changed in place, so a reader
+    /// on the window thread sees a whole list without waiting for the loading thread.
     /// </summary>
     public class ClP_ViewControl : IDisposable
     {
         #region Variables
 
         private readonly I_ViewControl vrcView;
-        private readonly List<Cl_GridContainer> vrcGridContainers = new List<Cl_GridContainer>();
+        private volatile List<Cl_GridContainer> vrcGridContainers = new List<Cl_GridContainer>();
         private object vrcSyncRoot = new object();
         private Thread vrcLoadingThread;
 
@@ -65,10 +66,27 @@ namespace elmeTia.Controls.ViewControl.Presenter
                 if (vrcView.LoadInThread)
                 {
                     // The control is disabled and the progress bar shown until Load sets IsEnabled
-                    // back to true at its end.
+                    // back to true at its end, or until a failed load does.
                     IsEnabled = false;
 
-                    vrcLoadingThread = new Thread(Load);
+                    vrcLoadingThread = new Thread(() =>
+                    {
+                        // An exception left on this thread would end the program, so a failed
+                        // load is shown to the user instead; a control closed while loading is
+                        // left as it is.
+                        try
+                        {
+                            Load();
+                        }
+                        catch (Exception vrlException)
+                        {
+                            if (!vrcView.IsControlDisposed)
+                            {
+                                IsEnabled = true;
+                                Cl_Message.Messages.Error(vrlException.Message);
+                            }
+                        }
+                    });
                     vrcLoadingThread.IsBackground = true;
                     vrcLoadingThread.Start();
                 }
@@ -97,7 +115,7 @@ namespace elmeTia.Controls.ViewControl.Presenter
                     {
                         Cl_GridContainer vrcContainer = new Cl_GridContainer(vrcGrid.Value, vrcView as Control, vrcView);
                         vrcContainer.Load(vrcGridParentName, vrcView.Name, vrcGrid.Key, vrcView.ProgramId, vrcView.ModuleId);
-                        vrcGridContainers.Add(vrcContainer);
+                        vrcGridContainers = new List<Cl_GridContainer>(vrcGridContainers) { vrcContainer };
                     }
                 }
 
@@ -110,9 +128,14 @@ namespace elmeTia.Controls.ViewControl.Presenter
             if (vrcView.IsViewControl)
             {
                 // This runs on its own thread so the caller does not block while a background Load
-                // holds the lock.
+                // holds the lock; it waits for that Load, which may not have taken the lock yet.
                 new Thread(() =>
                 {
+                    if (vrcLoadingThread != null)
+                    {
+                        vrcLoadingThread.Join();
+                    }
+
                     lock (vrcSyncRoot)
                     {
                         Cl_GridContainer vrcContainer =
@@ -132,6 +155,11 @@ namespace elmeTia.Controls.ViewControl.Presenter
             {
                 new Thread(() =>
                 {
+                    if (vrcLoadingThread != null)
+                    {
+                        vrcLoadingThread.Join();
+                    }
+
                     lock (vrcSyncRoot)
                     {
                         Cl_GridContainer vrcContainer =
@@ -164,9 +192,18 @@ namespace elmeTia.Controls.ViewControl.Presenter
                 {
                     lock (vrcSyncRoot)
                     {
-                        foreach (Cl_GridContainer vrcContainer in vrcGridContainers)
+                        // An exception left on this thread would end the program, so a failed save
+                        // is shown to the user instead.
+                        try
                         {
-                            vrcContainer.Save();
+                            foreach (Cl_GridContainer vrcContainer in vrcGridContainers)
+                            {
+                                vrcContainer.Save();
+                            }
+                        }
+                        catch (Exception vrlException)
+                        {
+                            Cl_Message.Messages.Error(vrlException.Message);
                         }
                     }
                 };
