@@ -25,9 +25,9 @@ namespace Tests.Controls
 {
     public class ViewGridTests
     {
-        private static Cl_ViewGrid Grid(Form vrpHost)
+        private static Cl_ViewGrid Grid(Form vrpHost, bool vrpLoadInThread = false)
         {
-            Cl_ViewGrid vrlGrid = new Cl_ViewGrid { Name = "grcList", ProgramId = 7, LoadInThread = false, Dock = DockStyle.Fill };
+            Cl_ViewGrid vrlGrid = new Cl_ViewGrid { Name = "grcList", ProgramId = 7, LoadInThread = vrpLoadInThread, Dock = DockStyle.Fill };
             GridView vrlView = new GridView { Name = "grvList" };
             vrlGrid.MainView = vrlView;
             vrlView.Columns.AddRange(new[] { new GridColumn { Name = "colA", FieldName = "A", Visible = true }, new GridColumn { Name = "colB", FieldName = "B", Visible = true } });
@@ -41,10 +41,16 @@ namespace Tests.Controls
             return vrlGrid;
         }
 
+        /// <summary>The stored views of the grid's main view.</summary>
+        private static Cl_GridContainer Container(Cl_ViewGrid vrpGrid)
+        {
+            return (Cl_GridContainer)((IList)typeof(ClP_ViewControl).GetField("vrcGridContainers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vrpGrid.Presenter))[0];
+        }
+
         /// <summary>An item of the grid's right-click menu.</summary>
         private static BarItem MenuItem(Cl_ViewGrid vrpGrid, string vrpField)
         {
-            object vrlContainer = ((IList)typeof(ClP_ViewControl).GetField("vrcGridContainers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vrpGrid.Presenter))[0];
+            Cl_GridContainer vrlContainer = Container(vrpGrid);
             object vrlMenu = vrlContainer.GetType().GetProperty("Menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vrlContainer);
             return (BarItem)typeof(Cl_MenuHelper).GetField(vrpField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(vrlMenu);
         }
@@ -145,6 +151,58 @@ namespace Tests.Controls
             Assert.Equal(new[] { "Podstawowy", "Mój" }, PrivateViews().Select(v => v.Name));
             WaitFor(() => new ClM_ViewUser(Cl_Connection.ConnectionString).SelectedViewLoad(0, 0, 0, 1).Single().ViewId == vrlMine.Id);
             Assert.Equal(vrlMine.Id, new ClM_ViewUser(Cl_Connection.ConnectionString).SelectedViewLoad(0, 0, 0, 1).Single().ViewId);
+        }
+
+        [Fact]
+        public void ViewRemovedAddedAndRemovedAgain_LeavesTheViewsMenu()
+        {
+            TestDatabase.Create(Part2.Script);
+            Cl_ProgramProperties.vrsUserId = 1;
+            using (Form vrlHost = new Form())
+            {
+                Cl_ViewGrid vrlGrid = Grid(vrlHost);
+                ClE_View vrlView = new ClE_View { Name = "Mój", TypeEnum = E_ViewType.Private };
+                Container(vrlGrid).AddView(vrlView);
+                Container(vrlGrid).RemoveView(vrlView);
+                Container(vrlGrid).AddView(vrlView);
+                Container(vrlGrid).RemoveView(vrlView);
+                Assert.DoesNotContain("Mój", ((BarSubItem)MenuItem(vrlGrid, "mciViewsSub")).ItemLinks.Select(l => l.Item.Caption));
+            }
+        }
+
+        [Fact]
+        public void SavedLayouts_HoldNoPadding()
+        {
+            Cl_ViewGrid vrlGrid = new Cl_ViewGrid { MainView = new GridView { Name = "grvList" } };
+            Assert.DoesNotContain((byte)0, vrlGrid.GetGridData());
+            Assert.DoesNotContain((byte)0, new Cl_ViewPivotGrid { Name = "pgcSales" }.GetGridData());
+        }
+
+        [Fact]
+        public void NewModuleView_SavedTwice_IsOneRow()
+        {
+            TestDatabase.Create(Part2.Script);
+            ClM_ModuleView vrlManager = new ClM_ModuleView(Cl_Connection.ConnectionString);
+            ClE_ModuleView vrlView = new ClE_ModuleView { ModuleId = 3, ParentName = "UC_Orders", GridControlName = "grcList", Name = "grvList", DefaultData = new byte[] { 1 } };
+            vrlManager.ModuleViewSave(vrlView);
+            vrlView.DefaultData = new byte[] { 2 };
+            vrlManager.ModuleViewSave(vrlView);
+            Assert.Equal(new byte[] { 2 }, vrlManager.ModuleViewLoad(0, 3, null, null, null).Single().DefaultData);
+        }
+
+        [Fact]
+        public void LoadFailingInThread_IsShownAndEnablesTheGrid()
+        {
+            TestDatabase.Create();
+            using (Form vrlHost = new Form())
+            using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
+            {
+                Cl_ViewGrid vrlGrid = Grid(vrlHost, true);
+                for (int i = 0; i < 100 && vrlBoxes.Texts.Count == 0; i++) { Application.DoEvents(); Thread.Sleep(100); }
+                Application.DoEvents();
+                Assert.Contains(vrlBoxes.Texts, t => t.Contains("sp_vwi_ControlLoad"));
+                Assert.True(vrlGrid.Enabled);
+            }
         }
 
         [Fact]
