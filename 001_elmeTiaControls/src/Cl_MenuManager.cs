@@ -325,31 +325,33 @@ namespace elmeTia.Controls
                     {
                         // Pobierz przesuwany Submodule
                         Cl_Submodule vrlSubmodule = vrlModule.Submodules.First(x => x.NavigationLink == ((NavBarItemLink)vrlMovedLink).Item);
-                        // Position is the submodule's place in its flyout group and is compared
-                        // directly with InsertPosition. The group shows only available submodules,
-                        // while Position is kept over all submodules of the module.
-                        if (vrlSubmodule.Submodule.Position != e.InsertPosition)
+                        // InsertPosition counts the links of the flyout group, which shows only
+                        // available submodules, while Position is kept over all submodules of the
+                        // module. So the drop place is taken as the Position of the link just
+                        // above it (0 at the top of the group).
+                        int vrlInsertPosition = e.InsertPosition == 0 ? 0 : vrlModule.Submodules.First(x => x.NavigationLink == vrlNavBarGroup.ItemLinks[e.InsertPosition - 1].Item).Submodule.Position;
+                        if (vrlSubmodule.Submodule.Position != vrlInsertPosition)
                         {
                             // Moving down: the submodules between the old and the new place each
-                            // move up one slot. The moved one takes InsertPosition. Example: move
+                            // move up one slot. The moved one takes vrlInsertPosition. Example: move
                             // from 1 to 3, so 2→1, 3→2, moved→3.
-                            if (vrlSubmodule.Submodule.Position < e.InsertPosition)
+                            if (vrlSubmodule.Submodule.Position < vrlInsertPosition)
                             {
                                 foreach (Cl_Submodule vrlSub in vrlModule.Submodules.Where(x => x.Submodule.Position > vrlSubmodule.Submodule.Position
-                                    && x.Submodule.Position <= e.InsertPosition))
+                                    && x.Submodule.Position <= vrlInsertPosition))
                                     vrlSub.Submodule.Position -= 1;
-                                vrlSubmodule.Submodule.Position = e.InsertPosition;
+                                vrlSubmodule.Submodule.Position = vrlInsertPosition;
                             }
                             else
                             {
                                 // Moving up: the submodules strictly between the drop point and
                                 // the old place each move down one slot. The moved one lands just
-                                // after InsertPosition. Example: move from 4 with InsertPosition
-                                // 1, so 2→3, 3→4, moved→2.
+                                // after vrlInsertPosition. Example: move from 4 with
+                                // vrlInsertPosition 1, so 2→3, 3→4, moved→2.
                                 foreach (Cl_Submodule vrlSub in vrlModule.Submodules.Where(x => x.Submodule.Position < vrlSubmodule.Submodule.Position
-                                    && x.Submodule.Position > e.InsertPosition))
+                                    && x.Submodule.Position > vrlInsertPosition))
                                     vrlSub.Submodule.Position += 1;
-                                vrlSubmodule.Submodule.Position = e.InsertPosition + 1;
+                                vrlSubmodule.Submodule.Position = vrlInsertPosition + 1;
                             }
                             // Every submodule of the module is saved, not only the moved one,
                             // because the shift above can change several positions.
@@ -371,9 +373,8 @@ namespace elmeTia.Controls
          
                 foreach (Cl_Submodule vrlSm in vrlModules)
                 {
-                    // Saves under Cl_ProgramProperties.vrsUserId, not this instance's UserId. The
-                    // two can differ when a user id is passed to the constructor.
-                    ClM_Modules.ModuleOrderSave(vrlSm.Submodule, Cl_ProgramProperties.vrsUserId);
+                    // Saves under this instance's UserId, the user whose menu is shown.
+                    ClM_Modules.ModuleOrderSave(vrlSm.Submodule, UserId);
                 }
         }
 

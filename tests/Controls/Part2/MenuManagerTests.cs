@@ -137,7 +137,14 @@ namespace Tests.Controls
         {
             TestDatabase.Create(Part2.Script);
             int vrlModule = AddModule("Zamówienia", 1, AddModule("Sprzedaż", 0, 0));
-            foreach (string vrlName in new[] { "S1", "S2", "S3" }) AddModule(vrlName, 2, vrlModule, typeof(PanelA));
+            foreach (string vrlName in new[] { "S1", "H", "S2", "S3" }) AddModule(vrlName, 2, vrlModule, typeof(PanelA));
+            // H is not available, so the flyout shows S1, S2, S3 only.
+            using (SqlConnection vrlConnection = new SqlConnection(Cl_Connection.ConnectionString))
+            using (SqlCommand vrlCommand = new SqlCommand("UPDATE tb_men_ModuleOrder SET mo_avaliable = 0 WHERE mo_md_id = (SELECT md_id FROM tb_men_Module WHERE md_name = 'H')", vrlConnection))
+            {
+                vrlConnection.Open();
+                vrlCommand.ExecuteNonQuery();
+            }
             Cl_ProgramProperties.vrsUserId = 1;
 
             using (MainForm vrlForm = Start(true))
@@ -151,7 +158,7 @@ namespace Tests.Controls
                     new object[] { new DragEventArgs(new DataObject(vrlS1), 0, vrlDrop.X, vrlDrop.Y, DragDropEffects.Move, DragDropEffects.Move) });
             }
 
-            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Part2.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Select(s => s.Submodule.Name);
+            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Part2.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Where(s => s.Submodule.Avaliable).Select(s => s.Submodule.Name);
             Assert.Equal(new[] { "S2", "S3", "S1" }, vrlOrder(1));
             Assert.Equal(new[] { "S1", "S2", "S3" }, vrlOrder(2));
         }
