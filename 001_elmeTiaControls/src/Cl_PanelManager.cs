@@ -134,8 +134,8 @@ namespace elmeTia.Controls
         #endregion
 
         /// <summary>
-        /// Panels are docked in the main form; XtraForms open as modal dialogs; any other control
-        /// and null are ignored.
+        /// Panels are docked in the main form; XtraForms open as modal dialogs and are released
+        /// when closed; any other control and null are ignored.
         /// </summary>
         private void ShowControl(IDXControl vrpControl)
         {
@@ -144,7 +144,7 @@ namespace elmeTia.Controls
                 if (vrpControl != null)
                 {
                     if (vrpControl is UC_Panel) AddPanel(vrpControl, vrcRemembemHistory);
-                    else if (vrpControl is XtraForm) (vrpControl as XtraForm).ShowDialog();
+                    else if (vrpControl is XtraForm) using (XtraForm vrlForm = vrpControl as XtraForm) vrlForm.ShowDialog();
                 }
             }
             catch (Exception vrpException)
@@ -216,11 +216,13 @@ namespace elmeTia.Controls
         private void ClearMainPanel()
         {
             // Unmerges before Clear, while the old panel is still present for MergeToolbars to
-            // read.
+            // read. Without history a removed panel is never shown again, so it is released.
             if (vrcMainForm.MainPanel.Controls.Count > 0)
             {
                 MergeToolbars(false);
+                Control[] vrlPanels = vrcMainForm.MainPanel.Controls.Cast<Control>().ToArray();
                 vrcMainForm.MainPanel.Controls.Clear();
+                if (!vrcRemembemHistory) foreach (Control vrlPanel in vrlPanels) vrlPanel.Dispose();
             }
         } 
         #endregion

@@ -82,11 +82,11 @@ namespace Tests.Controls
         }
 
         /// <summary>Shows the main form as the program does: config -> connection, licence already set, menu.</summary>
-        private static MainForm Start(bool vrpEditableMenu)
+        private static MainForm Start(bool vrpEditableMenu, bool vrpRememberHistory = true)
         {
             Cl_Config vrlConfig = new Cl_Config { ProgramVersion = "1.0", ConnectionString = Cl_Connection.ConnectionString };
             vrlConfig.Save();
-            MainForm vrlForm = new MainForm { EditableMenu = vrpEditableMenu };
+            MainForm vrlForm = new MainForm { EditableMenu = vrpEditableMenu, RememberHistory = vrpRememberHistory };
             vrlForm.Show();
             File.Delete(vrlConfig.ConfigPath);
             return vrlForm;
@@ -129,6 +129,25 @@ namespace Tests.Controls
                 Assert.Equal(E_PositionInHistory.First, vrlForm.PanelManager.GetPositionInHistory());
                 vrlForm.PanelManager.ShowNext();
                 Assert.IsType<PanelB>(vrlForm.MainPanel.Controls[0]);
+            }
+        }
+
+        [Fact]
+        public void WithoutHistory_ReplacedPanelIsReleased()
+        {
+            TestDatabase.Create(Part2.Script);
+            int vrlGroup = AddModule("Sprzedaż", 0, 0);
+            AddModule("Zamówienia", 1, vrlGroup, typeof(PanelA));
+            AddModule("Faktury", 1, vrlGroup, typeof(PanelB));
+
+            using (MainForm vrlForm = Start(false, false))
+            {
+                BarSubItem vrlToolbarGroup = (BarSubItem)vrlForm.Menu.ItemLinks.Last().Item;
+                vrlToolbarGroup.ItemLinks.Single(l => l.Item.Caption == "Zamówienia").Item.PerformClick();
+                UC_Panel vrlFirst = (UC_Panel)vrlForm.MainPanel.Controls[0];
+                vrlToolbarGroup.ItemLinks.Single(l => l.Item.Caption == "Faktury").Item.PerformClick();
+                Assert.IsType<PanelB>(vrlForm.MainPanel.Controls.Cast<Control>().Single());
+                Assert.True(vrlFirst.IsDisposed);
             }
         }
 
