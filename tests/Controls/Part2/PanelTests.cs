@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using DevExpress.XtraEditors;
@@ -12,6 +13,7 @@ using elmeTia.Controls.FormManager.Utilities;
 using elmeTia.Controls.FormManager.View;
 using elmeTia.Controls.MenuManager.Entity;
 using elmeTia.Controls.MenuManager.Utilities;
+using elmeTia.Controls.ViewControl.Entity;
 using elmeTia.Controls.ViewControl.Manager;
 using elmeTia.Controls.ViewControl.View;
 using elmeTia.Utilities;
@@ -38,6 +40,9 @@ namespace Tests.Controls
                 Filters.Controls.Add(Kind);
                 Controls.Add(Filters);
                 Grid.MainView = new DevExpress.XtraGrid.Views.Grid.GridView { Name = "grvDocuments" };
+                DevExpress.XtraGrid.Views.Grid.GridView vrlPositions = new DevExpress.XtraGrid.Views.Grid.GridView { Name = "grvPositions" };
+                vrlPositions.Columns.Add(new DevExpress.XtraGrid.Columns.GridColumn { Name = "colQuantity", FieldName = "Quantity" });
+                Grid.ViewCollection.Add(vrlPositions);
                 Controls.Add(Grid);
             }
         }
@@ -67,6 +72,13 @@ namespace Tests.Controls
 
             Assert.Equal(new DateTime(2024, 3, 15), vrlPanel.From.DateTime);
             Assert.Equal("PZ", vrlPanel.Kind.EditValue);
+
+            // An empty date stays empty.
+            vrlPanel.From.EditValue = null;
+            vrlPanel.Module.Data = new XElement("Module", vrlPresenter.GetModuleFilters(vrlPanel.Filters)).ToString();
+            vrlPanel.From.EditValue = new DateTime(2024, 3, 15);
+            vrlPresenter.RestoreModuleFromData();
+            Assert.Null(vrlPanel.From.EditValue);
         }
 
         [Fact]
@@ -103,7 +115,11 @@ namespace Tests.Controls
             ClE_Module vrlVariant = Cl_MenuManager.GetModules(7).Single(m => m.Type == 2);
             Assert.Equal("Dokumenty 2", vrlVariant.Name);
             Assert.Equal(vrlModule.Id, vrlVariant.ParentId);
-            Assert.Equal("grvDocuments", new ClM_ModuleView(Cl_Connection.ConnectionString).ModuleViewLoad(0, vrlVariant.Id, null, "grcDocuments", null).Single().Name);
+            List<ClE_ModuleView> vrlViews = new ClM_ModuleView(Cl_Connection.ConnectionString).ModuleViewLoad(0, vrlVariant.Id, null, "grcDocuments", null);
+            Assert.Equal(new[] { "grvDocuments", "grvPositions" }, vrlViews.Select(v => v.Name).OrderBy(n => n));
+            // Each copied view keeps its own layout.
+            Assert.Contains("colQuantity", Encoding.UTF8.GetString(vrlViews.Single(v => v.Name == "grvPositions").DefaultData));
+            Assert.DoesNotContain("colQuantity", Encoding.UTF8.GetString(vrlViews.Single(v => v.Name == "grvDocuments").DefaultData));
         }
     }
 }

@@ -90,14 +90,14 @@ namespace elmeTia.Controls.FormManager.Presenter
                 }
                 else if (vrlControl is DateEdit)
                 {
-                    // An empty date gives DateTime.MinValue here and is saved as that date.
-                    DateTime vrlDate = Convert.ToDateTime((vrlControl as DateEdit).EditValue);
+                    // An empty date is saved as an empty value, so it is restored empty.
+                    object vrlDate = (vrlControl as DateEdit).EditValue;
 
                     XElement vrlXmlModuleFilter = new XElement("Filter",
                                                                new XAttribute("name", vrlControl.Name),
                                                                new XElement("ControlName", vrlControl.Name),
                                                                new XElement("ControlType", vrlControl.GetType().ToString()),
-                                                               new XElement("Value", vrlDate.ToShortDateString()));
+                                                               new XElement("Value", vrlDate == null ? String.Empty : Convert.ToDateTime(vrlDate).ToShortDateString()));
                     vrlXmlModuleFilters.Add(vrlXmlModuleFilter);
                 }
                 else if (vrlControl is LookUpEdit)

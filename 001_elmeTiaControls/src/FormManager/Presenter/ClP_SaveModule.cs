@@ -81,7 +81,7 @@ namespace elmeTia.Controls.FormManager.Presenter
                             ParentName = new Cl_GridHelper().GetParentName(vrlControl as Control),
                             GridControlName = (vrlControl as Control).Name,
                             Name = item.Key,
-                            DefaultData = vrlControl.GetGridData()
+                            DefaultData = vrlControl.GetGridData(item.Value)
                         };
                         vrlModuleView.ModuleViewSave(vrlSaveView);
                     }
