@@ -1,7 +1,9 @@
 using System;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Registrator;
 using System.Xml.Linq;
 using elmeTia.Controls.PeriodEdit.View;
 using Tests.Support;
@@ -57,6 +59,38 @@ namespace Tests.Controls
                 Ui.OnDialog<Frm_MonthSelect>(() => vrlEdit.EditValue = 8, f => Ui.Click(f, "btnCancel"));
                 Assert.Equal(9, vrlEdit.PeriodType);
             }
+        }
+
+        [Fact]
+        public void Popup_OtherTypeCancelled_OpensNoDialog_AndClearedChoiceIsAllowed()
+        {
+            using (Form vrlHost = new Form())
+            {
+                Cl_PeriodEditAccounting vrlEdit = Show(vrlHost);
+                Ui.OnDialog<Frm_MonthSelect>(() => vrlEdit.EditValue = 8, f => { f.Month = 2; f.Year = 2024; Ui.Click(f, "btnSave"); });
+                ComboBox vrlList = (ComboBox)vrlEdit.Controls[0];
+                Action<string> vrlPopup = vrpEvent => typeof(ComboBox).GetMethod(vrpEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vrlList, new object[] { EventArgs.Empty });
+
+                // In the popup type 9 is picked and its dialog dismissed: closing the popup opens no month dialog.
+                vrlPopup("OnDropDown");
+                Ui.OnDialog<Frm_PeriodSelect>(() => vrlEdit.EditValue = 9, f => Ui.Click(f, "btnCancel"));
+                bool vrlReopened = false;
+                Ui.OnDialog<Frm_MonthSelect>(() => vrlPopup("OnDropDownClosed"), f => vrlReopened = true);
+                Assert.False(vrlReopened);
+                Assert.Equal(8, vrlEdit.PeriodType);
+
+                vrlEdit.EditValue = null;
+                Assert.Equal(0, vrlEdit.PeriodType);
+            }
+        }
+
+        [Fact]
+        public void EditorRegistration_CreatesThePeriodEditor()
+        {
+            new Cl_PeriodEditAccounting().Dispose();
+            EditorClassInfo vrlInfo = EditorRegistrationInfo.Default.Editors["PeriodEditAccountingProperties"];
+            using (Control vrlEditor = Activator.CreateInstance(vrlInfo.EditorType) as Control)
+                Assert.IsType<Cl_PeriodEditAccounting>(vrlEditor);
         }
 
         [Fact]

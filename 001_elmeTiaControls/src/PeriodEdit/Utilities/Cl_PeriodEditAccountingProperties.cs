@@ -9,6 +9,8 @@ namespace elmeTia.Controls.PeriodEdit.Utilities
   using DevExpress.XtraEditors.Repository;
   using DevExpress.XtraEditors.ViewInfo;
 
+  using elmeTia.Controls.PeriodEdit.View;
+
   /// <summary>
   /// Właściwości kontroli przedstawiającej okres
   /// </summary>
@@ -42,7 +44,7 @@ namespace elmeTia.Controls.PeriodEdit.Utilities
       // once before the first instance.
       EditorRegistrationInfo.Default.Editors.Add(new EditorClassInfo(
                                                                       vrcEditorTypeName,
-                                                                      typeof(Cl_PeriodEditAccountingProperties),
+                                                                      typeof(Cl_PeriodEditAccounting),
                                                                       typeof(Cl_PeriodEditAccountingProperties),
                                                                       typeof(LookUpEditViewInfo),
                                                                       new ButtonEditPainter(),

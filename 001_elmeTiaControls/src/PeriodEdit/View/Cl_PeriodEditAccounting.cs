@@ -207,8 +207,8 @@ namespace elmeTia.Controls.PeriodEdit.View
     protected override void OnEditValueChanging(DevExpress.XtraEditors.Controls.ChangingEventArgs e)
     {
       // This is stored before CalculatePeriod runs, because PeriodDescription uses it to pick the
-      // list item to relabel.
-      this.vrcNewValue = (int)e.NewValue;
+      // list item to relabel. A cleared selection (null) gives 0, which no period type has.
+      this.vrcNewValue = Convert.ToInt32(e.NewValue);
 
       if (!this.IsBeingRestored)
       {
@@ -235,8 +235,10 @@ namespace elmeTia.Controls.PeriodEdit.View
       if (this.EditValue != null)
       {
         // Picking the item that is already selected does not change EditValue, so no changing
-        // event fires. The dialogs for types 8 and 9 are opened again here instead.
-        if (((int)this.EditValue) == this.vrcOldValue)
+        // event fires and the new value stays as the popup set it. The dialogs for types 8 and 9
+        // are opened again here instead. Another item whose dialog was dismissed leaves the old
+        // EditValue but not the new value, so it opens nothing.
+        if (((int)this.EditValue) == this.vrcOldValue && this.vrcNewValue == this.vrcOldValue)
         {
           if (((int)this.EditValue) == 8 || ((int)this.EditValue) == 9)
             this.vrcPresenter.CalculatePeriod((int)this.EditValue);
@@ -256,6 +258,7 @@ namespace elmeTia.Controls.PeriodEdit.View
         this.vrcOldValue = (int)this.EditValue;
       else
         this.vrcOldValue = 0;
+      this.vrcNewValue = this.vrcOldValue;
     }
 
     /// <summary>
