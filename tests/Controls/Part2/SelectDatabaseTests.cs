@@ -74,6 +74,19 @@ namespace Tests.Controls
         }
 
         [Fact]
+        public void Open_FillsTheFieldsFromASqlLoginConnectionString()
+        {
+            using (Frm_SelectDatabase vrlForm = new Frm_SelectDatabase("Data Source=127.0.0.1,1;Integrated Security=False; Initial Catalog=Firma; User ID=sa; Password=x",
+                true, false, new[] { new Cl_TestLicense() }, Part2.Common()))
+            {
+                vrlForm.Show();
+                Assert.False(vrlForm.AuthorizationChecked);
+                Assert.Equal("sa", vrlForm.UserText);
+                Assert.Equal("Firma", vrlForm.SelectedDatabase.Name);
+            }
+        }
+
+        [Fact]
         public void Connect_ToWrongServer_ShowsConnectionFailedMessage()
         {
             using (Frm_SelectDatabase vrlForm = new Frm_SelectDatabase(null, true, false, new[] { new Cl_TestLicense() }, Part2.Common()))

@@ -110,8 +110,8 @@ namespace elmeTia.Controls.SelectDatabase.View
                 ClE_Database vrcDatabaseData = new ClE_Database();
 
                 // Entries are split on ';' and then on the first '=' only, so a value that itself
-                // contains '=' stays whole. Keys are lower-cased, and if a key repeats, the last
-                // value wins. Example: "Server=.;Database=Firma;Integrated Security=True" fills
+                // contains '=' stays whole. Keys are trimmed and lower-cased, and if a key repeats,
+                // the last value wins. Example: "Server=.;Database=Firma;Integrated Security=True" fills
                 // the server box with ".", lists one database "Firma", ticks Windows sign-in and
                 // returns true.
                 String[] vrcConnectionParametres = ConnectionString.Split(';');
@@ -124,7 +124,7 @@ namespace elmeTia.Controls.SelectDatabase.View
                     {
                         continue;
                     }
-                    vrdConnectionParametres[vrcParametres[0].ToLower()] = vrcParametres[1];
+                    vrdConnectionParametres[vrcParametres[0].Trim().ToLower()] = vrcParametres[1];
                 }
 
                 // If both "data source" and "server" are present, "data source" is used.
@@ -152,10 +152,10 @@ namespace elmeTia.Controls.SelectDatabase.View
                 vrcDatabasesData.Add(vrcDatabaseData);
                 bsDatabases.DataSource = vrcDatabasesData;
 
-                // Only the key's presence is tested; its value is not read.
+                // Windows sign-in is ticked for True, Yes or SSPI; False or No keeps the SQL login.
                 if (vrdConnectionParametres.ContainsKey("integrated security"))
                 {
-                    frbitAuthorization.Checked = true;
+                    frbitAuthorization.Checked = new[] { "true", "yes", "sspi" }.Contains(vrdConnectionParametres["integrated security"].Trim().ToLower());
                 }
 
                 if (vrdConnectionParametres.ContainsKey("user id"))
