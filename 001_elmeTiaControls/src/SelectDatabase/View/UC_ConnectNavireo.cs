@@ -146,8 +146,9 @@ namespace elmeTia.Controls.SelectDatabase.View
             Cl_Loader vrlLoader = new Cl_Loader(vrlMessages, l =>
                                                         {
 
-                                                            // The bar runs from 0 to the number of scripts.
-                                                            l.CreateProgress(0, LicenseType.Scripts.Count());
+                                                            // The bar runs from 0 to the number of scripts plus
+                                                            // one step for the license check.
+                                                            l.CreateProgress(0, LicenseType.Scripts.Count() + 1);
                                                             l.ReportProgress(vrlSQLProgress);
 
                                                             l.SetText("Sprawdzanie licencji.");
