@@ -111,9 +111,9 @@ namespace elmeTia.Controls.SelectDatabase.View
 
                 // Entries are split on ';' and then on the first '=' only, so a value that itself
                 // contains '=' stays whole. Keys are trimmed and lower-cased, and if a key repeats,
-                // the last value wins. Example: "Server=.;Database=Firma;Integrated Security=True" fills
-                // the server box with ".", lists one database "Firma", ticks Windows sign-in and
-                // returns true.
+                // the last value wins. Example: "Server=.;Database=Firma;Integrated Security=True"
+                // fills the server box with ".", lists one database "Firma", ticks Windows sign-in
+                // and returns true.
                 String[] vrcConnectionParametres = ConnectionString.Split(';');
                 foreach (String item in vrcConnectionParametres)
                 {
