@@ -82,11 +82,11 @@ namespace Tests.Controls
         }
 
         /// <summary>Shows the main form as the program does: config -> connection, licence already set, menu.</summary>
-        private static MainForm Start(bool vrpEditableMenu)
+        private static MainForm Start(bool vrpEditableMenu, bool vrpRememberHistory = true)
         {
             Cl_Config vrlConfig = new Cl_Config { ProgramVersion = "1.0", ConnectionString = Cl_Connection.ConnectionString };
             vrlConfig.Save();
-            MainForm vrlForm = new MainForm { EditableMenu = vrpEditableMenu };
+            MainForm vrlForm = new MainForm { EditableMenu = vrpEditableMenu, RememberHistory = vrpRememberHistory };
             vrlForm.Show();
             File.Delete(vrlConfig.ConfigPath);
             return vrlForm;
@@ -133,11 +133,37 @@ namespace Tests.Controls
         }
 
         [Fact]
+        public void WithoutHistory_ReplacedPanelIsReleased()
+        {
+            TestDatabase.Create(Part2.Script);
+            int vrlGroup = AddModule("Sprzedaż", 0, 0);
+            AddModule("Zamówienia", 1, vrlGroup, typeof(PanelA));
+            AddModule("Faktury", 1, vrlGroup, typeof(PanelB));
+
+            using (MainForm vrlForm = Start(false, false))
+            {
+                BarSubItem vrlToolbarGroup = (BarSubItem)vrlForm.Menu.ItemLinks.Last().Item;
+                vrlToolbarGroup.ItemLinks.Single(l => l.Item.Caption == "Zamówienia").Item.PerformClick();
+                UC_Panel vrlFirst = (UC_Panel)vrlForm.MainPanel.Controls[0];
+                vrlToolbarGroup.ItemLinks.Single(l => l.Item.Caption == "Faktury").Item.PerformClick();
+                Assert.IsType<PanelB>(vrlForm.MainPanel.Controls.Cast<Control>().Single());
+                Assert.True(vrlFirst.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void EditableMenu_DraggingSubmodule_SavesOrderForTheUser()
         {
             TestDatabase.Create(Part2.Script);
             int vrlModule = AddModule("Zamówienia", 1, AddModule("Sprzedaż", 0, 0));
-            foreach (string vrlName in new[] { "S1", "S2", "S3" }) AddModule(vrlName, 2, vrlModule, typeof(PanelA));
+            foreach (string vrlName in new[] { "S1", "H", "S2", "S3" }) AddModule(vrlName, 2, vrlModule, typeof(PanelA));
+            // H is not available, so the flyout shows S1, S2, S3 only.
+            using (SqlConnection vrlConnection = new SqlConnection(Cl_Connection.ConnectionString))
+            using (SqlCommand vrlCommand = new SqlCommand("UPDATE tb_men_ModuleOrder SET mo_avaliable = 0 WHERE mo_md_id = (SELECT md_id FROM tb_men_Module WHERE md_name = 'H')", vrlConnection))
+            {
+                vrlConnection.Open();
+                vrlCommand.ExecuteNonQuery();
+            }
             Cl_ProgramProperties.vrsUserId = 1;
 
             using (MainForm vrlForm = Start(true))
@@ -151,7 +177,7 @@ namespace Tests.Controls
                     new object[] { new DragEventArgs(new DataObject(vrlS1), 0, vrlDrop.X, vrlDrop.Y, DragDropEffects.Move, DragDropEffects.Move) });
             }
 
-            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Part2.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Select(s => s.Submodule.Name);
+            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Part2.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Where(s => s.Submodule.Avaliable).Select(s => s.Submodule.Name);
             Assert.Equal(new[] { "S2", "S3", "S1" }, vrlOrder(1));
             Assert.Equal(new[] { "S1", "S2", "S3" }, vrlOrder(2));
         }
