@@ -90,6 +90,12 @@ namespace Tests.Program
                 vrlGrid.GetDataRow(0)["eksportuj"] = true;
                 Click(vrlOrders, "ttbWyszysc");
                 Assert.All(Enumerable.Range(0, vrlGrid.RowCount), i => Assert.False((bool)vrlGrid.GetDataRow(i)["eksportuj"]));
+
+                // Under its original number an order that has none fails alone, and the export still ends.
+                Cl_Common.Parameter[Cl_ParameterName.cnsOrderNumeberLocation] = true;
+                vrlGrid.GetDataRow(0)["eksportuj"] = true;
+                Click(vrlOrders, "ttbEksportuj");
+                Assert.Equal(2, vrlBoxes.Texts.Count(t => t == "Zakończono eksport zamówień."));
             }
         }
 

@@ -748,8 +748,8 @@ namespace KomunikacjaZEDI.Orders.View
 
                     // Deletes the half-written file so no partial XML stays in the export folder.
                     // FileInfo.Delete does not throw when the file is absent. The loop goes on
-                    // with the next order.
-                    FileInfo vrlFileInfo = new FileInfo(Cl_Common.Parameter[Cl_ParameterName.cnsKZ] + "\\" + itemOrder.za_nr_zam.Replace("/", "_").Replace(' ', '_') + ".xml");
+                    // with the next order, also after an order with no number.
+                    FileInfo vrlFileInfo = new FileInfo(Cl_Common.Parameter[Cl_ParameterName.cnsKZ] + "\\" + (itemOrder.za_nr_zam ?? String.Empty).Replace("/", "_").Replace(' ', '_') + ".xml");
                     vrlFileInfo.Delete();
                     Cl_Common.Log.HandleException(vrlE);
                 }
