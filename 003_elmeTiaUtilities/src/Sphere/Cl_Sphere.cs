@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using InsERT;
 using System.Data.SqlClient;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
