@@ -10,7 +10,7 @@ export MONO_IOMAP=all LANG=pl_PL.UTF-8
 SQL_PORT=${SQL_PORT:-14330}
 FTP_PORT=${FTP_PORT:-2121}
 DATA=${KZEDI_DATA:-${XDG_DATA_HOME:-$HOME/.local/share}/KomunikacjaZEDI}
-dotnet build 004_KomunikacjaZEDI/KomunikacjaZEDI.csproj -nologo -v q
+dotnet build KomunikacjaZEDI/KomunikacjaZEDI.csproj -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q
 mkdir -p "$DATA/sql" "$DATA/ftp/zamowienia" "$DATA/ftp/faktury"
 
@@ -21,5 +21,5 @@ FTP_PID=$!
 trap 'kill $SQL_PID $FTP_PID 2>/dev/null || true' EXIT
 for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/"$SQL_PORT") 2>/dev/null && break; sleep 0.1; done
 
-EXE=004_KomunikacjaZEDI/bin/Debug/KomunikacjaZEDI.exe
+EXE=KomunikacjaZEDI/bin/Debug/KomunikacjaZEDI.exe
 if [ -z "${DISPLAY:-}" ]; then xvfb-run -a mono "$EXE"; else mono "$EXE"; fi

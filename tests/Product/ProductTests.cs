@@ -15,7 +15,7 @@ namespace Tests.Product
 {
     public class ProductTests
     {
-        private const string Script = "002_elmeTiaProduct/Scripts/elmeTia.Product.sql";
+        private const string Script = "elmeTia.Product/Scripts/elmeTia.Product.sql";
 
         /// <summary>Runs SQL with values as @p0, @p1, ... on the current test database; returns the first value of the first row.</summary>
         private static int Exec(string vrpSql, params object[] vrpValues)

@@ -10,7 +10,7 @@ namespace Tests.Utilities
 {
     public class DatabaseTests
     {
-        private const string cnsScript = "003_elmeTiaUtilities/Scripts/elmeTia.Utilities.sql";
+        private const string cnsScript = "elmeTia.Utilities/Scripts/elmeTia.Utilities.sql";
 
         private class Cl_TestParameters : Cl_ParameterBase
         {

@@ -45,7 +45,7 @@ namespace Tests.Controls
         [Fact]
         public void Settings_ShowParametersAndSaveChangedControls()
         {
-            TestDatabase.Create("003_elmeTiaUtilities/Scripts/elmeTia.Utilities.sql");
+            TestDatabase.Create("elmeTia.Utilities/Scripts/elmeTia.Utilities.sql");
             Cl_ProgramProperties.vrsUserId = 1;
             string vrlShownFolder = null;
             using (Frm_Settings vrlForm = new Frm_Settings())

@@ -25,7 +25,7 @@ namespace Tests.Controls
 
     internal static class Part2
     {
-        public const string Script = "001_elmeTiaControls/Scripts/elmeTia.Controls.Part2.sql";
+        public const string Script = "elmeTia.Controls/Scripts/elmeTia.Controls.Part2.sql";
 
         /// <summary>A common object whose licence is already verified, as the tests begin behind the licence check.</summary>
         public static Cl_TestCommon Common()
