@@ -38,7 +38,7 @@ namespace Tests.Controls
         [Fact]
         public void Notes_AddedSavedLoadedEditedRemovedAndDeleted()
         {
-            TestDatabase.Create("elmeTia.Controls/Scripts/elmeTia.Controls.Part1.sql");
+            TestDatabase.Create("elmeTia.Controls/Scripts/elmeTia.Controls.sql");
             Cl_ProgramProperties.vrsUserName = "jan";
             using (Form vrlHost = new Form())
             {

@@ -96,7 +96,7 @@ namespace Tests.Controls
         [Fact]
         public void FiscalYear_ComesFromTheDatabase_AndTheChoiceIsRestored()
         {
-            string vrlConnectionString = TestDatabase.Create("elmeTia.Controls/Scripts/elmeTia.Controls.Part1.sql");
+            string vrlConnectionString = TestDatabase.Create("elmeTia.Controls/Scripts/elmeTia.Controls.sql");
             int vrlYear = DateTime.Today.Year;
             using (SqlConnection vrlConnection = new SqlConnection(vrlConnectionString))
             {

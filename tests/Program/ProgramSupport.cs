@@ -12,8 +12,8 @@ namespace Tests.Program
     /// <summary>A company database with the program's scripts, as the first start installs them, and its data.</summary>
     internal static class Zedi
     {
-        public static readonly string[] Scripts = { "elmeTia.Utilities/Scripts/elmeTia.Utilities.sql", "elmeTia.Controls/Scripts/elmeTia.Controls.Part1.sql",
-            "elmeTia.Controls/Scripts/elmeTia.Controls.Part2.sql", "elmeTia.Product/Scripts/elmeTia.Product.sql", "KomunikacjaZEDI/Scripts/KomunikacjaZEDI.sql" };
+        public static readonly string[] Scripts = { "elmeTia.Utilities/Scripts/elmeTia.Utilities.sql", "elmeTia.Controls/Scripts/elmeTia.Controls.sql",
+            "elmeTia.Product/Scripts/elmeTia.Product.sql", "KomunikacjaZEDI/Scripts/KomunikacjaZEDI.sql" };
 
         /// <summary>New database; the licence set on the common object (tests begin behind the check) or cleared; parameters read from it.</summary>
         public static string Database(bool vrpLicensed = true)

@@ -18,7 +18,7 @@ namespace KomunikacjaZEDICommon
 
         public IEnumerable<string> Scripts => new[]
         {
-            "elmeTia.Utilities.sql", "elmeTia.Controls.Part1.sql", "elmeTia.Controls.Part2.sql", "elmeTia.Product.sql", "KomunikacjaZEDI.sql"
+            "elmeTia.Utilities.sql", "elmeTia.Controls.sql", "elmeTia.Product.sql", "KomunikacjaZEDI.sql"
         };
     }
 }

@@ -49,7 +49,7 @@ namespace Tests.Controls
         private class Presenter : ClP_MainBaseForm
         {
             public Presenter(I_MainBaseForm vrpView) : base(vrpView) { }
-            public override I_Common GetCommonObject() { return Part2.Common(); }
+            public override I_Common GetCommonObject() { return Setup.Common(); }
             public override IEnumerable<I_LicenseDetails> GetLicenses() { return new[] { new Cl_TestLicense() }; }
         }
 
@@ -95,7 +95,7 @@ namespace Tests.Controls
         [Fact]
         public void ModuleClick_OpensPanelWithMergedBarsTitleAndHistory()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             int vrlGroup = AddModule("Sprzedaż", 0, 0);
             int vrlOrders = AddModule("Zamówienia", 1, vrlGroup, typeof(PanelA));
             AddModule("Faktury", 1, vrlGroup, typeof(PanelB));
@@ -135,7 +135,7 @@ namespace Tests.Controls
         [Fact]
         public void WithoutHistory_ReplacedPanelIsReleased()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             int vrlGroup = AddModule("Sprzedaż", 0, 0);
             AddModule("Zamówienia", 1, vrlGroup, typeof(PanelA));
             AddModule("Faktury", 1, vrlGroup, typeof(PanelB));
@@ -154,7 +154,7 @@ namespace Tests.Controls
         [Fact]
         public void EditableMenu_DraggingSubmodule_SavesOrderForTheUser()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             int vrlModule = AddModule("Zamówienia", 1, AddModule("Sprzedaż", 0, 0));
             foreach (string vrlName in new[] { "S1", "H", "S2", "S3" }) AddModule(vrlName, 2, vrlModule, typeof(PanelA));
             // H is not available, so the flyout shows S1, S2, S3 only.
@@ -177,7 +177,7 @@ namespace Tests.Controls
                     new object[] { new DragEventArgs(new DataObject(vrlS1), 0, vrlDrop.X, vrlDrop.Y, DragDropEffects.Move, DragDropEffects.Move) });
             }
 
-            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Part2.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Where(s => s.Submodule.Avaliable).Select(s => s.Submodule.Name);
+            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Setup.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Where(s => s.Submodule.Avaliable).Select(s => s.Submodule.Name);
             Assert.Equal(new[] { "S2", "S3", "S1" }, vrlOrder(1));
             Assert.Equal(new[] { "S1", "S2", "S3" }, vrlOrder(2));
         }

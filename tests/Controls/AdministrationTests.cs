@@ -28,7 +28,7 @@ namespace Tests.Controls
             public readonly TextEdit Folder = new TextEdit { Name = "txtFolder" };
             public readonly CheckEdit Delete = new CheckEdit { Name = "chkDelete", Top = 30 };
 
-            public Frm_Settings() : base(Part2.Common(), new[] { new Cl_TestLicense() })
+            public Frm_Settings() : base(Setup.Common(), new[] { new Cl_TestLicense() })
             {
                 XtraTabPage vrlPage = new XtraTabPage { Text = "Ogólne" };
                 vrlPage.Controls.Add(Folder);

@@ -19,7 +19,7 @@ namespace Tests.Controls
         private class Presenter : ClP_MainBaseForm
         {
             public Presenter() : base(null) { }
-            public override I_Common GetCommonObject() { return Part2.Common(); }
+            public override I_Common GetCommonObject() { return Setup.Common(); }
             public override IEnumerable<I_LicenseDetails> GetLicenses() { return new[] { new Cl_TestLicense() }; }
         }
 
@@ -46,16 +46,16 @@ namespace Tests.Controls
             using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
             {
                 Ui.OnDialog<Frm_SelectDatabase>(() => vrlSelected = new Cl_DatabaseSelection().SelectDatabase(true, false, new[] { new Cl_TestLicense() },
-                    Part2.Common(), (f, c) => vrlExecuted.Add(f), true, ""), f => Choose(TestDatabase.Server, vrlDatabase));
+                    Setup.Common(), (f, c) => vrlExecuted.Add(f), true, ""), f => Choose(TestDatabase.Server, vrlDatabase));
                 Assert.Contains("Zapisano ustawienia.", vrlBoxes.Texts);
             }
 
             Assert.True(vrlSelected);
-            Assert.Equal(new[] { "elmeTia.Controls.Part2.sql" }, vrlExecuted);
+            Assert.Equal(new[] { "elmeTia.Controls.sql" }, vrlExecuted);
             Assert.True(new Cl_DatabaseManager().IsTableExists("tb_men_Module"));
 
             Cl_Connection.ConnectionString = null;
-            bool vrlSetupNeeded = new Presenter().SetBaseData(Part2.Common());
+            bool vrlSetupNeeded = new Presenter().SetBaseData(Setup.Common());
             Cl_Config vrlConfig = new Cl_Config();
             File.Delete(vrlConfig.ConfigPath);
             Assert.False(vrlSetupNeeded);
@@ -64,7 +64,7 @@ namespace Tests.Controls
 
             // Opened again, the dialog keeps the SQL login, and "Połącz" with it lists the databases.
             using (new MessageBoxes(DialogResult.OK))
-                Ui.OnDialog<Frm_SelectDatabase>(() => new Cl_DatabaseSelection().SelectDatabase(true, true, new[] { new Cl_TestLicense() }, Part2.Common(), null, true, ""), f =>
+                Ui.OnDialog<Frm_SelectDatabase>(() => new Cl_DatabaseSelection().SelectDatabase(true, true, new[] { new Cl_TestLicense() }, Setup.Common(), null, true, ""), f =>
                 {
                     Assert.False(f.AuthorizationChecked);
                     Assert.Equal("sa", f.UserText);
@@ -77,7 +77,7 @@ namespace Tests.Controls
         public void Open_FillsTheFieldsFromASqlLoginConnectionString()
         {
             using (Frm_SelectDatabase vrlForm = new Frm_SelectDatabase("Data Source=127.0.0.1,1;Integrated Security=False; Initial Catalog=Firma; User ID=sa; Password=x",
-                true, false, new[] { new Cl_TestLicense() }, Part2.Common()))
+                true, false, new[] { new Cl_TestLicense() }, Setup.Common()))
             {
                 vrlForm.Show();
                 Assert.False(vrlForm.AuthorizationChecked);
@@ -89,7 +89,7 @@ namespace Tests.Controls
         [Fact]
         public void Connect_ToWrongServer_ShowsConnectionFailedMessage()
         {
-            using (Frm_SelectDatabase vrlForm = new Frm_SelectDatabase(null, true, false, new[] { new Cl_TestLicense() }, Part2.Common()))
+            using (Frm_SelectDatabase vrlForm = new Frm_SelectDatabase(null, true, false, new[] { new Cl_TestLicense() }, Setup.Common()))
             using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
             {
                 Ui.OnDialog<Frm_SelectDatabase>(() => vrlForm.ShowDialog(), f => Choose("127.0.0.1,1", null));

@@ -17,7 +17,7 @@ namespace Tests.Controls
         {
             System.Collections.Generic.IEnumerable<string> elmeTia.Utilities.Utilities.I_LicenseDetails.Scripts
             {
-                get { return new[] { "elmeTia.Utilities.sql", "elmeTia.Controls.Part2.sql" }; }
+                get { return new[] { "elmeTia.Utilities.sql", "elmeTia.Controls.sql" }; }
             }
         }
 
@@ -52,7 +52,7 @@ namespace Tests.Controls
             Cl_LicensesToSave.Licenses.Add(new ClE_LicenseToSave(7, "Test", "treść licencji"));
             using (Form vrlHost = new Form())
             {
-                UC_ConnectNavireo vrlConnect = new UC_ConnectNavireo(Part2.Common());
+                UC_ConnectNavireo vrlConnect = new UC_ConnectNavireo(Setup.Common());
                 System.Collections.Generic.List<string> vrlExecuted = new System.Collections.Generic.List<string>();
                 vrlConnect.AfterSqlFileExecutionCustomEvent += (f, c) => vrlExecuted.Add(f);
                 vrlHost.Controls.Add(vrlConnect);
@@ -60,7 +60,7 @@ namespace Tests.Controls
                 vrlConnect.SetLicense(new NavireoLicense());
                 Ui.Click(vrlConnect, "btnExecuteScripts");
 
-                Assert.Equal(new[] { "elmeTia.Utilities.sql", "elmeTia.Controls.Part2.sql" }, vrlExecuted);
+                Assert.Equal(new[] { "elmeTia.Utilities.sql", "elmeTia.Controls.sql" }, vrlExecuted);
             }
             Assert.True(new Cl_DatabaseManager().IsTableExists("tb_men_Module"));
             Assert.Empty(Cl_LicensesToSave.Licenses);

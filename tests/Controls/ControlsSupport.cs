@@ -20,12 +20,12 @@ namespace Tests.Controls
         public string LicenseName { get { return "TEST"; } }
         public int ProgramId { get; set; } = 7;
         public E_SystemType System { get { return E_SystemType.Subiekt; } }
-        public IEnumerable<string> Scripts { get { return new[] { "elmeTia.Controls.Part2.sql" }; } }
+        public IEnumerable<string> Scripts { get { return new[] { "elmeTia.Controls.sql" }; } }
     }
 
-    internal static class Part2
+    internal static class Setup
     {
-        public const string Script = "elmeTia.Controls/Scripts/elmeTia.Controls.Part2.sql";
+        public const string Script = "elmeTia.Controls/Scripts/elmeTia.Controls.sql";
 
         /// <summary>A common object whose licence is already verified, as the tests begin behind the licence check.</summary>
         public static Cl_TestCommon Common()

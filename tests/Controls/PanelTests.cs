@@ -84,7 +84,7 @@ namespace Tests.Controls
         [Fact]
         public void SaveModule_SaveAsCreatesVariantWithGridLayoutThenSaveRenamesIt()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             Cl_ProgramProperties.vrsUserId = 1;
             using (SqlConnection vrlConnection = new SqlConnection(Cl_Connection.ConnectionString))
             using (SqlCommand vrlCommand = new SqlCommand("INSERT INTO tb_men_Module (md_name, md_type, md_control, md_pr_id) VALUES ('Dokumenty', 1, @control, 7)", vrlConnection))

@@ -68,7 +68,7 @@ namespace Tests.Controls
         [Fact]
         public void ViewSavedForUser_IsChosenAgainAfterRestart()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             Cl_ProgramProperties.vrsUserId = 1;
             using (Form vrlHost = new Form())
             {
@@ -86,7 +86,7 @@ namespace Tests.Controls
         [Fact]
         public void PivotViewSavedForUser_IsChosenAgainAfterRestart()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             Cl_ProgramProperties.vrsUserId = 1;
             Func<Form, Cl_ViewPivotGrid> vrlPivot = vrpHost =>
             {
@@ -118,7 +118,7 @@ namespace Tests.Controls
         [Fact]
         public void ViewList_AddDuplicateDeleteAndSet()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             Cl_ProgramProperties.vrsUserId = 1;
             using (Form vrlHost = new Form())
             using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.Yes))
@@ -156,7 +156,7 @@ namespace Tests.Controls
         [Fact]
         public void ViewRemovedAddedAndRemovedAgain_LeavesTheViewsMenu()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             Cl_ProgramProperties.vrsUserId = 1;
             using (Form vrlHost = new Form())
             {
@@ -181,7 +181,7 @@ namespace Tests.Controls
         [Fact]
         public void NewModuleView_SavedTwice_IsOneRow()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             ClM_ModuleView vrlManager = new ClM_ModuleView(Cl_Connection.ConnectionString);
             ClE_ModuleView vrlView = new ClE_ModuleView { ModuleId = 3, ParentName = "UC_Orders", GridControlName = "grcList", Name = "grvList", DefaultData = new byte[] { 1 } };
             vrlManager.ModuleViewSave(vrlView);
@@ -208,7 +208,7 @@ namespace Tests.Controls
         [Fact]
         public void ExportAndCopyList_WriteTheRows()
         {
-            TestDatabase.Create(Part2.Script);
+            TestDatabase.Create(Setup.Script);
             string vrlFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             using (Form vrlHost = new Form())
             {
