@@ -136,7 +136,7 @@ namespace Tests.Product
             int vrlX = Attribute("X", vrlA, vrlB), vrlY = Attribute("Y", vrlA);
             ClM_ProductAttribute vrlModel = new ClM_ProductAttribute();
 
-            Assert.Equal(new[] { vrlX, vrlY }, vrlModel.ProductAttributeLoad(vrlA, 0).Select(l => l.AttibuteId).OrderBy(i => i));
+            Assert.Equal(new[] { vrlX, vrlY }, vrlModel.ProductAttributeLoad(vrlA, 0).Select(l => l.AttributeId).OrderBy(i => i));
             Assert.Equal(new[] { vrlA, vrlB }, vrlModel.ProductAttributeLoad(0, vrlX).Select(l => l.ProductId).OrderBy(i => i));
         }
 

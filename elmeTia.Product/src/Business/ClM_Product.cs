@@ -377,7 +377,7 @@ namespace elmeTia.Product.Business
             // its meaning.
             IEnumerable<ClE_ProductAttributeLink> vrlProductAttributes = new ClM_ProductAttribute().ProductAttributeLoad(vrpProduct.Id, 0);
             IEnumerable<ClE_ProdAttribute> vrlAttributes = ClM_Attribute.LoadAttributeDictionary(Cl_Connection.ConnectionString, 0);
-            vrpProduct.Attributes = vrlAttributes.Where(a => vrlProductAttributes.Select(n => n.AttibuteId).Contains(a.Id)).ToList();
+            vrpProduct.Attributes = vrlAttributes.Where(a => vrlProductAttributes.Select(n => n.AttributeId).Contains(a.Id)).ToList();
         }
 
         /// <summary>
@@ -392,7 +392,7 @@ namespace elmeTia.Product.Business
             foreach (var vrlProduct in vrpProducts)
             {
                 vrlProduct.Attributes =
-                    vrlAttributes.Where(a => vrlProductAttributes.Where(pa => pa.ProductId == vrlProduct.Id).Select(n => n.AttibuteId).Contains(a.Id)).ToList();
+                    vrlAttributes.Where(a => vrlProductAttributes.Where(pa => pa.ProductId == vrlProduct.Id).Select(n => n.AttributeId).Contains(a.Id)).ToList();
             }
         }
 

@@ -69,7 +69,7 @@ namespace elmeTia.Product.Business
                     }
                     if (vrlReader["cht_IdCecha"] != DBNull.Value)
                     {
-                        vrlProductAttribute.AttibuteId = Convert.ToInt32(vrlReader["cht_IdCecha"]);
+                        vrlProductAttribute.AttributeId = Convert.ToInt32(vrlReader["cht_IdCecha"]);
                     }
                     vrlAttributesInProduct.Add(vrlProductAttribute);
                 }

@@ -9,6 +9,6 @@ namespace elmeTia.Product.Entity
 
         public int ProductId { get; set; }
 
-        public int AttibuteId { get; set; }
+        public int AttributeId { get; set; }
     }
 }
