@@ -69,7 +69,7 @@ namespace Tests.Product
 
             Assert.Equal("A,B", Symbols(vrlProducts));
             Assert.Equal(7m, vrlProducts[0].State);
-            Assert.Equal(12.3m, vrlProducts[0].GrosPrice1);
+            Assert.Equal(12.3m, vrlProducts[0].GrossPrice1);
             Assert.True(vrlProducts[0].Active);
         }
 

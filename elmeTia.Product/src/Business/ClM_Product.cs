@@ -236,7 +236,7 @@ namespace elmeTia.Product.Business
                     }
                     if (vrlReader["tc_CenaBrutto0"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice0 = Convert.ToDecimal(vrlReader["tc_CenaBrutto0"]);
+                        vrlProduct.GrossPrice0 = Convert.ToDecimal(vrlReader["tc_CenaBrutto0"]);
                     }
                     if (vrlReader["tc_CenaNetto1"] != DBNull.Value)
                     {
@@ -280,43 +280,43 @@ namespace elmeTia.Product.Business
                     }
                     if (vrlReader["tc_CenaBrutto1"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice1 = Convert.ToDecimal(vrlReader["tc_CenaBrutto1"]);
+                        vrlProduct.GrossPrice1 = Convert.ToDecimal(vrlReader["tc_CenaBrutto1"]);
                     }
                     if (vrlReader["tc_CenaBrutto2"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice2 = Convert.ToDecimal(vrlReader["tc_CenaBrutto2"]);
+                        vrlProduct.GrossPrice2 = Convert.ToDecimal(vrlReader["tc_CenaBrutto2"]);
                     }
                     if (vrlReader["tc_CenaBrutto3"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice3 = Convert.ToDecimal(vrlReader["tc_CenaBrutto3"]);
+                        vrlProduct.GrossPrice3 = Convert.ToDecimal(vrlReader["tc_CenaBrutto3"]);
                     }
                     if (vrlReader["tc_CenaBrutto4"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice4 = Convert.ToDecimal(vrlReader["tc_CenaBrutto4"]);
+                        vrlProduct.GrossPrice4 = Convert.ToDecimal(vrlReader["tc_CenaBrutto4"]);
                     }
                     if (vrlReader["tc_CenaBrutto5"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice5 = Convert.ToDecimal(vrlReader["tc_CenaBrutto5"]);
+                        vrlProduct.GrossPrice5 = Convert.ToDecimal(vrlReader["tc_CenaBrutto5"]);
                     }
                     if (vrlReader["tc_CenaBrutto6"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice6 = Convert.ToDecimal(vrlReader["tc_CenaBrutto6"]);
+                        vrlProduct.GrossPrice6 = Convert.ToDecimal(vrlReader["tc_CenaBrutto6"]);
                     }
                     if (vrlReader["tc_CenaBrutto7"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice7 = Convert.ToDecimal(vrlReader["tc_CenaBrutto7"]);
+                        vrlProduct.GrossPrice7 = Convert.ToDecimal(vrlReader["tc_CenaBrutto7"]);
                     }
                     if (vrlReader["tc_CenaBrutto8"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice8 = Convert.ToDecimal(vrlReader["tc_CenaBrutto8"]);
+                        vrlProduct.GrossPrice8 = Convert.ToDecimal(vrlReader["tc_CenaBrutto8"]);
                     }
                     if (vrlReader["tc_CenaBrutto9"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice9 = Convert.ToDecimal(vrlReader["tc_CenaBrutto9"]);
+                        vrlProduct.GrossPrice9 = Convert.ToDecimal(vrlReader["tc_CenaBrutto9"]);
                     }
                     if (vrlReader["tc_CenaBrutto10"] != DBNull.Value)
                     {
-                        vrlProduct.GrosPrice10 = Convert.ToDecimal(vrlReader["tc_CenaBrutto10"]);
+                        vrlProduct.GrossPrice10 = Convert.ToDecimal(vrlReader["tc_CenaBrutto10"]);
                     }
                     if (vrlReader["tw_PKWiU"] != DBNull.Value)
                     {

@@ -40,17 +40,17 @@ namespace elmeTia.Product.Entity
         public decimal NetPrice8 { get; set; }
         public decimal NetPrice9 { get; set; }
         public decimal NetPrice10 { get; set; }
-        public decimal GrosPrice0 { get; set; }
-        public decimal GrosPrice1 { get; set; }
-        public decimal GrosPrice2 { get; set; }
-        public decimal GrosPrice3 { get; set; }
-        public decimal GrosPrice4 { get; set; }
-        public decimal GrosPrice5 { get; set; }
-        public decimal GrosPrice6 { get; set; }
-        public decimal GrosPrice7 { get; set; }
-        public decimal GrosPrice8 { get; set; }
-        public decimal GrosPrice9 { get; set; }
-        public decimal GrosPrice10 { get; set; }
+        public decimal GrossPrice0 { get; set; }
+        public decimal GrossPrice1 { get; set; }
+        public decimal GrossPrice2 { get; set; }
+        public decimal GrossPrice3 { get; set; }
+        public decimal GrossPrice4 { get; set; }
+        public decimal GrossPrice5 { get; set; }
+        public decimal GrossPrice6 { get; set; }
+        public decimal GrossPrice7 { get; set; }
+        public decimal GrossPrice8 { get; set; }
+        public decimal GrossPrice9 { get; set; }
+        public decimal GrossPrice10 { get; set; }
         public string PKWiU { get; set; }
         public string SWW { get; set; }
         public decimal State { get; set; }
