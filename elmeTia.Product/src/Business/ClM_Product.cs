@@ -220,7 +220,7 @@ namespace elmeTia.Product.Business
                     }
                     if (vrlReader["tw_Uwagi"] != DBNull.Value)
                     {
-                        vrlProduct.Warnings = Convert.ToString(vrlReader["tw_Uwagi"]);
+                        vrlProduct.Remarks = Convert.ToString(vrlReader["tw_Uwagi"]);
                     }
                     if (vrlReader["tw_IdGrupa"] != DBNull.Value)
                     {

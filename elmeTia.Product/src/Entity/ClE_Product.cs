@@ -26,7 +26,7 @@ namespace elmeTia.Product.Entity
         public string Field6 { get; set; }
         public string Field7 { get; set; }
         public string Field8 { get; set; }
-        public string Warnings { get; set; }
+        public string Remarks { get; set; }
         public int CategoryId { get; set; }
         public int ProducerId { get; set; }
         public decimal NetPrice0 { get; set; }
