@@ -36,11 +36,11 @@ namespace elmeTia.Product.Business
             List<int> vrlIds = new List<int>();
             SqlCommand vrlcommand = new SqlCommand("sp_pro_ProductByBarcode");
             vrlcommand.CommandType = CommandType.StoredProcedure;
-            SqlParameter vrParameter = new SqlParameter("@tw_barcode", SqlDbType.VarChar);
-            vrParameter.Direction = ParameterDirection.Input;
-            vrlcommand.Parameters.Add(vrParameter);
+            SqlParameter vrBarcode = new SqlParameter("@tw_barcode", SqlDbType.VarChar);
+            vrBarcode.Direction = ParameterDirection.Input;
+            vrlcommand.Parameters.Add(vrBarcode);
             vrlcommand.Connection = vrpConnection;
-            vrParameter.Value = vrpBarcode;
+            vrBarcode.Value = vrpBarcode;
             using (SqlDataReader vrlReader = vrlcommand.ExecuteReader())
             {
                 while (vrlReader.Read())
@@ -100,8 +100,8 @@ namespace elmeTia.Product.Business
             ClE_Product vrlProduct = null;
             SqlCommand vrlcommand = new SqlCommand("sp_pro_ProductLoad");
             vrlcommand.CommandType = CommandType.StoredProcedure;
-            SqlParameter vrParameter = new SqlParameter("@id", SqlDbType.Int);
-            vrParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrId = new SqlParameter("@id", SqlDbType.Int);
+            vrId.Direction = ParameterDirection.Input;
             SqlParameter vrType = new SqlParameter("@Type", SqlDbType.Int);
             vrType.Direction = ParameterDirection.Input;
             SqlParameter vrAttributeId = new SqlParameter("@AttributeId", SqlDbType.Int);
@@ -120,7 +120,7 @@ namespace elmeTia.Product.Business
             vrState.Direction = ParameterDirection.Input;
             SqlParameter vrStatus = new SqlParameter("@status", SqlDbType.TinyInt);
             vrStatus.Direction = ParameterDirection.Input;
-            vrlcommand.Parameters.Add(vrParameter);
+            vrlcommand.Parameters.Add(vrId);
             vrlcommand.Parameters.Add(vrType);
             vrlcommand.Parameters.Add(vrAttributeId);
             vrlcommand.Parameters.Add(vrCategoryId);
@@ -131,7 +131,7 @@ namespace elmeTia.Product.Business
             vrlcommand.Parameters.Add(vrCategoryIdSet);
             vrlcommand.Connection = vrpConnection;
 
-            vrParameter.Value = vrpProductFiltr.ProductId;
+            vrId.Value = vrpProductFiltr.ProductId;
             vrType.Value = vrpProductFiltr.Type;
             vrAttributeId.Value = vrpProductFiltr.AttributeId;
             vrCategoryId.Value = vrpProductFiltr.CategoryId;
