@@ -61,8 +61,7 @@ namespace elmeTia.Product.Business
             // One query per Id. SingleOrDefault throws if a single Id loads more than one row
             // (e.g. one row per warehouse), and adds null to the list if it loads none.
             return (from pId in vrlIds
-                    let vrlProduct = GetProduct(vrpConnection, new Cl_ProductFiltr() { ProductId = pId }).SingleOrDefault()
-                    select vrlProduct).ToList();
+                    select GetProduct(vrpConnection, new Cl_ProductFiltr() { ProductId = pId }).SingleOrDefault()).ToList();
         }
 
         /// <summary>
