@@ -8,13 +8,7 @@ namespace elmeTia.Utilities
         /// <summary>Nowe połączenie z Cl_Connection.ConnectionString.</summary>
         ConnectionString = 0,
         /// <summary>Wspólne połączenie Cl_Connection.Connection.</summary>
-        SqlConnection = 1,
-        SQLServer = ConnectionString,
-        SQL = ConnectionString,
-        Standard = ConnectionString,
-        DLL = ConnectionString,
-        License = ConnectionString,
-        Direct = SqlConnection
+        SqlConnection = 1
     }
 
     /// <summary>

@@ -14,9 +14,9 @@ namespace elmeTia.Product.Business
     {
         public IEnumerable<ClE_ProductAttributeLink> ProductAttributeLoad(int vrpProductId, int vrpAttributeId)
         {
-            // In Direct mode the shared connection is reused and not disposed here. Otherwise a
+            // In SqlConnection mode the shared connection is reused and not disposed here. Otherwise a
             // short-lived connection is opened from the connection string.
-            if (Cl_Connection.ConnectionType == E_ConnectionType.Direct)
+            if (Cl_Connection.ConnectionType == E_ConnectionType.SqlConnection)
             {
                 return ProductAttributeLoad(Cl_Connection.Connection, vrpProductId, vrpAttributeId);
             }

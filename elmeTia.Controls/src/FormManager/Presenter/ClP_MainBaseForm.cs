@@ -70,7 +70,7 @@ namespace elmeTia.Controls.FormManager.Presenter
             }
 
             // The connection type is always SQL Server, whichever branch ran.
-            Cl_Connection.ConnectionType = E_ConnectionType.SQLServer;
+            Cl_Connection.ConnectionType = E_ConnectionType.ConnectionString;
             return vrlResult;
         }
 

@@ -13,13 +13,13 @@ namespace elmeTia.Controls.MenuManager.Business
     {
         #region Metody statyczne
         /// <summary>
-        /// Chooses the overload by Cl_Connection.ConnectionType: Standard opens and closes a
+        /// Chooses the overload by Cl_Connection.ConnectionType: ConnectionString opens and closes a
         /// connection per call from the connection string, anything else reuses the shared
         /// Cl_Connection.Connection.
         /// </summary>
         public static List<ClE_Module> ModulesGet(int vrpProgramId, int vrpUserId)
         {
-            if (Cl_Connection.ConnectionType == E_ConnectionType.Standard)
+            if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
             {
                 return sp_men_ModulesGet(Cl_Connection.ConnectionString, vrpProgramId, vrpUserId);
             }
@@ -31,7 +31,7 @@ namespace elmeTia.Controls.MenuManager.Business
 
         public static void ModuleSave(ClE_Module vrpModule)
         {
-            if (Cl_Connection.ConnectionType == E_ConnectionType.Standard)
+            if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
             {
                 sp_men_ModuleSave(Cl_Connection.ConnectionString, vrpModule);
             }
@@ -47,7 +47,7 @@ namespace elmeTia.Controls.MenuManager.Business
         /// </summary>
         public static void ModuleOrderSave(ClE_Module vrpModule, int vrpVatiantUserId)
         {
-            if (Cl_Connection.ConnectionType == E_ConnectionType.Standard)
+            if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
             {
                 sp_men_ModuleOrderSave(Cl_Connection.ConnectionString, vrpModule, vrpVatiantUserId);
             }
@@ -63,7 +63,7 @@ namespace elmeTia.Controls.MenuManager.Business
         /// </summary>
         public static List<ClE_Module> ModulesGet(int vrpProgramId)
         {
-            if (Cl_Connection.ConnectionType == E_ConnectionType.Standard)
+            if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
             {
                 return sp_men_ModulesNamesGet(Cl_Connection.ConnectionString, vrpProgramId);
             }

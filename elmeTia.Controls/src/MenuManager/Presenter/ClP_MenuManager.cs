@@ -19,9 +19,9 @@ namespace elmeTia.Controls.MenuManager.Presenter
 
         public void LoadUserData()
         {
-            // The License connection type passes a connection string, every other type passes the
+            // The ConnectionString connection type passes a connection string, every other type passes the
             // shared connection object.
-            if (Cl_Connection.ConnectionType == E_ConnectionType.License)
+            if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
                 vrcView.UserList = ClM_User.sp_men_UserList(Cl_Connection.ConnectionString);
             else
                 vrcView.UserList = ClM_User.sp_men_UserList(Cl_Connection.Connection);

@@ -189,9 +189,9 @@ namespace elmeTia.Controls.PeriodEdit.Presenter
     /// </summary>
     private void LoadAccountingData()
     {
-      // The DLL connection type passes the connection string, so a separate connection is opened.
+      // The ConnectionString connection type passes the connection string, so a separate connection is opened.
       // Otherwise the shared open connection is used.
-      if (elmeTia.Utilities.Cl_Connection.ConnectionType == elmeTia.Utilities.E_ConnectionType.DLL)
+      if (elmeTia.Utilities.Cl_Connection.ConnectionType == elmeTia.Utilities.E_ConnectionType.ConnectionString)
       {
         this.vrcView.DataSourceAccounting = ClM_PeriodEditAccounting.GetFinancialYear(elmeTia.Utilities.Cl_Connection.ConnectionString);
         return;

@@ -48,10 +48,10 @@ namespace elmeTia.Controls.ViewControl.Manager
             // selects Cl_Connection; a null one is passed on to SqlConnection as it stands.
             if (vrcConnectionString == string.Empty)
             {
-                // For the SQL connection type a new connection is opened from the shared
+                // For the ConnectionString connection type a new connection is opened from the shared
                 // connection string; any other type reuses the shared Cl_Connection.Connection
                 // object.
-                if (Cl_Connection.ConnectionType == E_ConnectionType.SQL)
+                if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
                     ModuleViewSave(Cl_Connection.ConnectionString, vrpModuleView);
                 else
                     ModuleViewSave(Cl_Connection.Connection, vrpModuleView);
@@ -181,9 +181,9 @@ namespace elmeTia.Controls.ViewControl.Manager
             // Uses the same connection fallback rules as ModuleViewSave.
             if (vrcConnectionString == string.Empty)
             {
-                if (Cl_Connection.ConnectionType == E_ConnectionType.SQL)
+                if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
                     return ModuleViewLoad(Cl_Connection.ConnectionString, vrpId, vrpModuleId, vrpParentName, vrpGridControlName, vrpName);
-                // When the connection type is not SQL, the shared connection is used and stays
+                // When the connection type is not ConnectionString, the shared connection is used and stays
                 // open afterwards.
                 return ModuleViewLoad(Cl_Connection.Connection, vrpId, vrpModuleId, vrpParentName, vrpGridControlName, vrpName);
             }
