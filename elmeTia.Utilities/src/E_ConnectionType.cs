@@ -20,8 +20,6 @@ namespace elmeTia.Utilities
         Dot,
         ExclamationMark,
         QuestionMark,
-        Line,
-        NONE = None,
-        BREAK_LINE = Line
+        Line
     }
 }

@@ -104,7 +104,7 @@ namespace Tests.Utilities
             Assert.Equal("Zapisano.", vrlMessages.End(" Zapisano ", E_WhitespaceCharacterType.Dot));
             Assert.Equal("Zapisano!", vrlMessages.End("Zapisano!", E_WhitespaceCharacterType.Dot));
             Assert.Equal("Zapisać?", vrlMessages.End("Zapisać", E_WhitespaceCharacterType.QuestionMark));
-            Assert.Equal("Zakończono eksport", vrlMessages.End("Zakończono eksport", E_WhitespaceCharacterType.NONE));
+            Assert.Equal("Zakończono eksport", vrlMessages.End("Zakończono eksport", E_WhitespaceCharacterType.None));
         }
 
         [Fact]

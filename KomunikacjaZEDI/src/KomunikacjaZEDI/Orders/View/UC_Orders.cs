@@ -243,7 +243,7 @@ namespace KomunikacjaZEDI.Orders.View
                 || Cl_Common.Parameter[Cl_ParameterName.cnsKZ].ToString() == string.Empty)
             {
                 if (Cl_Common.Messages.Question("Nie ustawiono poprawnie parametrów aplikacji. Czy zrobić to teraz?",
-                                                E_WhitespaceCharacterType.BREAK_LINE))
+                                                E_WhitespaceCharacterType.Line))
                 {
                     Frm_Administration vrlFrm_Administration = new Frm_Administration();
                     vrlFrm_Administration.ShowDialog();
@@ -307,7 +307,7 @@ namespace KomunikacjaZEDI.Orders.View
                         {
                             this.Cursor = Cursors.Default;
                             if (Cl_Common.Messages.Question("Nie ustawiono poprawnie parametrów aplikacji. Czy zrobić to teraz?",
-                                                            E_WhitespaceCharacterType.BREAK_LINE))
+                                                            E_WhitespaceCharacterType.Line))
                             {
                                 Frm_Administration vrlFrm_Administration = new Frm_Administration();
                                 vrlFrm_Administration.ShowDialog();
@@ -758,7 +758,7 @@ namespace KomunikacjaZEDI.Orders.View
             this.Cursor = Cursors.Default;
             // This message is shown even when some orders failed. Those failures appear only in
             // the log.
-            Cl_Common.Messages.Message("Zakończono eksport zamówień.", E_WhitespaceCharacterType.NONE);
+            Cl_Common.Messages.Message("Zakończono eksport zamówień.", E_WhitespaceCharacterType.None);
         }
 
         /// <summary>
@@ -807,7 +807,7 @@ namespace KomunikacjaZEDI.Orders.View
             if (Cl_Common.Parameter[Cl_ParameterName.cnsKZ] == null || Cl_Common.Parameter[Cl_ParameterName.cnsKZ].ToString() == "")
             {
                 if (Cl_Common.Messages.Question("Nie ustawiono poprawnie parametrów aplikacji. Czy zrobić to teraz?",
-                                                E_WhitespaceCharacterType.BREAK_LINE))
+                                                E_WhitespaceCharacterType.Line))
                 {
                     Frm_Administration vrlFrm_Administration = new Frm_Administration();
                     vrlFrm_Administration.ShowDialog();
@@ -882,7 +882,7 @@ namespace KomunikacjaZEDI.Orders.View
                         if (
                             Cl_Common.Messages.Question(
                                 "Nie ustawiono poprawnie parametrów aplikacji. Czy zrobić to teraz?",
-                                E_WhitespaceCharacterType.BREAK_LINE))
+                                E_WhitespaceCharacterType.Line))
                         {
                             var frmAdministration = new Frm_Administration();
                             frmAdministration.ShowDialog();
@@ -896,7 +896,7 @@ namespace KomunikacjaZEDI.Orders.View
                 // Cancel shows the dialog's message. Otherwise a report is written only when the
                 // error count is not zero.
                 if (frmftp.ShowDialog() == DialogResult.Cancel)
-                    Cl_Common.Messages.Error(frmftp.Komunikat, E_WhitespaceCharacterType.NONE);
+                    Cl_Common.Messages.Error(frmftp.Komunikat, E_WhitespaceCharacterType.None);
                 else if (frmftp.IloscBledow != 0)
                 {
                     // The report goes into the export folder. It is overwritten on every run and
@@ -912,7 +912,7 @@ namespace KomunikacjaZEDI.Orders.View
                         writer.Flush();
                         writer.Close();
                     }
-                    Cl_Common.Messages.Error("Błędy zostały zapisane w raporcie.", E_WhitespaceCharacterType.NONE);
+                    Cl_Common.Messages.Error("Błędy zostały zapisane w raporcie.", E_WhitespaceCharacterType.None);
                 }
             }
             catch (Exception ex)
