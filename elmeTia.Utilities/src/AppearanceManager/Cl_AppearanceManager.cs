@@ -28,8 +28,7 @@ namespace elmeTia.Utilities.AppearanceManager
                 case E_AppearancePreset.Red:
                     SetAppearance(vrpAppearance, Color.DarkRed, Color.Red, Color.White);
                     break;
-                // The preset name is used as it stands; renaming it changes every caller.
-                case E_AppearancePreset.LighGreen:
+                case E_AppearancePreset.LightGreen:
                     SetAppearance(vrpAppearance, Color.White, Color.LightGreen, Color.Black);
                     break;
                 case E_AppearancePreset.LightYellow:

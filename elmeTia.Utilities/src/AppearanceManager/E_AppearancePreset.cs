@@ -8,7 +8,7 @@ namespace elmeTia.Utilities.AppearanceManager
         Gold,
         Green,
         Red,
-        LighGreen,
+        LightGreen,
         LightYellow,
         Yellow,
         LightBlue,
