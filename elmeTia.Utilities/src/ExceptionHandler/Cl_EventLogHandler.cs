@@ -12,7 +12,7 @@ namespace elmeTia.Utilities.ExceptionHandler
 	public class Cl_EventLogHandler : I_HandleException
 	{
 		private I_ProgramName vrcProgramName;
-		private Cl_ExceptionHelper vrlExceptionHelper = new Cl_ExceptionHelper();
+		private Cl_ExceptionHelper vrcExceptionHelper = new Cl_ExceptionHelper();
 
 		public Cl_EventLogHandler(I_ProgramName vrpProgramName)
 		{
@@ -29,7 +29,7 @@ namespace elmeTia.Utilities.ExceptionHandler
 				{
 					// InvalidOperationException is logged as a warning, everything else as an
 					// error.
-					EventLog.WriteEntry(vrcProgramName.ProgramName, vrlExceptionHelper.GetStringFromException(vrpException),
+					EventLog.WriteEntry(vrcProgramName.ProgramName, vrcExceptionHelper.GetStringFromException(vrpException),
 											vrpException is InvalidOperationException ? EventLogEntryType.Warning : EventLogEntryType.Error);
 				}
 			}
@@ -39,7 +39,7 @@ namespace elmeTia.Utilities.ExceptionHandler
 			catch (Win32Exception){}
 		}
 
-		private bool CheckSourceExists(string vrpSource, string vrpProgramName)
+		private bool CheckSourceExists(string vrpSource, string vrpLogName)
 		{
 			// A source bound to a different log is deleted so it can be re-registered under this
 			// program's log.
@@ -47,7 +47,7 @@ namespace elmeTia.Utilities.ExceptionHandler
 			{
 				using (EventLog vrlEventLog = new EventLog { Source = vrpSource })
 				{
-					if (vrlEventLog.Log != vrpProgramName)
+					if (vrlEventLog.Log != vrpLogName)
 					{
 						EventLog.DeleteEventSource(vrpSource);
 					}
@@ -58,19 +58,19 @@ namespace elmeTia.Utilities.ExceptionHandler
 			{
 				try
 				{
-					EventLog.CreateEventSource(vrpSource, vrpProgramName);
+					EventLog.CreateEventSource(vrpSource, vrpLogName);
 					// The dot-prefixed name is the fallback log, which gets no creation notice.
-					if (!vrpProgramName.StartsWith("."))
+					if (!vrpLogName.StartsWith("."))
 					{
 						EventLog.WriteEntry(vrpSource, String.Format("Event Log Created '{0}'/'{1}'", vrcProgramName.ProgramName, vrpSource),
 											EventLogEntryType.Information);
 					}
 				}
-				catch(ArgumentException) when (!vrpProgramName.StartsWith("."))
+				catch(ArgumentException) when (!vrpLogName.StartsWith("."))
 				{
 					// If the log name is rejected, the attempt is retried once with a dot prefix;
 					// a rejected dot-prefixed name reaches HandleException, which swallows it.
-					return CheckSourceExists(vrpSource, String.Format(".{0}", vrpProgramName));
+					return CheckSourceExists(vrpSource, String.Format(".{0}", vrpLogName));
 				}
 			}
 			return EventLog.SourceExists(vrpSource);
