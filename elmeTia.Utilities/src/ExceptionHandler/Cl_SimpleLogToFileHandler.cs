@@ -10,7 +10,7 @@ namespace elmeTia.Utilities.ExceptionHandler
 	public class Cl_SimpleLogToFileHandler : I_HandleException
 	{
 		private string vrcFilePath;
-		private Cl_ExceptionHelper vrlHelper = new Cl_ExceptionHelper();
+		private Cl_ExceptionHelper vrcExceptionHelper = new Cl_ExceptionHelper();
 
 		public Cl_SimpleLogToFileHandler(string vrpFilePath)
 		{
@@ -21,12 +21,12 @@ namespace elmeTia.Utilities.ExceptionHandler
 		{
 			using (FileStream vrlFileStream = new FileStream(vrcFilePath, FileMode.Append))
 			{
-				StreamWriter vrlWritter = new StreamWriter(vrlFileStream, Encoding.GetEncoding(1250));
+				StreamWriter vrlWriter = new StreamWriter(vrlFileStream, Encoding.GetEncoding(1250));
 				// The third argument is not referenced by the format string and is never written.
-				vrlWritter.Write("#########################\r\nDate: {0}\r\n\r\n{1}",
-								  DateTime.Now, vrlHelper.GetStringFromException(vrpException), vrpException.Message);
-				vrlWritter.Flush();
-				vrlWritter.Close();
+				vrlWriter.Write("#########################\r\nDate: {0}\r\n\r\n{1}",
+								  DateTime.Now, vrcExceptionHelper.GetStringFromException(vrpException), vrpException.Message);
+				vrlWriter.Flush();
+				vrlWriter.Close();
 			}
 		}
 	}
