@@ -8,9 +8,9 @@ namespace elmeTia.Utilities.Extensions
 {
 	public static class Cl_Extensions
 	{
-		public static void SetPreset(this AppearanceObject vrpObject, E_AppearancePreset vrpPreste)
+		public static void SetPreset(this AppearanceObject vrpObject, E_AppearancePreset vrpPreset)
 		{
-			Cl_AppearanceManager.SetAppearance(vrpObject, vrpPreste);
+			Cl_AppearanceManager.SetAppearance(vrpObject, vrpPreset);
 		}
 
 		public static void SetColor(this AppearanceObject vrpObject,
@@ -25,9 +25,9 @@ namespace elmeTia.Utilities.Extensions
 		/// </summary>
 		public static IEnumerable<T> Foreach<T>(this IEnumerable<T> vrpIEnumerable, Action<T> vrpAction)
 		{
-			foreach (var vrlParent in vrpIEnumerable)
+			foreach (var vrlItem in vrpIEnumerable)
 			{
-				vrpAction(vrlParent);
+				vrpAction(vrlItem);
 			}
 
 			return vrpIEnumerable;
