@@ -49,7 +49,7 @@ namespace elmeTia.Utilities
         /// <returns>Lista Cl_DictionaryType</returns>
         public static List<Cl_DictionaryType> CreateListDictionaryTypeFromClass(System.Type vrpType)
         {
-            List<Cl_DictionaryType> vrpList = new List<Cl_DictionaryType>();
+            List<Cl_DictionaryType> vrlList = new List<Cl_DictionaryType>();
 
             try
             {
@@ -59,7 +59,7 @@ namespace elmeTia.Utilities
                     // another namespace is also taken, and the cast below can then fail.
                     if (vrlField.FieldType.Name.Equals(typeof(Cl_DictionaryType).Name))
                     {
-                        vrpList.Add((Cl_DictionaryType)vrlField.GetValue(vrlField.Name));
+                        vrlList.Add((Cl_DictionaryType)vrlField.GetValue(vrlField.Name));
                     }
                 }
             }
@@ -68,7 +68,7 @@ namespace elmeTia.Utilities
                 throw;
             }
 
-            return vrpList;
+            return vrlList;
         }
 
         /// <summary>
