@@ -15,29 +15,29 @@ namespace elmeTia.Utilities.Parameter.Business
     {
         public IEnumerable<ClE_Parameter> LoadParameters(Int32 vrpParameterId, Int32 vrpPrId, String vrpName)
         {
-            using (Cl_Connection vrcConnection = new Cl_Connection())
+            using (Cl_Connection vrlConnection = new Cl_Connection())
             {
                 // The overload called here returns a list that is already filled, so the results
                 // stay usable after the connection is disposed.
-                return LoadParameters(vrcConnection.GetConnection(), vrpParameterId, vrpPrId, vrpName);
+                return LoadParameters(vrlConnection.GetConnection(), vrpParameterId, vrpPrId, vrpName);
             }
         }
 
         public ClE_Parameter LoadParameter(Int32 vrpParameterId, Int32 vrpPrId, String vrpName)
         {
-            using (Cl_Connection vrcConnection = new Cl_Connection())
+            using (Cl_Connection vrlConnection = new Cl_Connection())
             {
                 // Null when no row matches. Throws when more than one row matches, because of
                 // SingleOrDefault.
-                return LoadParameter(vrcConnection.GetConnection(), vrpParameterId, vrpPrId, vrpName);
+                return LoadParameter(vrlConnection.GetConnection(), vrpParameterId, vrpPrId, vrpName);
             }
         }
 
         public void UpdateParameter(ClE_Parameter vrpParameter)
         {
-            using (Cl_Connection vrcConnection = new Cl_Connection())
+            using (Cl_Connection vrlConnection = new Cl_Connection())
             {
-                UpdateParameter(vrcConnection.GetConnection(), vrpParameter);
+                UpdateParameter(vrlConnection.GetConnection(), vrpParameter);
             }
         }
 
@@ -50,72 +50,72 @@ namespace elmeTia.Utilities.Parameter.Business
 
         public IEnumerable<ClE_Parameter> LoadParameters(SqlConnection vrpConnection, Int32 vrpParameterId, Int32 vrpPrId, String vrpName)
         {
-            List<ClE_Parameter> vrcParameters = new List<ClE_Parameter>();
+            List<ClE_Parameter> vrlParameters = new List<ClE_Parameter>();
 
             // The command is not disposed here; only the reader is closed.
-            SqlCommand vrcLoadCMD = new SqlCommand("sp_par_ParameterLoad");
-            vrcLoadCMD.CommandType = CommandType.StoredProcedure;
-            SqlParameter vrpIdParameter = new SqlParameter("@pa_id", SqlDbType.Int);
-            vrpIdParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpPrIdParameter = new SqlParameter("@pa_prid", SqlDbType.Int);
-            vrpPrIdParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpNameParameter = new SqlParameter("@pa_name", SqlDbType.VarChar);
-            vrpNameParameter.Direction = ParameterDirection.Input;
+            SqlCommand vrlLoadCMD = new SqlCommand("sp_par_ParameterLoad");
+            vrlLoadCMD.CommandType = CommandType.StoredProcedure;
+            SqlParameter vrlIdParameter = new SqlParameter("@pa_id", SqlDbType.Int);
+            vrlIdParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlPrIdParameter = new SqlParameter("@pa_prid", SqlDbType.Int);
+            vrlPrIdParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlNameParameter = new SqlParameter("@pa_name", SqlDbType.VarChar);
+            vrlNameParameter.Direction = ParameterDirection.Input;
 
-            vrcLoadCMD.Parameters.Add(vrpIdParameter);
-            vrcLoadCMD.Parameters.Add(vrpPrIdParameter);
-            vrcLoadCMD.Parameters.Add(vrpNameParameter);
+            vrlLoadCMD.Parameters.Add(vrlIdParameter);
+            vrlLoadCMD.Parameters.Add(vrlPrIdParameter);
+            vrlLoadCMD.Parameters.Add(vrlNameParameter);
 
-            vrcLoadCMD.Connection = vrpConnection;
-            vrpIdParameter.Value = vrpParameterId;
-            vrpPrIdParameter.Value = vrpPrId;
-            vrpNameParameter.Value = vrpName;
+            vrlLoadCMD.Connection = vrpConnection;
+            vrlIdParameter.Value = vrpParameterId;
+            vrlPrIdParameter.Value = vrpPrId;
+            vrlNameParameter.Value = vrpName;
             // The rows are copied into a list before returning, so the caller does not depend on
             // the reader or connection staying open.
-            using(SqlDataReader vrcReader = vrcLoadCMD.ExecuteReader())
+            using(SqlDataReader vrlReader = vrlLoadCMD.ExecuteReader())
             {
-                while (vrcReader.Read())
+                while (vrlReader.Read())
                 {
-                    var vrpParameter = new ClE_Parameter();
+                    var vrlParameter = new ClE_Parameter();
 
                     // A column that is DBNull leaves the property at the default of a new
                     // ClE_Parameter.
-                    if (vrcReader["pa_id"] != DBNull.Value)
-                        vrpParameter.Id = Convert.ToInt32(vrcReader["pa_id"]);
-                    if (vrcReader["pa_name"] != DBNull.Value)
-                        vrpParameter.Name = Convert.ToString(vrcReader["pa_name"]);
-                    if (vrcReader["pa_defaultvalue"] != DBNull.Value)
-                        vrpParameter.DefaultValue = Convert.ToString(vrcReader["pa_defaultvalue"]);
-                    if (vrcReader["pa_desc"] != DBNull.Value)
-                        vrpParameter.Description = Convert.ToString(vrcReader["pa_desc"]);
-                    if (vrcReader["pa_prid"] != DBNull.Value)
-                        vrpParameter.ProgramId = Convert.ToInt32(vrcReader["pa_prid"]);
-                    if (vrcReader["pa_type"] != DBNull.Value)
-                        vrpParameter.Type = Convert.ToByte(vrcReader["pa_type"]);
-                    if (vrcReader["pa_level"] != DBNull.Value)
-                        vrpParameter.Level = Convert.ToByte(vrcReader["pa_level"]);
-                    if (vrcReader["pa_valuetype"] != DBNull.Value)
-                        vrpParameter.ValueType = Convert.ToByte(vrcReader["pa_valuetype"]);
-                    if (vrcReader["pa_validationrule"] != DBNull.Value)
-                        vrpParameter.ValidationRule = Convert.ToString(vrcReader["pa_validationrule"]);
-                    if (vrcReader["pa_us_idins"] != DBNull.Value)
-                        vrpParameter.UserIdInsert = Convert.ToInt32(vrcReader["pa_us_idins"]);
-                    if (vrcReader["pa_usnameins"] != DBNull.Value)
-                        vrpParameter.UserNameInsert = Convert.ToString(vrcReader["pa_usnameins"]);
-                    if (vrcReader["pa_dateins"] != DBNull.Value)
-                        vrpParameter.DateInsert = Convert.ToDateTime(vrcReader["pa_dateins"]);
-                    if (vrcReader["pa_us_idupd"] != DBNull.Value)
-                        vrpParameter.UserIdUpdate = Convert.ToInt32(vrcReader["pa_us_idupd"]);
-                    if (vrcReader["pa_usnameupd"] != DBNull.Value)
-                        vrpParameter.UserNameUpdate = Convert.ToString(vrcReader["pa_usnameupd"]);
-                    if (vrcReader["pa_dateupd"] != DBNull.Value)
-                        vrpParameter.DateUpdate = Convert.ToDateTime(vrcReader["pa_dateupd"]);
+                    if (vrlReader["pa_id"] != DBNull.Value)
+                        vrlParameter.Id = Convert.ToInt32(vrlReader["pa_id"]);
+                    if (vrlReader["pa_name"] != DBNull.Value)
+                        vrlParameter.Name = Convert.ToString(vrlReader["pa_name"]);
+                    if (vrlReader["pa_defaultvalue"] != DBNull.Value)
+                        vrlParameter.DefaultValue = Convert.ToString(vrlReader["pa_defaultvalue"]);
+                    if (vrlReader["pa_desc"] != DBNull.Value)
+                        vrlParameter.Description = Convert.ToString(vrlReader["pa_desc"]);
+                    if (vrlReader["pa_prid"] != DBNull.Value)
+                        vrlParameter.ProgramId = Convert.ToInt32(vrlReader["pa_prid"]);
+                    if (vrlReader["pa_type"] != DBNull.Value)
+                        vrlParameter.Type = Convert.ToByte(vrlReader["pa_type"]);
+                    if (vrlReader["pa_level"] != DBNull.Value)
+                        vrlParameter.Level = Convert.ToByte(vrlReader["pa_level"]);
+                    if (vrlReader["pa_valuetype"] != DBNull.Value)
+                        vrlParameter.ValueType = Convert.ToByte(vrlReader["pa_valuetype"]);
+                    if (vrlReader["pa_validationrule"] != DBNull.Value)
+                        vrlParameter.ValidationRule = Convert.ToString(vrlReader["pa_validationrule"]);
+                    if (vrlReader["pa_us_idins"] != DBNull.Value)
+                        vrlParameter.UserIdInsert = Convert.ToInt32(vrlReader["pa_us_idins"]);
+                    if (vrlReader["pa_usnameins"] != DBNull.Value)
+                        vrlParameter.UserNameInsert = Convert.ToString(vrlReader["pa_usnameins"]);
+                    if (vrlReader["pa_dateins"] != DBNull.Value)
+                        vrlParameter.DateInsert = Convert.ToDateTime(vrlReader["pa_dateins"]);
+                    if (vrlReader["pa_us_idupd"] != DBNull.Value)
+                        vrlParameter.UserIdUpdate = Convert.ToInt32(vrlReader["pa_us_idupd"]);
+                    if (vrlReader["pa_usnameupd"] != DBNull.Value)
+                        vrlParameter.UserNameUpdate = Convert.ToString(vrlReader["pa_usnameupd"]);
+                    if (vrlReader["pa_dateupd"] != DBNull.Value)
+                        vrlParameter.DateUpdate = Convert.ToDateTime(vrlReader["pa_dateupd"]);
 
-                    vrcParameters.Add(vrpParameter);
+                    vrlParameters.Add(vrlParameter);
                 }
-                vrcReader.Close();
+                vrlReader.Close();
             }
-            return vrcParameters;
+            return vrlParameters;
         }
 
         public void UpdateParameter(SqlConnection vrpConnection, ClE_Parameter vrpParameter)
@@ -131,105 +131,105 @@ namespace elmeTia.Utilities.Parameter.Business
             // set beforehand.
             vrpParameter.UserIdUpdate = Cl_ProgramProperties.vrsUserId;
             vrpParameter.UserNameUpdate = Cl_ProgramProperties.vrsUserName;
-            SqlCommand vrcSaveCMD = null;
+            SqlCommand vrlSaveCMD = null;
             // Id 0 means the row is new and takes the save procedure. Any other Id updates the
             // existing row.
-            if (vrpParameter.Id == 0) vrcSaveCMD = new SqlCommand("sp_par_ParameterSave");
-            else vrcSaveCMD = new SqlCommand("sp_par_ParameterUpdate");
+            if (vrpParameter.Id == 0) vrlSaveCMD = new SqlCommand("sp_par_ParameterSave");
+            else vrlSaveCMD = new SqlCommand("sp_par_ParameterUpdate");
 
-            vrcSaveCMD.CommandType = CommandType.StoredProcedure;
-            SqlParameter vrpNameParameter = new SqlParameter("@pa_name", SqlDbType.VarChar);
-            vrpNameParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpDefaultValueParameter = new SqlParameter("@pa_defaultvalue", SqlDbType.VarChar);
-            vrpDefaultValueParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpDescParameter = new SqlParameter("@pa_desc", SqlDbType.VarChar);
-            vrpDescParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpPrIDParameter = new SqlParameter("@pa_prid", SqlDbType.Int);
-            vrpPrIDParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpTypeParameter = new SqlParameter("@pa_type", SqlDbType.TinyInt);
-            vrpTypeParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpLevelParameter = new SqlParameter("@pa_level", SqlDbType.TinyInt);
-            vrpLevelParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpValueTypeParameter = new SqlParameter("@pa_valuetype", SqlDbType.TinyInt);
-            vrpValueTypeParameter.Direction = ParameterDirection.Input;
-            SqlParameter vrpValidationRuleParameter = new SqlParameter("@pa_validationrule", SqlDbType.VarChar);
-            vrpValidationRuleParameter.Direction = ParameterDirection.Input;
+            vrlSaveCMD.CommandType = CommandType.StoredProcedure;
+            SqlParameter vrlNameParameter = new SqlParameter("@pa_name", SqlDbType.VarChar);
+            vrlNameParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlDefaultValueParameter = new SqlParameter("@pa_defaultvalue", SqlDbType.VarChar);
+            vrlDefaultValueParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlDescParameter = new SqlParameter("@pa_desc", SqlDbType.VarChar);
+            vrlDescParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlPrIDParameter = new SqlParameter("@pa_prid", SqlDbType.Int);
+            vrlPrIDParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlTypeParameter = new SqlParameter("@pa_type", SqlDbType.TinyInt);
+            vrlTypeParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlLevelParameter = new SqlParameter("@pa_level", SqlDbType.TinyInt);
+            vrlLevelParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlValueTypeParameter = new SqlParameter("@pa_valuetype", SqlDbType.TinyInt);
+            vrlValueTypeParameter.Direction = ParameterDirection.Input;
+            SqlParameter vrlValidationRuleParameter = new SqlParameter("@pa_validationrule", SqlDbType.VarChar);
+            vrlValidationRuleParameter.Direction = ParameterDirection.Input;
 
-            vrcSaveCMD.Parameters.Add(vrpNameParameter);
-            vrcSaveCMD.Parameters.Add(vrpDefaultValueParameter);
-            vrcSaveCMD.Parameters.Add(vrpDescParameter);
-            vrcSaveCMD.Parameters.Add(vrpPrIDParameter);
-            vrcSaveCMD.Parameters.Add(vrpTypeParameter);
-            vrcSaveCMD.Parameters.Add(vrpLevelParameter);
-            vrcSaveCMD.Parameters.Add(vrpValueTypeParameter);
-            vrcSaveCMD.Parameters.Add(vrpValidationRuleParameter);
-            vrcSaveCMD.Connection = vrpConnection;
-            vrpNameParameter.Value = vrpParameter.Name;
+            vrlSaveCMD.Parameters.Add(vrlNameParameter);
+            vrlSaveCMD.Parameters.Add(vrlDefaultValueParameter);
+            vrlSaveCMD.Parameters.Add(vrlDescParameter);
+            vrlSaveCMD.Parameters.Add(vrlPrIDParameter);
+            vrlSaveCMD.Parameters.Add(vrlTypeParameter);
+            vrlSaveCMD.Parameters.Add(vrlLevelParameter);
+            vrlSaveCMD.Parameters.Add(vrlValueTypeParameter);
+            vrlSaveCMD.Parameters.Add(vrlValidationRuleParameter);
+            vrlSaveCMD.Connection = vrpConnection;
+            vrlNameParameter.Value = vrpParameter.Name;
             // A null value is sent as SQL NULL rather than as an empty string.
             if (vrpParameter.DefaultValue == null)
-                vrpDefaultValueParameter.Value = DBNull.Value;
+                vrlDefaultValueParameter.Value = DBNull.Value;
             else
-                vrpDefaultValueParameter.Value = vrpParameter.DefaultValue;
+                vrlDefaultValueParameter.Value = vrpParameter.DefaultValue;
             // A null description is sent as an empty string, not as NULL.
-            vrpDescParameter.Value = vrpParameter.Description ?? String.Empty;
-            vrpPrIDParameter.Value = vrpParameter.ProgramId;
-            vrpTypeParameter.Value = vrpParameter.Type;
-            vrpLevelParameter.Value = vrpParameter.Level;
+            vrlDescParameter.Value = vrpParameter.Description ?? String.Empty;
+            vrlPrIDParameter.Value = vrpParameter.ProgramId;
+            vrlTypeParameter.Value = vrpParameter.Type;
+            vrlLevelParameter.Value = vrpParameter.Level;
             // ValueType is nullable and is sent as SQL NULL when it has no value.
             if (vrpParameter.ValueType != null)
-                vrpValueTypeParameter.Value = vrpParameter.ValueType.Value;
+                vrlValueTypeParameter.Value = vrpParameter.ValueType.Value;
             else
-                vrpValueTypeParameter.Value = DBNull.Value;
+                vrlValueTypeParameter.Value = DBNull.Value;
             if (vrpParameter.ValidationRule == null)
-                vrpValidationRuleParameter.Value = DBNull.Value;
+                vrlValidationRuleParameter.Value = DBNull.Value;
             else
-                vrpValidationRuleParameter.Value = vrpParameter.ValidationRule;
+                vrlValidationRuleParameter.Value = vrpParameter.ValidationRule;
 
             if (vrpParameter.Id == 0)
             {
-                SqlParameter vrpUserIdInsertParameter = new SqlParameter("@pa_us_idins", SqlDbType.Int);
-                vrpUserIdInsertParameter.Direction = ParameterDirection.Input;
-                SqlParameter vrpUserNameInsertParameter = new SqlParameter("@pa_usnameins", SqlDbType.VarChar);
-                vrpUserNameInsertParameter.Direction = ParameterDirection.Input;
+                SqlParameter vrlUserIdInsertParameter = new SqlParameter("@pa_us_idins", SqlDbType.Int);
+                vrlUserIdInsertParameter.Direction = ParameterDirection.Input;
+                SqlParameter vrlUserNameInsertParameter = new SqlParameter("@pa_usnameins", SqlDbType.VarChar);
+                vrlUserNameInsertParameter.Direction = ParameterDirection.Input;
 
-                vrcSaveCMD.Parameters.Add(vrpUserIdInsertParameter);
-                vrcSaveCMD.Parameters.Add(vrpUserNameInsertParameter);
-                vrpUserIdInsertParameter.Value = vrpParameter.UserIdInsert;
-                vrpUserNameInsertParameter.Value = vrpParameter.UserNameInsert;
+                vrlSaveCMD.Parameters.Add(vrlUserIdInsertParameter);
+                vrlSaveCMD.Parameters.Add(vrlUserNameInsertParameter);
+                vrlUserIdInsertParameter.Value = vrpParameter.UserIdInsert;
+                vrlUserNameInsertParameter.Value = vrpParameter.UserNameInsert;
 
                 // The save procedure must return a row with ID and DateInsert. The new Id is
                 // written back, so a later call on the same object updates instead of inserting
                 // again.
-                using (SqlDataReader vrcReader = vrcSaveCMD.ExecuteReader())
+                using (SqlDataReader vrlReader = vrlSaveCMD.ExecuteReader())
                 {
-                    vrcReader.Read();
-                    vrpParameter.Id = Convert.ToInt32(vrcReader["ID"]);
-                    vrpParameter.DateInsert = Convert.ToDateTime(vrcReader["DateInsert"]);
+                    vrlReader.Read();
+                    vrpParameter.Id = Convert.ToInt32(vrlReader["ID"]);
+                    vrpParameter.DateInsert = Convert.ToDateTime(vrlReader["DateInsert"]);
                 }
             }
             else
             {
-                SqlParameter vrpIdParameter = new SqlParameter("@pa_id", SqlDbType.Int);
-                vrpIdParameter.Direction = ParameterDirection.Input;
-                SqlParameter vrpUserIdUpdateParameter = new SqlParameter("@pa_us_idupd", SqlDbType.Int);
-                vrpUserIdUpdateParameter.Direction = ParameterDirection.Input;
-                SqlParameter vrpUserNameUpdateParameter = new SqlParameter("@pa_usnameupd", SqlDbType.VarChar);
-                vrpUserNameUpdateParameter.Direction = ParameterDirection.Input;
+                SqlParameter vrlIdParameter = new SqlParameter("@pa_id", SqlDbType.Int);
+                vrlIdParameter.Direction = ParameterDirection.Input;
+                SqlParameter vrlUserIdUpdateParameter = new SqlParameter("@pa_us_idupd", SqlDbType.Int);
+                vrlUserIdUpdateParameter.Direction = ParameterDirection.Input;
+                SqlParameter vrlUserNameUpdateParameter = new SqlParameter("@pa_usnameupd", SqlDbType.VarChar);
+                vrlUserNameUpdateParameter.Direction = ParameterDirection.Input;
 
-                vrcSaveCMD.Parameters.Add(vrpIdParameter);
-                vrcSaveCMD.Parameters.Add(vrpUserIdUpdateParameter);
-                vrcSaveCMD.Parameters.Add(vrpUserNameUpdateParameter);
-                vrpIdParameter.Value = vrpParameter.Id;
-                vrpUserIdUpdateParameter.Value = vrpParameter.UserIdUpdate;
-                vrpUserNameUpdateParameter.Value = vrpParameter.UserNameUpdate;
+                vrlSaveCMD.Parameters.Add(vrlIdParameter);
+                vrlSaveCMD.Parameters.Add(vrlUserIdUpdateParameter);
+                vrlSaveCMD.Parameters.Add(vrlUserNameUpdateParameter);
+                vrlIdParameter.Value = vrpParameter.Id;
+                vrlUserIdUpdateParameter.Value = vrpParameter.UserIdUpdate;
+                vrlUserNameUpdateParameter.Value = vrpParameter.UserNameUpdate;
 
-                using (SqlDataReader vrcReader = vrcSaveCMD.ExecuteReader())
+                using (SqlDataReader vrlReader = vrlSaveCMD.ExecuteReader())
                 {
-                    vrcReader.Read();
+                    vrlReader.Read();
                     // The update procedure must return a row with DateUpdate. Read() is called
                     // without checking the result, so an empty result makes the column access
                     // throw.
-                    vrpParameter.DateUpdate = Convert.ToDateTime(vrcReader["DateUpdate"]);
+                    vrpParameter.DateUpdate = Convert.ToDateTime(vrlReader["DateUpdate"]);
                 }
             }
         }
