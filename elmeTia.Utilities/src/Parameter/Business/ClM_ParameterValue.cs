@@ -29,21 +29,21 @@ namespace elmeTia.Utilities.Parameter.Business
         /// <param name="vrpWorkstationId">identificador da estacao</param>
         public ClE_ParameterValue LoadParameter ( Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstationId )
         {
-            ClE_ParameterValue vrs = null;
+            ClE_ParameterValue vrlParameter = null;
             // The connection from Cl_Connection is used only inside this using block. The loaded
             // object is fully built before the block ends.
-            using(Cl_Connection vrsDatabase = new Cl_Connection())
+            using(Cl_Connection vrlConnection = new Cl_Connection())
             {
-                vrs =  this.LoadParameter(vrsDatabase.GetConnection(),vrpId, vrpParameterId, vrpUserId, vrpWorkstationId);
+                vrlParameter =  this.LoadParameter(vrlConnection.GetConnection(),vrpId, vrpParameterId, vrpUserId, vrpWorkstationId);
             }
             // A record whose Id is 0 counts as not found, so null is returned. The reader leaves
             // Id at 0 when pv_id comes back as DBNull, so such a row is handled the same as no row
             // at all.
-            if (vrs!=null && vrs.Id == 0)
+            if (vrlParameter!=null && vrlParameter.Id == 0)
             {
                  return null;
             }
-            return vrs;
+            return vrlParameter;
         }
 
         /// <summary>
@@ -58,10 +58,10 @@ namespace elmeTia.Utilities.Parameter.Business
             // must already be open, and this method does not close it.
             if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
             {
-                using (SqlConnection vrsConnection = new SqlConnection(Cl_Connection.ConnectionString))
+                using (SqlConnection vrlConnection = new SqlConnection(Cl_Connection.ConnectionString))
                 {
-                    vrsConnection.Open();
-                    this.UpdateParameter(vrsConnection, vrpParameter);
+                    vrlConnection.Open();
+                    this.UpdateParameter(vrlConnection, vrpParameter);
                 }
 
             }
@@ -112,13 +112,13 @@ namespace elmeTia.Utilities.Parameter.Business
             // be open, and it is not closed here.
             if (Cl_Connection.ConnectionType == E_ConnectionType.ConnectionString)
             {
-                using (SqlConnection vrsConnection = new SqlConnection(Cl_Connection.ConnectionString))
+                using (SqlConnection vrlConnection = new SqlConnection(Cl_Connection.ConnectionString))
                 {
-                    vrsConnection.Open();
+                    vrlConnection.Open();
                     // Returning from inside the using block works because the list is read to the
                     // end before the connection is disposed. A lazily read sequence would fail
                     // once the connection is gone.
-                    return this.LoadParameters(vrsConnection, vrpId, vrpParameterId, vrpUserId, vrpWorkstationId);
+                    return this.LoadParameters(vrlConnection, vrpId, vrpParameterId, vrpUserId, vrpWorkstationId);
                     
                 }
 
@@ -147,79 +147,79 @@ namespace elmeTia.Utilities.Parameter.Business
         {
             // All rows are copied into this list before returning, so the reader never outlives
             // the call.
-            List<ClE_ParameterValue> vrsReturn = new List<ClE_ParameterValue>();
-            SqlCommand vrsCommand = new SqlCommand("sp_par_ParameterValueLoad");
+            List<ClE_ParameterValue> vrlValues = new List<ClE_ParameterValue>();
+            SqlCommand vrlCommand = new SqlCommand("sp_par_ParameterValueLoad");
             // Parameters are bound by name for a stored procedure, so the order of the Add calls
             // does not matter.
-            vrsCommand.CommandType = System.Data.CommandType.StoredProcedure;
-            SqlParameter vrsParameterId = new SqlParameter("@pv_id", System.Data.SqlDbType.Int);
-            vrsParameterId.Direction = System.Data.ParameterDirection.Input;
-            SqlParameter vrsParameterParameterId = new SqlParameter("@pv_pa_id", System.Data.SqlDbType.Int);
-            vrsParameterParameterId.Direction = System.Data.ParameterDirection.Input;
-            SqlParameter vrsParameterUserId = new SqlParameter("@pv_userid", System.Data.SqlDbType.Int);
-            vrsParameterUserId.Direction = System.Data.ParameterDirection.Input;
-            SqlParameter vrsParameterWorkstation = new SqlParameter("@pv_workstation", System.Data.SqlDbType.VarChar);
-            vrsParameterWorkstation.Direction = System.Data.ParameterDirection.Input;
+            vrlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            SqlParameter vrlParameterId = new SqlParameter("@pv_id", System.Data.SqlDbType.Int);
+            vrlParameterId.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterParameterId = new SqlParameter("@pv_pa_id", System.Data.SqlDbType.Int);
+            vrlParameterParameterId.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterUserId = new SqlParameter("@pv_userid", System.Data.SqlDbType.Int);
+            vrlParameterUserId.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterWorkstation = new SqlParameter("@pv_workstation", System.Data.SqlDbType.VarChar);
+            vrlParameterWorkstation.Direction = System.Data.ParameterDirection.Input;
 
-            vrsCommand.Parameters.Add(vrsParameterId);
-            vrsCommand.Parameters.Add(vrsParameterParameterId);
-            vrsCommand.Parameters.Add(vrsParameterUserId);
-            vrsCommand.Parameters.Add(vrsParameterWorkstation);
+            vrlCommand.Parameters.Add(vrlParameterId);
+            vrlCommand.Parameters.Add(vrlParameterParameterId);
+            vrlCommand.Parameters.Add(vrlParameterUserId);
+            vrlCommand.Parameters.Add(vrlParameterWorkstation);
 
-            vrsCommand.Connection = vrpConnection;
+            vrlCommand.Connection = vrpConnection;
 
-            vrsParameterId.Value = vrpId;
-            vrsParameterParameterId.Value = vrpParameterId;
-            vrsParameterUserId.Value = vrpUserId;
-            vrsParameterWorkstation.Value = vrpWorkstationId;
+            vrlParameterId.Value = vrpId;
+            vrlParameterParameterId.Value = vrpParameterId;
+            vrlParameterUserId.Value = vrpUserId;
+            vrlParameterWorkstation.Value = vrpWorkstationId;
 
             // Each row becomes a new ClE_ParameterValue. A DBNull column leaves that property at
             // its default, for example 0 for ids or null for strings.
-            using (SqlDataReader vrsDataReader = vrsCommand.ExecuteReader())
+            using (SqlDataReader vrlDataReader = vrlCommand.ExecuteReader())
             {
-                while (vrsDataReader.Read())
+                while (vrlDataReader.Read())
                 {
-                    ClE_ParameterValue vrsValue = new ClE_ParameterValue();
-                    if (vrsDataReader["pv_id"] != System.DBNull.Value)
-                        vrsValue.Id = Convert.ToInt32(vrsDataReader["pv_id"]);
+                    ClE_ParameterValue vrlValue = new ClE_ParameterValue();
+                    if (vrlDataReader["pv_id"] != System.DBNull.Value)
+                        vrlValue.Id = Convert.ToInt32(vrlDataReader["pv_id"]);
 
-                    if (vrsDataReader["pv_pa_id"] != System.DBNull.Value)
-                        vrsValue.ParameterId = Convert.ToInt32(vrsDataReader["pv_pa_id"]);
+                    if (vrlDataReader["pv_pa_id"] != System.DBNull.Value)
+                        vrlValue.ParameterId = Convert.ToInt32(vrlDataReader["pv_pa_id"]);
 
-                    if (vrsDataReader["pv_value"] != System.DBNull.Value)
-                        vrsValue.Value = Convert.ToString(vrsDataReader["pv_value"]);
+                    if (vrlDataReader["pv_value"] != System.DBNull.Value)
+                        vrlValue.Value = Convert.ToString(vrlDataReader["pv_value"]);
 
-                    if (vrsDataReader["pv_userid"] != System.DBNull.Value)
-                        vrsValue.UserId = Convert.ToInt32(vrsDataReader["pv_userid"]);
+                    if (vrlDataReader["pv_userid"] != System.DBNull.Value)
+                        vrlValue.UserId = Convert.ToInt32(vrlDataReader["pv_userid"]);
 
-                    if (vrsDataReader["pv_workstation"] != System.DBNull.Value)
-                        vrsValue.Workstation = Convert.ToString(vrsDataReader["pv_workstation"]);
+                    if (vrlDataReader["pv_workstation"] != System.DBNull.Value)
+                        vrlValue.Workstation = Convert.ToString(vrlDataReader["pv_workstation"]);
 
-                    if (vrsDataReader["pv_us_idins"] != System.DBNull.Value)
-                        vrsValue.UserIdInsert = Convert.ToInt32(vrsDataReader["pv_us_idins"]);
+                    if (vrlDataReader["pv_us_idins"] != System.DBNull.Value)
+                        vrlValue.UserIdInsert = Convert.ToInt32(vrlDataReader["pv_us_idins"]);
 
-                    if (vrsDataReader["pv_usnameins"] != System.DBNull.Value)
-                        vrsValue.UserNameInsert = Convert.ToString(vrsDataReader["pv_usnameins"]);
+                    if (vrlDataReader["pv_usnameins"] != System.DBNull.Value)
+                        vrlValue.UserNameInsert = Convert.ToString(vrlDataReader["pv_usnameins"]);
 
-                    if (vrsDataReader["pv_dateins"] != System.DBNull.Value)
-                        vrsValue.DateInsert = Convert.ToDateTime(vrsDataReader["pv_dateins"]);
+                    if (vrlDataReader["pv_dateins"] != System.DBNull.Value)
+                        vrlValue.DateInsert = Convert.ToDateTime(vrlDataReader["pv_dateins"]);
 
-                    if (vrsDataReader["pv_us_idupd"] != System.DBNull.Value)
-                        vrsValue.UserIdUpdate =  Convert.ToInt32(vrsDataReader["pv_us_idupd"]);
+                    if (vrlDataReader["pv_us_idupd"] != System.DBNull.Value)
+                        vrlValue.UserIdUpdate =  Convert.ToInt32(vrlDataReader["pv_us_idupd"]);
 
-                    if (vrsDataReader["pv_usnameupd"] != System.DBNull.Value)
-                        vrsValue.UserNameUpdate = Convert.ToString(vrsDataReader["pv_usnameupd"]);
+                    if (vrlDataReader["pv_usnameupd"] != System.DBNull.Value)
+                        vrlValue.UserNameUpdate = Convert.ToString(vrlDataReader["pv_usnameupd"]);
 
-                    if (vrsDataReader["pv_dateupd"] != System.DBNull.Value)
-                        vrsValue.DateUpdate =  Convert.ToDateTime(vrsDataReader["pv_dateupd"]);
+                    if (vrlDataReader["pv_dateupd"] != System.DBNull.Value)
+                        vrlValue.DateUpdate =  Convert.ToDateTime(vrlDataReader["pv_dateupd"]);
 
-                    vrsReturn.Add(vrsValue);
+                    vrlValues.Add(vrlValue);
 
                 }
-                vrsDataReader.Close();
+                vrlDataReader.Close();
             }
 
-            return vrsReturn;
+            return vrlValues;
         }
 
 
@@ -246,94 +246,94 @@ namespace elmeTia.Utilities.Parameter.Business
             vrpParameter.UserIdUpdate = Cl_ProgramProperties.vrsUserId;
             vrpParameter.UserNameUpdate = Cl_ProgramProperties.vrsUserName;
             
-            SqlCommand vrsSqlCommand = null;
+            SqlCommand vrlSqlCommand = null;
             // Id 0 marks a record not yet stored, so sp_par_ParameterValueSave inserts it. Any
             // other Id goes to sp_par_ParameterValueUpdate for that row.
             if (vrpParameter.Id == 0)
             {
-                vrsSqlCommand = new SqlCommand("sp_par_ParameterValueSave");
+                vrlSqlCommand = new SqlCommand("sp_par_ParameterValueSave");
             }
             else
             {
-                vrsSqlCommand = new SqlCommand("sp_par_ParameterValueUpdate");
+                vrlSqlCommand = new SqlCommand("sp_par_ParameterValueUpdate");
             }
-            vrsSqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
+            vrlSqlCommand.CommandType = System.Data.CommandType.StoredProcedure;
 
             // These four parameters are sent to both procedures. The insert-only or update-only
             // ones are added further down.
-            SqlParameter vrsParameterParameterId = new SqlParameter("@pv_pa_id", System.Data.SqlDbType.Int);
-            vrsParameterParameterId.Direction = System.Data.ParameterDirection.Input;
-            SqlParameter vrsParameterValue = new SqlParameter("@pv_value", System.Data.SqlDbType.VarChar);
-            vrsParameterValue.Direction = System.Data.ParameterDirection.Input;
-            SqlParameter vrsParameterUserId = new SqlParameter("@pv_userid", System.Data.SqlDbType.Int);
-            vrsParameterUserId.Direction = System.Data.ParameterDirection.Input;
-            SqlParameter vrsParameterWorkstation = new SqlParameter("@pv_workstation", System.Data.SqlDbType.VarChar);
-            vrsParameterWorkstation.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterParameterId = new SqlParameter("@pv_pa_id", System.Data.SqlDbType.Int);
+            vrlParameterParameterId.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterValue = new SqlParameter("@pv_value", System.Data.SqlDbType.VarChar);
+            vrlParameterValue.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterUserId = new SqlParameter("@pv_userid", System.Data.SqlDbType.Int);
+            vrlParameterUserId.Direction = System.Data.ParameterDirection.Input;
+            SqlParameter vrlParameterWorkstation = new SqlParameter("@pv_workstation", System.Data.SqlDbType.VarChar);
+            vrlParameterWorkstation.Direction = System.Data.ParameterDirection.Input;
 
-            vrsSqlCommand.Parameters.Add(vrsParameterParameterId);
-            vrsSqlCommand.Parameters.Add(vrsParameterValue);
-            vrsSqlCommand.Parameters.Add(vrsParameterUserId);
-            vrsSqlCommand.Parameters.Add(vrsParameterWorkstation);
+            vrlSqlCommand.Parameters.Add(vrlParameterParameterId);
+            vrlSqlCommand.Parameters.Add(vrlParameterValue);
+            vrlSqlCommand.Parameters.Add(vrlParameterUserId);
+            vrlSqlCommand.Parameters.Add(vrlParameterWorkstation);
 
-            vrsSqlCommand.Connection = vrpConnection;
-            vrsParameterParameterId.Value = vrpParameter.ParameterId;
-            vrsParameterValue.Value = vrpParameter.Value;
-            vrsParameterUserId.Value = vrpParameter.UserId;
-            vrsParameterWorkstation.Value = vrpParameter.Workstation;
+            vrlSqlCommand.Connection = vrpConnection;
+            vrlParameterParameterId.Value = vrpParameter.ParameterId;
+            vrlParameterValue.Value = vrpParameter.Value;
+            vrlParameterUserId.Value = vrpParameter.UserId;
+            vrlParameterWorkstation.Value = vrpParameter.Workstation;
 
             // This branch must test the same condition as the procedure choice above. Otherwise
             // the parameters sent would not match the procedure being called.
             if (vrpParameter.Id == 0)
             {
-                SqlParameter vrsParameterUserIdInsert = new SqlParameter("@pv_us_idins", System.Data.SqlDbType.Int);
-                vrsParameterUserIdInsert.Direction = System.Data.ParameterDirection.Input;
-                SqlParameter vrsParameterUserNameInsert = new SqlParameter("@pv_usnameins", System.Data.SqlDbType.VarChar);
-                vrsParameterUserNameInsert.Direction = System.Data.ParameterDirection.Input;
+                SqlParameter vrlParameterUserIdInsert = new SqlParameter("@pv_us_idins", System.Data.SqlDbType.Int);
+                vrlParameterUserIdInsert.Direction = System.Data.ParameterDirection.Input;
+                SqlParameter vrlParameterUserNameInsert = new SqlParameter("@pv_usnameins", System.Data.SqlDbType.VarChar);
+                vrlParameterUserNameInsert.Direction = System.Data.ParameterDirection.Input;
 
-                vrsSqlCommand.Parameters.Add(vrsParameterUserIdInsert);
-                vrsSqlCommand.Parameters.Add(vrsParameterUserNameInsert);
+                vrlSqlCommand.Parameters.Add(vrlParameterUserIdInsert);
+                vrlSqlCommand.Parameters.Add(vrlParameterUserNameInsert);
 
-                vrsParameterUserIdInsert.Value = vrpParameter.UserIdInsert;
-                vrsParameterUserNameInsert.Value = vrpParameter.UserNameInsert;
+                vrlParameterUserIdInsert.Value = vrpParameter.UserIdInsert;
+                vrlParameterUserNameInsert.Value = vrpParameter.UserNameInsert;
 
                 // The insert procedure is expected to return one row with the columns ID and
                 // DateInsert. Both are written back into vrpParameter, so after the call the
                 // caller's object carries its new Id, and a second call on it goes down the update
                 // path.
-                using (SqlDataReader vrsDataReader = vrsSqlCommand.ExecuteReader())
+                using (SqlDataReader vrlDataReader = vrlSqlCommand.ExecuteReader())
                 {
                     // The result of Read is not checked. If no row comes back, reading the columns
                     // throws instead of leaving Id at 0.
-                    vrsDataReader.Read();
-                    vrpParameter.Id = Convert.ToInt32(vrsDataReader["ID"]);
-                    vrpParameter.DateInsert = Convert.ToDateTime(vrsDataReader["DateInsert"]);
+                    vrlDataReader.Read();
+                    vrpParameter.Id = Convert.ToInt32(vrlDataReader["ID"]);
+                    vrpParameter.DateInsert = Convert.ToDateTime(vrlDataReader["DateInsert"]);
                 }
             }
             else
             {
-                SqlParameter vrsParameterId = new SqlParameter("@pv_id", System.Data.SqlDbType.Int);
-                vrsParameterId.Direction = System.Data.ParameterDirection.Input;
-                SqlParameter vrsParameterUserIdUpdate = new SqlParameter("@pv_us_idupd", System.Data.SqlDbType.Int);
-                vrsParameterUserIdUpdate.Direction = System.Data.ParameterDirection.Input;
-                SqlParameter vrsParameterUserNameUpdate = new SqlParameter("@pv_usnameupd", System.Data.SqlDbType.VarChar);
-                vrsParameterUserNameUpdate.Direction = System.Data.ParameterDirection.Input;
+                SqlParameter vrlParameterId = new SqlParameter("@pv_id", System.Data.SqlDbType.Int);
+                vrlParameterId.Direction = System.Data.ParameterDirection.Input;
+                SqlParameter vrlParameterUserIdUpdate = new SqlParameter("@pv_us_idupd", System.Data.SqlDbType.Int);
+                vrlParameterUserIdUpdate.Direction = System.Data.ParameterDirection.Input;
+                SqlParameter vrlParameterUserNameUpdate = new SqlParameter("@pv_usnameupd", System.Data.SqlDbType.VarChar);
+                vrlParameterUserNameUpdate.Direction = System.Data.ParameterDirection.Input;
 
-                vrsSqlCommand.Parameters.Add(vrsParameterId);
-                vrsSqlCommand.Parameters.Add(vrsParameterUserIdUpdate);
-                vrsSqlCommand.Parameters.Add(vrsParameterUserNameUpdate);
+                vrlSqlCommand.Parameters.Add(vrlParameterId);
+                vrlSqlCommand.Parameters.Add(vrlParameterUserIdUpdate);
+                vrlSqlCommand.Parameters.Add(vrlParameterUserNameUpdate);
 
                 // Id identifies the row to change, while ParameterId, UserId and Workstation above
                 // are sent as new values for that row.
-                vrsParameterId.Value = vrpParameter.Id;
-                vrsParameterUserIdUpdate.Value = vrpParameter.UserIdUpdate;
-                vrsParameterUserNameUpdate.Value = vrpParameter.UserNameUpdate;
+                vrlParameterId.Value = vrpParameter.Id;
+                vrlParameterUserIdUpdate.Value = vrpParameter.UserIdUpdate;
+                vrlParameterUserNameUpdate.Value = vrpParameter.UserNameUpdate;
 
                 // The update procedure is expected to return one row with a DateUpdate column.
                 // That value is written back so the caller's object shows the new change time.
-                using (SqlDataReader vrsDataReader = vrsSqlCommand.ExecuteReader())
+                using (SqlDataReader vrlDataReader = vrlSqlCommand.ExecuteReader())
                 {
-                    vrsDataReader.Read();
-                    vrpParameter.DateUpdate = Convert.ToDateTime(vrsDataReader["DateUpdate"]);
+                    vrlDataReader.Read();
+                    vrpParameter.DateUpdate = Convert.ToDateTime(vrlDataReader["DateUpdate"]);
                 }
 
             }
