@@ -228,15 +228,15 @@ namespace elmeTia.Utilities.Sphere
 
                 vrcMustDispose = true;
 
-                Dodatki TableEncrypt = null;
+                Dodatki vrlDodatki = null;
                 try
                 {
-                    TableEncrypt = new DodatkiClass();
+                    vrlDodatki = new DodatkiClass();
 
                     vrcOGT.Baza = Baza;
 
                     vrcOGT.Uzytkownik = sqluser;
-                    vrcOGT.UzytkownikHaslo = TableEncrypt.Szyfruj(sqlpass);
+                    vrcOGT.UzytkownikHaslo = vrlDodatki.Szyfruj(sqlpass);
 
                     vrcOGT.Operator = vrpSubOperator;
                     vrcOGT.OperatorHaslo = vrpSubOperatorHaslo;
@@ -248,14 +248,14 @@ namespace elmeTia.Utilities.Sphere
                     else if (vrcSystemType == elmeTia.Utilities.Utilities.E_SystemType.Navireo)
                     {
                         Navireo = new NavireoClass();
-                        String authenticationMode = Connection.DataSource;
+                        String vrlServer = Connection.DataSource;
                         if (vrlBuilder.IntegratedSecurity)
                         {
-                            Navireo.Zaloguj(authenticationMode, AutentykacjaEnum.gtaAutentykacjaWindows, sqluser, sqlpass, Baza, "", "", AutentykacjaEnum.gtaAutentykacjaWindows, Cl_ProgramProperties.vrsUserId, Cl_ProgramProperties.vrsUserPassword);
+                            Navireo.Zaloguj(vrlServer, AutentykacjaEnum.gtaAutentykacjaWindows, sqluser, sqlpass, Baza, "", "", AutentykacjaEnum.gtaAutentykacjaWindows, Cl_ProgramProperties.vrsUserId, Cl_ProgramProperties.vrsUserPassword);
                         }
                         else
                         {
-                            Navireo.Zaloguj(authenticationMode, AutentykacjaEnum.gtaAutentykacjaMieszana, sqluser, sqlpass, Baza, "", "", AutentykacjaEnum.gtaAutentykacjaWindows, Cl_ProgramProperties.vrsUserId, Cl_ProgramProperties.vrsUserPassword);
+                            Navireo.Zaloguj(vrlServer, AutentykacjaEnum.gtaAutentykacjaMieszana, sqluser, sqlpass, Baza, "", "", AutentykacjaEnum.gtaAutentykacjaWindows, Cl_ProgramProperties.vrsUserId, Cl_ProgramProperties.vrsUserPassword);
                         }
                         
                     }
@@ -267,10 +267,10 @@ namespace elmeTia.Utilities.Sphere
                 }
                 finally
                 {
-                    if (TableEncrypt != null)
+                    if (vrlDodatki != null)
                     {
-                        Cl_ComObjectManager.ReleaseObject(TableEncrypt);
-                        TableEncrypt = null;
+                        Cl_ComObjectManager.ReleaseObject(vrlDodatki);
+                        vrlDodatki = null;
                     }
                 }
 
@@ -319,40 +319,40 @@ namespace elmeTia.Utilities.Sphere
         public SuDokument AddDocument(elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType vrpDokTyp)
         {
             SuDokument Dok = null;
-            SuDokumentyManager suDokMager = this.SuDokumentyManager;
+            SuDokumentyManager vrlDocumentsManager = this.SuDokumentyManager;
             try
             {
                 switch (vrpDokTyp)
                 {
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.WT:
-                        Dok = suDokMager.DodajMM();
+                        Dok = vrlDocumentsManager.DodajMM();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.GRN:
-                        Dok = suDokMager.DodajPW();
+                        Dok = vrlDocumentsManager.DodajPW();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.GIN:
-                        Dok = suDokMager.DodajRW();
+                        Dok = vrlDocumentsManager.DodajRW();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.PO:
-                        Dok = suDokMager.DodajZD();
+                        Dok = vrlDocumentsManager.DodajZD();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.SO:
-                        Dok = suDokMager.DodajZK();
+                        Dok = vrlDocumentsManager.DodajZK();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.WR:
-                        Dok = suDokMager.DodajPZ();
+                        Dok = vrlDocumentsManager.DodajPZ();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.WS:
-                        Dok = suDokMager.DodajWZ();
+                        Dok = vrlDocumentsManager.DodajWZ();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.SI:
-                        Dok = suDokMager.DodajFS();
+                        Dok = vrlDocumentsManager.DodajFS();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.BoS:
-                        Dok = suDokMager.DodajPA();
+                        Dok = vrlDocumentsManager.DodajPA();
                         break;
                     case elmeTia.Utilities.Sphere.Utilities.E_SphereDocumentType.BoSN:
-                        Dok = suDokMager.DodajPAi();
+                        Dok = vrlDocumentsManager.DodajPAi();
                         break;
                     default:
                         throw new ArgumentException(@"Nieobsłużony typ dokumentu w Cl_Sphere");
@@ -360,8 +360,8 @@ namespace elmeTia.Utilities.Sphere
             }
             finally
             {
-                Cl_ComObjectManager.ReleaseObject(suDokMager);
-                suDokMager = null;
+                Cl_ComObjectManager.ReleaseObject(vrlDocumentsManager);
+                vrlDocumentsManager = null;
             }
 
             return Dok;
@@ -374,14 +374,14 @@ namespace elmeTia.Utilities.Sphere
         /// <returns></returns>
         public IWcDokument AddPartialStocktakingDocument(DateTime vrpDate)
         {
-            InwentaryzacjaManager inwMag = this.InwentaryzacjaManager;
+            InwentaryzacjaManager vrlStocktakingManager = this.InwentaryzacjaManager;
             try
             {
-                return inwMag.Dodaj(vrpDate);
+                return vrlStocktakingManager.Dodaj(vrpDate);
             }
             finally
             {
-                Cl_ComObjectManager.ReleaseObject(inwMag);
+                Cl_ComObjectManager.ReleaseObject(vrlStocktakingManager);
             }
         }
         #endregion
@@ -644,18 +644,18 @@ namespace elmeTia.Utilities.Sphere
                     Authentication = AutentykacjaEnum.gtaAutentykacjaMieszana;
                 }
 
-                Dodatki TableEncrypt = null;
+                Dodatki vrlDodatki = null;
                 try
                 {
-                    TableEncrypt = new DodatkiClass();
-                    DbUserPasswordEncrypted = TableEncrypt.Szyfruj(DbUserPassword);
+                    vrlDodatki = new DodatkiClass();
+                    DbUserPasswordEncrypted = vrlDodatki.Szyfruj(DbUserPassword);
                 }
                 finally
                 {
-                    if (TableEncrypt != null)
+                    if (vrlDodatki != null)
                     {
-                        Cl_ComObjectManager.ReleaseObject(TableEncrypt);
-                        TableEncrypt = null;
+                        Cl_ComObjectManager.ReleaseObject(vrlDodatki);
+                        vrlDodatki = null;
                     }
                 }
             }
@@ -663,18 +663,18 @@ namespace elmeTia.Utilities.Sphere
         }
 
         /// <summary>
-        /// Inicjalizuje właściwości obiektu InsERT.GT na podstawie właściwości klasy InserT_Helper.
+        /// Inicjalizuje właściwości obiektu InsERT.GT na podstawie właściwości klasy Cl_InsERTHelper.
         /// </summary>
-        /// <param name="vrcGT"></param>
-        public void InitGT(GT vrcGT)
+        /// <param name="vrpGT"></param>
+        public void InitGT(GT vrpGT)
         {
-            vrcGT.Baza = this.Database;
-            vrcGT.Serwer = this.Server;
-            vrcGT.Uzytkownik = this.DbUser;
-            vrcGT.UzytkownikHaslo = this.DbUserPasswordEncrypted;
-            vrcGT.Operator = this.Operator;
-            vrcGT.OperatorHaslo = this.OperatorPassword;
-            vrcGT.Autentykacja = this.Authentication;
+            vrpGT.Baza = this.Database;
+            vrpGT.Serwer = this.Server;
+            vrpGT.Uzytkownik = this.DbUser;
+            vrpGT.UzytkownikHaslo = this.DbUserPasswordEncrypted;
+            vrpGT.Operator = this.Operator;
+            vrpGT.OperatorHaslo = this.OperatorPassword;
+            vrpGT.Autentykacja = this.Authentication;
         }
 
         #endregion
