@@ -10,7 +10,7 @@ namespace elmeTia.Utilities
         /// <summary>
         /// Standardowa klasa obsługi logów
         /// </summary>
-        private static Cl_StandardLog vrcLog;
+        private static Cl_StandardLog vrsLog;
 
         /// <summary>
         /// Standardowa klasa obsługi logów
@@ -21,15 +21,15 @@ namespace elmeTia.Utilities
             {
                 // Created lazily on first use, sharing the program messages so log notices show in
                 // the same owner window.
-                if (vrcLog == null)
+                if (vrsLog == null)
                 {
-                    vrcLog = new Cl_StandardLog(new Cl_ProgramName(), Cl_Message.Messages);
+                    vrsLog = new Cl_StandardLog(new Cl_ProgramName(), Cl_Message.Messages);
                 }
 
-                return vrcLog;
+                return vrsLog;
             }
             // A replacement log can be assigned before first use to override the default.
-            set { vrcLog = value; }
+            set { vrsLog = value; }
         }
     }
 }

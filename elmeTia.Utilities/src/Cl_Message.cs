@@ -7,7 +7,7 @@ namespace elmeTia.Utilities
         /// <summary>
         /// Standardowa klasa obsługi logów
         /// </summary>
-        public static Cl_ProgramMessages vrcMessages;
+        public static Cl_ProgramMessages vrsMessages;
 
         /// <summary>
         /// Standardowa klasa obsługi logów
@@ -18,14 +18,14 @@ namespace elmeTia.Utilities
             {
                 // Created lazily on first use; a custom instance can be assigned beforehand
                 // through the setter.
-                if (vrcMessages == null)
+                if (vrsMessages == null)
                 {
-                    vrcMessages = new Cl_ProgramMessages(new Cl_ProgramName());
+                    vrsMessages = new Cl_ProgramMessages(new Cl_ProgramName());
                 }
 
-                return vrcMessages;
+                return vrsMessages;
             }
-            set { vrcMessages = value; }
+            set { vrsMessages = value; }
         }
     }
 }
