@@ -120,7 +120,7 @@ namespace elmeTia.Utilities
         /// Zapisywanie danych do zapamiętania po ponownym właczeniu programu
         /// </summary>
         [Obsolete("1.0.0.9 - korzystać z klasy impelemtującej I_Common", true)]
-        public static bool vrsRemeberHistory = true;
+        public static bool vrsRememberHistory = true;
 
         /// <summary>
         /// Zapamiętaj przesuniecia (2 to zalecany, 20 dająca ograniczenie pamięci)
