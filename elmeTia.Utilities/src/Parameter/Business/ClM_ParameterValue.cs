@@ -21,20 +21,20 @@ namespace elmeTia.Utilities.Parameter.Business
         /// <param name="vrpId">Parameter identifier</param>
         /// <param name="vrpParameterId">Object parameter identifier</param>
         /// <param name="vrpUserId">User identifier</param>
-        /// <param name="vrpWorkstationId">Workstation identifier</param>
+        /// <param name="vrpWorkstation">Workstation identifier</param>
         /// carrega o parametro
         /// <param name="vrpId">identificador do parametro</param>
         /// <param name="vrpParameterId">identificador do parametro do objeto</param>
         /// <param name="vrpUserId">identificador do usuario</param>
-        /// <param name="vrpWorkstationId">identificador da estacao</param>
-        public ClE_ParameterValue LoadParameter ( Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstationId )
+        /// <param name="vrpWorkstation">identificador da estacao</param>
+        public ClE_ParameterValue LoadParameter ( Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstation )
         {
             ClE_ParameterValue vrlParameter = null;
             // The connection from Cl_Connection is used only inside this using block. The loaded
             // object is fully built before the block ends.
             using(Cl_Connection vrlConnection = new Cl_Connection())
             {
-                vrlParameter =  this.LoadParameter(vrlConnection.GetConnection(),vrpId, vrpParameterId, vrpUserId, vrpWorkstationId);
+                vrlParameter =  this.LoadParameter(vrlConnection.GetConnection(),vrpId, vrpParameterId, vrpUserId, vrpWorkstation);
             }
             // A record whose Id is 0 counts as not found, so null is returned. The reader leaves
             // Id at 0 when pv_id comes back as DBNull, so such a row is handled the same as no row
@@ -78,19 +78,19 @@ namespace elmeTia.Utilities.Parameter.Business
         /// <param name="vrpId">Parameter identifier</param>
         /// <param name="vrpParameterId">Object parameter identifier</param>
         /// <param name="vrpUserId">User identifier</param>
-        /// <param name="vrpWorkstationId">Workstation identifier</param>
+        /// <param name="vrpWorkstation">Workstation identifier</param>
         /// carrega o parametro
         /// <param name="vrpConnection">conexao de dados</param>
         /// <param name="vrpId">identificador do parametro</param>
         /// <param name="vrpParameterId">identificador do parametro do objeto</param>
         /// <param name="vrpUserId">identificador do usuario</param>
-        /// <param name="vrpWorkstationId">identificador da estacao</param>
-        public ClE_ParameterValue LoadParameter(SqlConnection vrpConnection, Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstationId)
+        /// <param name="vrpWorkstation">identificador da estacao</param>
+        public ClE_ParameterValue LoadParameter(SqlConnection vrpConnection, Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstation)
         {
             // SingleOrDefault returns null when the procedure returns no rows. It throws
             // InvalidOperationException when it returns more than one, so the id, parameter, user
             // and workstation arguments must narrow the result to at most one row.
-            return LoadParameters(vrpConnection, vrpId, vrpParameterId, vrpUserId, vrpWorkstationId).SingleOrDefault();
+            return LoadParameters(vrpConnection, vrpId, vrpParameterId, vrpUserId, vrpWorkstation).SingleOrDefault();
         }
 
         /// <summary>
@@ -99,13 +99,13 @@ namespace elmeTia.Utilities.Parameter.Business
         /// <param name="vrpId">Parameter identifier</param>
         /// <param name="vrpParameterId">Object parameter identifier</param>
         /// <param name="vrpUserId">User identifier</param>
-        /// <param name="vrpWorkstationId">Workstation identifier</param>
+        /// <param name="vrpWorkstation">Workstation identifier</param>
         /// carrega o parametro
         /// <param name="vrpId">identificador do parametro</param>
         /// <param name="vrpParameterId">identificador do parametro do objeto</param>
         /// <param name="vrpUserId">identificador do usuario</param>
-        /// <param name="vrpWorkstationId">identificador da estacao</param>
-        public IEnumerable<ClE_ParameterValue> LoadParameters(Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstationId)
+        /// <param name="vrpWorkstation">identificador da estacao</param>
+        public IEnumerable<ClE_ParameterValue> LoadParameters(Int32 vrpId, Int32 vrpParameterId, Int32 vrpUserId, String vrpWorkstation)
         {
             // In ConnectionString mode each call opens its own connection and disposes it. In any
             // other mode the shared Cl_Connection.Connection is used as it is, so it must already
@@ -118,14 +118,14 @@ namespace elmeTia.Utilities.Parameter.Business
                     // Returning from inside the using block works because the list is read to the
                     // end before the connection is disposed. A lazily read sequence would fail
                     // once the connection is gone.
-                    return this.LoadParameters(vrlConnection, vrpId, vrpParameterId, vrpUserId, vrpWorkstationId);
+                    return this.LoadParameters(vrlConnection, vrpId, vrpParameterId, vrpUserId, vrpWorkstation);
                     
                 }
 
             }
             else
             {
-                return this.LoadParameters(Cl_Connection.Connection,  vrpId, vrpParameterId, vrpUserId, vrpWorkstationId );
+                return this.LoadParameters(Cl_Connection.Connection,  vrpId, vrpParameterId, vrpUserId, vrpWorkstation );
             }
             
         }
@@ -136,14 +136,14 @@ namespace elmeTia.Utilities.Parameter.Business
         /// <param name="vrpId">Parameter identifier</param>
         /// <param name="vrpParameterId">Object parameter identifier</param>
         /// <param name="vrpUserId">User identifier</param>
-        /// <param name="vrpWorkstationId">Workstation identifier</param>
+        /// <param name="vrpWorkstation">Workstation identifier</param>
         /// carrega o parametro
         /// <param name="vrpConnection">conexao de dados</param>
         /// <param name="vrpId">identificador do parametro</param>
         /// <param name="vrpParameterId">identificador do parametro do objeto</param>
         /// <param name="vrpUserId">identificador do usuario</param>
-        /// <param name="vrpWorkstationId">identificador da estacao</param>
-        public IEnumerable<ClE_ParameterValue> LoadParameters(SqlConnection vrpConnection,Int32 vrpId, Int32 vrpParameterId,Int32 vrpUserId, String vrpWorkstationId )
+        /// <param name="vrpWorkstation">identificador da estacao</param>
+        public IEnumerable<ClE_ParameterValue> LoadParameters(SqlConnection vrpConnection,Int32 vrpId, Int32 vrpParameterId,Int32 vrpUserId, String vrpWorkstation )
         {
             // All rows are copied into this list before returning, so the reader never outlives
             // the call.
@@ -171,7 +171,7 @@ namespace elmeTia.Utilities.Parameter.Business
             vrlParameterId.Value = vrpId;
             vrlParameterParameterId.Value = vrpParameterId;
             vrlParameterUserId.Value = vrpUserId;
-            vrlParameterWorkstation.Value = vrpWorkstationId;
+            vrlParameterWorkstation.Value = vrpWorkstation;
 
             // Each row becomes a new ClE_ParameterValue. A DBNull column leaves that property at
             // its default, for example 0 for ids or null for strings.
