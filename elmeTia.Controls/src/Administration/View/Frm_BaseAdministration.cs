@@ -86,10 +86,10 @@ namespace elmeTia.Controls.Administration.View
                     // it.
                     if (vrcCommon != null)
                     {
-                        Cl_ProgramMessages lcMessages = new Cl_ProgramMessages(vrcCommon);
-                        elmeTia.Utilities.ExceptionHandler.Cl_StandardLog lcLog = new elmeTia.Utilities.ExceptionHandler.Cl_StandardLog(this.vrcCommon,
-                            lcMessages);
-                        lcLog.HandleException(ex);
+                        Cl_ProgramMessages vrlMessages = new Cl_ProgramMessages(vrcCommon);
+                        elmeTia.Utilities.ExceptionHandler.Cl_StandardLog vrlLog = new elmeTia.Utilities.ExceptionHandler.Cl_StandardLog(this.vrcCommon,
+                            vrlMessages);
+                        vrlLog.HandleException(ex);
                     }
                     return false;
                 }
