@@ -168,9 +168,9 @@ namespace elmeTia.Controls.BaseForms.Presenter
             if (this.BeforeAddObject != null)
             {
                 // An object of another type is passed to handlers as a null entity.
-                Cl_EntityEventArgs<T> lcArgs = new Cl_EntityEventArgs<T>(vrpObject as T);
-                this.BeforeAddObject(this, lcArgs);
-                return !lcArgs.Cancel;
+                Cl_EntityEventArgs<T> vrlArgs = new Cl_EntityEventArgs<T>(vrpObject as T);
+                this.BeforeAddObject(this, vrlArgs);
+                return !vrlArgs.Cancel;
             }
             return true;
         }
@@ -179,9 +179,9 @@ namespace elmeTia.Controls.BaseForms.Presenter
         {
             if (this.BeforeEditObject != null)
             {
-                Cl_EntityEventArgs<T> lcArgs = new Cl_EntityEventArgs<T>(vrpObject as T);
-                this.BeforeEditObject(this, lcArgs);
-                return !lcArgs.Cancel;
+                Cl_EntityEventArgs<T> vrlArgs = new Cl_EntityEventArgs<T>(vrpObject as T);
+                this.BeforeEditObject(this, vrlArgs);
+                return !vrlArgs.Cancel;
             }
             return true;
         }
@@ -190,9 +190,9 @@ namespace elmeTia.Controls.BaseForms.Presenter
         {
             if (this.BeforeRemoveObject != null)
             {
-                Cl_EntityEventArgs<T> lcArgs = new Cl_EntityEventArgs<T>(vrpObject as T);
-                this.BeforeRemoveObject(this, lcArgs);
-                return !lcArgs.Cancel;
+                Cl_EntityEventArgs<T> vrlArgs = new Cl_EntityEventArgs<T>(vrpObject as T);
+                this.BeforeRemoveObject(this, vrlArgs);
+                return !vrlArgs.Cancel;
             }
             return true;
         }
@@ -236,15 +236,15 @@ namespace elmeTia.Controls.BaseForms.Presenter
         {
             // A direct cast, so a current object of another type throws InvalidCastException here,
             // unlike the 'as' conversions elsewhere.
-            var result = (T)this.vrcView.GetCurrentObject();
+            var vrlResult = (T)this.vrcView.GetCurrentObject();
 
             // A warning is shown only when requested; null is still returned to the caller.
-            if (vrpShowWarning && result == null)
+            if (vrpShowWarning && vrlResult == null)
             {
                 Controls.Utilities.Cl_Message.Messages.Warning(Controls.Properties.BaseFormsResources.ItemOnTheListIsNotChoosed);
             }
 
-            return result;
+            return vrlResult;
         }
 
         /// <summary>
