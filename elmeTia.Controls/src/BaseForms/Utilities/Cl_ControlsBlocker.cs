@@ -20,7 +20,7 @@ namespace elmeTia.Controls.BaseForms.Utilities
     {
         #region variables
         //List of controls which would be disabled
-        private List<Type> vrlDisableTypes = new List<Type>
+        private List<Type> vrcDisableTypes = new List<Type>
         {
             typeof (CheckEdit),
             typeof (SimpleButton),
@@ -29,14 +29,14 @@ namespace elmeTia.Controls.BaseForms.Utilities
         };
 
         //List of controls which would be marked as read-only
-        private List<Type> vrlReadonlyTypes = new List<Type>
+        private List<Type> vrcReadonlyTypes = new List<Type>
         {
             typeof (TextEdit),
             typeof (MemoEdit),
         };
 
         //List of controls which would be disable and marked as read-only
-        private List<Type> vrlReadonlyAndButtonTypes = new List<Type>
+        private List<Type> vrcReadonlyAndButtonTypes = new List<Type>
         {
             typeof (CheckEdit),
             typeof (ComboBoxEdit),
@@ -74,29 +74,29 @@ namespace elmeTia.Controls.BaseForms.Utilities
             else
             {
                 //Control will be disabled
-                if (vrlDisableTypes.Contains(vrpControl.GetType()))
+                if (vrcDisableTypes.Contains(vrpControl.GetType()))
                     if (vrpControl.InvokeRequired)
                         vrpControl.Invoke(new MethodInvoker(() => vrpControl.Enabled = !vrpBlock));
                     else
                         vrpControl.Enabled = !vrpBlock;
 
                 //Control will be marked as readonly
-                else if (vrlReadonlyTypes.Contains(vrpControl.GetType()))
+                else if (vrcReadonlyTypes.Contains(vrpControl.GetType()))
                     if (vrpControl.InvokeRequired)
                         vrpControl.Invoke(new MethodInvoker(() => ((BaseEdit)vrpControl).Properties.ReadOnly = vrpBlock));
                     else
                         ((BaseEdit)vrpControl).Properties.ReadOnly = vrpBlock;
 
                 //Control would be disabled and marked as readonly
-                else if (vrlReadonlyAndButtonTypes.Contains(vrpControl.GetType()) || vrpControl is ButtonEdit)
+                else if (vrcReadonlyAndButtonTypes.Contains(vrpControl.GetType()) || vrpControl is ButtonEdit)
                     if (vrpControl.InvokeRequired)
                         vrpControl.Invoke(new MethodInvoker(() =>
                         {
                             ((BaseEdit)vrpControl).Properties.ReadOnly = vrpBlock;
                             // CheckEdit is in both the disable list and this list; the disable
                             // branch is tested first, so a CheckEdit never reaches this cast.
-                            foreach (EditorButton cBtnEdit in ((ButtonEdit)vrpControl).Properties.Buttons)
-                                cBtnEdit.Visible = !vrpBlock;
+                            foreach (EditorButton vrlButton in ((ButtonEdit)vrpControl).Properties.Buttons)
+                                vrlButton.Visible = !vrpBlock;
                         }));
                     else
                     {
@@ -104,8 +104,8 @@ namespace elmeTia.Controls.BaseForms.Utilities
                         // Hiding the editor buttons keeps a read-only editor from opening its
                         // dropdown or button actions, and the cast assumes every type in this list
                         // derives from ButtonEdit.
-                        foreach (EditorButton cBtnEdit in ((ButtonEdit)vrpControl).Properties.Buttons)
-                            cBtnEdit.Visible = !vrpBlock;
+                        foreach (EditorButton vrlButton in ((ButtonEdit)vrpControl).Properties.Buttons)
+                            vrlButton.Visible = !vrpBlock;
                     }
             }
         }
@@ -139,9 +139,9 @@ namespace elmeTia.Controls.BaseForms.Utilities
         {
             // Each control recurses into its own children, so the whole tree under this collection
             // is covered.
-            foreach (Control cControl in vrpControls)
+            foreach (Control vrlControl in vrpControls)
             {
-                BlockControl(cControl, vrpBlock);
+                BlockControl(vrlControl, vrpBlock);
             }
         }
 
