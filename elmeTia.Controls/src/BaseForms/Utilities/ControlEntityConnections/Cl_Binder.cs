@@ -113,20 +113,20 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
         /// <param name="vrpEntity">Obiekt</param>
         public virtual void ConnectControlValuesToEntity(object vrpEntity)
         {
-            foreach (var cConnector in vrcConnectors)
+            foreach (var vrlConnector in vrcConnectors)
             {
                 // Direct links are written first, then nested binders run on the values of child
                 // properties.
-                cConnector.ConnectControlToObject(vrpEntity);
+                vrlConnector.ConnectControlToObject(vrpEntity);
             }
 
-            foreach (var cAddionalBinder in vrcAddionalBinders)
+            foreach (var vrlAddionalBinder in vrcAddionalBinders)
             {
                 // A child property that is null has nothing to write into, so its nested binder is
                 // skipped.
-                var vrlChild = cAddionalBinder.Key.GetValue(vrpEntity, null);
+                var vrlChild = vrlAddionalBinder.Key.GetValue(vrpEntity, null);
                 if (vrlChild != null)
-                    cAddionalBinder.Value.ConnectControlValuesToEntity(vrlChild);
+                    vrlAddionalBinder.Value.ConnectControlValuesToEntity(vrlChild);
             }
         }
 
@@ -136,19 +136,19 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
         /// <param name="vrpEntity">Obiekt</param>
         public virtual void ConnectEntityValuesToControl(object vrpEntity)
         {
-            foreach (var cConnector in vrcConnectors)
+            foreach (var vrlConnector in vrcConnectors)
             {
                 // Same order as the opposite direction: direct links first, then nested binders.
-                cConnector.ConnectObjectToControl(vrpEntity);
+                vrlConnector.ConnectObjectToControl(vrpEntity);
             }
 
-            foreach (var cAddionalBinder in vrcAddionalBinders)
+            foreach (var vrlAddionalBinder in vrcAddionalBinders)
             {
                 // The child object is read from the entity and handed on to the nested binder;
                 // a null child is skipped, as in the opposite direction.
-                var vrlChild = cAddionalBinder.Key.GetValue(vrpEntity, null);
+                var vrlChild = vrlAddionalBinder.Key.GetValue(vrpEntity, null);
                 if (vrlChild != null)
-                    cAddionalBinder.Value.ConnectEntityValuesToControl(vrlChild);
+                    vrlAddionalBinder.Value.ConnectEntityValuesToControl(vrlChild);
             }
         }
 
