@@ -31,12 +31,12 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             // exact class.
             if (vrpControl is Cl_DictionaryEnumLookUpEdit)
             {
-                int out_DictionaryId;
+                int vrlDictionaryId;
                 // Anything whose text is not an integer clears the selection; for example "7"
                 // selects 7, and "abc" or null sets null.
-                if (int.TryParse(Convert.ToString(vrpValue), out out_DictionaryId))
+                if (int.TryParse(Convert.ToString(vrpValue), out vrlDictionaryId))
                 {
-                    ((Cl_DictionaryEnumLookUpEdit)vrpControl).EditValue = out_DictionaryId;
+                    ((Cl_DictionaryEnumLookUpEdit)vrpControl).EditValue = vrlDictionaryId;
                 }
                 else
                 {
@@ -110,11 +110,11 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             #region LookupEdit
             else if (vrpControl is LookUpEdit)
             {
-                int out_Int;
-                if (int.TryParse(Convert.ToString(vrpValue), out out_Int))
+                int vrlId;
+                if (int.TryParse(Convert.ToString(vrpValue), out vrlId))
                 {
                     // Zero is treated as no selection, so an id of 0 shows as empty.
-                    if (out_Int == 0)
+                    if (vrlId == 0)
                     {
                         ((LookUpEdit)vrpControl).EditValue = null;
                     }
@@ -158,8 +158,7 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             else if (vrpControl.GetType() == typeof(TextEdit) || vrpControl.GetType() == typeof(MemoEdit))
             {
                 // Trailing spaces are dropped before storing; leading spaces are kept.
-                var ret_String = vrpControl.Text.TrimEnd();
-                return ret_String; 
+                return vrpControl.Text.TrimEnd();
             }
             #endregion TextEdit, MemoEdit
 

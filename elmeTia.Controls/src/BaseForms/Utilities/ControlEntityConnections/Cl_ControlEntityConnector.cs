@@ -46,8 +46,6 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
         /// <param name="vrpEntity">Obiekt</param>
         public virtual bool ConnectControlToObject(object vrpEntity)
         {
-            // The method always returns false; the result carries no information.
-            var ret_Value = false;
             if (Control == null || vrpEntity == null)
             {
                 // Both the control and the entity must be present in either direction.
@@ -58,82 +56,82 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             {
                 // Each value is converted to the exact property type because SetValue does not
                 // widen or convert, for example an int going into a short property.
-                var out_Binder = new Cl_BindHelper();
-                var out_Value = out_Binder.GetValueFromControl(Control);
+                var vrlValue = new Cl_BindHelper().GetValueFromControl(Control);
                 if (EntityProperty.PropertyType == typeof(bool))
                 {
                     // Convert.ToBoolean(null) gives false, so an empty control stores false in a
                     // non-nullable bool.
-                    EntityProperty.SetValue(vrpEntity, Convert.ToBoolean(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToBoolean(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(byte))
                 {
-                    EntityProperty.SetValue(vrpEntity, Convert.ToByte(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToByte(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(int))
                 {
-                    EntityProperty.SetValue(vrpEntity, Convert.ToInt32(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToInt32(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(long))
                 {
-                    EntityProperty.SetValue(vrpEntity, Convert.ToInt64(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToInt64(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(short))
                 {
-                    EntityProperty.SetValue(vrpEntity, Convert.ToInt16(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToInt16(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(decimal))
                 {
-                    EntityProperty.SetValue(vrpEntity, Convert.ToDecimal(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToDecimal(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(DateTime))
                 {
-                    EntityProperty.SetValue(vrpEntity, Convert.ToDateTime(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToDateTime(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(string))
                 {
                     // Convert.ToString(null) gives an empty string, so the property never receives
                     // null here.
-                    EntityProperty.SetValue(vrpEntity, Convert.ToString(out_Value), null);
+                    EntityProperty.SetValue(vrpEntity, Convert.ToString(vrlValue), null);
                 }
                 else if (EntityProperty.PropertyType == typeof(bool?))
                 {
                     // For nullable types a null control value stays null instead of becoming 0 or
                     // false.
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (bool?)Convert.ToBoolean(out_Value) : (bool?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (bool?)Convert.ToBoolean(vrlValue) : (bool?)null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(byte?))
                 {
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (byte?)Convert.ToByte(out_Value) : (byte?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (byte?)Convert.ToByte(vrlValue) : (byte?)null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(int?))
                 {
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (int?)Convert.ToInt32(out_Value) : null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (int?)Convert.ToInt32(vrlValue) : null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(long?))
                 {
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (long?)Convert.ToInt64(out_Value) : (long?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (long?)Convert.ToInt64(vrlValue) : (long?)null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(short?))
                 {
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (short?)Convert.ToInt16(out_Value) : (short?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (short?)Convert.ToInt16(vrlValue) : (short?)null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(decimal?))
                 {
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (decimal?)Convert.ToDecimal(out_Value) : (decimal?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (decimal?)Convert.ToDecimal(vrlValue) : (decimal?)null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(DateTime?))
                 {
-                    EntityProperty.SetValue(vrpEntity, out_Value != null ? (DateTime?)Convert.ToDateTime(out_Value) : (DateTime?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (DateTime?)Convert.ToDateTime(vrlValue) : (DateTime?)null, null);
                 }
                 else
                 {
                     // Other types receive the raw control value and must already match the
                     // property type.
-                    EntityProperty.SetValue(vrpEntity, out_Value, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue, null);
                 }
             }
-            return ret_Value;
+            // The method always returns false; the result carries no information.
+            return false;
         }
 
         /// <summary>
@@ -151,9 +149,8 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             {
                 // A null property value is passed on too, so it clears the value an earlier
                 // entity left in the control.
-                var out_Object = EntityProperty.GetValue(vrpEntity, null);
-                var out_Binder = new Cl_BindHelper();
-                out_Binder.SetValueToControl(Control, out_Object);
+                var vrlValue = EntityProperty.GetValue(vrpEntity, null);
+                new Cl_BindHelper().SetValueToControl(Control, vrlValue);
             }
         }
         #endregion public methods
