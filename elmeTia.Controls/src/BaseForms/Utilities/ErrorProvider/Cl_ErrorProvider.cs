@@ -171,18 +171,18 @@ namespace elmeTia.Controls.BaseForms.Utilities.ErrorProvider
             // check stay marked.
             vrcErrorProvider.ClearErrors();
 
-            var cont = true;
-            var istniejOstrzezenia = false;
+            var vrlShowError = true;
+            var vrlErrorsShown = false;
 
-            foreach (var vrlController in vrcConnections)
+            foreach (var vrlControlError in vrcConnections)
             {
                 // Entries are checked in the order they were added. Once an entry reports and
                 // CanProvideError returns false, every later entry receives false here, so adding
                 // validations in a different order changes what is checked and shown.
-                if (vrlController.CheckAndSetError(cont, vrcErrorProvider))
+                if (vrlControlError.CheckAndSetError(vrlShowError, vrcErrorProvider))
                 {
-                    istniejOstrzezenia = true;
-                    if (!vrlController.CanProvideError()) cont = false;
+                    vrlErrorsShown = true;
+                    if (!vrlControlError.CanProvideError()) vrlShowError = false;
                 }
             }
 
@@ -192,16 +192,16 @@ namespace elmeTia.Controls.BaseForms.Utilities.ErrorProvider
             foreach (var vrlErrorProvider in vrcAddionalErrorProviders)
             {
                 var vrlResult = vrlErrorProvider.CheckErrors();
-                if (!istniejOstrzezenia)
+                if (!vrlErrorsShown)
                 {
                     if (vrlResult)
                     {
-                        istniejOstrzezenia = true;
+                        vrlErrorsShown = true;
                     }
                 }
             }
 
-            return istniejOstrzezenia;
+            return vrlErrorsShown;
         }
 
         /// <summary>
@@ -223,9 +223,9 @@ namespace elmeTia.Controls.BaseForms.Utilities.ErrorProvider
         public I_ErrorProvider<Control> AddValidation(IEnumerable<Control> vrpControls, Func<bool> vrpFunc, Func<string> vrpValidationFunction, 
             E_ErrorType vrpErrorType = E_ErrorType.Critical)
         {
-            foreach (var vrpControl in vrpControls)
+            foreach (var vrlControl in vrpControls)
             {
-                AddValidation(vrpControl,vrpFunc,vrpValidationFunction,vrpErrorType);
+                AddValidation(vrlControl,vrpFunc,vrpValidationFunction,vrpErrorType);
             }
             return this;
         }
@@ -236,9 +236,9 @@ namespace elmeTia.Controls.BaseForms.Utilities.ErrorProvider
         /// </summary>
         public I_ErrorProvider<Control> AddValidation(IEnumerable<Control> vrpControls, E_Validation vrpValidation, string vrpValidationText, E_ErrorType vrpErrorType = E_ErrorType.Critical)
         {
-            foreach (var vrpControl in vrpControls)
+            foreach (var vrlControl in vrpControls)
             {
-                AddValidation(vrpControl, vrpValidation, vrpValidationText, vrpErrorType);
+                AddValidation(vrlControl, vrpValidation, vrpValidationText, vrpErrorType);
             }
             return this;
         }
@@ -248,9 +248,9 @@ namespace elmeTia.Controls.BaseForms.Utilities.ErrorProvider
         /// </summary>
         public I_ErrorProvider<Control> AddValidation(IEnumerable<Control> vrpControls, Func<bool> vrpFunc, string vrpValidationText, E_ErrorType vrpErrorType = E_ErrorType.Critical)
         {
-            foreach (var vrpControl in vrpControls)
+            foreach (var vrlControl in vrpControls)
             {
-                AddValidation(vrpControl, vrpFunc,vrpValidationText, vrpErrorType);
+                AddValidation(vrlControl, vrpFunc,vrpValidationText, vrpErrorType);
             }
             return this;
         }
