@@ -148,21 +148,21 @@ namespace elmeTia.Controls.BaseForms.Utilities
         /// <summary>
         /// Method for blocking controls
         /// </summary>
-        /// <param name="vrpControl">Controls to block</param>
-        public void BlockControls(Control.ControlCollection vrpControl)
+        /// <param name="vrpControls">Controls to block</param>
+        public void BlockControls(Control.ControlCollection vrpControls)
         {
             // Locks every control in the collection.
-            BlockControls(vrpControl, true);
+            BlockControls(vrpControls, true);
         }
 
         /// <summary>
         /// Method for unblocking controls
         /// </summary>
-        /// <param name="vrpControl">Controls to unblock</param>
-        public void UnblockControls(Control.ControlCollection vrpControl)
+        /// <param name="vrpControls">Controls to unblock</param>
+        public void UnblockControls(Control.ControlCollection vrpControls)
         {
             // Unlocks every control in the collection.
-            BlockControls(vrpControl, false);
+            BlockControls(vrpControls, false);
         }
 
         #endregion public methods

@@ -53,8 +53,8 @@ namespace elmeTia.Controls.BaseForms.View {
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Frm_Object_FormClosing);
-			this.Load += new System.EventHandler(this.Frm_Object_Load);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Frm_BaseForm_FormClosing);
+			this.Load += new System.EventHandler(this.Frm_BaseForm_Load);
 			this.ResumeLayout(false);
 		}
 

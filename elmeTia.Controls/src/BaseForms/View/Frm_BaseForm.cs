@@ -220,12 +220,12 @@ namespace elmeTia.Controls.BaseForms.View {
 		#region Zdarzenia
 
 		//Zdarzenie załadowania formatki
-		private void Frm_Object_Load(object sender, EventArgs e) {
+		private void Frm_BaseForm_Load(object sender, EventArgs e) {
 			this.OnFormLoad();
 		}
 
 		//Zdarzenie blokowania zamknięcia formatki bez wymaganych danych
-		private void Frm_Object_FormClosing(object sender, FormClosingEventArgs e) {
+		private void Frm_BaseForm_FormClosing(object sender, FormClosingEventArgs e) {
 			if(!OnClosing()) {
 				e.Cancel = true;
 			} else {
@@ -308,8 +308,8 @@ namespace elmeTia.Controls.BaseForms.View {
 			this.BlockControls(vrpControls, true, false);
 		}
 
-		protected void UnblockControls(Control.ControlCollection vrpControl) {
-			this.vrcBlocker.BlockControls(vrpControl, false);
+		protected void UnblockControls(Control.ControlCollection vrpControls) {
+			this.vrcBlocker.BlockControls(vrpControls, false);
 		}
 
 		protected virtual void BlockControl(Control vrpControl, Boolean vrpBlock, Boolean vrpIgnoreIfBlocked) {
@@ -323,15 +323,15 @@ namespace elmeTia.Controls.BaseForms.View {
 			this.BlockControl(vrpControl, vrpBlock, false);
 		}
 
-		protected void BlockControls(Control.ControlCollection vrpControl, Boolean vrpBlock) {
-			this.BlockControls(vrpControl, vrpBlock, false);
+		protected void BlockControls(Control.ControlCollection vrpControls, Boolean vrpBlock) {
+			this.BlockControls(vrpControls, vrpBlock, false);
 		}
 
-		protected void BlockControls(Control.ControlCollection vrpControl, Boolean vrpBlock, Boolean vrpIgnoreIfBlocked) {
+		protected void BlockControls(Control.ControlCollection vrpControls, Boolean vrpBlock, Boolean vrpIgnoreIfBlocked) {
 			// Unlike BlockControl, Cancel gets no exception here. UnblockControls skips this guard
 			// entirely.
 			if(vrpIgnoreIfBlocked || !vrcIsBlocked)
-				vrcBlocker.BlockControls(vrpControl, vrpBlock);
+				vrcBlocker.BlockControls(vrpControls, vrpBlock);
 		}
 
 		//Metoda do inicjalizacji kontrolećk
