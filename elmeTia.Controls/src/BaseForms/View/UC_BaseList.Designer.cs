@@ -241,7 +241,7 @@ namespace elmeTia.Controls.BaseForms.View
             this.Controls.Add(this.layoutControl);
             this.Name = "UC_BaseList";
             this.Size = new System.Drawing.Size(484, 441);
-            this.Load += new System.EventHandler(this.UC_List_Load);
+            this.Load += new System.EventHandler(this.UC_BaseList_Load);
             ((System.ComponentModel.ISupportInitialize)(this.MainBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.grcGridControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.grvGridView)).EndInit();

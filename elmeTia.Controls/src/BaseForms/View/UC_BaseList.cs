@@ -86,7 +86,7 @@ namespace elmeTia.Controls.BaseForms.View
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            // base.OnLoad raises Load, so UC_List_Load (presenter creation and the first data
+            // base.OnLoad raises Load, so UC_BaseList_Load (presenter creation and the first data
             // load) has already run when the grid properties are rewritten here.
             Cl_AllowChangeGridPropertiesHelper.Rewrite(this, grcGridControl);
         }
@@ -178,7 +178,7 @@ namespace elmeTia.Controls.BaseForms.View
         /// <summary>
         /// Wczytuje dane do kontrolki
         /// </summary>
-        private void UC_List_Load(object sender, EventArgs e)
+        private void UC_BaseList_Load(object sender, EventArgs e)
         {
             // This size is what FullGrid restores when it is switched off; a grid already widened
             // by FullGrid keeps the size taken when FullGrid was switched on.
@@ -255,11 +255,11 @@ namespace elmeTia.Controls.BaseForms.View
                 {
                     if (vrcPresenter.OnBeforeEditObject(selectedObject))
                     {
-                        bool error = false;
+                        bool vrlEdited = false;
 
                         try
                         {
-                            error = vrcPresenter.Edit(selectedObject);
+                            vrlEdited = vrcPresenter.Edit(selectedObject);
                         }
                         catch (ArgumentException ex)
                         {
@@ -269,7 +269,7 @@ namespace elmeTia.Controls.BaseForms.View
                         // Only a true result from Edit refreshes the list and runs the after-edit
                         // hook. An ArgumentException leaves the value false, so the list stays as
                         // it was and the message is shown instead.
-                        if (error)
+                        if (vrlEdited)
                         {
                             RefreshDataSource();
                             vrcPresenter.OnAfterEditObject(selectedObject);
@@ -293,11 +293,11 @@ namespace elmeTia.Controls.BaseForms.View
                 {
                     if (vrcPresenter.OnBeforeRemoveObject(selectedObject))
                     {
-                        bool error = false;
+                        bool vrlRemoved = false;
 
                         try
                         {
-                            error = vrcPresenter.Remove(selectedObject);
+                            vrlRemoved = vrcPresenter.Remove(selectedObject);
                         }
                         catch (ArgumentException ex)
                         {
@@ -307,7 +307,7 @@ namespace elmeTia.Controls.BaseForms.View
                         // Only a true result from Remove refreshes the list and runs the
                         // after-remove hook. An ArgumentException leaves it false and only shows
                         // the message.
-                        if (error)
+                        if (vrlRemoved)
                         {
                             RefreshDataSource();
                             vrcPresenter.OnAfterRemoveObject(selectedObject);
