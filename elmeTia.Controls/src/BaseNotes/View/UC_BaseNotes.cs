@@ -84,11 +84,11 @@ namespace elmeTia.Controls.BaseNotes.View
             }
             else
             {
-                object _currentObject = base.GetCurrentObject();
+                object vrlCurrentObject = base.GetCurrentObject();
 
-                if (_currentObject != null)
+                if (vrlCurrentObject != null)
                 {
-                    if (((Controls.BaseForms.Presenter.ClP_BaseList)this.Presenter).Edit(_currentObject) == true)
+                    if (this.Presenter.Edit(vrlCurrentObject) == true)
                     {
                         // The grid is redrawn only when Edit returns true.
                         this.grcGridControl.RefreshDataSource();
