@@ -45,36 +45,36 @@ namespace elmeTia.Controls.PeriodEdit.Business
     {
       // Each row of sp_af_Accounting becomes one entry, kept in reader order. The presenter uses
       // only the first entry.
-      List<ClE_Accounting> voListAccounting = new List<ClE_Accounting>();
-      ClE_Accounting voAccounting = null;
+      List<ClE_Accounting> vrlListAccounting = new List<ClE_Accounting>();
+      ClE_Accounting vrlAccounting = null;
 
-      SqlCommand voCommand = new SqlCommand("sp_af_Accounting");
-      voCommand.CommandType = CommandType.StoredProcedure;
+      SqlCommand vrlCommand = new SqlCommand("sp_af_Accounting");
+      vrlCommand.CommandType = CommandType.StoredProcedure;
 
       // This overload opens and closes its own connection, built from the string.
-      using (SqlConnection voConnection = new SqlConnection(vrpConnectionString))
+      using (SqlConnection vrlConnection = new SqlConnection(vrpConnectionString))
       {
         try
         {
-          voCommand.Connection = voConnection;
-          voConnection.Open();
-          using (SqlDataReader voReader = voCommand.ExecuteReader())
+          vrlCommand.Connection = vrlConnection;
+          vrlConnection.Open();
+          using (SqlDataReader vrlReader = vrlCommand.ExecuteReader())
           {
-            while (voReader.Read())
+            while (vrlReader.Read())
             {
-              voAccounting = new ClE_Accounting();
+              vrlAccounting = new ClE_Accounting();
 
               // A NULL column leaves the property at its default, DateTime.MinValue.
-              if (voReader["robr_DataOd"] != DBNull.Value)
-                voAccounting.DateFrom = Convert.ToDateTime(voReader["robr_DataOd"]);
+              if (vrlReader["robr_DataOd"] != DBNull.Value)
+                vrlAccounting.DateFrom = Convert.ToDateTime(vrlReader["robr_DataOd"]);
 
-              if (voReader["robr_DataDo"] != DBNull.Value)
-                voAccounting.DateTo = Convert.ToDateTime(voReader["robr_DataDo"]);
+              if (vrlReader["robr_DataDo"] != DBNull.Value)
+                vrlAccounting.DateTo = Convert.ToDateTime(vrlReader["robr_DataDo"]);
 
-              voListAccounting.Add(voAccounting);
+              vrlListAccounting.Add(vrlAccounting);
             }
 
-            voReader.Close();
+            vrlReader.Close();
           }
         }
         catch (Exception ex)
@@ -83,12 +83,12 @@ namespace elmeTia.Controls.PeriodEdit.Business
         }
         finally
         {
-          if (voConnection.State != ConnectionState.Closed)
-            voConnection.Close();
+          if (vrlConnection.State != ConnectionState.Closed)
+            vrlConnection.Close();
         }
       }
 
-      return voListAccounting;
+      return vrlListAccounting;
     }
 
     /// <summary>
@@ -98,33 +98,33 @@ namespace elmeTia.Controls.PeriodEdit.Business
     /// <returns>Lista lat obrachunkowych z bazy danych.</returns>
     internal static List<ClE_Accounting> GetFinancialYear(SqlConnection vrpConnection)
     {
-      List<ClE_Accounting> voListAccounting = new List<ClE_Accounting>();
-      ClE_Accounting voAccounting = null;
+      List<ClE_Accounting> vrlListAccounting = new List<ClE_Accounting>();
+      ClE_Accounting vrlAccounting = null;
 
-      SqlCommand voCommand = new SqlCommand("sp_af_Accounting");
-      voCommand.CommandType = CommandType.StoredProcedure;
+      SqlCommand vrlCommand = new SqlCommand("sp_af_Accounting");
+      vrlCommand.CommandType = CommandType.StoredProcedure;
 
       try
       {
         // This overload neither opens nor closes the connection. ExecuteReader needs it to be open
         // already, and the caller owns its lifetime.
-        voCommand.Connection = vrpConnection;
-        using (SqlDataReader voReader = voCommand.ExecuteReader())
+        vrlCommand.Connection = vrpConnection;
+        using (SqlDataReader vrlReader = vrlCommand.ExecuteReader())
         {
-          while (voReader.Read())
+          while (vrlReader.Read())
           {
-            voAccounting = new ClE_Accounting();
+            vrlAccounting = new ClE_Accounting();
 
-            if (voReader["robr_DataOd"] != DBNull.Value)
-              voAccounting.DateFrom = Convert.ToDateTime(voReader["robr_DataOd"]);
+            if (vrlReader["robr_DataOd"] != DBNull.Value)
+              vrlAccounting.DateFrom = Convert.ToDateTime(vrlReader["robr_DataOd"]);
 
-            if (voReader["robr_DataDo"] != DBNull.Value)
-              voAccounting.DateTo = Convert.ToDateTime(voReader["robr_DataDo"]);
+            if (vrlReader["robr_DataDo"] != DBNull.Value)
+              vrlAccounting.DateTo = Convert.ToDateTime(vrlReader["robr_DataDo"]);
 
-            voListAccounting.Add(voAccounting);
+            vrlListAccounting.Add(vrlAccounting);
           }
 
-          voReader.Close();
+          vrlReader.Close();
         }
       }
       catch (Exception ex)
@@ -132,7 +132,7 @@ namespace elmeTia.Controls.PeriodEdit.Business
         throw ex;
       }
 
-      return voListAccounting;
+      return vrlListAccounting;
     }
   }
 }

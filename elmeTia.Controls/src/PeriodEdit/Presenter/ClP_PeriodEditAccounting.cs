@@ -44,97 +44,97 @@ namespace elmeTia.Controls.PeriodEdit.Presenter
     {
       // This becomes false only when the month or range dialog is cancelled. The view then cancels
       // the edit value change.
-      bool voResult = true;
-      DateTime voInitFrom, voInitTo;
+      bool vrlResult = true;
+      DateTime vrlInitFrom, vrlInitTo;
 
       switch (vrpPeriodType)
       {
         // Every range is half-open: To is the day after the last included day. On the 15th, From
         // is the 15th and To is the 16th.
         case 1:
-          voInitFrom = DateTime.Today.Date;
-          voInitTo = DateTime.Today.Date.AddDays(1);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = DateTime.Today.Date;
+          vrlInitTo = DateTime.Today.Date.AddDays(1);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 2:
           // With n from CalculateDayOfWeek, From goes back n - 1 days and To goes forward 8 - n
           // days. The range therefore always spans 7 days.
-          voInitFrom = DateTime.Today.Date.AddDays(-1 * (Cl_DateCalculator.CalculateDayOfWeek(DateTime.Today.DayOfWeek) - 1));
-          voInitTo = DateTime.Today.Date.AddDays(7 - Cl_DateCalculator.CalculateDayOfWeek(DateTime.Today.DayOfWeek) + 1);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = DateTime.Today.Date.AddDays(-1 * (Cl_DateCalculator.CalculateDayOfWeek(DateTime.Today.DayOfWeek) - 1));
+          vrlInitTo = DateTime.Today.Date.AddDays(7 - Cl_DateCalculator.CalculateDayOfWeek(DateTime.Today.DayOfWeek) + 1);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 3:
-          voInitFrom = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+          vrlInitFrom = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
 
           // December rolls over to January of the next year, because month 13 would make the
           // constructor throw.
           if (DateTime.Today.Month == 12)
-            voInitTo = new DateTime(DateTime.Today.Year + 1, 1, 1);
+            vrlInitTo = new DateTime(DateTime.Today.Year + 1, 1, 1);
           else
-            voInitTo = new DateTime(DateTime.Today.Year, DateTime.Today.Month + 1, 1);
+            vrlInitTo = new DateTime(DateTime.Today.Year, DateTime.Today.Month + 1, 1);
 
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 4:
-          voInitFrom = Cl_DateCalculator.CalculateQuarterFrom(DateTime.Today);
-          voInitTo = Cl_DateCalculator.CalculateQuarterTo(DateTime.Today);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = Cl_DateCalculator.CalculateQuarterFrom(DateTime.Today);
+          vrlInitTo = Cl_DateCalculator.CalculateQuarterTo(DateTime.Today);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 5:
-          voInitFrom = new DateTime(DateTime.Today.Year, 1, 1);
-          voInitTo = new DateTime(DateTime.Today.Year + 1, 1, 1);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = new DateTime(DateTime.Today.Year, 1, 1);
+          vrlInitTo = new DateTime(DateTime.Today.Year + 1, 1, 1);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 6:
           // Going back 6 days and including today gives 7 days. On the 10th, From is the 4th and
           // To is the 11th.
-          voInitFrom = DateTime.Today.Date.AddDays(-6);
-          voInitTo = DateTime.Today.Date.AddDays(1);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = DateTime.Today.Date.AddDays(-6);
+          vrlInitTo = DateTime.Today.Date.AddDays(1);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 7:
           // Going back 29 days and including today gives 30 days.
-          voInitFrom = DateTime.Today.Date.AddDays(-29);
-          voInitTo = DateTime.Today.Date.AddDays(1);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = DateTime.Today.Date.AddDays(-29);
+          vrlInitTo = DateTime.Today.Date.AddDays(1);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
         case 8:
-          Frm_MonthSelect voFrm_MonthSelect = new Frm_MonthSelect();
+          Frm_MonthSelect vrlMonthSelect = new Frm_MonthSelect();
           // The dialog opens on the month and year chosen last time.
-          voFrm_MonthSelect.Month = this.vrcView.Month;
-          voFrm_MonthSelect.Year = this.vrcView.Year;
+          vrlMonthSelect.Month = this.vrcView.Month;
+          vrlMonthSelect.Year = this.vrcView.Year;
 
-          if (voFrm_MonthSelect.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+          if (vrlMonthSelect.ShowDialog() == System.Windows.Forms.DialogResult.OK)
           {
-            voInitFrom = new DateTime(voFrm_MonthSelect.Year, voFrm_MonthSelect.Month, 1);
-            voInitTo = new DateTime(voFrm_MonthSelect.Year, voFrm_MonthSelect.Month, 1).AddMonths(1);
-            this.vrcView.SetEditorValues(voInitFrom, voInitTo, voFrm_MonthSelect.Month, voFrm_MonthSelect.Year);
-            this.CreateDescription(voFrm_MonthSelect.MonthName, voFrm_MonthSelect.Year);
+            vrlInitFrom = new DateTime(vrlMonthSelect.Year, vrlMonthSelect.Month, 1);
+            vrlInitTo = new DateTime(vrlMonthSelect.Year, vrlMonthSelect.Month, 1).AddMonths(1);
+            this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo, vrlMonthSelect.Month, vrlMonthSelect.Year);
+            this.CreateDescription(vrlMonthSelect.MonthName, vrlMonthSelect.Year);
           }
           else
           {
-            voResult = false;
+            vrlResult = false;
           }
 
           break;
         case 9:
-          Frm_PeriodSelect voFrm_PeriodSelect = new Frm_PeriodSelect();
-          voFrm_PeriodSelect.PeriodFrom = this.vrcView.PeriodFrom;
+          Frm_PeriodSelect vrlPeriodSelect = new Frm_PeriodSelect();
+          vrlPeriodSelect.PeriodFrom = this.vrcView.PeriodFrom;
           // The stored To is exclusive, so one day is taken off to show the last included day. One
           // day is added back after the dialog.
-          voFrm_PeriodSelect.PeriodTo = this.vrcView.PeriodTo.AddDays(-1);
+          vrlPeriodSelect.PeriodTo = this.vrcView.PeriodTo.AddDays(-1);
 
-          if (voFrm_PeriodSelect.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+          if (vrlPeriodSelect.ShowDialog() == System.Windows.Forms.DialogResult.OK)
           {
             // The description shows the inclusive dates as they were picked in the dialog.
-            this.CreateDescription(voFrm_PeriodSelect.PeriodFrom, voFrm_PeriodSelect.PeriodTo);
-            voInitFrom = voFrm_PeriodSelect.PeriodFrom;
-            voInitTo = voFrm_PeriodSelect.PeriodTo.AddDays(1);
-            this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+            this.CreateDescription(vrlPeriodSelect.PeriodFrom, vrlPeriodSelect.PeriodTo);
+            vrlInitFrom = vrlPeriodSelect.PeriodFrom;
+            vrlInitTo = vrlPeriodSelect.PeriodTo.AddDays(1);
+            this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           }
           else
           {
-            voResult = false;
+            vrlResult = false;
           }
 
           break;
@@ -142,14 +142,14 @@ namespace elmeTia.Controls.PeriodEdit.Presenter
           // The years are read from the database every time type 10 is chosen. Only the first
           // returned year is used, and times of day are dropped.
           this.LoadAccountingData();
-          voInitFrom = new DateTime(this.vrcView.DataSourceAccounting[0].DateFrom.Year, this.vrcView.DataSourceAccounting[0].DateFrom.Month, this.vrcView.DataSourceAccounting[0].DateFrom.Day);
-          voInitTo = new DateTime(this.vrcView.DataSourceAccounting[0].DateTo.Year, this.vrcView.DataSourceAccounting[0].DateTo.Month, this.vrcView.DataSourceAccounting[0].DateTo.Day);
-          this.vrcView.SetEditorValues(voInitFrom, voInitTo);
+          vrlInitFrom = new DateTime(this.vrcView.DataSourceAccounting[0].DateFrom.Year, this.vrcView.DataSourceAccounting[0].DateFrom.Month, this.vrcView.DataSourceAccounting[0].DateFrom.Day);
+          vrlInitTo = new DateTime(this.vrcView.DataSourceAccounting[0].DateTo.Year, this.vrcView.DataSourceAccounting[0].DateTo.Month, this.vrcView.DataSourceAccounting[0].DateTo.Day);
+          this.vrcView.SetEditorValues(vrlInitFrom, vrlInitTo);
           break;
       }
 
       // A type outside 1 to 10 leaves the dates unchanged and still returns true.
-      return voResult;
+      return vrlResult;
     }
 
     /// <summary>
