@@ -60,10 +60,10 @@ namespace elmeTia.Controls.PeriodEdit.Utilities
       base.CreateColumns();
       // The drop-down list shows only the Name column. Items therefore keep their fixed names
       // while the edit box shows the changed Description.
-      LookUpColumnInfoCollection col = new LookUpColumnInfoCollection();
-      col.AddRange(new[] { new LookUpColumnInfo("Name", "Okres", 50, FormatType.None, string.Empty, true, HorzAlignment.Near) });
+      LookUpColumnInfoCollection vrlColumns = new LookUpColumnInfoCollection();
+      vrlColumns.AddRange(new[] { new LookUpColumnInfo("Name", "Okres", 50, FormatType.None, string.Empty, true, HorzAlignment.Near) });
 
-      return col;
+      return vrlColumns;
     }
 
     /// <summary>

@@ -371,7 +371,7 @@ namespace elmeTia.Controls.PeriodEdit.View
     public IEnumerable<XElement> GetControlData()
     {
       // PeriodTo is saved in its exclusive form, one day after the last included day.
-      List<XElement> voValueList = new List<XElement>()
+      return new List<XElement>()
       {
         new XElement("PeriodType", this.PeriodType),
         new XElement("PeriodFrom", this.PeriodFrom),
@@ -379,8 +379,6 @@ namespace elmeTia.Controls.PeriodEdit.View
         new XElement("Month", this.Month),
         new XElement("Year", this.Year)
       };
-
-      return voValueList;
     }
   }
 }
