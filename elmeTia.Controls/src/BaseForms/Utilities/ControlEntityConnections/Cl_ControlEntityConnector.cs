@@ -97,11 +97,11 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
                 {
                     // For nullable types a null control value stays null instead of becoming 0 or
                     // false.
-                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (bool?)Convert.ToBoolean(vrlValue) : (bool?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (bool?)Convert.ToBoolean(vrlValue) : null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(byte?))
                 {
-                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (byte?)Convert.ToByte(vrlValue) : (byte?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (byte?)Convert.ToByte(vrlValue) : null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(int?))
                 {
@@ -109,19 +109,19 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
                 }
                 else if (EntityProperty.PropertyType == typeof(long?))
                 {
-                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (long?)Convert.ToInt64(vrlValue) : (long?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (long?)Convert.ToInt64(vrlValue) : null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(short?))
                 {
-                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (short?)Convert.ToInt16(vrlValue) : (short?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (short?)Convert.ToInt16(vrlValue) : null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(decimal?))
                 {
-                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (decimal?)Convert.ToDecimal(vrlValue) : (decimal?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (decimal?)Convert.ToDecimal(vrlValue) : null, null);
                 }
                 else if (EntityProperty.PropertyType == typeof(DateTime?))
                 {
-                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (DateTime?)Convert.ToDateTime(vrlValue) : (DateTime?)null, null);
+                    EntityProperty.SetValue(vrpEntity, vrlValue != null ? (DateTime?)Convert.ToDateTime(vrlValue) : null, null);
                 }
                 else
                 {
