@@ -155,11 +155,9 @@ namespace elmeTia.Controls.BaseForms.View
         {
             List<object> selectedItems = new List<object>();
 
-            var indexes = grvGridView.GetSelectedRows();
-            foreach (var index in indexes)
+            foreach (var index in grvGridView.GetSelectedRows())
             {
-                var selectedRow = grvGridView.GetRow(index);
-                selectedItems.Add(selectedRow);
+                selectedItems.Add(grvGridView.GetRow(index));
             }
 
             // An empty selection gives null here as well, which keeps this consistent with
