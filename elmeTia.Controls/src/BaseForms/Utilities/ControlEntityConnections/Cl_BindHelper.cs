@@ -45,7 +45,7 @@ namespace elmeTia.Controls.BaseForms.Utilities.ControlEntityConnections
             }
             #endregion DictionaryEnumLookUpEdit
 
-            #region TextEdit, MemoEdit, LabeControl
+            #region TextEdit, MemoEdit, LabelControl
             else if (vrpControl.GetType() == typeof(TextEdit) || vrpControl.GetType() == typeof(MemoEdit) || vrpControl.GetType() == typeof(LabelControl))
             {
                 // The exact-type comparison means subclasses of TextEdit such as ButtonEdit skip
