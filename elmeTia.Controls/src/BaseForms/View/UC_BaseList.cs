@@ -86,7 +86,7 @@ namespace elmeTia.Controls.BaseForms.View
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            // base.OnLoad raises Load, so UC_List_Load (presenter creation and the first data
+            // base.OnLoad raises Load, so UC_BaseList_Load (presenter creation and the first data
             // load) has already run when the grid properties are rewritten here.
             Cl_AllowChangeGridPropertiesHelper.Rewrite(this, grcGridControl);
         }
@@ -155,11 +155,9 @@ namespace elmeTia.Controls.BaseForms.View
         {
             List<object> selectedItems = new List<object>();
 
-            var indexes = grvGridView.GetSelectedRows();
-            foreach (var index in indexes)
+            foreach (var index in grvGridView.GetSelectedRows())
             {
-                var selectedRow = grvGridView.GetRow(index);
-                selectedItems.Add(selectedRow);
+                selectedItems.Add(grvGridView.GetRow(index));
             }
 
             // An empty selection gives null here as well, which keeps this consistent with
@@ -178,7 +176,7 @@ namespace elmeTia.Controls.BaseForms.View
         /// <summary>
         /// Wczytuje dane do kontrolki
         /// </summary>
-        private void UC_List_Load(object sender, EventArgs e)
+        private void UC_BaseList_Load(object sender, EventArgs e)
         {
             // This size is what FullGrid restores when it is switched off; a grid already widened
             // by FullGrid keeps the size taken when FullGrid was switched on.
@@ -255,11 +253,11 @@ namespace elmeTia.Controls.BaseForms.View
                 {
                     if (vrcPresenter.OnBeforeEditObject(selectedObject))
                     {
-                        bool error = false;
+                        bool vrlEdited = false;
 
                         try
                         {
-                            error = vrcPresenter.Edit(selectedObject);
+                            vrlEdited = vrcPresenter.Edit(selectedObject);
                         }
                         catch (ArgumentException ex)
                         {
@@ -269,7 +267,7 @@ namespace elmeTia.Controls.BaseForms.View
                         // Only a true result from Edit refreshes the list and runs the after-edit
                         // hook. An ArgumentException leaves the value false, so the list stays as
                         // it was and the message is shown instead.
-                        if (error)
+                        if (vrlEdited)
                         {
                             RefreshDataSource();
                             vrcPresenter.OnAfterEditObject(selectedObject);
@@ -293,11 +291,11 @@ namespace elmeTia.Controls.BaseForms.View
                 {
                     if (vrcPresenter.OnBeforeRemoveObject(selectedObject))
                     {
-                        bool error = false;
+                        bool vrlRemoved = false;
 
                         try
                         {
-                            error = vrcPresenter.Remove(selectedObject);
+                            vrlRemoved = vrcPresenter.Remove(selectedObject);
                         }
                         catch (ArgumentException ex)
                         {
@@ -307,7 +305,7 @@ namespace elmeTia.Controls.BaseForms.View
                         // Only a true result from Remove refreshes the list and runs the
                         // after-remove hook. An ArgumentException leaves it false and only shows
                         // the message.
-                        if (error)
+                        if (vrlRemoved)
                         {
                             RefreshDataSource();
                             vrcPresenter.OnAfterRemoveObject(selectedObject);
