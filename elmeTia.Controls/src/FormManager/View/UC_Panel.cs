@@ -7,7 +7,7 @@ using elmeTia.Controls.FormManager.Helper;
 using elmeTia.Controls.FormManager.Interface;
 using elmeTia.Controls.MenuManager.Entity;
 using elmeTia.Controls.MenuManager.Interface;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 
 namespace elmeTia.Controls.FormManager.View
 {

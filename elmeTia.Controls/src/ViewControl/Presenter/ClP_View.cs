@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 using elmeTia.Controls.BaseForms.Presenter;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Manager;
 using elmeTia.Utilities;
 

@@ -9,7 +9,7 @@ namespace elmeTia.Controls.ViewControl.Presenter
     using DevExpress.XtraGrid.Views.Grid;
 
     using elmeTia.Controls.ViewControl.Entity;
-    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Interface;
     using elmeTia.Controls.ViewControl.Utilities;
 
 using DevExpress.Utils.Serializing;

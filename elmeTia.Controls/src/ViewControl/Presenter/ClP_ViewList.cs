@@ -8,7 +8,7 @@ namespace elmeTia.Controls.ViewControl.Presenter
     using elmeTia.Controls.BaseForms.Presenter;
     using elmeTia.Controls.Utilities;
     using elmeTia.Controls.ViewControl.Entity;
-    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Interface;
     using elmeTia.Controls.ViewControl.Manager;
     using elmeTia.Controls.ViewControl.Utilities;
     using elmeTia.Utilities;

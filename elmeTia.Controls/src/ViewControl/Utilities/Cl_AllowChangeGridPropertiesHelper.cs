@@ -1,5 +1,5 @@
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 
 namespace elmeTia.Controls.ViewControl.Utilities
 {

@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Manager;
 using elmeTia.Utilities;
 using DevExpress.Utils.Serializing;

@@ -10,7 +10,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
     using DevExpress.XtraBars;
     using DevExpress.XtraPivotGrid;
     using elmeTia.Controls.ViewControl.Entity;
-    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Interface;
     using elmeTia.Controls.ViewControl.View;
     using elmeTia.Utilities;
 

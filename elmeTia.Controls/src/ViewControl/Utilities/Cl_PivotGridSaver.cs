@@ -5,7 +5,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
     using System.Linq;
     using System.Xml.Linq;
     using DevExpress.Utils.Serializing;
-    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Interface;
 
     // Klasa pobieraj¹ca dane z kontrolek typu PivotGrid
     public class Cl_PivotGridSaver : Cl_BaseGridSaver

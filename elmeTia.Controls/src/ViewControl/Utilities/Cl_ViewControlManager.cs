@@ -1,6 +1,6 @@
 using DevExpress.XtraEditors;
 using elmeTia.Controls.Utilities;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -12,7 +12,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using elmeTia.Controls.Utilities;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Presenter;
 using elmeTia.Controls.ViewControl.Utilities;
 

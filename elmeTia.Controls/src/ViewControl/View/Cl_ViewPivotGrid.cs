@@ -10,7 +10,7 @@ using DevExpress.Utils.Serializing;
 using DevExpress.XtraPivotGrid;
 using elmeTia.Controls.Utilities;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Presenter;
 using elmeTia.Controls.ViewControl.Utilities;
 using DevExpress.XtraBars;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using elmeTia.Controls.BaseForms.View;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Presenter;
 using elmeTia.Controls.ViewControl.Utilities;
 using elmeTia.Utilities;

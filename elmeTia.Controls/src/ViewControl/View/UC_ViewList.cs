@@ -4,7 +4,7 @@ using DevExpress.XtraGrid.Columns;
 using elmeTia.Controls.BaseForms.Presenter;
 using elmeTia.Controls.BaseForms.View;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Presenter;
 using elmeTia.Controls.ViewControl.Utilities;
 

@@ -5,7 +5,7 @@ using DevExpress.Utils.Serializing;
 using elmeTia.Controls.ViewControl.Entity;
 using elmeTia.Controls.ViewControl.Utilities;
 
-namespace elmeTia.Controls.ViewControl.Inteface
+namespace elmeTia.Controls.ViewControl.Interface
 {
     /// <summary>
     /// Grid z widokami zapisywanymi dla użytkownika.

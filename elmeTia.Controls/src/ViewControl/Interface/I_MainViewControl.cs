@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DevExpress.Utils.Serializing;
 using elmeTia.Controls.ViewControl.Presenter;
 
-namespace elmeTia.Controls.ViewControl.Inteface
+namespace elmeTia.Controls.ViewControl.Interface
 {
     /// <summary>
     /// Kontrolka z widokami widziana przez Cl_ViewControlManager.

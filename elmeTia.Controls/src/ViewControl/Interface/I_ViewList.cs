@@ -2,7 +2,7 @@ using elmeTia.Controls.BaseForms.Interface;
 using elmeTia.Controls.ViewControl.Entity;
 using elmeTia.Controls.ViewControl.Utilities;
 
-namespace elmeTia.Controls.ViewControl.Inteface
+namespace elmeTia.Controls.ViewControl.Interface
 {
     public interface I_ViewList : I_BaseList<ClE_View>
     {

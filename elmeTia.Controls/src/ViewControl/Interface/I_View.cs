@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using elmeTia.Controls.BaseForms.Interface;
 
-namespace elmeTia.Controls.ViewControl.Inteface
+namespace elmeTia.Controls.ViewControl.Interface
 {
     /// <summary>
     /// Edytor widoku: podgląd grida, na którym prezenter ustawia opcje i układ.
