@@ -87,7 +87,7 @@ namespace elmeTia.Controls
         {
             bool vrlIsBeginningOfGroup = true;
 
-            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Avaliable))
+            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Available))
             {
                 BarSubItem vrlBarSubItem = new BarSubItem();
                 vrlBarSubItem.Manager = vrpToolbar.Manager;
@@ -102,11 +102,11 @@ namespace elmeTia.Controls
 
         private void AddToolbarItems(BarSubItem vrpBarSubItem, Cl_Group vrpGroup)
         {
-            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Avaliable))
+            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Available))
             {
                 // A module with at least one available submodule becomes a submenu. Otherwise it
                 // is a plain button. Both kinds run the module's click handler.
-                if (vrlModule.Submodules.Count(vrlItem => vrlItem.Submodule.Avaliable) > 0)  //gdy sa submoduły dla module w grupie gdzie id grupy = parentid module
+                if (vrlModule.Submodules.Count(vrlItem => vrlItem.Submodule.Available) > 0)  //gdy sa submoduły dla module w grupie gdzie id grupy = parentid module
                 {
                     BarSubItem vrlBarSubItem = new BarSubItem();
                     vrlBarSubItem.Caption = vrlModule.Module.Name;
@@ -130,7 +130,7 @@ namespace elmeTia.Controls
 
         private void AddToolbarItems(BarSubItem vrpBarSubItem, Cl_Module vrpModule)
         {
-            foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Avaliable))
+            foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Available))
             {
                 BarButtonItem vrlBarButtonItem = new BarButtonItem();
                 vrlBarButtonItem.Caption = vrlSubmodule.Submodule.Name;
@@ -162,7 +162,7 @@ namespace elmeTia.Controls
                     vrpExpandedNavBar.DragDropFlags = DevExpress.XtraNavBar.NavBarDragDrop.Default;
                     vrpExpandedNavBar.NavDragDrop += ExpandedNavBar_NavDragDrop;
                 }
-            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Avaliable))
+            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Available))
             {
                 NavBarGroup vrlGroupNavBar = vrpMainNavBar.Groups.Add();
                 vrlGroupNavBar.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.SmallIconsText;
@@ -177,7 +177,7 @@ namespace elmeTia.Controls
 
         private void AddGroupItems(Cl_Group vrpGroup, NavBarControl vrpMainNavBar)
         {
-            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Avaliable))
+            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Available))
             {
                 NavBarItem vrlModuleItem = vrpMainNavBar.Items.Add();
                 vrlModuleItem.Caption = vrlModule.Module.Name;
@@ -194,7 +194,7 @@ namespace elmeTia.Controls
 
         private void CreateExpandedNavBarGroup(Cl_Module vrpModule)
         {
-            if (vrpModule.Submodules.Count(vrlItem => vrlItem.Submodule.Avaliable) > 0) // tworzenie grupy tylko gdy ma submoduły
+            if (vrpModule.Submodules.Count(vrlItem => vrlItem.Submodule.Available) > 0) // tworzenie grupy tylko gdy ma submoduły
             {
                 NavBarGroup vrlNavBarGroup = vrcNavigationBar.Groups.Add();
                 vrlNavBarGroup.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.SmallIconsText;
@@ -202,7 +202,7 @@ namespace elmeTia.Controls
                 vrlNavBarGroup.Caption = vrpModule.Module.Name;
                 vrlNavBarGroup.Hint = vrpModule.Module.Description;
                 vrlNavBarGroup.SmallImageIndex = vrpModule.Module.Icon;
-                foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Avaliable))
+                foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Available))
                 {
                     NavBarItem vrlSubmoduleItem = vrcNavigationBar.Items.Add();
                     vrlSubmoduleItem.Caption = vrlSubmodule.Submodule.Name;

@@ -177,7 +177,7 @@ namespace Tests.Controls
                     new object[] { new DragEventArgs(new DataObject(vrlS1), 0, vrlDrop.X, vrlDrop.Y, DragDropEffects.Move, DragDropEffects.Move) });
             }
 
-            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Setup.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Where(s => s.Submodule.Avaliable).Select(s => s.Submodule.Name);
+            Func<int, IEnumerable<string>> vrlOrder = vrpUser => new Cl_MenuManager(Setup.Common(), false, vrpUser).Groups[0].Modules[0].Submodules.Where(s => s.Submodule.Available).Select(s => s.Submodule.Name);
             Assert.Equal(new[] { "S2", "S3", "S1" }, vrlOrder(1));
             Assert.Equal(new[] { "S1", "S2", "S3" }, vrlOrder(2));
         }

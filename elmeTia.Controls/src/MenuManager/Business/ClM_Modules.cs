@@ -126,7 +126,7 @@ namespace elmeTia.Controls.MenuManager.Business
                             if (reader["md_icon"] != DBNull.Value) vlModule.Icon = Convert.ToInt32(reader["md_icon"]);
                             if (reader["md_pr_id"] != DBNull.Value) vlModule.ProgramId = Convert.ToInt32(reader["md_pr_id"]);
                             if (reader["mo_position"] != DBNull.Value) vlModule.Position = Convert.ToInt32(reader["mo_position"]);
-                            if (reader["mo_avaliable"] != DBNull.Value) vlModule.Avaliable = Convert.ToBoolean(reader["mo_avaliable"]);
+                            if (reader["mo_avaliable"] != DBNull.Value) vlModule.Available = Convert.ToBoolean(reader["mo_avaliable"]);
                             //Dodatkowe parametry
                             if (reader["mo_id"] != DBNull.Value) vlModule.OrderObjectId = Convert.ToInt32(reader["mo_id"]);
                             if (reader["mo_variantuserid"] != DBNull.Value) vlModule.VariantUserId = Convert.ToInt32(reader["mo_variantuserid"]);
@@ -197,7 +197,7 @@ namespace elmeTia.Controls.MenuManager.Business
                         if (reader["md_icon"] != DBNull.Value) vlModule.Icon = Convert.ToInt32(reader["md_icon"]);
                         if (reader["md_pr_id"] != DBNull.Value) vlModule.ProgramId = Convert.ToInt32(reader["md_pr_id"]);
                         if (reader["mo_position"] != DBNull.Value) vlModule.Position = Convert.ToInt32(reader["mo_position"]);
-                        if (reader["mo_avaliable"] != DBNull.Value) vlModule.Avaliable = Convert.ToBoolean(reader["mo_avaliable"]);
+                        if (reader["mo_avaliable"] != DBNull.Value) vlModule.Available = Convert.ToBoolean(reader["mo_avaliable"]);
                         //Dodatkowe
                         if (reader["mo_id"] != DBNull.Value) vlModule.OrderObjectId = Convert.ToInt32(reader["mo_id"]);
                         if (reader["mo_variantuserid"] != DBNull.Value) vlModule.VariantUserId = Convert.ToInt32(reader["mo_variantuserid"]);
@@ -489,7 +489,7 @@ namespace elmeTia.Controls.MenuManager.Business
                     vlpr_md_id.Value = vrp_Module.Id;
                     vlpr_parentid.Value = vrp_Module.ParentId;
                     vlpr_variantuserid.Value = vrpVariantUserId;
-                    vlpr_avaliable.Value = vrp_Module.Avaliable;
+                    vlpr_avaliable.Value = vrp_Module.Available;
                     vlpr_default.Value = vrp_Module.Default;
                     vlpr_defaultformodule.Value = vrp_Module.DefaultForModule;
                     vlpr_position.Value = vrp_Module.Position;
@@ -573,7 +573,7 @@ namespace elmeTia.Controls.MenuManager.Business
                 vlpr_md_id.Value = vrp_Module.Id;
                 vlpr_parentid.Value = vrp_Module.ParentId;
                 vlpr_variantuserid.Value = vrpVariantUserId;
-                vlpr_avaliable.Value = vrp_Module.Avaliable;
+                vlpr_avaliable.Value = vrp_Module.Available;
                 vlpr_default.Value = vrp_Module.Default;
                 vlpr_defaultformodule.Value = vrp_Module.DefaultForModule;
                 vlpr_position.Value = vrp_Module.Position;

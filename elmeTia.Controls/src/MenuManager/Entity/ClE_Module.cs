@@ -51,7 +51,7 @@ namespace elmeTia.Controls.MenuManager.Entity
         /// Insert, Edit and Delete are also read by the presenter as save flags: Delete or Edit
         /// marks a row to save, and Delete keeps it out of the saved order.
         /// </summary>
-        public bool Avaliable { get; set; } //pochodne uprawnienia, określa czy dany element (moduł/folder) jest dostępny
+        public bool Available { get; set; } //pochodne uprawnienia, określa czy dany element (moduł/folder) jest dostępny
 
         public int OrderObjectId { get; set; }
         public bool Default { get; set; }
