@@ -51,7 +51,7 @@ namespace elmeTia.Controls.FormManager.View
         public bool ShowExportButton { get; set; } = true;
 
         [Category("elmeTia"), DefaultValue(true)]
-        public bool ShowRecodrsCount { get; set; } = true;
+        public bool ShowRecordsCount { get; set; } = true;
 
         [Browsable(false)]
         public bool IsBeingRestored { get; set; }

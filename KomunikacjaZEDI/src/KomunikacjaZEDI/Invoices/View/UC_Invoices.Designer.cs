@@ -388,7 +388,7 @@ namespace KomunikacjaZEDI.Invoices.View
             this.Controls.Add(this.barDockControl5);
             this.Name = "UC_Invoices";
             this.ShowExportButton = false;
-            this.ShowRecodrsCount = false;
+            this.ShowRecordsCount = false;
             this.Size = new System.Drawing.Size(600, 445);
             this.Controls.SetChildIndex(this.barDockControl5, 0);
             this.Controls.SetChildIndex(this.barDockControl6, 0);

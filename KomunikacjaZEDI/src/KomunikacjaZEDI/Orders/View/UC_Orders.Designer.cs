@@ -474,7 +474,7 @@ namespace KomunikacjaZEDI.Orders.View
             this.Controls.Add(this.barDockControl5);
             this.Name = "UC_Orders";
             this.ShowExportButton = false;
-            this.ShowRecodrsCount = false;
+            this.ShowRecordsCount = false;
             this.Size = new System.Drawing.Size(950, 636);
             this.Load += new System.EventHandler(this.UC_Order_Load);
             this.Controls.SetChildIndex(this.barDockControl5, 0);
