@@ -104,7 +104,7 @@ namespace Tests.Controls
                 ClP_SaveModule vrlPresenter = new ClP_SaveModule(vrlView);
 
                 vrlPresenter.SaveModule();
-                Assert.False(vrlPresenter.CheckNameAvaliability("Dokumenty - wariant"));
+                Assert.False(vrlPresenter.CheckNameAvailability("Dokumenty - wariant"));
 
                 vrlView.SaveType = E_SaveVariant.Save;
                 vrlView.Module = Cl_MenuManager.GetModules(7).Single(m => m.Type == 2);

@@ -93,7 +93,7 @@ namespace elmeTia.Controls.FormManager.Presenter
         /// A name is taken if another module uses it, or if the current module uses it and SaveAs
         /// would make a duplicate.
         /// </summary>
-        public bool CheckNameAvaliability(string vrpName)
+        public bool CheckNameAvailability(string vrpName)
         {
             List<ClE_Module> vrlModules = new List<ClE_Module>();
             vrlModules = ClM_Modules.ModulesGet(vrcView.ProgramId);
