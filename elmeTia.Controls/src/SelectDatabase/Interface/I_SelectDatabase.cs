@@ -15,7 +15,7 @@ namespace elmeTia.Controls.SelectDatabase.Interface
         String ConnectionString { get; set; }
         I_LicenseDetails SelectedLicense { get; set; }
         Boolean Start { get; set; }
-        Boolean RestartAplication { get; set; }
+        Boolean RestartApplication { get; set; }
         String ServerText { get; set; }
         String UserText { get; set; }
         String UserPassword { get; set; }

@@ -25,7 +25,7 @@ namespace elmeTia.Controls.SelectDatabase.View
         /// This overload leaves the script flag false and the scripts folder empty, so SQL files
         /// are not run. vrpCommon must not be null, because its ProgramVersion is read here.
         /// </summary>
-        public Frm_SelectDatabase(String vrpConnectionString, Boolean vrpStart, Boolean vrpRestartAplication, IEnumerable<I_LicenseDetails> vrpLicenseTypes, I_Common vrpCommon)
+        public Frm_SelectDatabase(String vrpConnectionString, Boolean vrpStart, Boolean vrpRestartApplication, IEnumerable<I_LicenseDetails> vrpLicenseTypes, I_Common vrpCommon)
         {
             InitializeComponent();
             vrcPresenter = new ClP_SelectDatabase(this);
@@ -36,7 +36,7 @@ namespace elmeTia.Controls.SelectDatabase.View
             ConnectionString = vrpConnectionString;
             Start = vrpStart;
             Licenses = vrpLicenseTypes;
-            RestartAplication = vrpRestartAplication;
+            RestartApplication = vrpRestartApplication;
             ProgramVersion = vrpCommon.ProgramVersion;
             vrcScriptsFolder = String.Empty;
         }
@@ -44,7 +44,7 @@ namespace elmeTia.Controls.SelectDatabase.View
         /// <summary>
         /// Unlike the other constructor, this one runs SQL files by default and sets the form icon.
         /// </summary>
-        public Frm_SelectDatabase(String vrpConnectionString, Boolean vrpStart, Boolean vrpRestartAplication, IEnumerable<I_LicenseDetails> vrpLicenseTypes, Icon vrpIcon, I_Common vrpCommon, Boolean vrpExecuteSqlFiles = true, String vrpScriptsFolder = "")
+        public Frm_SelectDatabase(String vrpConnectionString, Boolean vrpStart, Boolean vrpRestartApplication, IEnumerable<I_LicenseDetails> vrpLicenseTypes, Icon vrpIcon, I_Common vrpCommon, Boolean vrpExecuteSqlFiles = true, String vrpScriptsFolder = "")
         {
             InitializeComponent();
             vrcPresenter = new ClP_SelectDatabase(this);
@@ -52,7 +52,7 @@ namespace elmeTia.Controls.SelectDatabase.View
 
             ConnectionString = vrpConnectionString;
             Start = vrpStart;
-            RestartAplication = vrpRestartAplication;
+            RestartApplication = vrpRestartApplication;
             this.Icon = vrpIcon;
             vrcExecuteSqlFiles = vrpExecuteSqlFiles;
             vrcScriptsFolder = vrpScriptsFolder;
@@ -399,7 +399,7 @@ namespace elmeTia.Controls.SelectDatabase.View
         /// <summary>
         /// Czy aplikacja ma być wywołana ponownie?
         /// </summary>
-        public Boolean RestartAplication { set; get; }
+        public Boolean RestartApplication { set; get; }
         
         /// <summary>
         /// Serwer
