@@ -26,7 +26,7 @@ namespace elmeTia.Controls.SelectDatabase.Utilities
         public static String vrsConnectToServer = "Proszę połączyć się z serwerem.";
         public static String vrsSelectDatabase = "Proszę wybrać podmiot.";
         public static String vrsSettingsSaved = "Zapisano ustawienia.";
-        public static String vrcCloseWindowQuestion = "Czy na pewno zamknąć okno?";
+        public static String vrsCloseWindowQuestion = "Czy na pewno zamknąć okno?";
         /// <summary>
         /// Uses the file dialog filter format of "description|pattern" pairs.
         /// </summary>

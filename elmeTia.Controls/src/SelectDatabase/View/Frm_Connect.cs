@@ -52,7 +52,7 @@ namespace elmeTia.Controls.SelectDatabase.View
             // Closing asks for confirmation unless the control has requested a restart. A user's
             // "no" cancels the close, which covers both the Close button and the window's X.
             if (!vruConnect.Restart && !Cl_Message.Messages.Question(
-                Cl_SelectDatabaseUtilities.vrcCloseWindowQuestion))
+                Cl_SelectDatabaseUtilities.vrsCloseWindowQuestion))
             {
                 e.Cancel = true;
             }
