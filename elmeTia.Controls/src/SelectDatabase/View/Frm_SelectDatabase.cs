@@ -65,17 +65,17 @@ namespace elmeTia.Controls.SelectDatabase.View
         /// <summary>
         /// Metoda włączająca lub wyłączająca formularz aplikacji
         /// </summary>
-        /// <param name="vrlEnable">true - włącza ; false - wyłącza</param>
-        private void EnableForm(Boolean vrlEnable)
+        /// <param name="vrpEnable">true - włącza ; false - wyłącza</param>
+        private void EnableForm(Boolean vrpEnable)
         {
-            frtxtServer.Enabled = vrlEnable;
-            frbitAuthorization.Enabled = vrlEnable;
+            frtxtServer.Enabled = vrpEnable;
+            frbitAuthorization.Enabled = vrpEnable;
             if (!frbitAuthorization.Checked)
             {
-                frtxtUser.Enabled = vrlEnable;
-                frtxtPassword.Enabled = vrlEnable;
+                frtxtUser.Enabled = vrpEnable;
+                frtxtPassword.Enabled = vrpEnable;
             }
-            btnConnect.Enabled = vrlEnable;
+            btnConnect.Enabled = vrpEnable;
         }
 
         /// <summary>
@@ -105,67 +105,67 @@ namespace elmeTia.Controls.SelectDatabase.View
             // With a null connection string nothing is filled in and the method returns false.
             if (ConnectionString != null)
             {
-                Dictionary<String, String> vrdConnectionParametres = new Dictionary<String, String>();
-                List<ClE_Database> vrcDatabasesData = new List<ClE_Database>();
-                ClE_Database vrcDatabaseData = new ClE_Database();
+                Dictionary<String, String> vrlConnectionParameters = new Dictionary<String, String>();
+                List<ClE_Database> vrlDatabases = new List<ClE_Database>();
+                ClE_Database vrlDatabase = new ClE_Database();
 
                 // Entries are split on ';' and then on the first '=' only, so a value that itself
                 // contains '=' stays whole. Keys are trimmed and lower-cased, and if a key repeats,
                 // the last value wins. Example: "Server=.;Database=Firma;Integrated Security=True"
                 // fills the server box with ".", lists one database "Firma", ticks Windows sign-in
                 // and returns true.
-                String[] vrcConnectionParametres = ConnectionString.Split(';');
-                foreach (String item in vrcConnectionParametres)
+                String[] vrlConnectionStringParts = ConnectionString.Split(';');
+                foreach (String item in vrlConnectionStringParts)
                 {
-                    String[] vrcParametres = item.Split(new char[] { '=' }, 2);
+                    String[] vrlKeyAndValue = item.Split(new char[] { '=' }, 2);
                     // Pieces without '=' are skipped, such as the empty piece after a trailing
                     // ';'.
-                    if (vrcParametres.Length < 2)
+                    if (vrlKeyAndValue.Length < 2)
                     {
                         continue;
                     }
-                    vrdConnectionParametres[vrcParametres[0].Trim().ToLower()] = vrcParametres[1];
+                    vrlConnectionParameters[vrlKeyAndValue[0].Trim().ToLower()] = vrlKeyAndValue[1];
                 }
 
                 // If both "data source" and "server" are present, "data source" is used.
-                if (vrdConnectionParametres.ContainsKey("data source"))
+                if (vrlConnectionParameters.ContainsKey("data source"))
                 {
-                    frtxtServer.Text = vrdConnectionParametres["data source"];
+                    frtxtServer.Text = vrlConnectionParameters["data source"];
                 }
-                else if (vrdConnectionParametres.ContainsKey("server"))
+                else if (vrlConnectionParameters.ContainsKey("server"))
                 {
-                    frtxtServer.Text = vrdConnectionParametres["server"];
+                    frtxtServer.Text = vrlConnectionParameters["server"];
                 }
 
-                if (vrdConnectionParametres.ContainsKey("initial catalog"))
+                if (vrlConnectionParameters.ContainsKey("initial catalog"))
                 {
-                    vrcDatabaseData.Name = vrdConnectionParametres["initial catalog"];
+                    vrlDatabase.Name = vrlConnectionParameters["initial catalog"];
                     vrlResult = true;
                 }
-                else if (vrdConnectionParametres.ContainsKey("database"))
+                else if (vrlConnectionParameters.ContainsKey("database"))
                 {
-                    vrcDatabaseData.Name = vrdConnectionParametres["database"];
+                    vrlDatabase.Name = vrlConnectionParameters["database"];
                     vrlResult = true;
                 }
                 // The one-item list is added even when no database name was found; in that case
                 // the result stays false, so that row is not preselected.
-                vrcDatabasesData.Add(vrcDatabaseData);
-                bsDatabases.DataSource = vrcDatabasesData;
+                vrlDatabases.Add(vrlDatabase);
+                bsDatabases.DataSource = vrlDatabases;
 
                 // Windows sign-in is ticked for True, Yes or SSPI; False or No keeps the SQL login.
-                if (vrdConnectionParametres.ContainsKey("integrated security"))
+                if (vrlConnectionParameters.ContainsKey("integrated security"))
                 {
-                    frbitAuthorization.Checked = new[] { "true", "yes", "sspi" }.Contains(vrdConnectionParametres["integrated security"].Trim().ToLower());
+                    frbitAuthorization.Checked = new[] { "true", "yes", "sspi" }.Contains(vrlConnectionParameters["integrated security"].Trim().ToLower());
                 }
 
-                if (vrdConnectionParametres.ContainsKey("user id"))
+                if (vrlConnectionParameters.ContainsKey("user id"))
                 {
-                    frtxtUser.Text = vrdConnectionParametres["user id"];
+                    frtxtUser.Text = vrlConnectionParameters["user id"];
                 }
 
-                if (vrdConnectionParametres.ContainsKey("password"))
+                if (vrlConnectionParameters.ContainsKey("password"))
                 {
-                    frtxtPassword.Text = vrdConnectionParametres["password"];
+                    frtxtPassword.Text = vrlConnectionParameters["password"];
                 }
             }
             return vrlResult;
@@ -206,7 +206,7 @@ namespace elmeTia.Controls.SelectDatabase.View
         /// </summary>
         private void Connect()
         {
-            Action vrcConnect = delegate
+            Action vrlDisableForm = delegate
             {
                 // TopMost is dropped during the work so the loader and any message boxes are not
                 // hidden behind this form.
@@ -217,17 +217,17 @@ namespace elmeTia.Controls.SelectDatabase.View
 
             if (this.InvokeRequired)
             {
-                this.Invoke(vrcConnect);
+                this.Invoke(vrlDisableForm);
             }
             else
             {
-                vrcConnect();
+                vrlDisableForm();
             }
 
             // Połączenie z serwerem
             vrcPresenter.Connect();
 
-            Action vrqRefreshDatabase = delegate
+            Action vrlRefreshDatabase = delegate
             {
                 // Odświeżenie listy baz danych
                 RefreshDatabaseList();
@@ -238,11 +238,11 @@ namespace elmeTia.Controls.SelectDatabase.View
 
             if (this.InvokeRequired)
             {
-                this.Invoke(vrqRefreshDatabase);
+                this.Invoke(vrlRefreshDatabase);
             }
             else
             {
-                vrqRefreshDatabase();
+                vrlRefreshDatabase();
             }
         }
         
@@ -253,12 +253,12 @@ namespace elmeTia.Controls.SelectDatabase.View
                 // Walidacja
                 if (ValidateInput())
                 {
-                    Cl_Loader vrcLoader = new Cl_Loader(vrsLoader =>
+                    Cl_Loader vrlLoader = new Cl_Loader(vrpLoader =>
                     {
                         Connect();
                     });
 
-                    vrcLoader.Execute(@"Próba połączenia z bazą danych");
+                    vrlLoader.Execute(@"Próba połączenia z bazą danych");
                 }
             }
             catch (Exception ex)
@@ -285,18 +285,18 @@ namespace elmeTia.Controls.SelectDatabase.View
         /// <param name="vrpLoader">Wskaźnik do animacji ładowania</param>
         private void Approve(Cl_Loader vrpLoader)
         {
-            Action vrpFormTopMostFalse = delegate
+            Action vrlFormTopMostFalse = delegate
             {
                 TopMost = false;
             };
 
             if (this.InvokeRequired)
             {
-                this.Invoke(vrpFormTopMostFalse);
+                this.Invoke(vrlFormTopMostFalse);
             }
             else
             {
-                vrpFormTopMostFalse();
+                vrlFormTopMostFalse();
             }
 
             try
@@ -312,18 +312,18 @@ namespace elmeTia.Controls.SelectDatabase.View
             }
             finally
             {
-                Action vrpFormTopMostTrue = delegate
+                Action vrlFormTopMostTrue = delegate
                 {
                     TopMost = true;
                 };
 
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(vrpFormTopMostTrue);
+                    this.Invoke(vrlFormTopMostTrue);
                 }
                 else
                 {
-                    vrpFormTopMostTrue();
+                    vrlFormTopMostTrue();
                 }
             }
         }
@@ -334,11 +334,11 @@ namespace elmeTia.Controls.SelectDatabase.View
             // selected.
             if (lstFirm.SelectedIndex > -1)
             {
-                Cl_Loader vrcLoader = new Cl_Loader(vrsLoader => 
+                Cl_Loader vrlLoader = new Cl_Loader(vrpLoader => 
                 {
-                    Approve(vrsLoader);
+                    Approve(vrpLoader);
                 });
-                vrcLoader.Execute();
+                vrlLoader.Execute();
             }
             else
             {
