@@ -18,7 +18,7 @@ namespace elmeTia.Controls
     {
         private Frm_MainBaseForm vrcMainForm;
         private FormManager.Cl_PanelHistoryManager vrcPanelHistoryManager;
-        private bool vrcRemembemHistory;
+        private bool vrcRememberHistory;
         private List<Cl_Group> vrcGroups;
 
         #region Constructors
@@ -29,7 +29,7 @@ namespace elmeTia.Controls
             // History depth and whether history is kept are read once here, so later changes on
             // the main form have no effect on this manager.
             vrcPanelHistoryManager = new FormManager.Cl_PanelHistoryManager(vrcMainForm.MaxHistoryPositions);
-            this.vrcRemembemHistory = vrcMainForm.RememberHistory;
+            this.vrcRememberHistory = vrcMainForm.RememberHistory;
             // Subscribes to every module and submodule in the given groups; modules added to the
             // groups later get no click handler.
             AddModuleEvent();
@@ -42,7 +42,7 @@ namespace elmeTia.Controls
         {
             // Back and forward do nothing when history is off, even though the history manager
             // still exists.
-            if (vrcRemembemHistory && vrcPanelHistoryManager != null)
+            if (vrcRememberHistory && vrcPanelHistoryManager != null)
             {
                 // A null panel means there is nothing further in that direction, so the current
                 // panel stays.
@@ -54,7 +54,7 @@ namespace elmeTia.Controls
 
         public void ShowPrevious()
         {
-            if (vrcRemembemHistory && vrcPanelHistoryManager != null)
+            if (vrcRememberHistory && vrcPanelHistoryManager != null)
             {
                 UC_Panel vrcPanel = vrcPanelHistoryManager.GetPreviousPanel();
                 //sprawdzam tak bo dom przypisuje null jak chce pobrac element z pustej listy ;/
@@ -85,7 +85,7 @@ namespace elmeTia.Controls
 
                 // Reusing the panel from history keeps its state instead of building a new control
                 // on each click.
-                if (vrcRemembemHistory && vrcPanelHistoryManager.IsControlInHistory(vrpModule.GetModuleId()))
+                if (vrcRememberHistory && vrcPanelHistoryManager.IsControlInHistory(vrpModule.GetModuleId()))
                 {
                     ShowControl(vrcPanelHistoryManager.GetPanel(vrpModule.GetModuleId()));
                 }
@@ -143,7 +143,7 @@ namespace elmeTia.Controls
             {
                 if (vrpControl != null)
                 {
-                    if (vrpControl is UC_Panel) AddPanel(vrpControl, vrcRemembemHistory);
+                    if (vrpControl is UC_Panel) AddPanel(vrpControl, vrcRememberHistory);
                     else if (vrpControl is XtraForm) using (XtraForm vrlForm = vrpControl as XtraForm) vrlForm.ShowDialog();
                 }
             }
@@ -222,7 +222,7 @@ namespace elmeTia.Controls
                 MergeToolbars(false);
                 Control[] vrlPanels = vrcMainForm.MainPanel.Controls.Cast<Control>().ToArray();
                 vrcMainForm.MainPanel.Controls.Clear();
-                if (!vrcRemembemHistory) foreach (Control vrlPanel in vrlPanels) vrlPanel.Dispose();
+                if (!vrcRememberHistory) foreach (Control vrlPanel in vrlPanels) vrlPanel.Dispose();
             }
         } 
         #endregion
