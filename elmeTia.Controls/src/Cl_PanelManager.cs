@@ -71,7 +71,7 @@ namespace elmeTia.Controls
             try
             {
                 //jesli liniaowo - pierwszy submodul, jesli pojedynczo - moduł
-                if (vrpModule.Type == 1)
+                if (vrpModule.Type == (short)E_Module.Module)
                 {
                     // Only a Type 1 module with a submodule marked DefaultForModule is redirected;
                     // without one, the module itself is shown.
@@ -184,7 +184,7 @@ namespace elmeTia.Controls
             }
 
             //tytul formy
-            if ((vrpControl as UC_Panel).Module.Type == 1) vrcMainForm.Text = String.Format("{0} {1} - {2}", vrcMainForm.CommonProperties.ProgramName, vrcMainForm.CommonProperties.ProgramVersion, (vrpControl as UC_Panel).Module.Name);
+            if ((vrpControl as UC_Panel).Module.Type == (short)E_Module.Module) vrcMainForm.Text = String.Format("{0} {1} - {2}", vrcMainForm.CommonProperties.ProgramName, vrcMainForm.CommonProperties.ProgramVersion, (vrpControl as UC_Panel).Module.Name);
             else
             {
                 // For a submodule the title gets the parent's name, e.g. "Prog 1.0 - Variant

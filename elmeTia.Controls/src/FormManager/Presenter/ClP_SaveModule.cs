@@ -2,6 +2,7 @@ using elmeTia.Controls.FormManager.Interface;
 using elmeTia.Controls.FormManager.Utilities;
 using elmeTia.Controls.MenuManager.Business;
 using elmeTia.Controls.MenuManager.Entity;
+using elmeTia.Controls.MenuManager.Utilities;
 using elmeTia.Controls.ViewControl.Entity;
 using elmeTia.Controls.ViewControl.Manager;
 using elmeTia.Controls.ViewControl.Utilities;
@@ -57,7 +58,7 @@ namespace elmeTia.Controls.FormManager.Presenter
                 vrcView.NewModule.Edit = false;
                 // A Type 2 variant is stored under the same parent as the source; otherwise the
                 // source module becomes the parent.
-                if (vrcView.Module.Type == 2) vrcView.NewModule.ParentId = vrcView.Module.ParentId;
+                if (vrcView.Module.Type == (short)E_Module.Submodule) vrcView.NewModule.ParentId = vrcView.Module.ParentId;
                 else vrcView.NewModule.ParentId = vrcView.Module.Id;
                 ClM_Modules.ModuleSave(vrcView.NewModule);
 
@@ -115,7 +116,7 @@ namespace elmeTia.Controls.FormManager.Presenter
         {
             bool vrlResult = false;
             if (vrcView.ModuleList.Any(x =>
-                x.Default == true && (x.Type == 1 || x.Type == 2) 
+                x.Default == true && (x.Type == (short)E_Module.Module || x.Type == (short)E_Module.Submodule) 
                 && (x.Id != vrcView.Module.Id || (x.Id == vrcView.Module.Id && vrcView.SaveType == E_SaveVariant.SaveAs))
                 )) vrlResult = true;
 
@@ -129,7 +130,7 @@ namespace elmeTia.Controls.FormManager.Presenter
         {
             bool vrlResult = false;
             if (vrcView.ModuleList.Any(x =>
-                x.DefaultForModule == true && x.Type == 2
+                x.DefaultForModule == true && x.Type == (short)E_Module.Submodule
                 && (x.Id != vrcView.Module.Id || (x.Id == vrcView.Module.Id && vrcView.SaveType == E_SaveVariant.SaveAs))
                 )) vrlResult = true;
 
