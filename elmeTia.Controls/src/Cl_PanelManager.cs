@@ -46,9 +46,9 @@ namespace elmeTia.Controls
             {
                 // A null panel means there is nothing further in that direction, so the current
                 // panel stays.
-                UC_Panel vrcPanel = vrcPanelHistoryManager.GetNextPanel();
+                UC_Panel vrlPanel = vrcPanelHistoryManager.GetNextPanel();
                 //sprawdzam tak bo dom przypisuje null jak chce pobrac element z pustej listy ;/
-                if (vrcPanel != null) AddPanel(vrcPanel, false);
+                if (vrlPanel != null) AddPanel(vrlPanel, false);
             }
         }
 
@@ -56,9 +56,9 @@ namespace elmeTia.Controls
         {
             if (vrcRememberHistory && vrcPanelHistoryManager != null)
             {
-                UC_Panel vrcPanel = vrcPanelHistoryManager.GetPreviousPanel();
+                UC_Panel vrlPanel = vrcPanelHistoryManager.GetPreviousPanel();
                 //sprawdzam tak bo dom przypisuje null jak chce pobrac element z pustej listy ;/
-                if (vrcPanel != null) AddPanel(vrcPanel, false);
+                if (vrlPanel != null) AddPanel(vrlPanel, false);
             }
         }
 
@@ -94,11 +94,11 @@ namespace elmeTia.Controls
                     ShowControl(vrpModule.CreateControl());
                 }
             }
-            catch (Exception vrpException)
+            catch (Exception vrlException)
             {
                 // Errors are shown to the user and not rethrown, so a failing module never breaks
                 // the click handler.
-                Cl_Message.Messages.Error(vrpException.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
             }
         }
 
@@ -147,9 +147,9 @@ namespace elmeTia.Controls
                     else if (vrpControl is XtraForm) using (XtraForm vrlForm = vrpControl as XtraForm) vrlForm.ShowDialog();
                 }
             }
-            catch (Exception vrpException)
+            catch (Exception vrlException)
             {
-                Cl_Message.Messages.Error(vrpException.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
             }
         }
 
@@ -238,13 +238,13 @@ namespace elmeTia.Controls
             {
                 // The first control in MainPanel must be an I_BasePanel, because this cast is used
                 // without a null check on the result.
-                DevExpress.XtraBars.BarManager vrlPanelbarManager = (vrcMainForm.MainPanel.Controls[0] as FormManager.Interface.I_BasePanel).PanelBarManager;
-                if (vrlPanelbarManager != null)
+                DevExpress.XtraBars.BarManager vrlPanelBarManager = (vrcMainForm.MainPanel.Controls[0] as FormManager.Interface.I_BasePanel).PanelBarManager;
+                if (vrlPanelBarManager != null)
                 {
                     // ForceInitialize makes both bar collections filled before the name lookup.
                     vrcMainForm.BarManager.ForceInitialize();
-                    vrlPanelbarManager.ForceInitialize();
-                    foreach (DevExpress.XtraBars.Bar vrlPanelBar in vrlPanelbarManager.Bars)
+                    vrlPanelBarManager.ForceInitialize();
+                    foreach (DevExpress.XtraBars.Bar vrlPanelBar in vrlPanelBarManager.Bars)
                     {
                         DevExpress.XtraBars.Bar vrlMainBar = vrcMainForm.BarManager.Bars[vrlPanelBar.BarName];
                         if (vrlMainBar != null)
