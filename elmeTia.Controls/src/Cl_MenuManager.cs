@@ -261,17 +261,17 @@ namespace elmeTia.Controls
         {
             NavBarControl vrlMainNavBar = sender as NavBarControl;
             Point vrlMousePosition = e.Location;
-            NavBarHitInfo vrlhitInfo = vrlMainNavBar.CalcHitInfo(vrlMousePosition);// info o grupie moduli
+            NavBarHitInfo vrlHitInfo = vrlMainNavBar.CalcHitInfo(vrlMousePosition);// info o grupie moduli
 
             // Hovering a link or a group caption button can open the flyout. Any other spot on the
             // main bar hides it.
-            if (vrlhitInfo.HitTest == NavBarHitTest.Link || vrlhitInfo.HitTest == NavBarHitTest.LinkImage || vrlhitInfo.HitTest == NavBarHitTest.LinkCaption || vrlhitInfo.HitTest == NavBarHitTest.GroupCaptionButton)
+            if (vrlHitInfo.HitTest == NavBarHitTest.Link || vrlHitInfo.HitTest == NavBarHitTest.LinkImage || vrlHitInfo.HitTest == NavBarHitTest.LinkCaption || vrlHitInfo.HitTest == NavBarHitTest.GroupCaptionButton)
             {
 
                 // A group caption button has no link, so it leaves the flyout as it is.
-                if (vrlhitInfo.Link != null) // Jeżeli punkt jest na przycisku
+                if (vrlHitInfo.Link != null) // Jeżeli punkt jest na przycisku
                 {
-                    ShowExpandedBar(vrlhitInfo.Link.Item); // wyświetla boczny nawigacyjny pasek z submodułami
+                    ShowExpandedBar(vrlHitInfo.Link.Item); // wyświetla boczny nawigacyjny pasek z submodułami
                     return;
                 }
             }
@@ -281,27 +281,27 @@ namespace elmeTia.Controls
 
         private void ExpandedNavBar_MouseMove(object sender, MouseEventArgs e)
         {
-            NavBarControl expandedNavBar = sender as NavBarControl;
-            Point MousePosition = e.Location;
+            NavBarControl vrlExpandedNavBar = sender as NavBarControl;
+            Point vrlMousePosition = e.Location;
             // MouseMove is also raised while the mouse is captured outside the bar, for example
             // during a drag. That case hides the flyout too.
-            if (!expandedNavBar.ClientRectangle.Contains(MousePosition))
+            if (!vrlExpandedNavBar.ClientRectangle.Contains(vrlMousePosition))
             {
-                expandedNavBar.Visible = false;
+                vrlExpandedNavBar.Visible = false;
             }
         }
 
         private void ExpandedNavBar_MouseLeave(object sender, EventArgs e)
         {
-            NavBarControl expandedNavBar = sender as NavBarControl;
+            NavBarControl vrlExpandedNavBar = sender as NavBarControl;
             // Cursor.Position is in screen coordinates and must be converted to client coordinates
             // before the check. MouseLeave can also fire while the cursor is over a child area
             // inside the bar, and the bar is kept open in that case.
-            Point MousePosition = Cursor.Position;
-            Point curretMousePosition = expandedNavBar.PointToClient(MousePosition);
-            if (!expandedNavBar.ClientRectangle.Contains(curretMousePosition))
+            Point vrlMousePosition = Cursor.Position;
+            Point vrlCurrentMousePosition = vrlExpandedNavBar.PointToClient(vrlMousePosition);
+            if (!vrlExpandedNavBar.ClientRectangle.Contains(vrlCurrentMousePosition))
             {
-                expandedNavBar.Visible = false;
+                vrlExpandedNavBar.Visible = false;
             }
         }
 
@@ -365,16 +365,16 @@ namespace elmeTia.Controls
             }
         }
 
-        private void SaveModulesOrder(List<Cl_Submodule> vrlModules)
+        private void SaveModulesOrder(List<Cl_Submodule> vrpSubmodules)
         {
             // A per-user variant must exist before one user's order is written. Otherwise the
             // other entries would keep reading the global order.
             CreateVariantUserMenu(vrcCommon.CurrentLicense.ProgramId);
          
-                foreach (Cl_Submodule vrlSm in vrlModules)
+                foreach (Cl_Submodule vrlSubmodule in vrpSubmodules)
                 {
                     // Saves under this instance's UserId, the user whose menu is shown.
-                    ClM_Modules.ModuleOrderSave(vrlSm.Submodule, UserId);
+                    ClM_Modules.ModuleOrderSave(vrlSubmodule.Submodule, UserId);
                 }
         }
 
