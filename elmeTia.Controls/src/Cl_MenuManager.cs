@@ -44,11 +44,11 @@ namespace elmeTia.Controls
         internal IEnumerable<I_Module> GetModules(E_GetModuleType vrpType)
         {
             foreach (var vrlGroup in vrcGroups)
-                foreach (I_Module vrlModule in vrlGroup.Modules)
+                foreach (Cl_Module vrlModule in vrlGroup.Modules)
                 {
                     // With Both, a module's submodules are returned before the module itself.
                     if (vrpType == E_GetModuleType.Submodule || vrpType == E_GetModuleType.Both)
-                        foreach (I_Module vrlSubmodule in ((Cl_Module)vrlModule).Submodules)
+                        foreach (I_Module vrlSubmodule in vrlModule.Submodules)
                             yield return vrlSubmodule;
 
                     if (vrpType == E_GetModuleType.Module || vrpType == E_GetModuleType.Both)
@@ -318,13 +318,13 @@ namespace elmeTia.Controls
                     // Pobiera moduł do którego należy przemieszczony submoduł
                     Cl_Module vrlModule = (Cl_Module)GetModules(E_GetModuleType.Module).First(x => ((Cl_Module)x).NavBarGroup == vrlNavBarGroup);
 
-                    object vrlMovedLink = e.Data.GetData(typeof(NavBarItemLink));
+                    NavBarItemLink vrlMovedLink = (NavBarItemLink)e.Data.GetData(typeof(NavBarItemLink));
                     // A link dragged in from another module's group is not in this module's
                     // submodules, and such a drop changes no order.
-                    if (vrlModule.Submodules.Any(x => x.NavigationLink == ((NavBarItemLink)vrlMovedLink).Item))
+                    if (vrlModule.Submodules.Any(x => x.NavigationLink == vrlMovedLink.Item))
                     {
                         // Pobierz przesuwany Submodule
-                        Cl_Submodule vrlSubmodule = vrlModule.Submodules.First(x => x.NavigationLink == ((NavBarItemLink)vrlMovedLink).Item);
+                        Cl_Submodule vrlSubmodule = vrlModule.Submodules.First(x => x.NavigationLink == vrlMovedLink.Item);
                         // InsertPosition counts the links of the flyout group, which shows only
                         // available submodules, while Position is kept over all submodules of the
                         // module. So the drop place is taken as the Position of the link just
@@ -389,8 +389,7 @@ namespace elmeTia.Controls
         public static void CreateVariantUserMenu(int vrpProgramId)
         {  
             //Jeżeli użytkownik nie ma zapisanego wariantu menu w bazie to zapisuje wariant wszytkich przypisanych użytkowników w taki sam sposób, jak ma ustawione globalnie.
-            List<ClE_Module> vrlModules = new List<ClE_Module>();
-            vrlModules = GetModules(vrpProgramId);
+            List<ClE_Module> vrlModules = GetModules(vrpProgramId);
             // The first row's VariantUserId of 0 is taken to mean the user has no saved variant
             // yet. First throws when the program has no modules.
             if (vrlModules.First().VariantUserId == 0)

@@ -96,8 +96,7 @@ namespace elmeTia.Controls.FormManager.Presenter
         /// </summary>
         public bool CheckNameAvailability(string vrpName)
         {
-            List<ClE_Module> vrlModules = new List<ClE_Module>();
-            vrlModules = ClM_Modules.ModulesGet(vrcView.ProgramId);
+            List<ClE_Module> vrlModules = ClM_Modules.ModulesGet(vrcView.ProgramId);
 
             int vrlCount = vrlModules.Count(vrlItem =>
                    (vrlItem.Name == vrpName && vrlItem.Id != vrcView.Module.Id)
