@@ -7,7 +7,7 @@ using elmeTia.Controls.MenuManager.Entity;
 using elmeTia.Controls.MenuManager.Interface;
 using elmeTia.Controls.Utilities;
 using elmeTia.Utilities.Extensions;
-using Cl_ViewControl = elmeTia.Controls.FormManager.View.UC_Panel;
+using elmeTia.Controls.FormManager.View;
 
 namespace elmeTia.Controls.MenuManager.Utilities
 {
@@ -101,7 +101,7 @@ namespace elmeTia.Controls.MenuManager.Utilities
         /// </summary>
         private void SetControlData(IDXControl vrpControl)
         {
-            var vrlControl = vrpControl as Cl_ViewControl;
+            var vrlControl = vrpControl as UC_Panel;
 
             if (vrlControl == null)
                 return;
