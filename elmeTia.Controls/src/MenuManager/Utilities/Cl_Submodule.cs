@@ -62,14 +62,14 @@ namespace elmeTia.Controls.MenuManager.Utilities
                 vrlControl = vrlConstructor.Invoke(null) as IDXControl;
                 SetControlData(vrlControl);
             }
-            catch (TypeLoadException vrpEx)
+            catch (TypeLoadException vrlException)
             {
-                Cl_Message.Messages.Error(vrpEx.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
                 return null;
             }
-            catch (Exception vrpEx)
+            catch (Exception vrlException)
             {
-                Cl_Message.Messages.Error(vrpEx.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
                 return null;
             }
 
