@@ -45,15 +45,15 @@ namespace elmeTia.Controls.MenuManager.Business
         /// The variant user id is passed separately from the module, so the same module definition
         /// can have its order, visibility and default flags stored per user variant.
         /// </summary>
-        public static void ModuleOrderSave(ClE_Module vrpModule, int vrpVatiantUserId)
+        public static void ModuleOrderSave(ClE_Module vrpModule, int vrpVariantUserId)
         {
             if (Cl_Connection.ConnectionType == E_ConnectionType.Standard)
             {
-                sp_men_ModuleOrderSave(Cl_Connection.ConnectionString, vrpModule, vrpVatiantUserId);
+                sp_men_ModuleOrderSave(Cl_Connection.ConnectionString, vrpModule, vrpVariantUserId);
             }
             else
             {
-                sp_men_ModuleOrderSave(Cl_Connection.Connection, vrpModule,vrpVatiantUserId);
+                sp_men_ModuleOrderSave(Cl_Connection.Connection, vrpModule,vrpVariantUserId);
             }
         }
 
@@ -219,7 +219,7 @@ namespace elmeTia.Controls.MenuManager.Business
             return vlLista;
         }
 
-        private static void sp_men_ModuleSave(String vrpConnectionString, ClE_Module vrp_Module)
+        private static void sp_men_ModuleSave(String vrpConnectionString, ClE_Module vrpModule)
         {
             SqlCommand cmd = new SqlCommand("sp_men_ModuleSave");
             cmd.CommandType = CommandType.StoredProcedure;
@@ -293,30 +293,30 @@ namespace elmeTia.Controls.MenuManager.Business
                     // runs after both, so the order has no effect on the values sent.
                     conn.Open();
 
-                    md_id.Value = vrp_Module.Id;
-                    md_name.Value = vrp_Module.Name;
-                    md_desc.Value = vrp_Module.Description;
-                    md_type.Value = vrp_Module.Type;
-                    md_control.Value = vrp_Module.ControlName;
-                    md_sql.Value = vrp_Module.SQL;
-                    md_data.Value = vrp_Module.Data;
-                    md_icon.Value = vrp_Module.Icon;
-                    md_pr_id.Value = vrp_Module.ProgramId;
+                    md_id.Value = vrpModule.Id;
+                    md_name.Value = vrpModule.Name;
+                    md_desc.Value = vrpModule.Description;
+                    md_type.Value = vrpModule.Type;
+                    md_control.Value = vrpModule.ControlName;
+                    md_sql.Value = vrpModule.SQL;
+                    md_data.Value = vrpModule.Data;
+                    md_icon.Value = vrpModule.Icon;
+                    md_pr_id.Value = vrpModule.ProgramId;
                     // The audit user id and name come from the static Cl_ProgramProperties, not
                     // from the module, so the saved record reflects whoever is logged in to the
                     // program at call time.
                     md_userid.Value = Cl_ProgramProperties.vrsUserId;
                     md_username.Value = Cl_ProgramProperties.vrsUserName;
-                    parentid.Value = vrp_Module.ParentId;
-                    edit.Value = vrp_Module.Edit;
-                    delete.Value = vrp_Module.Delete;
+                    parentid.Value = vrpModule.ParentId;
+                    edit.Value = vrpModule.Edit;
+                    delete.Value = vrpModule.Delete;
 
                     cmd.ExecuteNonQuery();
                     // The stored procedure returns the module key through the InputOutput @md_id,
                     // so a new module (sent with its current Id) comes back with the key assigned
                     // by the database and the caller's object is updated in place; Convert.ToInt32
                     // throws if the procedure leaves it NULL.
-                    vrp_Module.Id = Convert.ToInt32(md_id.Value);
+                    vrpModule.Id = Convert.ToInt32(md_id.Value);
                 }
                 catch
                 {
@@ -329,7 +329,7 @@ namespace elmeTia.Controls.MenuManager.Business
             }
         }
 
-        private static void sp_men_ModuleSave(SqlConnection vrpConnection, ClE_Module vrp_Module)
+        private static void sp_men_ModuleSave(SqlConnection vrpConnection, ClE_Module vrpModule)
         {
             SqlCommand cmd = new SqlCommand("sp_men_ModuleSave");
             cmd.CommandType = CommandType.StoredProcedure;
@@ -397,26 +397,26 @@ namespace elmeTia.Controls.MenuManager.Business
                 // transaction is attached here.
                 cmd.Connection = vrpConnection;
 
-                md_id.Value = vrp_Module.Id;
-                md_name.Value = vrp_Module.Name;
-                md_desc.Value = vrp_Module.Description;
-                md_type.Value = vrp_Module.Type;
-                md_control.Value = vrp_Module.ControlName;
-                md_sql.Value = vrp_Module.SQL;
-                md_data.Value = vrp_Module.Data;
-                md_icon.Value = vrp_Module.Icon;
-                md_pr_id.Value = vrp_Module.ProgramId;
+                md_id.Value = vrpModule.Id;
+                md_name.Value = vrpModule.Name;
+                md_desc.Value = vrpModule.Description;
+                md_type.Value = vrpModule.Type;
+                md_control.Value = vrpModule.ControlName;
+                md_sql.Value = vrpModule.SQL;
+                md_data.Value = vrpModule.Data;
+                md_icon.Value = vrpModule.Icon;
+                md_pr_id.Value = vrpModule.ProgramId;
                 md_userid.Value = Cl_ProgramProperties.vrsUserId;
                 md_username.Value = Cl_ProgramProperties.vrsUserName;
-                parentid.Value = vrp_Module.ParentId;
-                edit.Value = vrp_Module.Edit;
-                delete.Value = vrp_Module.Delete;
+                parentid.Value = vrpModule.ParentId;
+                edit.Value = vrpModule.Edit;
+                delete.Value = vrpModule.Delete;
 
                 cmd.ExecuteNonQuery();
                 // Same write-back of the module key as in the connection-string overload; the
                 // caller's ClE_Module is mutated, so callers that save and then order-save rely on
                 // this Id being set before sp_men_ModuleOrderSave sends it as @mo_md_id.
-                vrp_Module.Id = Convert.ToInt32(md_id.Value);
+                vrpModule.Id = Convert.ToInt32(md_id.Value);
             }
             catch
             {
@@ -424,7 +424,7 @@ namespace elmeTia.Controls.MenuManager.Business
             }
         }
 
-        private static void sp_men_ModuleOrderSave(String vrpConnectionString, ClE_Module vrp_Module, int vrpVariantUserId)
+        private static void sp_men_ModuleOrderSave(String vrpConnectionString, ClE_Module vrpModule, int vrpVariantUserId)
         {
             SqlCommand cmd = new SqlCommand("sp_men_ModuleOrderSave");
             cmd.CommandType = CommandType.StoredProcedure;
@@ -485,15 +485,15 @@ namespace elmeTia.Controls.MenuManager.Business
 
                     // OrderObjectId identifies the existing order row; its value for a module that
                     // has none comes from ClE_Module's default.
-                    vlpr_id.Value = vrp_Module.OrderObjectId;
-                    vlpr_md_id.Value = vrp_Module.Id;
-                    vlpr_parentid.Value = vrp_Module.ParentId;
+                    vlpr_id.Value = vrpModule.OrderObjectId;
+                    vlpr_md_id.Value = vrpModule.Id;
+                    vlpr_parentid.Value = vrpModule.ParentId;
                     vlpr_variantuserid.Value = vrpVariantUserId;
-                    vlpr_avaliable.Value = vrp_Module.Available;
-                    vlpr_default.Value = vrp_Module.Default;
-                    vlpr_defaultformodule.Value = vrp_Module.DefaultForModule;
-                    vlpr_position.Value = vrp_Module.Position;
-                    vlpr_pr_id.Value = vrp_Module.ProgramId;
+                    vlpr_avaliable.Value = vrpModule.Available;
+                    vlpr_default.Value = vrpModule.Default;
+                    vlpr_defaultformodule.Value = vrpModule.DefaultForModule;
+                    vlpr_position.Value = vrpModule.Position;
+                    vlpr_pr_id.Value = vrpModule.ProgramId;
                     // Audit fields come from Cl_ProgramProperties, while @mo_variantuserid comes
                     // from the argument, so the user who performs the save and the user variant
                     // being saved can differ.
@@ -513,7 +513,7 @@ namespace elmeTia.Controls.MenuManager.Business
             }
         }
 
-        private static void sp_men_ModuleOrderSave(SqlConnection vrpConnection, ClE_Module vrp_Module, int vrpVariantUserId)
+        private static void sp_men_ModuleOrderSave(SqlConnection vrpConnection, ClE_Module vrpModule, int vrpVariantUserId)
         {
             SqlCommand cmd = new SqlCommand("sp_men_ModuleOrderSave");
             cmd.CommandType = CommandType.StoredProcedure;
@@ -569,15 +569,15 @@ namespace elmeTia.Controls.MenuManager.Business
                 // further calls.
                 cmd.Connection = vrpConnection;
 
-                vlpr_id.Value = vrp_Module.OrderObjectId;
-                vlpr_md_id.Value = vrp_Module.Id;
-                vlpr_parentid.Value = vrp_Module.ParentId;
+                vlpr_id.Value = vrpModule.OrderObjectId;
+                vlpr_md_id.Value = vrpModule.Id;
+                vlpr_parentid.Value = vrpModule.ParentId;
                 vlpr_variantuserid.Value = vrpVariantUserId;
-                vlpr_avaliable.Value = vrp_Module.Available;
-                vlpr_default.Value = vrp_Module.Default;
-                vlpr_defaultformodule.Value = vrp_Module.DefaultForModule;
-                vlpr_position.Value = vrp_Module.Position;
-                vlpr_pr_id.Value = vrp_Module.ProgramId;
+                vlpr_avaliable.Value = vrpModule.Available;
+                vlpr_default.Value = vrpModule.Default;
+                vlpr_defaultformodule.Value = vrpModule.DefaultForModule;
+                vlpr_position.Value = vrpModule.Position;
+                vlpr_pr_id.Value = vrpModule.ProgramId;
                 vlpr_userid.Value = Cl_ProgramProperties.vrsUserId;
                 vlpr_username.Value = Cl_ProgramProperties.vrsUserName;
 
