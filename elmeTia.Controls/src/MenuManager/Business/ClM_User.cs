@@ -21,9 +21,9 @@ namespace elmeTia.Controls.MenuManager.Business
         public static System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User> sp_men_UserList
             (string vrpConnectionString)
         {
-            System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User> LoI_User =
+            System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User> vrlUsers =
                 new System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User>();
-            elmeTia.Controls.MenuManager.Entity.ClE_User pemL_User = null;
+            elmeTia.Controls.MenuManager.Entity.ClE_User vrlUser = null;
             // The procedure takes no parameters; its result set must contain columns uz_Id,
             // UserName and uz_Identyfikator, or the reader indexer throws.
             SqlCommand CmdSQL = new SqlCommand("sp_men_UserList");
@@ -39,16 +39,16 @@ namespace elmeTia.Controls.MenuManager.Business
                         while (DtrSQL.Read())
                         {
                             // A fresh instance per row, so list entries never share one object.
-                            pemL_User = new elmeTia.Controls.MenuManager.Entity.ClE_User();
+                            vrlUser = new elmeTia.Controls.MenuManager.Entity.ClE_User();
                             // A NULL column is skipped, so that property keeps the ClE_User
                             // default instead of failing in Convert.
                             if (DtrSQL["uz_Id"] != DBNull.Value)
-                                pemL_User.Id = Convert.ToInt32(DtrSQL["uz_Id"]);
+                                vrlUser.Id = Convert.ToInt32(DtrSQL["uz_Id"]);
                             if (DtrSQL["UserName"] != DBNull.Value)
-                                pemL_User.Name = Convert.ToString(DtrSQL["UserName"]);
+                                vrlUser.Name = Convert.ToString(DtrSQL["UserName"]);
                             if (DtrSQL["uz_Identyfikator"] != DBNull.Value)
-                                pemL_User.Identity = Convert.ToString(DtrSQL["uz_Identyfikator"]);
-                            LoI_User.Add(pemL_User);
+                                vrlUser.Identity = Convert.ToString(DtrSQL["uz_Identyfikator"]);
+                            vrlUsers.Add(vrlUser);
                         }
                         DtrSQL.Close();
                     }
@@ -66,7 +66,7 @@ namespace elmeTia.Controls.MenuManager.Business
                 }
             }
             // With no rows the result is an empty list, never null.
-            return LoI_User;
+            return vrlUsers;
         }
 
         /// <summary>
@@ -77,9 +77,9 @@ namespace elmeTia.Controls.MenuManager.Business
         public static System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User> sp_men_UserList
             (System.Data.SqlClient.SqlConnection vrpConnection)
         {
-            System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User> LoI_User =
+            System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User> vrlUsers =
                 new System.Collections.Generic.List<elmeTia.Controls.MenuManager.Entity.ClE_User>();
-            elmeTia.Controls.MenuManager.Entity.ClE_User pemL_User = null;
+            elmeTia.Controls.MenuManager.Entity.ClE_User vrlUser = null;
                 SqlCommand CmdSQL = new SqlCommand("sp_men_UserList");
                 CmdSQL.CommandType = CommandType.StoredProcedure;
                 try
@@ -93,14 +93,14 @@ namespace elmeTia.Controls.MenuManager.Business
                     {
                         while (DtrSQL.Read())
                         {
-                            pemL_User = new elmeTia.Controls.MenuManager.Entity.ClE_User();
+                            vrlUser = new elmeTia.Controls.MenuManager.Entity.ClE_User();
                             if (DtrSQL["uz_Id"] != DBNull.Value)
-                                pemL_User.Id = Convert.ToInt32(DtrSQL["uz_Id"]);
+                                vrlUser.Id = Convert.ToInt32(DtrSQL["uz_Id"]);
                             if (DtrSQL["UserName"] != DBNull.Value)
-                                pemL_User.Name = Convert.ToString(DtrSQL["UserName"]);
+                                vrlUser.Name = Convert.ToString(DtrSQL["UserName"]);
                             if (DtrSQL["uz_Identyfikator"] != DBNull.Value)
-                                pemL_User.Identity = Convert.ToString(DtrSQL["uz_Identyfikator"]);
-                            LoI_User.Add(pemL_User);
+                                vrlUser.Identity = Convert.ToString(DtrSQL["uz_Identyfikator"]);
+                            vrlUsers.Add(vrlUser);
                         }
                         DtrSQL.Close();
                     }
@@ -110,7 +110,7 @@ namespace elmeTia.Controls.MenuManager.Business
                     throw ex;
                 }
             
-            return LoI_User;
+            return vrlUsers;
         }
         #endregion
     }
