@@ -94,7 +94,7 @@ namespace elmeTia.Controls.ViewControl.Manager
 
             // The save procedure receives the id and sends back the id of an inserted row, which is
             // copied back into the entity after the call.
-            var _LnkMd_Id = new SqlParameter("@mv_id", SqlDbType.Int)
+            var _LnkMv_Id = new SqlParameter("@mv_id", SqlDbType.Int)
                                 {
                                     Direction = ParameterDirection.InputOutput
                                 };
@@ -124,7 +124,7 @@ namespace elmeTia.Controls.ViewControl.Manager
                                           Direction = ParameterDirection.Input
                                       };
 
-            var _LnkuserId = new SqlParameter("@mv_userid", SqlDbType.Int)
+            var _LnkUserId = new SqlParameter("@mv_userid", SqlDbType.Int)
                                  {
                                      Direction = ParameterDirection.Input
                                  };
@@ -136,32 +136,32 @@ namespace elmeTia.Controls.ViewControl.Manager
                                    Direction = ParameterDirection.Input
                                };
 
-            _Cmd.Parameters.Add(_LnkMd_Id);
+            _Cmd.Parameters.Add(_LnkMv_Id);
             _Cmd.Parameters.Add(_LnkMdId);
             _Cmd.Parameters.Add(_LnkParentName);
             _Cmd.Parameters.Add(_LnkGridControlName);
             _Cmd.Parameters.Add(_LnkName);
             _Cmd.Parameters.Add(_LnkDefaultData);
-            _Cmd.Parameters.Add(_LnkuserId);
+            _Cmd.Parameters.Add(_LnkUserId);
             _Cmd.Parameters.Add(_LnkEdit);
             _Cmd.Connection = vrpConnection;
  
             // A null ParentName, GridControlName or Name is placed on the parameter without
             // conversion to DBNull.
-            _LnkMd_Id.Value = vrpModuleView.Id;
+            _LnkMv_Id.Value = vrpModuleView.Id;
             _LnkMdId.Value = vrpModuleView.ModuleId;
             _LnkParentName.Value = vrpModuleView.ParentName;
             _LnkGridControlName.Value = vrpModuleView.GridControlName;
             _LnkName.Value = vrpModuleView.Name;
             _LnkDefaultData.Value = vrpModuleView.DefaultData;
-            _LnkuserId.Value = vrpModuleView.UserId;
+            _LnkUserId.Value = vrpModuleView.UserId;
             _LnkEdit.Value = vrpModuleView.Id != 0;
 
             _Cmd.ExecuteNonQuery();
 
             // The entity's Id is overwritten with the value held by @mv_id after the procedure has
             // run.
-            vrpModuleView.Id = System.Convert.ToInt32(_LnkMd_Id.Value);
+            vrpModuleView.Id = System.Convert.ToInt32(_LnkMv_Id.Value);
  
         }
 
@@ -232,8 +232,8 @@ namespace elmeTia.Controls.ViewControl.Manager
             var _Cmd = new SqlCommand("sp_vwi_ModuleViewLoad");
             _Cmd.CommandType = CommandType.StoredProcedure;
 
-            var _LnkMd_Id = new SqlParameter("@mv_id", SqlDbType.Int);
-            _LnkMd_Id.Direction = ParameterDirection.Input;
+            var _LnkMv_Id = new SqlParameter("@mv_id", SqlDbType.Int);
+            _LnkMv_Id.Direction = ParameterDirection.Input;
 
             var _LnkMdId = new SqlParameter("@mv_md_id", SqlDbType.Int);
             _LnkMdId.Direction = ParameterDirection.Input;
@@ -247,7 +247,7 @@ namespace elmeTia.Controls.ViewControl.Manager
             var _LnkName = new SqlParameter("@mv_name", SqlDbType.VarChar);
             _LnkName.Direction = ParameterDirection.Input;
 
-            _Cmd.Parameters.Add(_LnkMd_Id);
+            _Cmd.Parameters.Add(_LnkMv_Id);
             _Cmd.Parameters.Add(_LnkMdId);
             _Cmd.Parameters.Add(_LnkParentName);
             _Cmd.Parameters.Add(_LnkGridControlName);
@@ -255,7 +255,7 @@ namespace elmeTia.Controls.ViewControl.Manager
 
             _Cmd.Connection = vrpConnection;
 
-            _LnkMd_Id.Value = vrpId;
+            _LnkMv_Id.Value = vrpId;
             _LnkMdId.Value = vrpModuleId;
             _LnkParentName.Value = vrpParentName;
             _LnkGridControlName.Value = vrpGridControlName;

@@ -32,11 +32,11 @@ namespace elmeTia.Controls.ViewControl.Manager
             var _Cmd = new SqlCommand("sp_vwi_ViewLoad");
             _Cmd.CommandType = CommandType.StoredProcedure;
 
-            var _LnkVc_Id = new SqlParameter("@vw_id", SqlDbType.Int);
-            _LnkVc_Id.Direction = ParameterDirection.Input;
+            var _LnkVw_Id = new SqlParameter("@vw_id", SqlDbType.Int);
+            _LnkVw_Id.Direction = ParameterDirection.Input;
 
-            var _LnkMdId = new SqlParameter("@vw_vc_id", SqlDbType.Int);
-            _LnkMdId.Direction = ParameterDirection.Input;
+            var _LnkVcId = new SqlParameter("@vw_vc_id", SqlDbType.Int);
+            _LnkVcId.Direction = ParameterDirection.Input;
 
             var _LnkUserId = new SqlParameter("@vw_userid", SqlDbType.Int);
             _LnkUserId.Direction = ParameterDirection.Input;
@@ -44,8 +44,8 @@ namespace elmeTia.Controls.ViewControl.Manager
             var _LnkType = new SqlParameter("@vw_type", SqlDbType.TinyInt);
             _LnkType.Direction = ParameterDirection.Input;
 
-            _Cmd.Parameters.Add(_LnkVc_Id);
-            _Cmd.Parameters.Add(_LnkMdId);
+            _Cmd.Parameters.Add(_LnkVw_Id);
+            _Cmd.Parameters.Add(_LnkVcId);
             _Cmd.Parameters.Add(_LnkUserId);
             _Cmd.Parameters.Add(_LnkType);
 
@@ -53,8 +53,8 @@ namespace elmeTia.Controls.ViewControl.Manager
             {
                 _Cmd.Connection = _Connection;
 
-                _LnkVc_Id.Value = vrpViewId;
-                _LnkMdId.Value = vrpViewControlId;
+                _LnkVw_Id.Value = vrpViewId;
+                _LnkVcId.Value = vrpViewControlId;
                 _LnkUserId.Value = vrpUserId;
                 _LnkType.Value = (int)vrpViewType;
 
