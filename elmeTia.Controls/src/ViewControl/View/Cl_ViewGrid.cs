@@ -65,17 +65,17 @@ namespace elmeTia.Controls.ViewControl.View
 				{
 						if (vrcViewsToSave == null)
 						{
-								var vlpReturn = new Dictionary<string, ISupportXtraSerializer>();
+								var vrlViews = new Dictionary<string, ISupportXtraSerializer>();
 
-								for (var vlpI = 0; vlpI < ViewCollection.Count; vlpI++)
+								for (var vrlIndex = 0; vrlIndex < ViewCollection.Count; vrlIndex++)
 								{
 										// The cast assumes every view in ViewCollection implements
 										// ISupportXtraSerializer. A view that does not will throw
 										// InvalidCastException here.
-										vlpReturn.Add(ViewCollection[vlpI].Name, (ISupportXtraSerializer)ViewCollection[vlpI]);
+										vrlViews.Add(ViewCollection[vrlIndex].Name, (ISupportXtraSerializer)ViewCollection[vrlIndex]);
 								}
 
-								vrcViewsToSave = vlpReturn;
+								vrcViewsToSave = vrlViews;
 						}
 
 						return vrcViewsToSave;
@@ -110,22 +110,22 @@ namespace elmeTia.Controls.ViewControl.View
 				/// </summary>
 				public bool ShowView(ClE_View vrpView, ISupportXtraSerializer vrpGrid, byte[] vrpDefaultData, bool vrpCanEditRange, byte[] vrpDataToLoad)
 				{
-						var vlpRetVal = false;
+						var vrlResult = false;
 
-						using (var vlpForm = new Frm_ViewGrid(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
+						using (var vrlForm = new Frm_ViewGrid(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
 						{
 								// The AllowChange settings are copied onto the form before it is
 								// shown, so the dialog honours this control's choices.
-								Cl_AllowChangeGridPropertiesHelper.Rewrite(this, vlpForm);
-								vlpForm.UseLoader = true;
+								Cl_AllowChangeGridPropertiesHelper.Rewrite(this, vrlForm);
+								vrlForm.UseLoader = true;
 
-								if (vlpForm.ShowDialog() == DialogResult.OK)
+								if (vrlForm.ShowDialog() == DialogResult.OK)
 								{
-										vlpRetVal = true;
+										vrlResult = true;
 								}
 						}
 
-						return vlpRetVal;
+						return vrlResult;
 				}
 
 				public void Save()
@@ -210,26 +210,26 @@ namespace elmeTia.Controls.ViewControl.View
 										{
 												// Only GridView instances already in ViewCollection
 												// are wired. Views added later get no handlers.
-												for (var vlpI = 0; vlpI < ViewCollection.Count; vlpI++)
+												for (var vrlIndex = 0; vrlIndex < ViewCollection.Count; vrlIndex++)
 												{
-														if (ViewCollection[vlpI] is GridView)
+														if (ViewCollection[vrlIndex] is GridView)
 														{
 																// The handlers are taken off first, so setting true
 																// twice still leaves one subscription each.
 																if (value)
 																{
-																		(ViewCollection[vlpI] as GridView).EndSorting -= vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).ColumnWidthChanged -= vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).ColumnPositionChanged -= vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).EndSorting += vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).ColumnWidthChanged += vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).ColumnPositionChanged += vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).EndSorting -= vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).ColumnWidthChanged -= vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).ColumnPositionChanged -= vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).EndSorting += vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).ColumnWidthChanged += vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).ColumnPositionChanged += vrcPresenter.GridChanged;
 																}
 																else
 																{
-																		(ViewCollection[vlpI] as GridView).EndSorting -= vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).ColumnWidthChanged -= vrcPresenter.GridChanged;
-																		(ViewCollection[vlpI] as GridView).ColumnPositionChanged -= vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).EndSorting -= vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).ColumnWidthChanged -= vrcPresenter.GridChanged;
+																		(ViewCollection[vrlIndex] as GridView).ColumnPositionChanged -= vrcPresenter.GridChanged;
 																}
 														}
 												}

@@ -58,11 +58,11 @@ namespace elmeTia.Controls.ViewControl.View
 				/// </summary>
 				public IDictionary<string, ISupportXtraSerializer> GetViewsToSave()
 				{
-						var vlpReturn = new Dictionary<string, ISupportXtraSerializer>();
+						var vrlViews = new Dictionary<string, ISupportXtraSerializer>();
 
-						vlpReturn.Add(this.Name, this);
+						vrlViews.Add(this.Name, this);
 
-						return vlpReturn;
+						return vrlViews;
 				}
 
 				public byte[] GetGridData(ISupportXtraSerializer vrpGrid)
@@ -94,23 +94,23 @@ namespace elmeTia.Controls.ViewControl.View
 				/// </summary>
 				public bool ShowView(ClE_View vrpView, ISupportXtraSerializer vrpGrid, byte[] vrpDefaultData, bool vrpCanEditRange, byte[] vrpDataToLoad)
 				{
-						var vlpRetVal = false;
+						var vrlResult = false;
 
-						using (var vlpForm = new Frm_ViewPivotGrid(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
+						using (var vrlForm = new Frm_ViewPivotGrid(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
 						{
 								// The AllowChange flags are copied onto the dialog. Options marked
 								// unavailable for the pivot default to false, so their settings
 								// stay locked.
-								Cl_AllowChangeGridPropertiesHelper.Rewrite(this, vlpForm);
-								vlpForm.UseLoader = true;
+								Cl_AllowChangeGridPropertiesHelper.Rewrite(this, vrlForm);
+								vrlForm.UseLoader = true;
 
-								if (vlpForm.ShowDialog() == DialogResult.OK)
+								if (vrlForm.ShowDialog() == DialogResult.OK)
 								{
-										vlpRetVal = true;
+										vrlResult = true;
 								}
 						}
 
-						return vlpRetVal;
+						return vrlResult;
 				}
 
 				public void Save()
