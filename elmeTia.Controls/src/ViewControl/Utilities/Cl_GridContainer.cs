@@ -82,13 +82,13 @@ namespace elmeTia.Controls.ViewControl.Utilities
         /// </summary>
         public void RefreshViews()
         {
-            var vrcActualSelectedId = Selected.Id;
+            var vrlSelectedId = Selected.Id;
 
             LoadViews(false);
 
-            var vrcNewActualSelected = Views.SingleOrDefault(v => v.Id == vrcActualSelectedId);
-            if (vrcNewActualSelected != null)
-                Selected = vrcNewActualSelected;
+            var vrlNewSelected = Views.SingleOrDefault(v => v.Id == vrlSelectedId);
+            if (vrlNewSelected != null)
+                Selected = vrlNewSelected;
             else
                 Selected = Views.First(v => v.TypeEnum == E_ViewType.Private);
 
@@ -107,18 +107,18 @@ namespace elmeTia.Controls.ViewControl.Utilities
         /// </summary>
         public void AddView(ClE_View vrpView)
         {
-            var vrcList = Views.ToList();
-            vrcList.Add(vrpView);
-            Views = vrcList;
+            var vrlViews = Views.ToList();
+            vrlViews.Add(vrpView);
+            Views = vrlViews;
 
             Menu.AddView(vrpView);
         }
 
         public void RemoveView(ClE_View vrpView)
         {
-            var vrcList = Views.ToList();
-            vrcList.Remove(vrpView);
-            Views = vrcList;
+            var vrlViews = Views.ToList();
+            vrlViews.Remove(vrpView);
+            Views = vrlViews;
 
             Menu.RemoveView(vrpView);
         }
@@ -126,39 +126,39 @@ namespace elmeTia.Controls.ViewControl.Utilities
         /// <summary>
         /// Static lock, so saves from all containers in the process run one at a time.
         /// </summary>
-        private static readonly object vrcSaveSyncObject = new object();
+        private static readonly object vrsSaveSyncObject = new object();
         public void Save()
         {
-            lock (vrcSaveSyncObject)
-                using (var vrcConnection = new SqlConnection(Cl_Connection.ConnectionString))
+            lock (vrsSaveSyncObject)
+                using (var vrlConnection = new SqlConnection(Cl_Connection.ConnectionString))
                 {
-                    SqlTransaction vrcTransaction = null;
+                    SqlTransaction vrlTransaction = null;
                     try
                     {
-                        vrcConnection.Open();
-                        vrcTransaction = vrcConnection.BeginTransaction();
+                        vrlConnection.Open();
+                        vrlTransaction = vrlConnection.BeginTransaction();
                         // A control without an Id is inserted first so its Id can be given to the
                         // views and the selected-view record below.
                         if (ViewControlEntity.Id <= 0)
-                            vrcViewControlManager.ViewControlSave(ViewControlEntity, vrcTransaction);
+                            vrcViewControlManager.ViewControlSave(ViewControlEntity, vrlTransaction);
                         // Only the user's private, non-default views are written; public views and
                         // the in-memory default are never saved here.
-                        foreach (var vrcView in Views.Where(v => !v.Default && v.TypeEnum == E_ViewType.Private))
+                        foreach (var vrlView in Views.Where(v => !v.Default && v.TypeEnum == E_ViewType.Private))
                         {
-                            vrcView.ViewControlId = ViewControlEntity.Id;
-                            vrcViewManager.ViewSave(vrcView, vrcTransaction);
+                            vrlView.ViewControlId = ViewControlEntity.Id;
+                            vrcViewManager.ViewSave(vrlView, vrlTransaction);
                         }
 
                         SelectedView.ViewControlId = ViewControlEntity.Id;
                         SelectedView.ViewId = Selected.Id;
-                        vrcViewUserManager.SelectedViewSave(SelectedView, vrcTransaction);
+                        vrcViewUserManager.SelectedViewSave(SelectedView, vrlTransaction);
 
-                        vrcTransaction.Commit();
+                        vrlTransaction.Commit();
                     }
                     catch
                     {
-                        if (vrcTransaction != null)
-                            vrcTransaction.Rollback();
+                        if (vrlTransaction != null)
+                            vrlTransaction.Rollback();
                         throw;
                     }
                 }
@@ -195,12 +195,12 @@ namespace elmeTia.Controls.ViewControl.Utilities
         /// </summary>
         public byte[] GetDefaultData()
         {
-            byte[] locVariable = null;
+            byte[] vrlData = null;
             if (ViewControl.ModuleId > 0)
-                locVariable = GetDefaultModuleView();
-            if (locVariable == null)
-                locVariable = Views.Single(v => v.Default).Data;
-            return locVariable;
+                vrlData = GetDefaultModuleView();
+            if (vrlData == null)
+                vrlData = Views.Single(v => v.Default).Data;
+            return vrlData;
         }
 
         internal Cl_MenuHelper Menu { get; private set; }
@@ -243,27 +243,27 @@ namespace elmeTia.Controls.ViewControl.Utilities
         //pobiera z bazy spis widoków dla danej kontrolki lub tworzy nowy
         private void LoadViewControl(string vrpParentName, string vrpGridControlName, string vrpGridViewName, int vrpProgramId, int vrpModuleId)
         {
-            var vrcViewControls = vrcViewControlManager.ViewControlLoad(0, vrpModuleId, vrpParentName, vrpGridControlName, vrpGridViewName, vrpProgramId);
+            var vrlViewControls = vrcViewControlManager.ViewControlLoad(0, vrpModuleId, vrpParentName, vrpGridControlName, vrpGridViewName, vrpProgramId);
 
             // More than one row for the same program, module, parent, control and view name is
             // treated as an error.
-            if (vrcViewControls.Count() > 1)
+            if (vrlViewControls.Count() > 1)
                 throw new ArgumentException("Istnieją 2 te same gridy w tabeli.");
 
-            if (vrcViewControls.Count() == 1)
-                ViewControlEntity = vrcViewControls.First();
+            if (vrlViewControls.Count() == 1)
+                ViewControlEntity = vrlViewControls.First();
             else
                 ViewControlEntity = CreateDefaultViewControl(vrpParentName, vrpGridControlName, vrpGridViewName, vrpProgramId, vrpModuleId);
         }
 
         private byte[] GetDefaultModuleView()
         {
-            byte[] locVariable = null;
-            var locModuleView = vrcModuleViewManager.ModuleViewLoad(0, ViewControl.ModuleId, ViewControlEntity.ParentControlName, ViewControlEntity.GridControlName,
+            byte[] vrlData = null;
+            var vrlModuleView = vrcModuleViewManager.ModuleViewLoad(0, ViewControl.ModuleId, ViewControlEntity.ParentControlName, ViewControlEntity.GridControlName,
                                                                     ViewControlEntity.Name).SingleOrDefault();
-            if (locModuleView != null)
-                locVariable = locModuleView.DefaultData;
-            return locVariable;
+            if (vrlModuleView != null)
+                vrlData = vrlModuleView.DefaultData;
+            return vrlData;
         }
 
         //pobiera z bazy spis widoków publicznych i prywatnych z uwzględnieniem domyślnego widoku
@@ -273,65 +273,65 @@ namespace elmeTia.Controls.ViewControl.Utilities
         {
             lock (vrcSyncObject)
             {
-                byte[] locData = null;
+                byte[] vrlData = null;
                 // The default layout is captured once: the module default if any, else the grid's
                 // layout as it stands before any saved view is applied.
                 if (vrcDefaultView == null)
                 {
                     if (ViewControl.ModuleId > 0)
-                        locData = GetDefaultModuleView();
-                    if (locData == null)
-                        locData = ViewControl.GetGridData(GridView);
-                    vrcDefaultView = CreateDefaultView(locData);
+                        vrlData = GetDefaultModuleView();
+                    if (vrlData == null)
+                        vrlData = ViewControl.GetGridData(GridView);
+                    vrcDefaultView = CreateDefaultView(vrlData);
                 }
                 else
-                    locData = vrcDefaultView.Data;
+                    vrlData = vrcDefaultView.Data;
 
-                var vrcSaveOnChange = false;
-                var vrcListViews = new List<ClE_View>();
+                var vrlSaveOnChange = false;
+                var vrlViews = new List<ClE_View>();
                 // A control that has no Id yet has no stored views, so the list starts empty.
                 if (ViewControlEntity.Id > 0)
                 {
-                    vrcListViews = vrcViewManager.ViewLoad(0, ViewControlEntity.Id, Cl_ProgramProperties.vrsUserId, E_ViewType.Private).ToList();
-                    vrcListViews.AddRange(vrcViewManager.ViewLoad(0, ViewControlEntity.Id, 0, E_ViewType.Public));
+                    vrlViews = vrcViewManager.ViewLoad(0, ViewControlEntity.Id, Cl_ProgramProperties.vrsUserId, E_ViewType.Private).ToList();
+                    vrlViews.AddRange(vrcViewManager.ViewLoad(0, ViewControlEntity.Id, 0, E_ViewType.Public));
                 }
 
                 // A user without private views gets a main view built from the default data, and
                 // the new state is saved at the end.
-                if (vrcListViews.Where(v => v.TypeEnum == E_ViewType.Private).Count() == 0)
+                if (vrlViews.Where(v => v.TypeEnum == E_ViewType.Private).Count() == 0)
                 {
-                    var vrcMainView = CreateMainView(locData);
-                    vrcListViews.Insert(0, vrcMainView);
-                    Selected = vrcListViews.First();
-                    vrcSaveOnChange = true;
+                    var vrlMainView = CreateMainView(vrlData);
+                    vrlViews.Insert(0, vrlMainView);
+                    Selected = vrlViews.First();
+                    vrlSaveOnChange = true;
                 }
                 else
                 {
-                    byte[] locSelectedViewData = null;
+                    byte[] vrlSelectedViewData = null;
                     if (SelectedView.Id > 0)
                     {
                         // A stored selection pointing to a view that no longer exists leaves the
                         // data null and falls through to the first view.
-                        var vrcSelectedView = vrcListViews.Where(v => v.Id == SelectedView.ViewId);
-                        if (vrcSelectedView != null && vrcSelectedView.Any())
+                        var vrlSelectedViews = vrlViews.Where(v => v.Id == SelectedView.ViewId);
+                        if (vrlSelectedViews != null && vrlSelectedViews.Any())
                         {
-                            if (vrcSelectedView.Count() == 2)
+                            if (vrlSelectedViews.Count() == 2)
                                 throw new ArgumentException("Istnieją 2 domyślne widoki");
 
-                            locSelectedViewData = vrcSelectedView.First().Data;
-                            Selected = vrcSelectedView.First();
+                            vrlSelectedViewData = vrlSelectedViews.First().Data;
+                            Selected = vrlSelectedViews.First();
                         }
                     }
 
-                    if (locSelectedViewData == null)
+                    if (vrlSelectedViewData == null)
                     {
                         // The data comes from the first non-default view while Selected is the
                         // first view overall; these differ only if a default view comes first.
-                        locSelectedViewData = vrcListViews.First(c => !c.Default).Data;
-                        Selected = vrcListViews.First();
+                        vrlSelectedViewData = vrlViews.First(c => !c.Default).Data;
+                        Selected = vrlViews.First();
                     }
 
-                    locData = locSelectedViewData;
+                    vrlData = vrlSelectedViewData;
                 }
 
                 if (vrpRestoreViewControlData)
@@ -341,10 +341,10 @@ namespace elmeTia.Controls.ViewControl.Utilities
                             vrcGridControl.Invoke((MethodInvoker) delegate
                                                                       {
                                                                           if (!vrcGridControl.IsDisposed)
-                                                                              ViewControl.RestoreViewControlData(GridView, locData);
+                                                                              ViewControl.RestoreViewControlData(GridView, vrlData);
                                                                       });
                         else
-                            ViewControl.RestoreViewControlData(GridView, locData);
+                            ViewControl.RestoreViewControlData(GridView, vrlData);
                     }
                     catch (ObjectDisposedException)
                     {
@@ -352,13 +352,13 @@ namespace elmeTia.Controls.ViewControl.Utilities
 
                 // The default view is added last, after selection, so it is never picked as the
                 // fallback first view.
-                vrcListViews.Add(vrcDefaultView);
+                vrlViews.Add(vrcDefaultView);
 
-                Views = vrcListViews;
+                Views = vrlViews;
 
                 // Save runs under vrcSyncObject, so it must not wait on a thread that needs this
                 // lock.
-                if (vrcSaveOnChange)
+                if (vrlSaveOnChange)
                     Save();
             }
         }
@@ -367,18 +367,18 @@ namespace elmeTia.Controls.ViewControl.Utilities
         //jeżeli nie istnieje, stworzony zostanie domyślny dla użytkownika logowania
         private void LoadSelectedView()
         {
-            var vrcViewsUsers = new List<ClE_ViewUser>();
+            var vrlViewsUsers = new List<ClE_ViewUser>();
             if (ViewControlEntity.Id > 0)
-                vrcViewsUsers = vrcViewUserManager.SelectedViewLoad(0, ViewControlEntity.Id, 0, Cl_ProgramProperties.vrsUserId).ToList();
+                vrlViewsUsers = vrcViewUserManager.SelectedViewLoad(0, ViewControlEntity.Id, 0, Cl_ProgramProperties.vrsUserId).ToList();
 
             // At most one selected-view record may exist per user and control.
-            if (vrcViewsUsers.Count > 1)
+            if (vrlViewsUsers.Count > 1)
                 throw new ArgumentException("Zbyt wiele wybranych widoków w tabeli dla danego użytkownika.");
-            var locVariable = vrcViewsUsers.FirstOrDefault();
-            if (locVariable == null)
+            var vrlViewUser = vrlViewsUsers.FirstOrDefault();
+            if (vrlViewUser == null)
                 SelectedView = CreateDefaultSelectedView();
             else
-                SelectedView = locVariable;
+                SelectedView = vrlViewUser;
         }
 
         //tworzy ustawienia wybranego widoku dla aktualnego użytkownika
