@@ -12,11 +12,11 @@ namespace elmeTia.Controls.ViewControl.Utilities
 	{
 	    public override byte[] GetGridData(ISupportXtraSerializer vrpGrid)
 	    {
-	        using (var strVariable = new MemoryStream())
+	        using (var vrlStream = new MemoryStream())
 	        {
-                (vrpGrid as BaseView).SaveLayoutToStream(strVariable, vrcOptions);
+                (vrpGrid as BaseView).SaveLayoutToStream(vrlStream, vrcOptions);
 	            // ToArray returns only the written data, without the unused end of the buffer.
-	            return strVariable.ToArray();
+	            return vrlStream.ToArray();
 	        }
 	    }
 
@@ -27,8 +27,8 @@ namespace elmeTia.Controls.ViewControl.Utilities
 	        if ( vrpData.Length == 0)
                 return;
 
-	        using (var strVariable = new MemoryStream(vrpData))
-               (vrpGrid as BaseView).RestoreLayoutFromStream(strVariable, vrcOptions); 
+	        using (var vrlStream = new MemoryStream(vrpData))
+               (vrpGrid as BaseView).RestoreLayoutFromStream(vrlStream, vrcOptions); 
 	    }
 	}
 }

@@ -13,10 +13,10 @@ namespace elmeTia.Controls.ViewControl.Utilities
         {
             if (vrpControl == null)
                 return null;
-            var vrbIsContainer = vrpControl is UserControl || vrpControl is Form;
-            if (vrbIsContainer && vrpControl.Parent == null)
+            var vrlIsContainer = vrpControl is UserControl || vrpControl is Form;
+            if (vrlIsContainer && vrpControl.Parent == null)
                 return string.Format("{0}, {1}", vrpControl.GetType().FullName, vrpControl.GetType().Assembly.GetName().Name);
-            if (vrbIsContainer)
+            if (vrlIsContainer)
                 return GetParentName(vrpControl.Parent) + "." + vrpControl.Name;
             return GetParentName(vrpControl.Parent);
         }
