@@ -292,7 +292,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
         /// Acts like a radio group: clicking the checked item keeps it checked, and clicking
         /// another one saves the current layout into the selected view before switching.
         /// </summary>
-        private void vrlItem_ItemClick(object sender, ItemClickEventArgs e)
+        private void mciView_ItemClick(object sender, ItemClickEventArgs e)
         {
             BarCheckItem vrlCheckItem = e.Item as BarCheckItem;
 
@@ -442,7 +442,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
                     item.Checked = true;
                 }
 
-                item.ItemClick += this.vrlItem_ItemClick;
+                item.ItemClick += this.mciView_ItemClick;
                 this.vrcButtonsViews.Add(item, vrpView);
 
                 BarItemLink linkToPushBefore = null;
