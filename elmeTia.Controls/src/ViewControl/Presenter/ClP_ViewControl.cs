@@ -103,19 +103,19 @@ namespace elmeTia.Controls.ViewControl.Presenter
             // containers once Load has added them.
             lock (vrcSyncRoot)
             {
-                Cl_GridHelper vrcGridHelper = new Cl_GridHelper();
-                String vrcGridParentName = vrcGridHelper.GetParentName(vrcView as Control);
+                Cl_GridHelper vrlGridHelper = new Cl_GridHelper();
+                String vrlGridParentName = vrlGridHelper.GetParentName(vrcView as Control);
 
                 // With no parent name, no containers are created, but the control is still
                 // re-enabled.
-                if (vrcGridParentName != null)
+                if (vrlGridParentName != null)
                 {
-                    IDictionary<String, ISupportXtraSerializer> vrcViews = vrcView.GetViewsToSave();
-                    foreach (KeyValuePair<String, ISupportXtraSerializer> vrcGrid in vrcViews)
+                    IDictionary<String, ISupportXtraSerializer> vrlViews = vrcView.GetViewsToSave();
+                    foreach (KeyValuePair<String, ISupportXtraSerializer> vrlGrid in vrlViews)
                     {
-                        Cl_GridContainer vrcContainer = new Cl_GridContainer(vrcGrid.Value, vrcView as Control, vrcView);
-                        vrcContainer.Load(vrcGridParentName, vrcView.Name, vrcGrid.Key, vrcView.ProgramId, vrcView.ModuleId);
-                        vrcGridContainers = new List<Cl_GridContainer>(vrcGridContainers) { vrcContainer };
+                        Cl_GridContainer vrlContainer = new Cl_GridContainer(vrlGrid.Value, vrcView as Control, vrcView);
+                        vrlContainer.Load(vrlGridParentName, vrcView.Name, vrlGrid.Key, vrcView.ProgramId, vrcView.ModuleId);
+                        vrcGridContainers = new List<Cl_GridContainer>(vrcGridContainers) { vrlContainer };
                     }
                 }
 
@@ -138,11 +138,11 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
                     lock (vrcSyncRoot)
                     {
-                        Cl_GridContainer vrcContainer =
+                        Cl_GridContainer vrlContainer =
                             vrcGridContainers.SingleOrDefault(c => GetName(c.GridView) == GetName(vrpGridView));
-                        if (vrcContainer != null)
+                        if (vrlContainer != null)
                         {
-                            vrcContainer.Menu.MergeMenu(vrpBarManager);
+                            vrlContainer.Menu.MergeMenu(vrpBarManager);
                         }
                     }
                 }).Start();
@@ -162,11 +162,11 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
                     lock (vrcSyncRoot)
                     {
-                        Cl_GridContainer vrcContainer =
+                        Cl_GridContainer vrlContainer =
                             vrcGridContainers.SingleOrDefault(c => GetName(c.GridView) == GetName(vrpGridView));
-                        if (vrcContainer != null)
+                        if (vrlContainer != null)
                         {
-                            vrcContainer.Menu.MergePopup(vrpPopupMenus);
+                            vrlContainer.Menu.MergePopup(vrpPopupMenus);
                         }
                     }
                 }).Start();
@@ -179,16 +179,16 @@ namespace elmeTia.Controls.ViewControl.Presenter
             if (vrcView.IsViewControl && !vrcView.SaveAs)
             {
                 //Ogólne przeglądy użytkownika nie zapisują danych
-                IEnumerable<Cl_GridContainer> vrcPrivateContainers = vrcGridContainers
+                IEnumerable<Cl_GridContainer> vrlPrivateContainers = vrcGridContainers
                     .Where(c => c.Selected.TypeEnum == E_ViewType.Private);
                 // Layouts are captured on the calling thread before the background save, so the
                 // stored state matches the grid at the time of the call.
-                foreach (var vrcContainer in vrcPrivateContainers)
+                foreach (var vrlContainer in vrlPrivateContainers)
                 {
-                    vrcContainer.StoreLayout();
+                    vrlContainer.StoreLayout();
                 }
 
-                Action vrcCall = () =>
+                Action vrlCall = () =>
                 {
                     lock (vrcSyncRoot)
                     {
@@ -196,9 +196,9 @@ namespace elmeTia.Controls.ViewControl.Presenter
                         // is shown to the user instead.
                         try
                         {
-                            foreach (Cl_GridContainer vrcContainer in vrcGridContainers)
+                            foreach (Cl_GridContainer vrlContainer in vrcGridContainers)
                             {
-                                vrcContainer.Save();
+                                vrlContainer.Save();
                             }
                         }
                         catch (Exception vrlException)
@@ -209,7 +209,7 @@ namespace elmeTia.Controls.ViewControl.Presenter
                 };
                 // Each Save starts a new thread; saves from many calls take turns on the lock
                 // instead of running together.
-                new Thread(vrcCall.Invoke) { Priority = ThreadPriority.BelowNormal }.Start();
+                new Thread(vrlCall.Invoke) { Priority = ThreadPriority.BelowNormal }.Start();
             }
         }
 
@@ -219,11 +219,11 @@ namespace elmeTia.Controls.ViewControl.Presenter
             {
                 lock (vrcSyncRoot)
                 {
-                    Cl_GridContainer vrcContainer =
+                    Cl_GridContainer vrlContainer =
                         vrcGridContainers.SingleOrDefault(c => GetName(c.GridView) == GetName(vrpGridView));
-                    if (vrcContainer != null)
+                    if (vrlContainer != null)
                     {
-                        vrcContainer.Menu.ShowMenu();
+                        vrlContainer.Menu.ShowMenu();
                     }
                 }
             }
@@ -236,10 +236,10 @@ namespace elmeTia.Controls.ViewControl.Presenter
                 // Saving comes before the menus are disposed; the save itself goes on in the
                 // background after Dispose returns.
                 Save();
-                IEnumerable<Cl_MenuHelper> vrcMenuHelpers = vrcGridContainers.Select(c => c.Menu);
-                foreach (Cl_MenuHelper vrcHelper in vrcMenuHelpers)
+                IEnumerable<Cl_MenuHelper> vrlMenuHelpers = vrcGridContainers.Select(c => c.Menu);
+                foreach (Cl_MenuHelper vrlHelper in vrlMenuHelpers)
                 {
-                    vrcHelper.Dispose();
+                    vrlHelper.Dispose();
                 }
             }
         }
@@ -261,24 +261,24 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
         private String GetName(ISupportXtraSerializer vrpControl)
         {
-            String vrcName = String.Empty;
-            Type vrcType = vrpControl.GetType();
+            String vrlName = String.Empty;
+            Type vrlType = vrpControl.GetType();
 
-            List<PropertyInfo> vrcProperties = vrcType.GetProperties().ToList();
+            List<PropertyInfo> vrlProperties = vrlType.GetProperties().ToList();
             // Single throws if the type has no public Name property or more than one, so the null
             // branch below is never reached.
-            PropertyInfo vrcNameProperty = vrcProperties.Single(x => x.Name == "Name");
+            PropertyInfo vrlNameProperty = vrlProperties.Single(x => x.Name == "Name");
 
-            if (vrcNameProperty != null)
+            if (vrlNameProperty != null)
             {
                 // A null Name value makes ToString throw here.
-                vrcName = vrcNameProperty.GetValue(vrpControl, null).ToString();
+                vrlName = vrlNameProperty.GetValue(vrpControl, null).ToString();
             }
             else
             {
                 throw new ArgumentException("Nie udało się załadować nazwy widoku.");
             }
-            return vrcName;
+            return vrlName;
         }
 
         private Boolean IsEnabled
