@@ -39,7 +39,7 @@ namespace elmeTia.Controls.ViewControl.Presenter
         /// <summary>
         /// Przygotowuje podgląd edytowanego widoku na kontrolce widoku edytora.
         /// </summary>
-        public virtual void InitView(DevExpress.Utils.Serializing.ISupportXtraSerializer vrpOryginalView, byte[] vrpDataToLoad)
+        public virtual void InitView(DevExpress.Utils.Serializing.ISupportXtraSerializer vrpOriginalView, byte[] vrpDataToLoad)
         { }
 
         /// <summary>

@@ -37,15 +37,15 @@ using DevExpress.Utils.Serializing;
         /// Builds a preview: the original view's settings are copied into a fresh GridView so that
         /// edits never touch the live grid.
         /// </summary>
-        public override void InitView(ISupportXtraSerializer vrpOryginalView, Byte[] vrpDataToLoad)
+        public override void InitView(ISupportXtraSerializer vrpOriginalView, Byte[] vrpDataToLoad)
         {
-            if (vrpOryginalView is GridView)
+            if (vrpOriginalView is GridView)
             {
                 // The new view is made MainView before Assign, so the copied columns and options
                 // attach to the preview GridControl.
-                GridView vrcView = new GridView();
-                (View.GridControl as GridControl).MainView = vrcView;
-                vrcView.Assign(vrpOryginalView as GridView, false);
+                GridView vrlView = new GridView();
+                (View.GridControl as GridControl).MainView = vrlView;
+                vrlView.Assign(vrpOriginalView as GridView, false);
 
                 // A layout with no stored data falls back to the default layout; otherwise the
                 // passed bytes are restored over the copied settings.
@@ -55,13 +55,13 @@ using DevExpress.Utils.Serializing;
                 }
                 else
                 {
-                    Cl_GridControlSaver vrcGridControlSaver = new Cl_GridControlSaver();
-                    vrcGridControlSaver.RestoreGridData(vrcView, vrpDataToLoad);
+                    Cl_GridControlSaver vrlGridControlSaver = new Cl_GridControlSaver();
+                    vrlGridControlSaver.RestoreGridData(vrlView, vrpDataToLoad);
                 }
 
                 // The sample row is filled in last, after the restore, so it gets one column for
                 // each field the restored layout shows.
-                FillDataSource(vrcView);
+                FillDataSource(vrlView);
             }
         }
 
@@ -173,31 +173,31 @@ using DevExpress.Utils.Serializing;
         /// </summary>
         private void FillDataSource(GridView vrpGrid)
         {
-            System.Data.DataTable vrcDataSource = new System.Data.DataTable("test");
-            for (int vrcIndex = 0; vrcIndex < vrpGrid.Columns.Count; vrcIndex++)
+            System.Data.DataTable vrlDataSource = new System.Data.DataTable("test");
+            for (int vrlIndex = 0; vrlIndex < vrpGrid.Columns.Count; vrlIndex++)
             {
                 // Two columns can share a FieldName, and DataTable rejects a duplicate column
                 // name, so each name is added once. For example, 4 grid columns over 3 field names
                 // give a table of 3 columns.
-                if (!vrcDataSource.Columns.Contains(vrpGrid.Columns[vrcIndex].FieldName))
+                if (!vrlDataSource.Columns.Contains(vrpGrid.Columns[vrlIndex].FieldName))
                 {
-                    vrcDataSource.Columns.Add(vrpGrid.Columns[vrcIndex].FieldName);
+                    vrlDataSource.Columns.Add(vrpGrid.Columns[vrlIndex].FieldName);
                 }
             }
 
-            object[] vrcValues = new object[vrcDataSource.Columns.Count];
-            for (int vrcIndex = 0; vrcIndex < vrcDataSource.Columns.Count; vrcIndex++)
+            object[] vrlValues = new object[vrlDataSource.Columns.Count];
+            for (int vrlIndex = 0; vrlIndex < vrlDataSource.Columns.Count; vrlIndex++)
             {
-                vrcValues[vrcIndex] = "Dane";
+                vrlValues[vrlIndex] = "Dane";
             }
 
-            vrcDataSource.Rows.Add(vrcValues);
+            vrlDataSource.Rows.Add(vrlValues);
 
             // The table is built before the type check, so a control of the wrong type throws only
             // after that work is done.
             if (View.GridControl is GridControl)
             {
-                (View.GridControl as GridControl).DataSource = vrcDataSource;
+                (View.GridControl as GridControl).DataSource = vrlDataSource;
             }
             else
             {

@@ -48,17 +48,17 @@ namespace elmeTia.Controls.ViewControl.Presenter
         {
             // The last private layout opens read-only; a public layout can be edited only by the
             // user who owns it, whatever the count.
-            Boolean vrcReadOnly =
+            Boolean vrlReadOnly =
                 vrpChoosedObject.TypeEnum == E_ViewType.Private && View.GridContainer.Views.
                 Where(v => v.TypeEnum == E_ViewType.Private).Count() == 1;
 
             if (vrpChoosedObject.TypeEnum == E_ViewType.Public)
             {
-                vrcReadOnly = vrpChoosedObject.UserId != Cl_ProgramProperties.vrsUserId;
+                vrlReadOnly = vrpChoosedObject.UserId != Cl_ProgramProperties.vrsUserId;
             }
 
             return ShowView(vrpChoosedObject, this.View.GridContainer.GridView,
-                this.View.GridContainer.GetDefaultData(), !vrcReadOnly, vrpChoosedObject.Data);
+                this.View.GridContainer.GetDefaultData(), !vrlReadOnly, vrpChoosedObject.Data);
         }
 
         public override Boolean Remove(ClE_View vrpChoosedObject)
@@ -77,8 +77,8 @@ namespace elmeTia.Controls.ViewControl.Presenter
             if (
                 Cl_Message.Messages.Question("Czy na pewno chcesz usunąć wybrany widok?"))
             {
-                ClM_View vrcRepository = new ClM_View(Cl_Connection.ConnectionString);
-                vrcRepository.ViewDelete(vrpChoosedObject);
+                ClM_View vrlRepository = new ClM_View(Cl_Connection.ConnectionString);
+                vrlRepository.ViewDelete(vrpChoosedObject);
                 View.GridContainer.RefreshViews();
                 // Default layouts are kept out of the list shown to the user.
                 View.DataSource = View.GridContainer.Views.Where(v => v.Default == false).ToList();
@@ -91,32 +91,32 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
         public override Boolean Add()
         {
-            ClE_View vrcView = new ClE_View() { ViewControlId = this.View.GridContainer.ViewControlEntity.Id };
+            ClE_View vrlView = new ClE_View() { ViewControlId = this.View.GridContainer.ViewControlEntity.Id };
             // A new layout starts from the default layout data, and its range can always be
             // edited.
-            return this.ShowView(vrcView, this.View.GridContainer.GridView,
+            return this.ShowView(vrlView, this.View.GridContainer.GridView,
                 this.View.GridContainer.GetDefaultData(), true, this.View.GridContainer.GetDefaultData());
         }
 
         public void Duplicate()
         {
-            ClE_View vrcOryginal = View.GetCurrentObject() as ClE_View;
-            ClE_View vrcDuplicate = new ClE_View();
+            ClE_View vrlOriginal = View.GetCurrentObject() as ClE_View;
+            ClE_View vrlDuplicate = new ClE_View();
             
             // The data is copied to a new array so editing the copy never changes the original's
             // bytes; an original with null Data throws here.
-            vrcDuplicate.Data = new Byte[vrcOryginal.Data.Length];
-            Array.Copy(vrcOryginal.Data, vrcDuplicate.Data, vrcOryginal.Data.Length);
-            vrcDuplicate.Description = vrcOryginal.Description;
-            vrcDuplicate.Name = vrcOryginal.Name;
-            vrcDuplicate.TypeEnum = vrcOryginal.TypeEnum;
+            vrlDuplicate.Data = new Byte[vrlOriginal.Data.Length];
+            Array.Copy(vrlOriginal.Data, vrlDuplicate.Data, vrlOriginal.Data.Length);
+            vrlDuplicate.Description = vrlOriginal.Description;
+            vrlDuplicate.Name = vrlOriginal.Name;
+            vrlDuplicate.TypeEnum = vrlOriginal.TypeEnum;
             // The copy belongs to the current user, so it can be edited even when copied from
             // someone else's public layout.
-            vrcDuplicate.UserId = Cl_ProgramProperties.vrsUserId;
-            vrcDuplicate.ViewControlId = vrcOryginal.ViewControlId;
+            vrlDuplicate.UserId = Cl_ProgramProperties.vrsUserId;
+            vrlDuplicate.ViewControlId = vrlOriginal.ViewControlId;
 
-            this.ShowView(vrcDuplicate, this.View.GridContainer.GridView,
-                this.View.GridContainer.GetDefaultData(), true, vrcDuplicate.Data);
+            this.ShowView(vrlDuplicate, this.View.GridContainer.GridView,
+                this.View.GridContainer.GetDefaultData(), true, vrlDuplicate.Data);
         }
 
         #endregion
@@ -126,16 +126,16 @@ namespace elmeTia.Controls.ViewControl.Presenter
         private Boolean ShowView(ClE_View vrpView, DevExpress.Utils.Serializing.ISupportXtraSerializer vrpGrid,
             Byte[] vrpDefaultData, Boolean vrpCanEditRange, Byte[] vrpDataToLoad)
         {
-            Boolean vrcVisible = false;
+            Boolean vrlResult = false;
             // The list is refreshed only when the editor reports true.
             if (View.GridContainer.ViewControl.ShowView(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
             {
                 View.GridContainer.RefreshViews();
                 View.DataSource = View.GridContainer.Views.Where(v => v.Default == false).ToList();
                 RefreshDataSource();
-                vrcVisible = true;
+                vrlResult = true;
             }
-            return vrcVisible;
+            return vrlResult;
         }
 
         protected internal override void LoadDataSource()

@@ -35,13 +35,13 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
         #region Public Methods
 
-        public override void InitView(ISupportXtraSerializer vrpOryginalView, Byte[] vrpDataToLoad)
+        public override void InitView(ISupportXtraSerializer vrpOriginalView, Byte[] vrpDataToLoad)
         {
-            if (vrpOryginalView is PivotGridControl)
+            if (vrpOriginalView is PivotGridControl)
             {
                 // There is no copy made here: the restore and the sample data go straight into
                 // View.GridControl, which is null if that control is not a pivot grid.
-                PivotGridControl vrcNewView = View.GridControl as PivotGridControl;
+                PivotGridControl vrlNewView = View.GridControl as PivotGridControl;
 
                 // A layout with no stored data falls back to the default layout; otherwise the
                 // passed bytes are restored.
@@ -51,11 +51,11 @@ namespace elmeTia.Controls.ViewControl.Presenter
                 }
                 else
                 {
-                    Cl_PivotGridSaver vrcSaver = new Cl_PivotGridSaver();
-                    vrcSaver.RestoreGridData(vrcNewView, vrpDataToLoad);
+                    Cl_PivotGridSaver vrlSaver = new Cl_PivotGridSaver();
+                    vrlSaver.RestoreGridData(vrlNewView, vrpDataToLoad);
                 }
 
-                FillPivotDataSource(vrcNewView);
+                FillPivotDataSource(vrlNewView);
             }
         }
 
@@ -96,28 +96,28 @@ namespace elmeTia.Controls.ViewControl.Presenter
 
         private void FillPivotDataSource(PivotGridControl vrpView)
         {
-            System.Data.DataTable vrcDataSource = new System.Data.DataTable("test");
-            for (int vrcIndex = 0; vrcIndex < vrpView.Fields.Count; vrcIndex++)
+            System.Data.DataTable vrlDataSource = new System.Data.DataTable("test");
+            for (int vrlIndex = 0; vrlIndex < vrpView.Fields.Count; vrlIndex++)
             {
                 // Pivot fields can share a FieldName, and the DataTable accepts each name once, so
                 // duplicates are skipped.
-                if (!vrcDataSource.Columns.Contains(vrpView.Fields[vrcIndex].FieldName))
+                if (!vrlDataSource.Columns.Contains(vrpView.Fields[vrlIndex].FieldName))
                 {
-                    vrcDataSource.Columns.Add(vrpView.Fields[vrcIndex].FieldName);
+                    vrlDataSource.Columns.Add(vrpView.Fields[vrlIndex].FieldName);
                 }
             }
 
-            object[] vrcValues = new object[vrcDataSource.Columns.Count];
-            for (int vrcIndex = 0; vrcIndex < vrcDataSource.Columns.Count; vrcIndex++)
+            object[] vrlValues = new object[vrlDataSource.Columns.Count];
+            for (int vrlIndex = 0; vrlIndex < vrlDataSource.Columns.Count; vrlIndex++)
             {
-                vrcValues[vrcIndex] = "Dane";
+                vrlValues[vrlIndex] = "Dane";
             }
 
-            vrcDataSource.Rows.Add(vrcValues);
+            vrlDataSource.Rows.Add(vrlValues);
 
             if (View.GridControl is PivotGridControl)
             {
-                (View.GridControl as PivotGridControl).DataSource = vrcDataSource;
+                (View.GridControl as PivotGridControl).DataSource = vrlDataSource;
             }
             else
             {
