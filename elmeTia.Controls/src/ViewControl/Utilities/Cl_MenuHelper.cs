@@ -14,7 +14,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
     using elmeTia.Controls.ViewControl.View;
     using elmeTia.Utilities;
 
-    // Klasa odpowiedzialna z obs³ugê menu tak te¿ grida i kontroli widoków w ka¿dej formie zawieraj¹cego kontrolkê typu I_MainViewControl
+    // Klasa odpowiedzialna z obsługę menu tak też grida i kontroli widoków w każdej formie zawierającego kontrolkę typu I_MainViewControl
     public class Cl_MenuHelper : IDisposable
     {
         /// <summary>

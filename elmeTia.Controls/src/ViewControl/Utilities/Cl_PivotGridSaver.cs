@@ -7,7 +7,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
     using DevExpress.Utils.Serializing;
     using elmeTia.Controls.ViewControl.Interface;
 
-    // Klasa pobieraj¹ca dane z kontrolek typu PivotGrid
+    // Klasa pobierająca dane z kontrolek typu PivotGrid
     public class Cl_PivotGridSaver : Cl_BaseGridSaver
     {
         /// <summary>

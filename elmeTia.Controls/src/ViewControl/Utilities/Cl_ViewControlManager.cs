@@ -7,9 +7,9 @@ using System.Windows.Forms;
 
 namespace elmeTia.Controls.ViewControl.Utilities
 {
-    // Klasa tworz¹ca obs³ugê kontrolki z grid-em. Dodaje implementacje eventów HandleCreated, HandleDestroyed ParentChanged SizeChanged, MouseUp
-    // Zajmuje siê zwalnianiem Presentera od kontrolki graficznej kiedy ta do takiej metody zwalniaj¹cej.
-    // Implementuje tak¿e funkcjê pokazywania MarqueeProgressBar, która jest odpowiedzialna z informowania uzytkownika o prze³adowywaniu grirda
+    // Klasa tworząca obsługę kontrolki z grid-em. Dodaje implementacje eventów HandleCreated, HandleDestroyed ParentChanged SizeChanged, MouseUp
+    // Zajmuje się zwalnianiem Presentera od kontrolki graficznej kiedy ta do takiej metody zwalniającej.
+    // Implementuje także funkcję pokazywania MarqueeProgressBar, która jest odpowiedzialna z informowania uzytkownika o przeładowywaniu grirda
     public class Cl_ViewControlManager
     {
         private I_MainViewControl vrcMainViewControl;
@@ -19,10 +19,10 @@ namespace elmeTia.Controls.ViewControl.Utilities
         public Cl_ViewControlManager(I_MainViewControl vrpViewControl)
         {
             this.vrcMainViewControl = vrpViewControl;
-            this.vrcProgressBar.Properties.MarqueeAnimationSpeed = 50; // Prêdkoœæ animacji
+            this.vrcProgressBar.Properties.MarqueeAnimationSpeed = 50; // Prędkość animacji
             this.vrcProgressBar.Visible = false;
 
-            // Nie implementuj eventów kiedy kontrolka jest wyœwietlana w designerze
+            // Nie implementuj eventów kiedy kontrolka jest wyświetlana w designerze
             if (!Cl_Utilities.IsInDesignMode())
             {
                 this.vrcMainViewControl.SizeChanged += this.SizeChangedEvent;
@@ -45,15 +45,15 @@ namespace elmeTia.Controls.ViewControl.Utilities
         {
             // The flag makes the cleanup run once, because a handle can be destroyed and recreated
             // several times.
-            if (!this.vrcMainViewControl.IsControlDisposed && this.vrcMainViewControl.IsViewControl)   // Wykonaj kiedy kontrolka nigdy wczeœniej nie zosta³a zwolniona
+            if (!this.vrcMainViewControl.IsControlDisposed && this.vrcMainViewControl.IsViewControl)   // Wykonaj kiedy kontrolka nigdy wcześniej nie została zwolniona
             {
-                this.vrcMainViewControl.Presenter.Dispose();    // zwolnij zasoby ale nie kontrolkê
+                this.vrcMainViewControl.Presenter.Dispose();    // zwolnij zasoby ale nie kontrolkę
                 if (vrcProgressBar != null)
                 {
                     this.vrcProgressBar.Dispose();
                 }
 
-                this.vrcMainViewControl.IsControlDisposed = true;   // kontrolka zosta³a ju¿ zwolniona 
+                this.vrcMainViewControl.IsControlDisposed = true;   // kontrolka została już zwolniona 
             }
         }
 
@@ -77,14 +77,14 @@ namespace elmeTia.Controls.ViewControl.Utilities
 
             // The handle can be created more than once; the data is loaded only on the first
             // creation.
-            if (!IsHandleCreated)   // nie wykonuj za ka¿dym razem, wystarczy raz na sam koniec
+            if (!IsHandleCreated)   // nie wykonuj za każdym razem, wystarczy raz na sam koniec
             {
                 // Puts the bar in front of the control that shares its parent, so it is not hidden
                 // behind it.
                 this.vrcProgressBar.BringToFront();
                 if (!Cl_Utilities.IsInDesignMode())    // nie wykonuj w designerze
                 {
-                    if (this.vrcMainViewControl.IsViewControl)  // nie wykonuj je¿eli kontrolka nie jest kontrolk¹ widoków
+                    if (this.vrcMainViewControl.IsViewControl)  // nie wykonuj jeżeli kontrolka nie jest kontrolką widoków
                     {
                         this.vrcMainViewControl.Presenter.LoadData();
                     }
@@ -96,7 +96,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
 
         private void MouseUpEvent(object sender, MouseEventArgs e)
         {
-            // Pokazuj menu tylko gdy nie znajduje siê w designerze, kontrolka jest kontrolk¹ widoków i jest prawy przycisk myszki
+            // Pokazuj menu tylko gdy nie znajduje się w designerze, kontrolka jest kontrolką widoków i jest prawy przycisk myszki
             if (!Cl_Utilities.IsInDesignMode() && this.vrcMainViewControl.IsViewControl && e.Button == MouseButtons.Right)
             {
                 var vrlCurrentView = this.vrcMainViewControl.CurrentView;
@@ -104,10 +104,10 @@ namespace elmeTia.Controls.ViewControl.Utilities
             }
         }
         
-        // WskaŸnik dla zewnêtrznych/wewnêtrznych klas informuj¹cy czy wykonany by³ ju¿ HandleCreatedEvent
+        // Wskaźnik dla zewnętrznych/wewnętrznych klas informujący czy wykonany był już HandleCreatedEvent
         public bool IsHandleCreated { get; set; }
 
-        // WskaŸnik do Progressbara wykorastywany przez klasê Presenter
+        // Wskaźnik do Progressbara wykorastywany przez klasę Presenter
         public MarqueeProgressBarControl ProgressBar
         {
             get
