@@ -16,7 +16,7 @@ namespace elmeTia.Controls.ViewControl.Interface
         int ProgramId { get; set; }
         bool Enabled { get; set; }
         bool InvokeRequired { get; }
-        object Invoke(Delegate vrpD);
+        object Invoke(Delegate vrpMethod);
         string Name { get; }
         bool IsViewControl { get; }
         bool LoadInThread { get; }
@@ -33,10 +33,10 @@ namespace elmeTia.Controls.ViewControl.Interface
         bool ShowView(ClE_View vrpView, ISupportXtraSerializer vrpGrid, byte[] vrpDefaultData, bool vrpCanEditRange, byte[] vrpDataToLoad);
         void Save();
 
-        void ExportToPdf(Stream vrpS);
-        void ExportToCsv(Stream vrpS);
-        void ExportToRtf(Stream vrpS);
-        void ExportToText(Stream vrpS);
-        void ExportToXls(Stream vrpS);
+        void ExportToPdf(Stream vrpStream);
+        void ExportToCsv(Stream vrpStream);
+        void ExportToRtf(Stream vrpStream);
+        void ExportToText(Stream vrpStream);
+        void ExportToXls(Stream vrpStream);
     }
 }

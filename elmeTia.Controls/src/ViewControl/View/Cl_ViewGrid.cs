@@ -362,9 +362,9 @@ namespace elmeTia.Controls.ViewControl.View
 				/// Marshals the delegate to the UI thread through Control.Invoke. It blocks until
 				/// the call returns, and it throws if no handle exists yet.
 				/// </summary>
-				object I_ViewControl.Invoke(Delegate vrpD)
+				object I_ViewControl.Invoke(Delegate vrpMethod)
 				{
-						return Invoke(vrpD);
+						return Invoke(vrpMethod);
 				}
 
 				string I_ViewControl.Name
@@ -372,29 +372,29 @@ namespace elmeTia.Controls.ViewControl.View
 						get { return Name; }
 				}
 
-				void I_ViewControl.ExportToPdf(Stream vrpS)
+				void I_ViewControl.ExportToPdf(Stream vrpStream)
 				{
-						ExportToPdf(vrpS);
+						ExportToPdf(vrpStream);
 				}
 
-				void I_ViewControl.ExportToCsv(Stream vrpS)
+				void I_ViewControl.ExportToCsv(Stream vrpStream)
 				{
-						ExportToCsv(vrpS);
+						ExportToCsv(vrpStream);
 				}
 
-				void I_ViewControl.ExportToRtf(Stream vrpS)
+				void I_ViewControl.ExportToRtf(Stream vrpStream)
 				{
-						ExportToRtf(vrpS);
+						ExportToRtf(vrpStream);
 				}
 
-				void I_ViewControl.ExportToText(Stream vrpS)
+				void I_ViewControl.ExportToText(Stream vrpStream)
 				{
-						ExportToText(vrpS);
+						ExportToText(vrpStream);
 				}
 
-				void I_ViewControl.ExportToXls(Stream vrpS)
+				void I_ViewControl.ExportToXls(Stream vrpStream)
 				{
-						ExportToXls(vrpS);
+						ExportToXls(vrpStream);
 				}
 
 				#endregion
