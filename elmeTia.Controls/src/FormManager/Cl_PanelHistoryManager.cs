@@ -65,11 +65,11 @@ namespace elmeTia.Controls.FormManager
             }
         }
 
-        public UC_Panel GetPanel(int vrpPanelId)
+        public UC_Panel GetPanel(int vrpModuleId)
         {
             // Throws InvalidOperationException when no panel has that Module.Id, so check
             // IsControlInHistory first.
-            return this.vrcPanelList.Where(vrlPanel => vrlPanel.Module.Id == vrpPanelId).First();
+            return this.vrcPanelList.Where(vrlPanel => vrlPanel.Module.Id == vrpModuleId).First();
         }
 
         /// <summary>
