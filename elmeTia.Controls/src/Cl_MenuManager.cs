@@ -44,11 +44,11 @@ namespace elmeTia.Controls
         internal IEnumerable<I_Module> GetModules(E_GetModuleType vrpType)
         {
             foreach (var vrlGroup in vrcGroups)
-                foreach (I_Module vrlModule in vrlGroup.Modules)
+                foreach (Cl_Module vrlModule in vrlGroup.Modules)
                 {
                     // With Both, a module's submodules are returned before the module itself.
                     if (vrpType == E_GetModuleType.Submodule || vrpType == E_GetModuleType.Both)
-                        foreach (I_Module vrlSubmodule in ((Cl_Module)vrlModule).Submodules)
+                        foreach (I_Module vrlSubmodule in vrlModule.Submodules)
                             yield return vrlSubmodule;
 
                     if (vrpType == E_GetModuleType.Module || vrpType == E_GetModuleType.Both)
@@ -87,7 +87,7 @@ namespace elmeTia.Controls
         {
             bool vrlIsBeginningOfGroup = true;
 
-            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Avaliable))
+            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Available))
             {
                 BarSubItem vrlBarSubItem = new BarSubItem();
                 vrlBarSubItem.Manager = vrpToolbar.Manager;
@@ -102,11 +102,11 @@ namespace elmeTia.Controls
 
         private void AddToolbarItems(BarSubItem vrpBarSubItem, Cl_Group vrpGroup)
         {
-            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Avaliable))
+            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Available))
             {
                 // A module with at least one available submodule becomes a submenu. Otherwise it
                 // is a plain button. Both kinds run the module's click handler.
-                if (vrlModule.Submodules.Count(vrlItem => vrlItem.Submodule.Avaliable) > 0)  //gdy sa submoduły dla module w grupie gdzie id grupy = parentid module
+                if (vrlModule.Submodules.Count(vrlItem => vrlItem.Submodule.Available) > 0)  //gdy sa submoduły dla module w grupie gdzie id grupy = parentid module
                 {
                     BarSubItem vrlBarSubItem = new BarSubItem();
                     vrlBarSubItem.Caption = vrlModule.Module.Name;
@@ -130,7 +130,7 @@ namespace elmeTia.Controls
 
         private void AddToolbarItems(BarSubItem vrpBarSubItem, Cl_Module vrpModule)
         {
-            foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Avaliable))
+            foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Available))
             {
                 BarButtonItem vrlBarButtonItem = new BarButtonItem();
                 vrlBarButtonItem.Caption = vrlSubmodule.Submodule.Name;
@@ -162,7 +162,7 @@ namespace elmeTia.Controls
                     vrpExpandedNavBar.DragDropFlags = DevExpress.XtraNavBar.NavBarDragDrop.Default;
                     vrpExpandedNavBar.NavDragDrop += ExpandedNavBar_NavDragDrop;
                 }
-            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Avaliable))
+            foreach (Cl_Group vrlGroup in vrcGroups.Where(vrlItem => vrlItem.Group.Available))
             {
                 NavBarGroup vrlGroupNavBar = vrpMainNavBar.Groups.Add();
                 vrlGroupNavBar.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.SmallIconsText;
@@ -177,7 +177,7 @@ namespace elmeTia.Controls
 
         private void AddGroupItems(Cl_Group vrpGroup, NavBarControl vrpMainNavBar)
         {
-            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Avaliable))
+            foreach (Cl_Module vrlModule in vrpGroup.Modules.Where(vrlItem => vrlItem.Module.Available))
             {
                 NavBarItem vrlModuleItem = vrpMainNavBar.Items.Add();
                 vrlModuleItem.Caption = vrlModule.Module.Name;
@@ -194,7 +194,7 @@ namespace elmeTia.Controls
 
         private void CreateExpandedNavBarGroup(Cl_Module vrpModule)
         {
-            if (vrpModule.Submodules.Count(vrlItem => vrlItem.Submodule.Avaliable) > 0) // tworzenie grupy tylko gdy ma submoduły
+            if (vrpModule.Submodules.Count(vrlItem => vrlItem.Submodule.Available) > 0) // tworzenie grupy tylko gdy ma submoduły
             {
                 NavBarGroup vrlNavBarGroup = vrcNavigationBar.Groups.Add();
                 vrlNavBarGroup.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.SmallIconsText;
@@ -202,7 +202,7 @@ namespace elmeTia.Controls
                 vrlNavBarGroup.Caption = vrpModule.Module.Name;
                 vrlNavBarGroup.Hint = vrpModule.Module.Description;
                 vrlNavBarGroup.SmallImageIndex = vrpModule.Module.Icon;
-                foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Avaliable))
+                foreach (Cl_Submodule vrlSubmodule in vrpModule.Submodules.Where(vrlItem => vrlItem.Submodule.Available))
                 {
                     NavBarItem vrlSubmoduleItem = vrcNavigationBar.Items.Add();
                     vrlSubmoduleItem.Caption = vrlSubmodule.Submodule.Name;
@@ -261,17 +261,17 @@ namespace elmeTia.Controls
         {
             NavBarControl vrlMainNavBar = sender as NavBarControl;
             Point vrlMousePosition = e.Location;
-            NavBarHitInfo vrlhitInfo = vrlMainNavBar.CalcHitInfo(vrlMousePosition);// info o grupie moduli
+            NavBarHitInfo vrlHitInfo = vrlMainNavBar.CalcHitInfo(vrlMousePosition);// info o grupie moduli
 
             // Hovering a link or a group caption button can open the flyout. Any other spot on the
             // main bar hides it.
-            if (vrlhitInfo.HitTest == NavBarHitTest.Link || vrlhitInfo.HitTest == NavBarHitTest.LinkImage || vrlhitInfo.HitTest == NavBarHitTest.LinkCaption || vrlhitInfo.HitTest == NavBarHitTest.GroupCaptionButton)
+            if (vrlHitInfo.HitTest == NavBarHitTest.Link || vrlHitInfo.HitTest == NavBarHitTest.LinkImage || vrlHitInfo.HitTest == NavBarHitTest.LinkCaption || vrlHitInfo.HitTest == NavBarHitTest.GroupCaptionButton)
             {
 
                 // A group caption button has no link, so it leaves the flyout as it is.
-                if (vrlhitInfo.Link != null) // Jeżeli punkt jest na przycisku
+                if (vrlHitInfo.Link != null) // Jeżeli punkt jest na przycisku
                 {
-                    ShowExpandedBar(vrlhitInfo.Link.Item); // wyświetla boczny nawigacyjny pasek z submodułami
+                    ShowExpandedBar(vrlHitInfo.Link.Item); // wyświetla boczny nawigacyjny pasek z submodułami
                     return;
                 }
             }
@@ -281,27 +281,27 @@ namespace elmeTia.Controls
 
         private void ExpandedNavBar_MouseMove(object sender, MouseEventArgs e)
         {
-            NavBarControl expandedNavBar = sender as NavBarControl;
-            Point MousePosition = e.Location;
+            NavBarControl vrlExpandedNavBar = sender as NavBarControl;
+            Point vrlMousePosition = e.Location;
             // MouseMove is also raised while the mouse is captured outside the bar, for example
             // during a drag. That case hides the flyout too.
-            if (!expandedNavBar.ClientRectangle.Contains(MousePosition))
+            if (!vrlExpandedNavBar.ClientRectangle.Contains(vrlMousePosition))
             {
-                expandedNavBar.Visible = false;
+                vrlExpandedNavBar.Visible = false;
             }
         }
 
         private void ExpandedNavBar_MouseLeave(object sender, EventArgs e)
         {
-            NavBarControl expandedNavBar = sender as NavBarControl;
+            NavBarControl vrlExpandedNavBar = sender as NavBarControl;
             // Cursor.Position is in screen coordinates and must be converted to client coordinates
             // before the check. MouseLeave can also fire while the cursor is over a child area
             // inside the bar, and the bar is kept open in that case.
-            Point MousePosition = Cursor.Position;
-            Point curretMousePosition = expandedNavBar.PointToClient(MousePosition);
-            if (!expandedNavBar.ClientRectangle.Contains(curretMousePosition))
+            Point vrlMousePosition = Cursor.Position;
+            Point vrlCurrentMousePosition = vrlExpandedNavBar.PointToClient(vrlMousePosition);
+            if (!vrlExpandedNavBar.ClientRectangle.Contains(vrlCurrentMousePosition))
             {
-                expandedNavBar.Visible = false;
+                vrlExpandedNavBar.Visible = false;
             }
         }
 
@@ -318,13 +318,13 @@ namespace elmeTia.Controls
                     // Pobiera moduł do którego należy przemieszczony submoduł
                     Cl_Module vrlModule = (Cl_Module)GetModules(E_GetModuleType.Module).First(x => ((Cl_Module)x).NavBarGroup == vrlNavBarGroup);
 
-                    object vrlMovedLink = e.Data.GetData(typeof(NavBarItemLink));
+                    NavBarItemLink vrlMovedLink = (NavBarItemLink)e.Data.GetData(typeof(NavBarItemLink));
                     // A link dragged in from another module's group is not in this module's
                     // submodules, and such a drop changes no order.
-                    if (vrlModule.Submodules.Any(x => x.NavigationLink == ((NavBarItemLink)vrlMovedLink).Item))
+                    if (vrlModule.Submodules.Any(x => x.NavigationLink == vrlMovedLink.Item))
                     {
                         // Pobierz przesuwany Submodule
-                        Cl_Submodule vrlSubmodule = vrlModule.Submodules.First(x => x.NavigationLink == ((NavBarItemLink)vrlMovedLink).Item);
+                        Cl_Submodule vrlSubmodule = vrlModule.Submodules.First(x => x.NavigationLink == vrlMovedLink.Item);
                         // InsertPosition counts the links of the flyout group, which shows only
                         // available submodules, while Position is kept over all submodules of the
                         // module. So the drop place is taken as the Position of the link just
@@ -365,16 +365,16 @@ namespace elmeTia.Controls
             }
         }
 
-        private void SaveModulesOrder(List<Cl_Submodule> vrlModules)
+        private void SaveModulesOrder(List<Cl_Submodule> vrpSubmodules)
         {
             // A per-user variant must exist before one user's order is written. Otherwise the
             // other entries would keep reading the global order.
             CreateVariantUserMenu(vrcCommon.CurrentLicense.ProgramId);
          
-                foreach (Cl_Submodule vrlSm in vrlModules)
+                foreach (Cl_Submodule vrlSubmodule in vrpSubmodules)
                 {
                     // Saves under this instance's UserId, the user whose menu is shown.
-                    ClM_Modules.ModuleOrderSave(vrlSm.Submodule, UserId);
+                    ClM_Modules.ModuleOrderSave(vrlSubmodule.Submodule, UserId);
                 }
         }
 
@@ -389,8 +389,7 @@ namespace elmeTia.Controls
         public static void CreateVariantUserMenu(int vrpProgramId)
         {  
             //Jeżeli użytkownik nie ma zapisanego wariantu menu w bazie to zapisuje wariant wszytkich przypisanych użytkowników w taki sam sposób, jak ma ustawione globalnie.
-            List<ClE_Module> vrlModules = new List<ClE_Module>();
-            vrlModules = GetModules(vrpProgramId);
+            List<ClE_Module> vrlModules = GetModules(vrpProgramId);
             // The first row's VariantUserId of 0 is taken to mean the user has no saved variant
             // yet. First throws when the program has no modules.
             if (vrlModules.First().VariantUserId == 0)

@@ -18,7 +18,7 @@ namespace elmeTia.Controls
     {
         private Frm_MainBaseForm vrcMainForm;
         private FormManager.Cl_PanelHistoryManager vrcPanelHistoryManager;
-        private bool vrcRemembemHistory;
+        private bool vrcRememberHistory;
         private List<Cl_Group> vrcGroups;
 
         #region Constructors
@@ -29,7 +29,7 @@ namespace elmeTia.Controls
             // History depth and whether history is kept are read once here, so later changes on
             // the main form have no effect on this manager.
             vrcPanelHistoryManager = new FormManager.Cl_PanelHistoryManager(vrcMainForm.MaxHistoryPositions);
-            this.vrcRemembemHistory = vrcMainForm.RememberHistory;
+            this.vrcRememberHistory = vrcMainForm.RememberHistory;
             // Subscribes to every module and submodule in the given groups; modules added to the
             // groups later get no click handler.
             AddModuleEvent();
@@ -42,23 +42,23 @@ namespace elmeTia.Controls
         {
             // Back and forward do nothing when history is off, even though the history manager
             // still exists.
-            if (vrcRemembemHistory && vrcPanelHistoryManager != null)
+            if (vrcRememberHistory && vrcPanelHistoryManager != null)
             {
                 // A null panel means there is nothing further in that direction, so the current
                 // panel stays.
-                UC_Panel vrcPanel = vrcPanelHistoryManager.GetNextPanel();
+                UC_Panel vrlPanel = vrcPanelHistoryManager.GetNextPanel();
                 //sprawdzam tak bo dom przypisuje null jak chce pobrac element z pustej listy ;/
-                if (vrcPanel != null) AddPanel(vrcPanel, false);
+                if (vrlPanel != null) AddPanel(vrlPanel, false);
             }
         }
 
         public void ShowPrevious()
         {
-            if (vrcRemembemHistory && vrcPanelHistoryManager != null)
+            if (vrcRememberHistory && vrcPanelHistoryManager != null)
             {
-                UC_Panel vrcPanel = vrcPanelHistoryManager.GetPreviousPanel();
+                UC_Panel vrlPanel = vrcPanelHistoryManager.GetPreviousPanel();
                 //sprawdzam tak bo dom przypisuje null jak chce pobrac element z pustej listy ;/
-                if (vrcPanel != null) AddPanel(vrcPanel, false);
+                if (vrlPanel != null) AddPanel(vrlPanel, false);
             }
         }
 
@@ -71,7 +71,7 @@ namespace elmeTia.Controls
             try
             {
                 //jesli liniaowo - pierwszy submodul, jesli pojedynczo - moduł
-                if (vrpModule.Type == 1)
+                if (vrpModule.Type == (short)E_Module.Module)
                 {
                     // Only a Type 1 module with a submodule marked DefaultForModule is redirected;
                     // without one, the module itself is shown.
@@ -85,7 +85,7 @@ namespace elmeTia.Controls
 
                 // Reusing the panel from history keeps its state instead of building a new control
                 // on each click.
-                if (vrcRemembemHistory && vrcPanelHistoryManager.IsControlInHistory(vrpModule.GetModuleId()))
+                if (vrcRememberHistory && vrcPanelHistoryManager.IsControlInHistory(vrpModule.GetModuleId()))
                 {
                     ShowControl(vrcPanelHistoryManager.GetPanel(vrpModule.GetModuleId()));
                 }
@@ -94,11 +94,11 @@ namespace elmeTia.Controls
                     ShowControl(vrpModule.CreateControl());
                 }
             }
-            catch (Exception vrpException)
+            catch (Exception vrlException)
             {
                 // Errors are shown to the user and not rethrown, so a failing module never breaks
                 // the click handler.
-                Cl_Message.Messages.Error(vrpException.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
             }
         }
 
@@ -143,13 +143,13 @@ namespace elmeTia.Controls
             {
                 if (vrpControl != null)
                 {
-                    if (vrpControl is UC_Panel) AddPanel(vrpControl, vrcRemembemHistory);
+                    if (vrpControl is UC_Panel) AddPanel(vrpControl, vrcRememberHistory);
                     else if (vrpControl is XtraForm) using (XtraForm vrlForm = vrpControl as XtraForm) vrlForm.ShowDialog();
                 }
             }
-            catch (Exception vrpException)
+            catch (Exception vrlException)
             {
-                Cl_Message.Messages.Error(vrpException.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
             }
         }
 
@@ -184,7 +184,7 @@ namespace elmeTia.Controls
             }
 
             //tytul formy
-            if ((vrpControl as UC_Panel).Module.Type == 1) vrcMainForm.Text = String.Format("{0} {1} - {2}", vrcMainForm.CommonProperties.ProgramName, vrcMainForm.CommonProperties.ProgramVersion, (vrpControl as UC_Panel).Module.Name);
+            if ((vrpControl as UC_Panel).Module.Type == (short)E_Module.Module) vrcMainForm.Text = String.Format("{0} {1} - {2}", vrcMainForm.CommonProperties.ProgramName, vrcMainForm.CommonProperties.ProgramVersion, (vrpControl as UC_Panel).Module.Name);
             else
             {
                 // For a submodule the title gets the parent's name, e.g. "Prog 1.0 - Variant
@@ -222,7 +222,7 @@ namespace elmeTia.Controls
                 MergeToolbars(false);
                 Control[] vrlPanels = vrcMainForm.MainPanel.Controls.Cast<Control>().ToArray();
                 vrcMainForm.MainPanel.Controls.Clear();
-                if (!vrcRemembemHistory) foreach (Control vrlPanel in vrlPanels) vrlPanel.Dispose();
+                if (!vrcRememberHistory) foreach (Control vrlPanel in vrlPanels) vrlPanel.Dispose();
             }
         } 
         #endregion
@@ -238,13 +238,13 @@ namespace elmeTia.Controls
             {
                 // The first control in MainPanel must be an I_BasePanel, because this cast is used
                 // without a null check on the result.
-                DevExpress.XtraBars.BarManager vrlPanelbarManager = (vrcMainForm.MainPanel.Controls[0] as FormManager.Interface.I_BasePanel).PanelBarManager;
-                if (vrlPanelbarManager != null)
+                DevExpress.XtraBars.BarManager vrlPanelBarManager = (vrcMainForm.MainPanel.Controls[0] as FormManager.Interface.I_BasePanel).PanelBarManager;
+                if (vrlPanelBarManager != null)
                 {
                     // ForceInitialize makes both bar collections filled before the name lookup.
                     vrcMainForm.BarManager.ForceInitialize();
-                    vrlPanelbarManager.ForceInitialize();
-                    foreach (DevExpress.XtraBars.Bar vrlPanelBar in vrlPanelbarManager.Bars)
+                    vrlPanelBarManager.ForceInitialize();
+                    foreach (DevExpress.XtraBars.Bar vrlPanelBar in vrlPanelBarManager.Bars)
                     {
                         DevExpress.XtraBars.Bar vrlMainBar = vrcMainForm.BarManager.Bars[vrlPanelBar.BarName];
                         if (vrlMainBar != null)

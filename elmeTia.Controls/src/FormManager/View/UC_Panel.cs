@@ -7,7 +7,7 @@ using elmeTia.Controls.FormManager.Helper;
 using elmeTia.Controls.FormManager.Interface;
 using elmeTia.Controls.MenuManager.Entity;
 using elmeTia.Controls.MenuManager.Interface;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 
 namespace elmeTia.Controls.FormManager.View
 {
@@ -51,7 +51,7 @@ namespace elmeTia.Controls.FormManager.View
         public bool ShowExportButton { get; set; } = true;
 
         [Category("elmeTia"), DefaultValue(true)]
-        public bool ShowRecodrsCount { get; set; } = true;
+        public bool ShowRecordsCount { get; set; } = true;
 
         [Browsable(false)]
         public bool IsBeingRestored { get; set; }

@@ -6,7 +6,7 @@ using elmeTia.Controls.MenuManager.Entity;
 using elmeTia.Controls.MenuManager.Interface;
 using elmeTia.Controls.Utilities;
 using elmeTia.Utilities.Extensions;
-using Cl_ViewControl = elmeTia.Controls.FormManager.View.UC_Panel;
+using elmeTia.Controls.FormManager.View;
 
 namespace elmeTia.Controls.MenuManager.Utilities
 {
@@ -62,14 +62,14 @@ namespace elmeTia.Controls.MenuManager.Utilities
                 vrlControl = vrlConstructor.Invoke(null) as IDXControl;
                 SetControlData(vrlControl);
             }
-            catch (TypeLoadException vrpEx)
+            catch (TypeLoadException vrlException)
             {
-                Cl_Message.Messages.Error(vrpEx.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
                 return null;
             }
-            catch (Exception vrpEx)
+            catch (Exception vrlException)
             {
-                Cl_Message.Messages.Error(vrpEx.Message);
+                Cl_Message.Messages.Error(vrlException.Message);
                 return null;
             }
 
@@ -82,7 +82,7 @@ namespace elmeTia.Controls.MenuManager.Utilities
         /// </summary>
         private void SetControlData(IDXControl vrpControl)
         {
-            var vrlControl = vrpControl as Cl_ViewControl;
+            var vrlControl = vrpControl as UC_Panel;
 
             if (vrlControl == null)
                 return;

@@ -1,7 +1,7 @@
 using System.Data.SqlClient;
 using elmeTia.Controls.BaseForms.Presenter;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Manager;
 using elmeTia.Utilities;
 
@@ -39,7 +39,7 @@ namespace elmeTia.Controls.ViewControl.Presenter
         /// <summary>
         /// Przygotowuje podgląd edytowanego widoku na kontrolce widoku edytora.
         /// </summary>
-        public virtual void InitView(DevExpress.Utils.Serializing.ISupportXtraSerializer vrpOryginalView, byte[] vrpDataToLoad)
+        public virtual void InitView(DevExpress.Utils.Serializing.ISupportXtraSerializer vrpOriginalView, byte[] vrpDataToLoad)
         { }
 
         /// <summary>

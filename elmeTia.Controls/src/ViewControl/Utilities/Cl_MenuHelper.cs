@@ -10,11 +10,11 @@ namespace elmeTia.Controls.ViewControl.Utilities
     using DevExpress.XtraBars;
     using DevExpress.XtraPivotGrid;
     using elmeTia.Controls.ViewControl.Entity;
-    using elmeTia.Controls.ViewControl.Inteface;
+    using elmeTia.Controls.ViewControl.Interface;
     using elmeTia.Controls.ViewControl.View;
     using elmeTia.Utilities;
 
-    // Klasa odpowiedzialna z obs³ugê menu tak te¿ grida i kontroli widoków w ka¿dej formie zawieraj¹cego kontrolkê typu I_MainViewControl
+    // Klasa odpowiedzialna z obsługę menu tak też grida i kontroli widoków w każdej formie zawierającego kontrolkę typu I_MainViewControl
     public class Cl_MenuHelper : IDisposable
     {
         /// <summary>
@@ -292,7 +292,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
         /// Acts like a radio group: clicking the checked item keeps it checked, and clicking
         /// another one saves the current layout into the selected view before switching.
         /// </summary>
-        private void vrlItem_ItemClick(object sender, ItemClickEventArgs e)
+        private void mciView_ItemClick(object sender, ItemClickEventArgs e)
         {
             BarCheckItem vrlCheckItem = e.Item as BarCheckItem;
 
@@ -442,7 +442,7 @@ namespace elmeTia.Controls.ViewControl.Utilities
                     item.Checked = true;
                 }
 
-                item.ItemClick += this.vrlItem_ItemClick;
+                item.ItemClick += this.mciView_ItemClick;
                 this.vrcButtonsViews.Add(item, vrpView);
 
                 BarItemLink linkToPushBefore = null;

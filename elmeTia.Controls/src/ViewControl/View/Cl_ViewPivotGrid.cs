@@ -10,7 +10,7 @@ using DevExpress.Utils.Serializing;
 using DevExpress.XtraPivotGrid;
 using elmeTia.Controls.Utilities;
 using elmeTia.Controls.ViewControl.Entity;
-using elmeTia.Controls.ViewControl.Inteface;
+using elmeTia.Controls.ViewControl.Interface;
 using elmeTia.Controls.ViewControl.Presenter;
 using elmeTia.Controls.ViewControl.Utilities;
 using DevExpress.XtraBars;
@@ -58,11 +58,11 @@ namespace elmeTia.Controls.ViewControl.View
 				/// </summary>
 				public IDictionary<string, ISupportXtraSerializer> GetViewsToSave()
 				{
-						var vlpReturn = new Dictionary<string, ISupportXtraSerializer>();
+						var vrlViews = new Dictionary<string, ISupportXtraSerializer>();
 
-						vlpReturn.Add(this.Name, this);
+						vrlViews.Add(this.Name, this);
 
-						return vlpReturn;
+						return vrlViews;
 				}
 
 				public byte[] GetGridData(ISupportXtraSerializer vrpGrid)
@@ -94,23 +94,23 @@ namespace elmeTia.Controls.ViewControl.View
 				/// </summary>
 				public bool ShowView(ClE_View vrpView, ISupportXtraSerializer vrpGrid, byte[] vrpDefaultData, bool vrpCanEditRange, byte[] vrpDataToLoad)
 				{
-						var vlpRetVal = false;
+						var vrlResult = false;
 
-						using (var vlpForm = new Frm_ViewPivotGrid(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
+						using (var vrlForm = new Frm_ViewPivotGrid(vrpView, vrpGrid, vrpDefaultData, vrpCanEditRange, vrpDataToLoad))
 						{
 								// The AllowChange flags are copied onto the dialog. Options marked
 								// unavailable for the pivot default to false, so their settings
 								// stay locked.
-								Cl_AllowChangeGridPropertiesHelper.Rewrite(this, vlpForm);
-								vlpForm.UseLoader = true;
+								Cl_AllowChangeGridPropertiesHelper.Rewrite(this, vrlForm);
+								vrlForm.UseLoader = true;
 
-								if (vlpForm.ShowDialog() == DialogResult.OK)
+								if (vrlForm.ShowDialog() == DialogResult.OK)
 								{
-										vlpRetVal = true;
+										vrlResult = true;
 								}
 						}
 
-						return vlpRetVal;
+						return vrlResult;
 				}
 
 				public void Save()
@@ -334,9 +334,9 @@ namespace elmeTia.Controls.ViewControl.View
 				/// Runs the delegate on the UI thread and waits for it to finish. It needs a
 				/// created handle.
 				/// </summary>
-				object I_ViewControl.Invoke(Delegate vrpD)
+				object I_ViewControl.Invoke(Delegate vrpMethod)
 				{
-						return Invoke(vrpD);
+						return Invoke(vrpMethod);
 				}
 
 				string I_ViewControl.Name
@@ -344,29 +344,29 @@ namespace elmeTia.Controls.ViewControl.View
 						get { return Name; }
 				}
 
-				void I_ViewControl.ExportToPdf(Stream vrpS)
+				void I_ViewControl.ExportToPdf(Stream vrpStream)
 				{
-						ExportToPdf(vrpS);
+						ExportToPdf(vrpStream);
 				}
 
-				void I_ViewControl.ExportToCsv(Stream vrpS)
+				void I_ViewControl.ExportToCsv(Stream vrpStream)
 				{
-						ExportToCsv(vrpS);
+						ExportToCsv(vrpStream);
 				}
 
-				void I_ViewControl.ExportToRtf(Stream vrpS)
+				void I_ViewControl.ExportToRtf(Stream vrpStream)
 				{
-						ExportToRtf(vrpS);
+						ExportToRtf(vrpStream);
 				}
 
-				void I_ViewControl.ExportToText(Stream vrpS)
+				void I_ViewControl.ExportToText(Stream vrpStream)
 				{
-						ExportToText(vrpS);
+						ExportToText(vrpStream);
 				}
 
-				void I_ViewControl.ExportToXls(Stream vrpS)
+				void I_ViewControl.ExportToXls(Stream vrpStream)
 				{
-						ExportToXls(vrpS);
+						ExportToXls(vrpStream);
 				}
 
 				#endregion

@@ -5,7 +5,7 @@ using DevExpress.Utils.Serializing;
 using elmeTia.Controls.ViewControl.Entity;
 using elmeTia.Controls.ViewControl.Utilities;
 
-namespace elmeTia.Controls.ViewControl.Inteface
+namespace elmeTia.Controls.ViewControl.Interface
 {
     /// <summary>
     /// Grid z widokami zapisywanymi dla użytkownika.
@@ -16,7 +16,7 @@ namespace elmeTia.Controls.ViewControl.Inteface
         int ProgramId { get; set; }
         bool Enabled { get; set; }
         bool InvokeRequired { get; }
-        object Invoke(Delegate vrpD);
+        object Invoke(Delegate vrpMethod);
         string Name { get; }
         bool IsViewControl { get; }
         bool LoadInThread { get; }
@@ -33,10 +33,10 @@ namespace elmeTia.Controls.ViewControl.Inteface
         bool ShowView(ClE_View vrpView, ISupportXtraSerializer vrpGrid, byte[] vrpDefaultData, bool vrpCanEditRange, byte[] vrpDataToLoad);
         void Save();
 
-        void ExportToPdf(Stream vrpS);
-        void ExportToCsv(Stream vrpS);
-        void ExportToRtf(Stream vrpS);
-        void ExportToText(Stream vrpS);
-        void ExportToXls(Stream vrpS);
+        void ExportToPdf(Stream vrpStream);
+        void ExportToCsv(Stream vrpStream);
+        void ExportToRtf(Stream vrpStream);
+        void ExportToText(Stream vrpStream);
+        void ExportToXls(Stream vrpStream);
     }
 }
