@@ -25,7 +25,7 @@ namespace KomunikacjaZEDI.Administration.View
             frintTypKon.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Cl_CustomerIdentify));
             frintDokTyp.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Cl_DocumentType));
             frintFieldIdent.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Cl_ProductIdentification));
-            frintMatchFieldBy.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Cl_ProductIdentifierLocationcs));
+            frintMatchFieldBy.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Cl_ProductIdentifierLocation));
             frintSKUTEK.DataSource = Cl_ReflectionManager.CreateDictionaryFromIDictionaryType(typeof(Cl_WarehouseEffect));
         }
 
