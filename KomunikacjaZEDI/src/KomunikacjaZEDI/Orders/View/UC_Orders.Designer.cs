@@ -292,7 +292,7 @@ namespace KomunikacjaZEDI.Orders.View
             this.grcOrders.TabIndex = 0;
             this.grcOrders.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.grvOrders});
-            this.grcOrders.Load += new System.EventHandler(this.grcInvoices_Load);
+            this.grcOrders.Load += new System.EventHandler(this.grcOrders_Load);
             // 
             // dokDokumentBindingSource1
             // 
@@ -448,7 +448,7 @@ namespace KomunikacjaZEDI.Orders.View
             this.btnFilter.Size = new System.Drawing.Size(75, 23);
             this.btnFilter.TabIndex = 7;
             this.btnFilter.Text = "Filtruj";
-            this.btnFilter.Click += new System.EventHandler(this.bntFilter_Click);
+            this.btnFilter.Click += new System.EventHandler(this.btnFilter_Click);
             // 
             // dok__DokumentTableAdapter
             // 
@@ -476,7 +476,7 @@ namespace KomunikacjaZEDI.Orders.View
             this.ShowExportButton = false;
             this.ShowRecodrsCount = false;
             this.Size = new System.Drawing.Size(950, 636);
-            this.Load += new System.EventHandler(this.UC_Order_Load);
+            this.Load += new System.EventHandler(this.UC_Orders_Load);
             this.Controls.SetChildIndex(this.barDockControl5, 0);
             this.Controls.SetChildIndex(this.barDockControl6, 0);
             this.Controls.SetChildIndex(this.barDockControl8, 0);

@@ -800,7 +800,7 @@ namespace KomunikacjaZEDI.Orders.View
         /// <summary>
         /// Obsługa zdarzenia załadowania danych do kontrolki
         /// </summary>
-        private void grcInvoices_Load(object sender, EventArgs e)
+        private void grcOrders_Load(object sender, EventArgs e)
         {
             // The grid is filled on load only when the export folder is set. Otherwise the user is
             // offered the administration dialog and the grid stays empty.
@@ -838,7 +838,7 @@ namespace KomunikacjaZEDI.Orders.View
         #region Controls Handling
 
         //Przycisk filtracji
-        private void bntFilter_Click(object sender, EventArgs e)
+        private void btnFilter_Click(object sender, EventArgs e)
         {
             FilterData();
         }
@@ -846,7 +846,7 @@ namespace KomunikacjaZEDI.Orders.View
         /// <summary>
         /// Ustawienie domyślnych parametrów widoku.
         /// </summary>
-        private void UC_Order_Load(object sender, EventArgs e)
+        private void UC_Orders_Load(object sender, EventArgs e)
         {
             try
             {
