@@ -52,7 +52,7 @@ namespace Tests.Program
             using (UC_Orders vrlOrders = new UC_Orders())
             using (MessageBoxes vrlBoxes = new MessageBoxes(DialogResult.OK))
             {
-                Click(vrlOrders, "ttpEksportNaFtp");
+                Click(vrlOrders, "ttbEksportNaFtp");
                 Assert.Equal(new[] { "ZD_1_2024.xml", "ZD_2_2024.xml" }, Names(vrlServer));
                 Assert.Equal(vrlOrder, File.ReadAllBytes(Path.Combine(vrlServer, "ZD_2_2024.xml")));
                 Assert.Equal(new[] { "notatka.txt" }, Names(vrlFolder));
@@ -60,7 +60,7 @@ namespace Tests.Program
 
                 Cl_Common.Parameter[Cl_ParameterName.cnsHAS] = "zle-haslo";
                 File.WriteAllText(Path.Combine(vrlFolder, "ZD_3_2024.xml"), "<Document-Order>3</Document-Order>");
-                Click(vrlOrders, "ttpEksportNaFtp");
+                Click(vrlOrders, "ttbEksportNaFtp");
                 Assert.Equal(new[] { "Błędy zostały zapisane w raporcie." }, vrlBoxes.Texts);
                 Assert.Contains("ZD_3_2024.xml", Names(vrlFolder));
                 Assert.Equal(2, Names(vrlServer).Length);
@@ -87,7 +87,7 @@ namespace Tests.Program
             {
                 vrlHost.Controls.Add(vrlPanel);
                 vrlHost.Show();
-                Click(vrlPanel, "tbbLoadFromFtp");
+                Click(vrlPanel, "ttbLoadFromFtp");
                 Assert.Equal(new[] { "FV_1.xml", "FV_2.xml" }, Names(vrlInbox));
                 Assert.Empty(Names(vrlInvoices));
                 Assert.Equal(new[] { "ZD_1_2024.xml" }, Names(vrlOrders));
@@ -97,7 +97,7 @@ namespace Tests.Program
 
                 Cl_Common.Parameter[Cl_ParameterName.cnsFTKF] = "";
                 bool vrlOffered = false;
-                Ui.OnDialog<Frm_Administration>(() => Click(vrlPanel, "tbbLoadFromFtp"), f => vrlOffered = true);
+                Ui.OnDialog<Frm_Administration>(() => Click(vrlPanel, "ttbLoadFromFtp"), f => vrlOffered = true);
                 Assert.True(vrlOffered);
                 Assert.Equal(new[] { "Nie ustawiono poprawnie parametrów aplikacji. Czy zrobić to teraz?" }, vrlBoxes.Texts);
             }

@@ -88,7 +88,7 @@ namespace Tests.Program
                 Assert.Equal(2, Convert.ToInt32(Zedi.Sql("SELECT COUNT(*) FROM zzt_kze_DokumentEksport WHERE dok_id IN (1, 2)")));
 
                 vrlGrid.GetDataRow(0)["eksportuj"] = true;
-                Click(vrlOrders, "ttbWyszysc");
+                Click(vrlOrders, "ttbClear");
                 Assert.All(Enumerable.Range(0, vrlGrid.RowCount), i => Assert.False((bool)vrlGrid.GetDataRow(i)["eksportuj"]));
 
                 // Under its original number an order that has none fails alone, and the export still ends.

@@ -45,7 +45,7 @@ namespace KomunikacjaZEDI.Invoices.View
             this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.frmToolBoxTop = new DevExpress.XtraBars.Bar();
             this.ttbImport = new DevExpress.XtraBars.BarButtonItem();
-            this.tbbLoadFromFtp = new DevExpress.XtraBars.BarButtonItem();
+            this.ttbLoadFromFtp = new DevExpress.XtraBars.BarButtonItem();
             this.ttbClear = new DevExpress.XtraBars.BarButtonItem();
             this.frmToolBoxBottom = new DevExpress.XtraBars.Bar();
             this.mmiChoiceAll = new DevExpress.XtraBars.BarButtonItem();
@@ -167,7 +167,7 @@ namespace KomunikacjaZEDI.Invoices.View
             this.barManager1.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
             this.ttbImport,
             this.ttbClear,
-            this.tbbLoadFromFtp,
+            this.ttbLoadFromFtp,
             this.mmiChoiceAll});
             this.barManager1.MaxItemId = 23;
             this.barManager1.StatusBar = this.frmToolBoxBottom;
@@ -180,7 +180,7 @@ namespace KomunikacjaZEDI.Invoices.View
             this.frmToolBoxTop.DockStyle = DevExpress.XtraBars.BarDockStyle.Top;
             this.frmToolBoxTop.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbImport, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph),
-            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.tbbLoadFromFtp, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph),
+            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbLoadFromFtp, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph),
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbClear, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph)});
             this.frmToolBoxTop.OptionsBar.UseWholeRow = true;
             this.frmToolBoxTop.Text = "Tools";
@@ -193,13 +193,13 @@ namespace KomunikacjaZEDI.Invoices.View
             this.ttbImport.Name = "ttbImport";
             this.ttbImport.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttbImport_ItemClick);
             // 
-            // tbbLoadFromFtp
+            // ttbLoadFromFtp
             // 
-            this.tbbLoadFromFtp.Caption = "Pobierz z ftp";
-            this.tbbLoadFromFtp.Id = 21;
-            this.tbbLoadFromFtp.ImageIndex = 1;
-            this.tbbLoadFromFtp.Name = "tbbLoadFromFtp";
-            this.tbbLoadFromFtp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.tbbLoadFromFtp_ItemClick);
+            this.ttbLoadFromFtp.Caption = "Pobierz z ftp";
+            this.ttbLoadFromFtp.Id = 21;
+            this.ttbLoadFromFtp.ImageIndex = 1;
+            this.ttbLoadFromFtp.Name = "ttbLoadFromFtp";
+            this.ttbLoadFromFtp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttbLoadFromFtp_ItemClick);
             // 
             // ttbClear
             // 
@@ -450,7 +450,7 @@ namespace KomunikacjaZEDI.Invoices.View
         private DevExpress.XtraGrid.Columns.GridColumn colSalesDate;
         private System.Windows.Forms.BindingSource invoiceHeaderBindingSource;
         private KomunikacjaZEDI.Faktury._Document_Invoice _Document_Invoice;
-        private DevExpress.XtraBars.BarButtonItem tbbLoadFromFtp;
+        private DevExpress.XtraBars.BarButtonItem ttbLoadFromFtp;
         private DevExpress.XtraGrid.Columns.GridColumn colSeller;
         private DevExpress.XtraBars.BarButtonItem mmiChoiceAll;
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit repositoryItemCheckEdit1;

@@ -1765,7 +1765,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// </summary>
         /// <param name="sender">Object</param>
         /// <param name="e">ItemClickEventArgs</param>
-        private void tbbLoadFromFtp_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void ttbLoadFromFtp_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // FTP download needs all four connection parameters; otherwise the configuration
             // screen is offered.

@@ -46,8 +46,8 @@ namespace KomunikacjaZEDI.Orders.View
             this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.frmToolBoxTop = new DevExpress.XtraBars.Bar();
             this.ttbEksportuj = new DevExpress.XtraBars.BarButtonItem();
-            this.ttpEksportNaFtp = new DevExpress.XtraBars.BarButtonItem();
-            this.ttbWyszysc = new DevExpress.XtraBars.BarButtonItem();
+            this.ttbEksportNaFtp = new DevExpress.XtraBars.BarButtonItem();
+            this.ttbClear = new DevExpress.XtraBars.BarButtonItem();
             this.frmToolBoxBottom = new DevExpress.XtraBars.Bar();
             this.barDockControl5 = new DevExpress.XtraBars.BarDockControl();
             this.barDockControl6 = new DevExpress.XtraBars.BarDockControl();
@@ -181,8 +181,8 @@ namespace KomunikacjaZEDI.Orders.View
             this.barManager1.Images = this.ImagesBarsItems;
             this.barManager1.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
             this.ttbEksportuj,
-            this.ttbWyszysc,
-            this.ttpEksportNaFtp});
+            this.ttbClear,
+            this.ttbEksportNaFtp});
             this.barManager1.MaxItemId = 22;
             this.barManager1.StatusBar = this.frmToolBoxBottom;
             // 
@@ -194,8 +194,8 @@ namespace KomunikacjaZEDI.Orders.View
             this.frmToolBoxTop.DockStyle = DevExpress.XtraBars.BarDockStyle.Top;
             this.frmToolBoxTop.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbEksportuj, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph),
-            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttpEksportNaFtp, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph),
-            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbWyszysc, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph)});
+            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbEksportNaFtp, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph),
+            new DevExpress.XtraBars.LinkPersistInfo(DevExpress.XtraBars.BarLinkUserDefines.PaintStyle, this.ttbClear, "", true, true, true, 0, null, DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph)});
             this.frmToolBoxTop.OptionsBar.UseWholeRow = true;
             this.frmToolBoxTop.Text = "Tools";
             // 
@@ -207,21 +207,21 @@ namespace KomunikacjaZEDI.Orders.View
             this.ttbEksportuj.Name = "ttbEksportuj";
             this.ttbEksportuj.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttbExport_ItemClick);
             // 
-            // ttpEksportNaFtp
+            // ttbEksportNaFtp
             // 
-            this.ttpEksportNaFtp.Caption = "Wyślij na ftp";
-            this.ttpEksportNaFtp.Id = 21;
-            this.ttpEksportNaFtp.ImageIndex = 1;
-            this.ttpEksportNaFtp.Name = "ttpEksportNaFtp";
-            this.ttpEksportNaFtp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttpEksportNaFtp_ItemClick);
+            this.ttbEksportNaFtp.Caption = "Wyślij na ftp";
+            this.ttbEksportNaFtp.Id = 21;
+            this.ttbEksportNaFtp.ImageIndex = 1;
+            this.ttbEksportNaFtp.Name = "ttbEksportNaFtp";
+            this.ttbEksportNaFtp.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttbEksportNaFtp_ItemClick);
             // 
-            // ttbWyszysc
+            // ttbClear
             // 
-            this.ttbWyszysc.Caption = "Wyczyść";
-            this.ttbWyszysc.Id = 20;
-            this.ttbWyszysc.ImageIndex = 2;
-            this.ttbWyszysc.Name = "ttbWyszysc";
-            this.ttbWyszysc.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttbClear_ItemClick);
+            this.ttbClear.Caption = "Wyczyść";
+            this.ttbClear.Id = 20;
+            this.ttbClear.ImageIndex = 2;
+            this.ttbClear.Name = "ttbClear";
+            this.ttbClear.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ttbClear_ItemClick);
             // 
             // frmToolBoxBottom
             // 
@@ -536,7 +536,7 @@ namespace KomunikacjaZEDI.Orders.View
         private DevExpress.XtraBars.BarDockControl barDockControl8;
         private DevExpress.XtraBars.BarButtonItem ttbEksportuj;
         private DevExpress.XtraEditors.GroupControl gpcOrders;
-        private DevExpress.XtraBars.BarButtonItem ttbWyszysc;
+        private DevExpress.XtraBars.BarButtonItem ttbClear;
         private DevExpress.XtraGrid.GridControl grcOrders;
         private DevExpress.XtraGrid.Views.Grid.GridView grvOrders;
         private System.Windows.Forms.BindingSource dokDokumentBindingSource;
@@ -554,7 +554,7 @@ namespace KomunikacjaZEDI.Orders.View
         private DevExpress.XtraGrid.Columns.GridColumn coladr_Nazwa;
         private DevExpress.XtraGrid.Columns.GridColumn coldok_WartBrutto;
         private DevExpress.XtraGrid.Columns.GridColumn coldok_TerminRealizacji;
-        private DevExpress.XtraBars.BarButtonItem ttpEksportNaFtp;
+        private DevExpress.XtraBars.BarButtonItem ttbEksportNaFtp;
         private DevExpress.Utils.ImageCollection ImagesBarsItems;
         private System.Windows.Forms.BindingSource dokDokumentBindingSource1;
     }

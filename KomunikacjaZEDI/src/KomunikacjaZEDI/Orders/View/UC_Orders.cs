@@ -864,7 +864,7 @@ namespace KomunikacjaZEDI.Orders.View
         }
         #endregion
 
-        private void ttpEksportNaFtp_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void ttbEksportNaFtp_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             try
             {
