@@ -186,7 +186,7 @@ namespace KomunikacjaZEDI.Orders.View
             // Maps an address id to the id of the object it belongs to, using only addresses with
             // adr_TypAdresu = 1. Returns 0 for an empty address id, no matching row, an empty
             // adr_IdObiektu, or a query error.
-            int vrlCutomerId = 0;
+            int vrlCustomerId = 0;
             SqlConnection vrlCn = null;
             if (vrpAddressId != "")
             {
@@ -206,7 +206,7 @@ namespace KomunikacjaZEDI.Orders.View
                         vrlDr.Read();
                         if (Convert.ToString(vrlDr["adr_IdObiektu"]) != "")
                         {
-                            vrlCutomerId = Convert.ToInt32(vrlDr["adr_IdObiektu"]);
+                            vrlCustomerId = Convert.ToInt32(vrlDr["adr_IdObiektu"]);
                         }
                     }
                     vrlDr.Close();
@@ -222,7 +222,7 @@ namespace KomunikacjaZEDI.Orders.View
                 }
             }
 
-            return vrlCutomerId;
+            return vrlCustomerId;
         }
 
         #endregion
@@ -259,16 +259,16 @@ namespace KomunikacjaZEDI.Orders.View
                 // run's orders again.
                 ds_Order.zamowienie.Clear();
                 ds_Order.zamowieniePozycja.Clear();
-                DS_SubiektTableAdapters.podmiotTableAdapter vlrAPPodmiot = new DS_SubiektTableAdapters.podmiotTableAdapter();
-                vlrAPPodmiot.Connection.ConnectionString = Cl_Connection.ConnectionString;
+                DS_SubiektTableAdapters.podmiotTableAdapter vrlPodmiotAdapter = new DS_SubiektTableAdapters.podmiotTableAdapter();
+                vrlPodmiotAdapter.Connection.ConnectionString = Cl_Connection.ConnectionString;
                 // The podmiot table supplies the buyer data. The buyer is always the first row, so
                 // an empty table throws at the cast below and ends the whole export in the outer
                 // catch.
-                vlrAPPodmiot.Fill(dS_Subiekt.podmiot);
-                foreach (var item in dS_Subiekt.dok__Dokument)
+                vrlPodmiotAdapter.Fill(dS_Subiekt.podmiot);
+                foreach (var itemDocument in dS_Subiekt.dok__Dokument)
                 {
                     // Only documents ticked in the grid are exported.
-                    if (item.eksportuj)
+                    if (itemDocument.eksportuj)
 	                {
                         bool vrlValutaDoc = false;
 
@@ -279,18 +279,18 @@ namespace KomunikacjaZEDI.Orders.View
                         // number also becomes the file name.
                         if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsOrderNumeberLocation]))
                         {
-                            vrlOrder.za_nr_zam = item.dok_NrPelnyOryg;
+                            vrlOrder.za_nr_zam = itemDocument.dok_NrPelnyOryg;
                         }
                         else
                         {
-                            vrlOrder.za_nr_zam = item.dok_NrPelny;
+                            vrlOrder.za_nr_zam = itemDocument.dok_NrPelny;
                         }
                         
-                        vrlOrder.doc_id = item.dok_Id;
-                        vrlOrder.za_data_zam = item.dok_DataWyst;
-                        vrlOrder.za_zadana_data_dost = item.dok_TerminRealizacji;
-                        vrlOrder.za_uwagi = item.dok_Uwagi;
-                        vrlOrder.za_waluta = item.dok_Waluta;
+                        vrlOrder.doc_id = itemDocument.dok_Id;
+                        vrlOrder.za_data_zam = itemDocument.dok_DataWyst;
+                        vrlOrder.za_zadana_data_dost = itemDocument.dok_TerminRealizacji;
+                        vrlOrder.za_uwagi = itemDocument.dok_Uwagi;
+                        vrlOrder.za_waluta = itemDocument.dok_Waluta;
                         // Any currency other than PLN switches all line prices of this document to
                         // the currency price.
                         if (vrlOrder.za_waluta != "PLN")
@@ -325,53 +325,53 @@ namespace KomunikacjaZEDI.Orders.View
                         // The KRS value is compared with exactly two spaces when the Buyer element
                         // is written. Only that value leaves CourtAndCapitalInformation out.
                         vrlOrder.za_krs_kupujacego = vrcQA.KRS().ToString();
-                        vrlOrder.za_kod_sprzed_wg_kup = item.adr_Symbol;
+                        vrlOrder.za_kod_sprzed_wg_kup = itemDocument.adr_Symbol;
 
 
                         //Dostawca
-                        vrlOrder.za_gln_sprzedawcy = item.kh_REGON;
-                        vrlOrder.za_nip_sprzedawcy = item.adr_NIP;
-                        vrlOrder.za_nazwa_sprzedawcy = item.adr_NazwaPelna;
-                        vrlOrder.za_ulica_sprzedawcy = item.adr_Adres;
-                        vrlOrder.za_miasto_sprzedawcy = item.adr_Miejscowosc;
-                        vrlOrder.za_kod_poczt_sprzed = item.adr_Kod;
-                        vrlOrder.za_kraj_sprzedawcy = item.pa_KodPanstwaUE;
+                        vrlOrder.za_gln_sprzedawcy = itemDocument.kh_REGON;
+                        vrlOrder.za_nip_sprzedawcy = itemDocument.adr_NIP;
+                        vrlOrder.za_nazwa_sprzedawcy = itemDocument.adr_NazwaPelna;
+                        vrlOrder.za_ulica_sprzedawcy = itemDocument.adr_Adres;
+                        vrlOrder.za_miasto_sprzedawcy = itemDocument.adr_Miejscowosc;
+                        vrlOrder.za_kod_poczt_sprzed = itemDocument.adr_Kod;
+                        vrlOrder.za_kraj_sprzedawcy = itemDocument.pa_KodPanstwaUE;
 
                         //Dostawa
                         vrlOrder.za_gln_miejsca_dost = Cl_Common.Parameter[Cl_ParameterName.cnsGLND].ToString();
 
                         //Ostateczny odbiorca
-                        string vrlAddressId = PobierzPoleWlasneRozszerzone(item.dok_Id, Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsInvoiceFieldIdent]), -7);
+                        string vrlAddressId = PobierzPoleWlasneRozszerzone(itemDocument.dok_Id, Convert.ToString(Cl_Common.Parameter[Cl_ParameterName.cnsInvoiceFieldIdent]), -7);
                         if (vrlAddressId != "")
                         {
                             // A Sphere session is opened once for each document that has an
                             // address id, and is disposed at the end of the using block.
-                            using (Cl_Sphere vlrSphere = new Cl_Sphere(Cl_Common.Common.LicenseDetails.System))
+                            using (Cl_Sphere vrlSphere = new Cl_Sphere(Cl_Common.Common.LicenseDetails.System))
                             {
-                                InsERT.KontrahenciManager vlrKontrahenciManager = vlrSphere.KontrahenciManager;
+                                InsERT.KontrahenciManager vrlKontrahenciManager = vrlSphere.KontrahenciManager;
                                 int vrlKontrahentId = GetCustomerId(vrlAddressId);
-                                InsERT.Kontrahent vlrKontrahent = vlrKontrahenciManager.WczytajKontrahenta(Convert.ToInt32(vrlKontrahentId));
+                                InsERT.Kontrahent vrlKontrahent = vrlKontrahenciManager.WczytajKontrahenta(vrlKontrahentId);
 
-                                vrlOrder.UltimateCustomerName = vlrKontrahent.Nazwa.ToString();
-                                vrlOrder.UltimateCustomerILN = vlrKontrahent.REGON.ToString();
-                                vrlOrder.UltimateCustomerCity = vlrKontrahent.Miejscowosc.ToString();
-                                vrlOrder.UltimateCustomerStreet = vlrKontrahent.Ulica + " " + vlrKontrahent.NrDomu;
+                                vrlOrder.UltimateCustomerName = vrlKontrahent.Nazwa.ToString();
+                                vrlOrder.UltimateCustomerILN = vrlKontrahent.REGON.ToString();
+                                vrlOrder.UltimateCustomerCity = vrlKontrahent.Miejscowosc.ToString();
+                                vrlOrder.UltimateCustomerStreet = vrlKontrahent.Ulica + " " + vrlKontrahent.NrDomu;
                                 // The country of the ultimate customer is always written as PL,
                                 // whatever the contractor's address says.
                                 vrlOrder.UltimateCustomerCountry = "PL";
-                                vrlOrder.UltimateCustomerCode = vlrKontrahent.KodPocztowy.ToString();
+                                vrlOrder.UltimateCustomerCode = vrlKontrahent.KodPocztowy.ToString();
                                 // The COM objects are released inside the using block, before the
                                 // Sphere object is disposed.
-                                if (vlrKontrahenciManager != null)
+                                if (vrlKontrahenciManager != null)
                                 {
-                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vlrKontrahenciManager);
-                                    vlrKontrahenciManager = null;
+                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrlKontrahenciManager);
+                                    vrlKontrahenciManager = null;
                                 }
 
-                                if (vlrKontrahent != null)
+                                if (vrlKontrahent != null)
                                 {
-                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vlrKontrahent);
-                                    vlrKontrahent = null;
+                                    elmeTia.Utilities.Cl_ComObjectManager.ReleaseObject(vrlKontrahent);
+                                    vrlKontrahent = null;
                                 }
                             }
                         }
@@ -380,12 +380,12 @@ namespace KomunikacjaZEDI.Orders.View
                     //Linie
                         decimal vrlQuantity = 0;
                         Int32 vrlNumLines = 0;
-                        dok_PozycjaTableAdapter vrlAPPositions = new dok_PozycjaTableAdapter();
-                        vrlAPPositions.Connection.ConnectionString = Cl_Connection.ConnectionString;
+                        dok_PozycjaTableAdapter vrlPositionsAdapter = new dok_PozycjaTableAdapter();
+                        vrlPositionsAdapter.Connection.ConnectionString = Cl_Connection.ConnectionString;
                         // The loop below relies on dok_Pozycja holding only this document's lines
                         // after Fill.
-                        vrlAPPositions.Fill(dS_Subiekt.dok_Pozycja, item.dok_Id);
-                        foreach (var item2 in dS_Subiekt.dok_Pozycja)
+                        vrlPositionsAdapter.Fill(dS_Subiekt.dok_Pozycja, itemDocument.dok_Id);
+                        foreach (var itemPosition in dS_Subiekt.dok_Pozycja)
                         {
                             DS_Zamowienie.zamowieniePozycjaRow vrlZamowieniePozycja = ds_Order.zamowieniePozycja.NewzamowieniePozycjaRow();
                             // Lines are matched to their header by za_id when the XML is written.
@@ -396,26 +396,26 @@ namespace KomunikacjaZEDI.Orders.View
                             vrlNumLines ++;
                             vrlZamowieniePozycja.zp_nr_linii =vrlNumLines;
 
-                            vrlZamowieniePozycja.zp_nazwa_prod = item2.tw_Nazwa;
-                            vrlZamowieniePozycja.zp_zam_ilosc = item2.ob_Ilosc;
+                            vrlZamowieniePozycja.zp_nazwa_prod = itemPosition.tw_Nazwa;
+                            vrlZamowieniePozycja.zp_zam_ilosc = itemPosition.ob_Ilosc;
                             if (!vrlValutaDoc)
                             {
-                                vrlZamowieniePozycja.zp_cena_netto = item2.ob_CenaNetto;
+                                vrlZamowieniePozycja.zp_cena_netto = itemPosition.ob_CenaNetto;
                             }
                             else
                             {
-                                vrlZamowieniePozycja.zp_cena_netto= item2.ob_CenaWaluta;
+                                vrlZamowieniePozycja.zp_cena_netto= itemPosition.ob_CenaWaluta;
                             }
                             
-                            vrlZamowieniePozycja.zp_rabat = item2.ob_Rabat;
+                            vrlZamowieniePozycja.zp_rabat = itemPosition.ob_Rabat;
                             // The unit match is exact and case-sensitive. "m" becomes MTR, "km"
                             // becomes KMT, and anything else, for example "kg" or "M", becomes
                             // PCE.
-                            if (item2.ob_Jm == "m")
+                            if (itemPosition.ob_Jm == "m")
                             {
                                 vrlZamowieniePozycja.zp_jedn_miary = "MTR";
                             }
-                            else if (item2.ob_Jm == "km")
+                            else if (itemPosition.ob_Jm == "km")
                             {
                                 vrlZamowieniePozycja.zp_jedn_miary = "KMT";
                             }
@@ -424,14 +424,14 @@ namespace KomunikacjaZEDI.Orders.View
                             {
                                 vrlZamowieniePozycja.zp_jedn_miary = "PCE";
                             }
-                            vrlZamowieniePozycja.zp_ean_prod = item2.tw_PodstKodKresk;
-                            vrlZamowieniePozycja.zp_kod_prod_sprzed = item2.tw_DostSymbol; 
+                            vrlZamowieniePozycja.zp_ean_prod = itemPosition.tw_PodstKodKresk;
+                            vrlZamowieniePozycja.zp_kod_prod_sprzed = itemPosition.tw_DostSymbol; 
                             // The buyer's item code is filled with the same barcode as EAN.
-                            vrlZamowieniePozycja.zp_kod_prod_kup = item2.tw_PodstKodKresk;
+                            vrlZamowieniePozycja.zp_kod_prod_kup = itemPosition.tw_PodstKodKresk;
 
                             // Sums quantities across units. For example, lines of 1.5 and 3 give
                             // 4.5, written later as "4.500".
-                            vrlQuantity += item2.ob_Ilosc;
+                            vrlQuantity += itemPosition.ob_Ilosc;
                             ds_Order.zamowieniePozycja.AddzamowieniePozycjaRow(vrlZamowieniePozycja);
                         }
                         vrlOrder.za_ilosc_linii = vrlNumLines;
@@ -479,10 +479,10 @@ namespace KomunikacjaZEDI.Orders.View
                     vrlXmlWriter.WriteWhitespace("\r\n");
                     vrlXmlWriter.WriteWhitespace("\t");
                     // Dates are written as yyyy-MM-dd with no time part.
-                    vrlXmlWriter.WriteElementString("OrderDate", XmlConvert.ToString((DateTime)itemOrder.za_data_zam, "yyyy-MM-dd"));
+                    vrlXmlWriter.WriteElementString("OrderDate", XmlConvert.ToString(itemOrder.za_data_zam, "yyyy-MM-dd"));
                     vrlXmlWriter.WriteWhitespace("\r\n");
                     vrlXmlWriter.WriteWhitespace("\t");
-                    vrlXmlWriter.WriteElementString("ExpectedDeliveryDate", XmlConvert.ToString((DateTime)itemOrder.za_zadana_data_dost, "yyyy-MM-dd"));
+                    vrlXmlWriter.WriteElementString("ExpectedDeliveryDate", XmlConvert.ToString(itemOrder.za_zadana_data_dost, "yyyy-MM-dd"));
                     vrlXmlWriter.WriteWhitespace("\r\n");
                     vrlXmlWriter.WriteWhitespace("\t");
                     vrlXmlWriter.WriteElementString("DocumentFunctionCode", "O");
@@ -691,7 +691,7 @@ namespace KomunikacjaZEDI.Orders.View
                             vrlXmlWriter.WriteWhitespace("\r\n");
                             vrlXmlWriter.WriteWhitespace("\t\t\t");
                             // Each line repeats the header's expected delivery date.
-                            vrlXmlWriter.WriteElementString("ExpectedDeliveryDate", XmlConvert.ToString((DateTime)itemOrder.za_zadana_data_dost, "yyyy-MM-dd"));
+                            vrlXmlWriter.WriteElementString("ExpectedDeliveryDate", XmlConvert.ToString(itemOrder.za_zadana_data_dost, "yyyy-MM-dd"));
                             vrlXmlWriter.WriteWhitespace("\r\n");
 
                             vrlXmlWriter.WriteWhitespace("\t\t");
@@ -710,7 +710,7 @@ namespace KomunikacjaZEDI.Orders.View
                     vrlXmlWriter.WriteWhitespace("\r\n");
                     vrlXmlWriter.WriteWhitespace("\t");
                     // TotalLines equals the number of Line elements written for this order.
-                    vrlXmlWriter.WriteElementString("TotalLines", XmlConvert.ToString((Int32)itemOrder.za_ilosc_linii));
+                    vrlXmlWriter.WriteElementString("TotalLines", XmlConvert.ToString(itemOrder.za_ilosc_linii));
                     vrlXmlWriter.WriteWhitespace("\r\n");
                     vrlXmlWriter.WriteWhitespace("\t");
                     vrlXmlWriter.WriteElementString("TotalOrderedAmount", itemOrder.za_suma_zam_ilosci.ToString("f3").Replace(",", "."));
@@ -767,9 +767,9 @@ namespace KomunikacjaZEDI.Orders.View
         private void ttbClear_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // Clears the ticks in memory only. No exported state in the database is changed.
-            foreach (var item in dS_Subiekt.dok__Dokument)
+            foreach (var itemDocument in dS_Subiekt.dok__Dokument)
             {
-                item.eksportuj = false;
+                itemDocument.eksportuj = false;
             }
             grvOrders.RefreshData();
             RefreshPanel();
