@@ -23,7 +23,7 @@ namespace KomunikacjaZEDI.Invoices.View
         #region Fields
 
         // Obsługa QA
-        DS_SubiektTableAdapters.QueriesTableAdapter vrcQA = null;
+        DS_SubiektTableAdapters.QueriesTableAdapter vrcQueriesAdapter = null;
 
         // Lokalna zmienna przechowująca numer bierzącego dokumentu
         string vrcDocName = null;
@@ -51,10 +51,10 @@ namespace KomunikacjaZEDI.Invoices.View
             try
             {
                 // Wywołanie obsługi QA
-                vrcQA = new DS_SubiektTableAdapters.QueriesTableAdapter();
+                vrcQueriesAdapter = new DS_SubiektTableAdapters.QueriesTableAdapter();
                 // The adapter is passed by reference so the helper can set it up or replace it. If
-                // this throws, the error is logged and vrcQA keeps the adapter created above.
-                Cl_Utilities.GetInstanceQueriesAdapter(ref vrcQA);
+                // this throws, the error is logged and vrcQueriesAdapter keeps the adapter created above.
+                Cl_Utilities.GetInstanceQueriesAdapter(ref vrcQueriesAdapter);
             }
             catch (Exception vrpExcep)
             {
@@ -222,7 +222,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                 vrlStrRegON = ITvrcRowDanychKontrahenta.TaxID;
 
                                                 // Pobieramy ID Kontrahety na podstawie wzięetego z Faktury NIP (Part Identifier)
-                                                vrlKontrahentId = Convert.ToInt32(vrcQA.PobierzIdKontrahenta(vrlStrRegON.Replace("-", "")));
+                                                vrlKontrahentId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdKontrahenta(vrlStrRegON.Replace("-", "")));
 
                                                 break;
                                             }
@@ -938,7 +938,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             {
                                                                                 vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
 
-                                                                                vrlIntTowarId = Convert.ToInt32(vrcQA.PobierzIdTowaru(vrlStrIdentifier));
+                                                                                vrlIntTowarId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdTowaru(vrlStrIdentifier));
 
                                                                                 stbLog.Append("Dodaje do bazy danych towar o  kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
 

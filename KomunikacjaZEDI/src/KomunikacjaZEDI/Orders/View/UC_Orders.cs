@@ -26,7 +26,7 @@ namespace KomunikacjaZEDI.Orders.View
     public partial class UC_Orders : UC_Panel, I_Panel
     {
         #region Variables Declaration
-        private DS_SubiektTableAdapters.QueriesTableAdapter vrcQA;
+        private DS_SubiektTableAdapters.QueriesTableAdapter vrcQueriesAdapter;
         /// <summary>
         /// Holds the order headers and lines built by one export run. It is cleared at the start of
         /// every export, so it never carries orders over from an earlier click.
@@ -43,8 +43,8 @@ namespace KomunikacjaZEDI.Orders.View
         public UC_Orders()
         {
             InitializeComponent();
-            vrcQA = new DS_SubiektTableAdapters.QueriesTableAdapter();
-            Cl_Utilities.GetInstanceQueriesAdapter<DS_SubiektTableAdapters.QueriesTableAdapter>(ref vrcQA);
+            vrcQueriesAdapter = new DS_SubiektTableAdapters.QueriesTableAdapter();
+            Cl_Utilities.GetInstanceQueriesAdapter<DS_SubiektTableAdapters.QueriesTableAdapter>(ref vrcQueriesAdapter);
 
             ds_Order = new DS_Zamowienie();
             dok__DokumentTableAdapter.Connection.ConnectionString = Cl_Connection.ConnectionString;
@@ -324,7 +324,7 @@ namespace KomunikacjaZEDI.Orders.View
                         vrlOrder.za_kraj_kupujacego = vrlPodmiot.pa_KodPanstwaUE;
                         // The KRS value is compared with exactly two spaces when the Buyer element
                         // is written. Only that value leaves CourtAndCapitalInformation out.
-                        vrlOrder.za_krs_kupujacego = vrcQA.KRS().ToString();
+                        vrlOrder.za_krs_kupujacego = vrcQueriesAdapter.KRS().ToString();
                         vrlOrder.za_kod_sprzed_wg_kup = itemDocument.adr_Symbol;
 
 
