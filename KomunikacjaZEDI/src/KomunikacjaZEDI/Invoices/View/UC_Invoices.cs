@@ -533,7 +533,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             // the position is added.
                                                                             vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
                                                                             vrcTowar.Zapisz();
-                                                                            if (!CheckIfActive(vrlIntTowarId))
+                                                                            if (!CheckIfBlocked(vrlIntTowarId))
                                                                             {
                                                                                 stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
                                                                                 vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
@@ -623,7 +623,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 // been read.
                                                                                 vrcTowar.Zamknij();
 
-                                                                                if (!CheckIfActive(vrlIntTowarId))
+                                                                                if (!CheckIfBlocked(vrlIntTowarId))
                                                                                 {
                                                                                     stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
                                                                                     vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
@@ -744,7 +744,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                         if (vrlIntTowarId != 0)
                                                         {
                                                             // Sprawdza czy towar nie jest zablokowany
-                                                            if (!CheckIfActive(vrlIntTowarId))
+                                                            if (!CheckIfBlocked(vrlIntTowarId))
                                                             {
                                                                 stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
 
@@ -880,7 +880,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                             vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
 
-                                                                            if (!this.CheckIfActive(vrlIntTowarId))
+                                                                            if (!this.CheckIfBlocked(vrlIntTowarId))
                                                                             {
                                                                                 stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
                                                                                 vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
@@ -944,7 +944,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                                 vrcTowar.Zamknij();
 
-                                                                                if (!CheckIfActive(vrlIntTowarId))
+                                                                                if (!CheckIfBlocked(vrlIntTowarId))
                                                                                 {
                                                                                     stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
                                                                                     vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
@@ -1280,7 +1280,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// Sprawdza czy towar jest zablokowany
         /// </summary>
         /// <returns>True jeżeli tak ; false jeżeli nie</returns>
-        private bool CheckIfActive(int vrpTwId)
+        private bool CheckIfBlocked(int vrpTwId)
         {
             // Each check opens and closes its own connection.
             bool vrlStatus = false;
