@@ -56,9 +56,9 @@ namespace KomunikacjaZEDI.Invoices.View
                 // this throws, the error is logged and vrcQueriesAdapter keeps the adapter created above.
                 Cl_Utilities.GetInstanceQueriesAdapter(ref vrcQueriesAdapter);
             }
-            catch (Exception vrpExcep)
+            catch (Exception vrlExcep)
             {
-                Cl_Common.Log.HandleException(vrpExcep);
+                Cl_Common.Log.HandleException(vrlExcep);
             }
         }
 
@@ -114,22 +114,22 @@ namespace KomunikacjaZEDI.Invoices.View
                         // Parametry formatek
 
                         // Sposób płatności
-                        int vrNumerPlatnosci = vrlFrmDialog.FormaPlatnosci;
+                        int vrlNumerPlatnosci = vrlFrmDialog.FormaPlatnosci;
 
                         // Typ płatności
-                        int vrTypPlatnosci = vrlFrmDialog.TypPlatnosci;
+                        int vrlTypPlatnosci = vrlFrmDialog.TypPlatnosci;
 
                         // Drukuj dokument
-                        bool vrpDrukuj = vrlFrmDialog.Drukuj;
+                        bool vrlDrukuj = vrlFrmDialog.Drukuj;
 
                         // Id Magazynu
-                        int vrpMagazynId = vrlFrmDialog.Warehouse;
+                        int vrlMagazynId = vrlFrmDialog.Warehouse;
 
                         // Parametry drukowania
-                        bool vrpParamDruk = vrlFrmDialog.ParametryDrukowania;
+                        bool vrlParamDruk = vrlFrmDialog.ParametryDrukowania;
 
                         // Weryfikacja daty zamówienia dla dokumentu powiązanego
-                        bool vrpVeryfyDate = vrlFrmDialog.VeryfyDate;
+                        bool vrlVerifyDate = vrlFrmDialog.VeryfyDate;
 
                         // Dodatkowa zmienna sprawdzająca zaznaczenie
                         bool vrlIsChecked = false;
@@ -141,24 +141,24 @@ namespace KomunikacjaZEDI.Invoices.View
                         using (elmeTia.Utilities.Sphere.Cl_Sphere vrcSphere = new elmeTia.Utilities.Sphere.Cl_Sphere(Cl_Common.Common.LicenseDetails.System))
                         {
                             // Ustawienie parametru Id Magazynu
-                            vrcSphere.WarehouseID = vrpMagazynId;
+                            vrcSphere.WarehouseID = vrlMagazynId;
 
                             // Inicjalizacja menadżerów
                             vrcSuDokumentyManager = vrcSphere.SuDokumentyManager;
                             vrcTowaryManager = vrcSphere.TowaryManager;
 
                             // Pętla poprzez Header Faktury
-                            foreach (Faktury._Document_Invoice._Invoice_HeaderRow ITvrcInvoice_Header in this._Document_Invoice._Invoice_Header)
+                            foreach (Faktury._Document_Invoice._Invoice_HeaderRow vrlInvoiceHeader in this._Document_Invoice._Invoice_Header)
                             {
                                 // Sprawdzamy czy dokument został wybrany
-                                if (ITvrcInvoice_Header.importuj == true)
+                                if (vrlInvoiceHeader.importuj == true)
                                 {
                                     // Badge
                                     vrlIsChecked = true;
 
                                     // Every step is appended to stbLog, which becomes the import
                                     // report written at the end.
-                                    stbLog.Append("Rozpoczynam import faktury o numerze " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Rozpoczynam import faktury o numerze " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
                                     // Zlicza błędne pozycje faktury
                                     vrlIloscBledowPoprzednichFaktur += vrlIloscPozycjiFaktury;
@@ -171,15 +171,15 @@ namespace KomunikacjaZEDI.Invoices.View
                                     string vrlStrILN = "";
 
                                     // Wypełnia nazwę dokumentu dla okienka na dole formy
-                                    vrcDocName = ITvrcInvoice_Header.InvoiceNumber;
+                                    vrcDocName = vrlInvoiceHeader.InvoiceNumber;
 
                                     // Sprawdza czy istnieje dokument o takim numerze oryginalnym
-                                    if (CheckIfDocumentExist(ITvrcInvoice_Header.InvoiceNumber) > 0)
+                                    if (CheckIfDocumentExist(vrlInvoiceHeader.InvoiceNumber) > 0)
                                     {
-                                        if (Cl_Common.Messages.Question("W bazie danych znajduje się już dokument o numerze oryginalnym: " + ITvrcInvoice_Header.InvoiceNumber + ". Czy przerwać import?"))
+                                        if (Cl_Common.Messages.Question("W bazie danych znajduje się już dokument o numerze oryginalnym: " + vrlInvoiceHeader.InvoiceNumber + ". Czy przerwać import?"))
                                         {
                                             vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                            stbLog.Append("Przerwano import dokumentu o numerze " + ITvrcInvoice_Header.InvoiceNumber + " ponieważ występuje on już w bazie danych. \r\n");
+                                            stbLog.Append("Przerwano import dokumentu o numerze " + vrlInvoiceHeader.InvoiceNumber + " ponieważ występuje on już w bazie danych. \r\n");
                                             // This break leaves the loop over all headers, not
                                             // just this invoice. Invoices selected after this one
                                             // are not imported in this run. The raised counter
@@ -188,22 +188,22 @@ namespace KomunikacjaZEDI.Invoices.View
                                         }
                                         else
                                         {
-                                            stbLog.Append("Dokument o numerze oryginalnym: " + ITvrcInvoice_Header.InvoiceNumber + " występuje już w bazie danych. Został zaimportowany ponownie. \r\n");
+                                            stbLog.Append("Dokument o numerze oryginalnym: " + vrlInvoiceHeader.InvoiceNumber + " występuje już w bazie danych. Został zaimportowany ponownie. \r\n");
                                         }
                                     }
 
                                     // Seller
-                                    Faktury._Document_Invoice._Invoice_PartiesRow vrlDataRowDanychKontrahenta = (Faktury._Document_Invoice._Invoice_PartiesRow)this._Document_Invoice._Invoice_Parties.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                    Faktury._Document_Invoice._Invoice_PartiesRow vrlDataRowDanychKontrahenta = (Faktury._Document_Invoice._Invoice_PartiesRow)this._Document_Invoice._Invoice_Parties.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     // Dane o dostawie
                                     Faktury._Document_Invoice.DeliveryRow vrlDataRowDanychDostawy = null;
-                                    if (this._Document_Invoice.Delivery.Select("id = " + ITvrcInvoice_Header.id.ToString()).Length > 0)
+                                    if (this._Document_Invoice.Delivery.Select("id = " + vrlInvoiceHeader.id.ToString()).Length > 0)
                                     {
-                                        vrlDataRowDanychDostawy = (Faktury._Document_Invoice.DeliveryRow)this._Document_Invoice.Delivery.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                        vrlDataRowDanychDostawy = (Faktury._Document_Invoice.DeliveryRow)this._Document_Invoice.Delivery.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
                                     }
 
                                     // Linie faktury
-                                    Faktury._Document_Invoice._Invoice_LinesRow vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                    Faktury._Document_Invoice._Invoice_LinesRow vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     // Identyfikacja kontrahenta
 
@@ -213,13 +213,13 @@ namespace KomunikacjaZEDI.Invoices.View
                                         #region Identyfikacja kontrahenta wg NIP
 
                                         // Parametr wyszukiwania kontrahenta na podstawie NIP
-                                        foreach (Faktury._Document_Invoice.SellerRow ITvrcRowDanychKontrahenta in this._Document_Invoice.Seller)
+                                        foreach (Faktury._Document_Invoice.SellerRow vrlRowDanychKontrahenta in this._Document_Invoice.Seller)
                                         {
                                             // Only the Seller row of this invoice's Parties
                                             // element is used.
-                                            if (ITvrcRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
+                                            if (vrlRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
                                             {
-                                                vrlStrRegON = ITvrcRowDanychKontrahenta.TaxID;
+                                                vrlStrRegON = vrlRowDanychKontrahenta.TaxID;
 
                                                 // Pobieramy ID Kontrahety na podstawie wzięetego z Faktury NIP (Part Identifier)
                                                 vrlKontrahentId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdKontrahenta(vrlStrRegON.Replace("-", "")));
@@ -254,11 +254,11 @@ namespace KomunikacjaZEDI.Invoices.View
                                             if (conn.State != ConnectionState.Open) conn.Open();
 
                                             // Parametr wyszukiwania kontrahenta na podstawie NIP
-                                            foreach (Faktury._Document_Invoice.SellerRow ITvrcRowDanychKontrahenta in this._Document_Invoice.Seller)
+                                            foreach (Faktury._Document_Invoice.SellerRow vrlRowDanychKontrahenta in this._Document_Invoice.Seller)
                                             {
-                                                if (ITvrcRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
+                                                if (vrlRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
                                                 {
-                                                    vrlStrILN = ITvrcRowDanychKontrahenta.ILN;
+                                                    vrlStrILN = vrlRowDanychKontrahenta.ILN;
 
                                                     // An empty ILN ends the search with the id still 0.
                                                     // The invoice is then skipped with the "not found"
@@ -309,56 +309,56 @@ namespace KomunikacjaZEDI.Invoices.View
                                     }
 
                                     // Numer kontrahenta
-                                    stbLog.Append("Dodaje dokument przez sfere: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Dodaje dokument przez sfere: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
                                     // Wybierz typ dokumentu
                                     if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == 0)
                                     {
                                         vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajFZ();
-                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.KontrahentId = vrlKontrahentId;
                                     }
                                     else
                                     {
                                         vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajPZv();
-                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.KontrahentId = vrlKontrahentId; vrcSuDokument.OdbiorcaId = vrlKontrahentId;
                                     }
 
                                     // Zerowanie pozycji
                                     // Sprawdzam czy istnieje wartość / jeżeli nie to omijam ten punkt
-                                    if (ITvrcInvoice_Header.BuyerOrderNumber != null &&
-                                        ITvrcInvoice_Header.BuyerOrderNumber != ""
+                                    if (vrlInvoiceHeader.BuyerOrderNumber != null &&
+                                        vrlInvoiceHeader.BuyerOrderNumber != ""
                                         )
                                     {
                                         // Data dodawanego dokumentu
                                         DateTime vrlDataDodawanegoDokumentu = System.DateTime.Now;
                                         // Sprawdzam czy podano datę zamówienia
-                                        if (ITvrcInvoice_Header.BuyerOrderDate != null &&
-                                            ITvrcInvoice_Header.BuyerOrderDate != ""
+                                        if (vrlInvoiceHeader.BuyerOrderDate != null &&
+                                            vrlInvoiceHeader.BuyerOrderDate != ""
                                             )
                                         {
                                             // BuyerOrderDate is parsed with the current culture.
                                             // When it is missing, the current time is used as the
                                             // order date for the linked document search.
-                                            vrlDataDodawanegoDokumentu = Convert.ToDateTime(ITvrcInvoice_Header.BuyerOrderDate);
+                                            vrlDataDodawanegoDokumentu = Convert.ToDateTime(vrlInvoiceHeader.BuyerOrderDate);
                                         }
 
                                         // Identyfikator dokumentu powiązane
-                                        int vrpIdDokumentuPowiązanego = this.GetDocumentByOrginalNumber(
-                                            ITvrcInvoice_Header.BuyerOrderNumber,
+                                        int vrlIdDokumentuPowiazanego = this.GetDocumentByOrginalNumber(
+                                            vrlInvoiceHeader.BuyerOrderNumber,
                                             vrlDataDodawanegoDokumentu,
-                                            vrpVeryfyDate);
+                                            vrlVerifyDate);
                                         // Sprawdzam czy dokument istnieje
-                                        if (vrpIdDokumentuPowiązanego != 0)
+                                        if (vrlIdDokumentuPowiazanego != 0)
                                         {
                                             // Basing the document on the order copies its
                                             // positions, which the next step zeroes.
-                                            vrcSuDokument.NaPodstawie(vrpIdDokumentuPowiązanego);
+                                            vrcSuDokument.NaPodstawie(vrlIdDokumentuPowiazanego);
                                         }
                                         // Dodaje kategorie powiązanego dokumentu 
                                         int vrlIdKategoriiPowiazanego = this.GetDocumentCategoryByOrginalNumber(
-                                            ITvrcInvoice_Header.BuyerOrderNumber);
+                                            vrlInvoiceHeader.BuyerOrderNumber);
                                         // The category comes from a separate query with no date
                                         // window. It can be set even when no linked document was
                                         // found above.
@@ -411,46 +411,46 @@ namespace KomunikacjaZEDI.Invoices.View
                                     vrcSuDokument.MiejsceWystawienia = Cl_Common.Parameter[Cl_ParameterName.cnsCity];
                                     // CheckIfDocumentExist looks for this same invoice number in
                                     // dok_NrPelnyOryg on later runs.
-                                    vrcSuDokument.NumerOryginalny = ITvrcInvoice_Header.InvoiceNumber;
+                                    vrcSuDokument.NumerOryginalny = vrlInvoiceHeader.InvoiceNumber;
 
                                     // Data wystawienia
-                                    if (ITvrcInvoice_Header.SalesDate != null)
+                                    if (vrlInvoiceHeader.SalesDate != null)
                                     {
                                         // The issue date is the sales date; if there is none, the
                                         // invoice date is used.
-                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(ITvrcInvoice_Header.SalesDate);
+                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(vrlInvoiceHeader.SalesDate);
                                     }
                                     else
                                     {
-                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate);
+                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate);
                                     }
 
                                     // Czy ustawić datę dostawy równą dacie dokumentu
                                     if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsOneDate]))
                                     {
-                                        vrcSuDokument.DataOtrzymania = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate);
-                                        vrcSuDokument.DataZakonczeniaDostawy = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate);
+                                        vrcSuDokument.DataOtrzymania = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate);
+                                        vrcSuDokument.DataZakonczeniaDostawy = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate);
                                     }
 
                                     // Waluta dokumentu
-                                    if (ITvrcInvoice_Header.InvoiceCurrency != "PLN")
+                                    if (vrlInvoiceHeader.InvoiceCurrency != "PLN")
                                     {
-                                        vrcSuDokument.WalutaSymbol = ITvrcInvoice_Header.InvoiceCurrency;
+                                        vrcSuDokument.WalutaSymbol = vrlInvoiceHeader.InvoiceCurrency;
                                         // The exchange rate date is the day before the invoice
                                         // date; an invoice dated day D uses the rate of day D−1.
                                         // The date is set again before the second fetch. This
                                         // happens only for currencies other than "PLN".
-                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate).AddDays(-1);
+                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate).AddDays(-1);
                                         vrcSuDokument.PobierzKursWalutyWgParametrow();
-                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate).AddDays(-1);
+                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate).AddDays(-1);
                                         vrcSuDokument.PobierzKursCenyWgParametrow();
                                     }
 
                                     // Ustawienie komenatrza do dokumentu jako numer dokumentu powiązanego
-                                    vrcSuDokument.Uwagi = ITvrcInvoice_Header.BuyerOrderNumber;
+                                    vrcSuDokument.Uwagi = vrlInvoiceHeader.BuyerOrderNumber;
 
                                     // Ustawienie statusu dokumentu
-                                    stbLog.Append("Ustawiam status dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Ustawiam status dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                     // cnsSKUTEK 0, 1 and 2 choose the status; any other value
                                     // leaves the status the new document starts with. Import
                                     // checks at the start that this parameter is set.
@@ -472,9 +472,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                     vrcSuPozycje = (InsERT.SuPozycje)vrcSuDokument.Pozycje;
 
                                     // Dodawanie pozycji
-                                    stbLog.Append("Rozpoczynam dodawanie pozycji do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Rozpoczynam dodawanie pozycji do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
-                                    vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                    vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     foreach (Faktury._Document_Invoice.LineRow vrcLineHeader in this._Document_Invoice.Line)
                                     {
@@ -486,15 +486,15 @@ namespace KomunikacjaZEDI.Invoices.View
                                                 // this invoice's Invoice-Lines element are used.
                                                 // Every outcome below ends in a break, so at most
                                                 // one Line-Item per Line is processed.
-                                                foreach (Faktury._Document_Invoice._Line_ItemRow ITvrcLineDetail in this._Document_Invoice._Line_Item)
+                                                foreach (Faktury._Document_Invoice._Line_ItemRow vrlLineDetail in this._Document_Invoice._Line_Item)
                                                 {
-                                                    if (ITvrcLineDetail.Line_Id == vrcLineHeader.Line_Id)
+                                                    if (vrlLineDetail.Line_Id == vrcLineHeader.Line_Id)
                                                     {
 
                                                         string vrlStrIdentifier = string.Empty;
                                                         // The identifier is the EAN or the supplier code,
                                                         // depending on cnsFieldIdent.
-                                                        vrlStrIdentifier = FieldIdentifier(ITvrcLineDetail);
+                                                        vrlStrIdentifier = FieldIdentifier(vrlLineDetail);
 
                                                         int vrlIntTowarId = 0;
 
@@ -509,12 +509,12 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == 3)
                                                             {
 
-                                                                if (Cl_Common.Messages.Question("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + ITvrcLineDetail.ItemDescription + "\".\nDodać towar do bazy danych lub powiązać go z istniejącym towarem?"))
+                                                                if (Cl_Common.Messages.Question("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + vrlLineDetail.ItemDescription + "\".\nDodać towar do bazy danych lub powiązać go z istniejącym towarem?"))
                                                                 {
                                                                     try
                                                                     {
                                                                         Frm_ProductList vrlProductList = new Frm_ProductList();
-                                                                        vrlProductList.Text = "Wybór towaru - " + ITvrcLineDetail.ItemDescription + " kod " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail);
+                                                                        vrlProductList.Text = "Wybór towaru - " + vrlLineDetail.ItemDescription + " kod " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail);
 
                                                                         vrlProductList.ShowDialog();
 
@@ -535,16 +535,16 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             vrcTowar.Zapisz();
                                                                             if (!CheckIfBlocked(vrlIntTowarId))
                                                                             {
-                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                 vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                if (!ITvrcLineDetail.IsUnitOfMeasureNull())
+                                                                                if (!vrlLineDetail.IsUnitOfMeasureNull())
                                                                                 {
-                                                                                    if (ITvrcLineDetail.UnitOfMeasure == "KMG")
+                                                                                    if (vrlLineDetail.UnitOfMeasure == "KMG")
                                                                                     {
                                                                                         vrcSuPozycja.Jm = "kg";
                                                                                     }
-                                                                                    else if (ITvrcLineDetail.UnitOfMeasure == "LTR")
+                                                                                    else if (vrlLineDetail.UnitOfMeasure == "LTR")
                                                                                     {
                                                                                         vrcSuPozycja.Jm = "l";
                                                                                     }
@@ -557,21 +557,21 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 // "12,50" and parses as 12.5 there. Under a culture
                                                                                 // that uses the comma for grouping, "12,50" would be
                                                                                 // read as 1250.
-                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                 vrcTwZakupy = (InsERT.TwZakupy)vrcTowar.Zakupy;
                                                                                 // The loaded purchase record is used only for the
                                                                                 // price comparison below.
                                                                                 vrcTwZakup = (InsERT.TwZakup)vrcTwZakupy.Wczytaj(12);
-                                                                                stbLog.Append("Towar z faktury o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail) + " (" + ITvrcLineDetail.ItemDescription + ") powiązano z towarem o " + MatchProductBy() + "\"" + vrlStrIdentifier + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Towar z faktury o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail) + " (" + vrlLineDetail.ItemDescription + ") powiązano z towarem o " + MatchProductBy() + "\"" + vrlStrIdentifier + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                                 // A price that differs from the loaded purchase
                                                                                 // record only goes to the report; the invoice price
                                                                                 // is used on the position anyway.
-                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
+                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
                                                                                 {
-                                                                                    stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
 
                                                                                 break;
@@ -579,7 +579,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             else
                                                                             {
                                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                         }
@@ -588,15 +588,15 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         if (vrlProductList.DialogResult == DialogResult.Yes)
                                                                         {
                                                                             vrcTowar = vrcTowaryManager.DodajTowar();
-                                                                            if (!ITvrcLineDetail.IsSupplierItemCodeNull())
+                                                                            if (!vrlLineDetail.IsSupplierItemCodeNull())
                                                                             {
-                                                                                vrcTowar.Symbol = ITvrcLineDetail.SupplierItemCode;
+                                                                                vrcTowar.Symbol = vrlLineDetail.SupplierItemCode;
                                                                             }
-                                                                            if (!ITvrcLineDetail.IsItemDescriptionNull())
+                                                                            if (!vrlLineDetail.IsItemDescriptionNull())
                                                                             {
-                                                                                vrcTowar.Nazwa = ITvrcLineDetail.ItemDescription;
+                                                                                vrcTowar.Nazwa = vrlLineDetail.ItemDescription;
                                                                             }
-                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
                                                                             vrcTowar.Wyswietl(false);
 
                                                                             // An empty Identyfikator after Wyswietl is taken as
@@ -606,7 +606,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             {
                                                                                 Cl_Common.Messages.Message("Anulowano dodawanie towaru.");
                                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                             else
@@ -617,7 +617,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 // product's own id; it may have no basic barcode.
                                                                                 vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
 
-                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                                 // The product card is closed only after its id has
                                                                                 // been read.
@@ -625,18 +625,18 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                                 if (!CheckIfBlocked(vrlIntTowarId))
                                                                                 {
-                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                     vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                     break;
                                                                                 }
                                                                                 else
                                                                                 {
                                                                                     vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                     break;
                                                                                 }
                                                                             }
@@ -645,7 +645,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         if (vrlProductList.DialogResult == DialogResult.Cancel)
                                                                         {
                                                                             vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                             break;
                                                                         }
                                                                     }
@@ -688,14 +688,14 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
                                                                     // Declining the question counts the line as an
                                                                     // error.
-                                                                    stbLog.Append("Nie podano kodu EAN dla towaru \"" + ITvrcLineDetail.ItemDescription + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                    stbLog.Append("Nie podano kodu EAN dla towaru \"" + vrlLineDetail.ItemDescription + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     break;
                                                                 }
                                                             }
                                                             else
                                                             {
                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                stbLog.Append("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + ITvrcLineDetail.ItemDescription + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                stbLog.Append("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + vrlLineDetail.ItemDescription + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
                                                         }
@@ -746,7 +746,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             // Sprawdza czy towar nie jest zablokowany
                                                             if (!CheckIfBlocked(vrlIntTowarId))
                                                             {
-                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                 try
                                                                 {
@@ -769,17 +769,17 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
                                                                     }
 
-                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                     vrcTowar = vrcTowaryManager.WczytajTowar(vrlIntTowarId);
 
                                                                     vrcTwZakupy = (InsERT.TwZakupy)vrcTowar.Zakupy;
                                                                     vrcTwZakup = (InsERT.TwZakup)vrcTwZakupy.Wczytaj(12);
 
-                                                                    if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
+                                                                    if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
                                                                     {
-                                                                        stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                        stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     }
                                                                 }
                                                                 catch (Exception vrlExcep)
@@ -825,7 +825,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             else
                                                             {
                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + " został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + " został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
                                                         }
@@ -837,19 +837,19 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                 // Offered only in the EAN-to-EAN setup, as for lines
                                                                 // without a code.
-                                                                if (Cl_Common.Messages.Question("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + ITvrcLineDetail.ItemDescription + ") nie istnieje.\nPowiązać go z istniejącym towarem?"))
+                                                                if (Cl_Common.Messages.Question("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + vrlLineDetail.ItemDescription + ") nie istnieje.\nPowiązać go z istniejącym towarem?"))
                                                                 {
                                                                     try
                                                                     {
                                                                         Frm_ProductList vrlProductList = new Frm_ProductList();
-                                                                        vrlProductList.Text = "Wybór towaru - " + ITvrcLineDetail.ItemDescription + " kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail);
+                                                                        vrlProductList.Text = "Wybór towaru - " + vrlLineDetail.ItemDescription + " kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail);
                                                                         vrlProductList.ShowDialog();
 
                                                                         if (vrlProductList.DialogResult == DialogResult.OK)
                                                                         {
                                                                             vrcTowar = (InsERT.Towar)vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
 
-                                                                            stbLog.Append("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + ITvrcLineDetail.ItemDescription + ") powiązano z towarem o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                            stbLog.Append("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + vrlLineDetail.ItemDescription + ") powiązano z towarem o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                             // A product without a basic barcode may take the
                                                                             // invoice EAN as its basic one; otherwise the EAN
@@ -861,7 +861,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 if (Cl_Common.Messages.Question("Dodać kod EAN \"" + vrlStrIdentifier + "\" jako podstawowy kod kreskowy towaru?"))
                                                                                 {
                                                                                     vrcTowar.KodyKreskowe.Podstawowy = vrlStrIdentifier;
-                                                                                    stbLog.Append("Do towaru dodano podstawowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Do towaru dodano podstawowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
                                                                             }
                                                                             else
@@ -869,7 +869,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 if (Cl_Common.Messages.Question("Dodać kod EAN \"" + vrlStrIdentifier + "\" do listy dodatkowych kodów kreskowych towaru?"))
                                                                                 {
                                                                                     vrcTowar.KodyKreskowe.Dodaj(vrlStrIdentifier);
-                                                                                    stbLog.Append("Do towaru o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" dodano dodatkowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Do towaru o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" dodano dodatkowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
                                                                             }
 
@@ -882,18 +882,18 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                             if (!this.CheckIfBlocked(vrlIntTowarId))
                                                                             {
-                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                 vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                 vrcTwZakupy = (InsERT.TwZakupy)vrcTowar.Zakupy;
                                                                                 vrcTwZakup = (InsERT.TwZakup)vrcTwZakupy.Wczytaj(12);
 
-                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
+                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
                                                                                 {
-                                                                                    stbLog.Append("Cena towaru o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Cena towaru o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
 
                                                                                 break;
@@ -901,7 +901,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             else
                                                                             {
                                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                         }
@@ -911,27 +911,27 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         {
                                                                             vrcTowar = vrcTowaryManager.DodajTowar();
 
-                                                                            if (!ITvrcLineDetail.IsSupplierItemCodeNull())
+                                                                            if (!vrlLineDetail.IsSupplierItemCodeNull())
                                                                             {
-                                                                                vrcTowar.Symbol = ITvrcLineDetail.SupplierItemCode;
+                                                                                vrcTowar.Symbol = vrlLineDetail.SupplierItemCode;
                                                                             }
                                                                             // The invoice EAN becomes the new product's basic
                                                                             // barcode. The name is taken only when the
                                                                             // description is not blank, and the card price is
                                                                             // the invoice unit net price.
-                                                                            vrcTowar.KodyKreskowe.Podstawowy = ITvrcLineDetail.EAN;
-                                                                            if (!ITvrcLineDetail.IsItemDescriptionNull() && ITvrcLineDetail.ItemDescription.Trim().Length > 0)
+                                                                            vrcTowar.KodyKreskowe.Podstawowy = vrlLineDetail.EAN;
+                                                                            if (!vrlLineDetail.IsItemDescriptionNull() && vrlLineDetail.ItemDescription.Trim().Length > 0)
                                                                             {
-                                                                                vrcTowar.Nazwa = ITvrcLineDetail.ItemDescription;
+                                                                                vrcTowar.Nazwa = vrlLineDetail.ItemDescription;
                                                                             }
-                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
                                                                             vrcTowar.Wyswietl(false);
 
                                                                             if (vrcTowar.Identyfikator.ToString() == "")
                                                                             {
                                                                                 Cl_Common.Messages.Message("Anulowano dodawanie towaru.");
                                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                             else
@@ -940,24 +940,24 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                                 vrlIntTowarId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdTowaru(vrlStrIdentifier));
 
-                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                                 vrcTowar.Zamknij();
 
                                                                                 if (!CheckIfBlocked(vrlIntTowarId))
                                                                                 {
-                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                     vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                     break;
                                                                                 }
                                                                                 else
                                                                                 {
                                                                                     vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                     break;
                                                                                 }
                                                                             }
@@ -966,7 +966,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         if (vrlProductList.DialogResult == DialogResult.Cancel)
                                                                         {
                                                                             vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                             break;
                                                                         }
                                                                     }
@@ -1003,7 +1003,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 else
                                                                 {
                                                                     vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                    stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                    stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     break;
                                                                 }
 
@@ -1011,7 +1011,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             else
                                                             {
                                                                 vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail) + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail) + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
                                                         }
@@ -1022,7 +1022,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     }
 
                                     // Przeliczenie
-                                    stbLog.Append("Przeliczam dokument: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Przeliczam dokument: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                     // The payment amounts below copy WartoscBrutto, so they must
                                     // be set after this recalculation. With AutoPrzeliczanie
                                     // switched off above, totals are brought up to date here.
@@ -1035,26 +1035,26 @@ namespace KomunikacjaZEDI.Invoices.View
                                         // chosen form, and 2 puts it on card with the chosen form.
                                         // Any other value leaves the payment fields as the
                                         // document has them.
-                                        if (vrTypPlatnosci == -1)   // Gotówka
+                                        if (vrlTypPlatnosci == -1)   // Gotówka
                                         {
                                             vrcSuDokument.PlatnoscGotowkaKwota = vrcSuDokument.WartoscBrutto;
                                             vrcSuDokument.PlatnoscKartaKwota = 0;
                                             vrcSuDokument.PlatnoscRatyKwota = 0;
                                             vrcSuDokument.PlatnoscKredytKwota = 0;
                                         }
-                                        else if (vrTypPlatnosci == 0)   // Przelew
+                                        else if (vrlTypPlatnosci == 0)   // Przelew
                                         {
                                             vrcSuDokument.PlatnoscGotowkaKwota = 0;
                                             vrcSuDokument.PlatnoscKartaKwota = 0;
                                             vrcSuDokument.PlatnoscRatyKwota = 0;
                                             vrcSuDokument.PlatnoscKredytKwota = vrcSuDokument.WartoscBrutto;
-                                            vrcSuDokument.PlatnoscKredytId = vrNumerPlatnosci;
+                                            vrcSuDokument.PlatnoscKredytId = vrlNumerPlatnosci;
                                         }
-                                        else if (vrTypPlatnosci == 2)   // Karta
+                                        else if (vrlTypPlatnosci == 2)   // Karta
                                         {
                                             vrcSuDokument.PlatnoscGotowkaKwota = 0;
                                             vrcSuDokument.PlatnoscKartaKwota = vrcSuDokument.WartoscBrutto;
-                                            vrcSuDokument.PlatnoscKartaId = vrNumerPlatnosci;
+                                            vrcSuDokument.PlatnoscKartaId = vrlNumerPlatnosci;
                                             vrcSuDokument.PlatnoscRatyKwota = 0;
                                             vrcSuDokument.PlatnoscKredytKwota = 0;
                                         }
@@ -1064,9 +1064,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // Whenever a due date is present, the credit term is set and
                                     // the credit amount becomes the part of the gross value not
                                     // paid in cash or by card.
-                                    if (ITvrcInvoice_Header.InvoicePaymentDueDate != null)
+                                    if (vrlInvoiceHeader.InvoicePaymentDueDate != null)
                                     {
-                                        vrcSuDokument.PlatnoscKredytTermin = ITvrcInvoice_Header.InvoicePaymentDueDate;
+                                        vrcSuDokument.PlatnoscKredytTermin = vrlInvoiceHeader.InvoicePaymentDueDate;
                                         vrcSuDokument.PlatnoscKredytKwota = vrcSuDokument.WartoscBrutto - vrcSuDokument.PlatnoscGotowkaKwota - vrcSuDokument.PlatnoscKartaKwota;
                                     }
 
@@ -1076,7 +1076,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsBladTow]) || vrlIloscPozycjiFaktury == 0)
                                     {
                                         // Import dokumentu
-                                        stbLog.Append("Zapisuje dokument: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                        stbLog.Append("Zapisuje dokument: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.Zapisz();
 
                                         if (vrlDataRowDanychDostawy != null)
@@ -1095,16 +1095,16 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                         if (vrlIloscPozycjiFaktury == 0)
                                         {
-                                            stbLog.Append("Zaimportowano fakturę o numerze " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                            stbLog.Append("Zaimportowano fakturę o numerze " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         }
                                         else
                                         {
-                                            stbLog.Append("Zaimportowano fakturę o numerze " + ITvrcInvoice_Header.InvoiceNumber + " z błędami. \r\n");
+                                            stbLog.Append("Zaimportowano fakturę o numerze " + vrlInvoiceHeader.InvoiceNumber + " z błędami. \r\n");
                                         }
 
                                         #region Przenoszenie pliku
 
-                                        FileInfo vrcFile = new FileInfo(ITvrcInvoice_Header.plik);
+                                        FileInfo vrcFile = new FileInfo(vrlInvoiceHeader.plik);
 
                                         // The target is the cnsKFZ folder plus the file name after
                                         // the last backslash; for example, "C:\in\fv1.xml" is
@@ -1121,7 +1121,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                         {
                                             // The file stays in the source folder and is listed
                                             // again after reload.
-                                            Cl_Common.Messages.Message("W podanej lokalizacji istnieje już plik : " + ITvrcInvoice_Header.plik + ".");
+                                            Cl_Common.Messages.Message("W podanej lokalizacji istnieje już plik : " + vrlInvoiceHeader.plik + ".");
                                         }
 
                                         #endregion
@@ -1130,8 +1130,8 @@ namespace KomunikacjaZEDI.Invoices.View
                                     {
                                         // The unsaved document is only released below; no file is
                                         // moved.
-                                        stbLog.Append("Przerwano import faktury o numerze " + ITvrcInvoice_Header.InvoiceNumber + " z powodu błędów. \r\n");
-                                        Cl_Common.Messages.Message("Faktura o numerze " + ITvrcInvoice_Header.InvoiceNumber + " nie została zaimportowana z powodu błędów.");
+                                        stbLog.Append("Przerwano import faktury o numerze " + vrlInvoiceHeader.InvoiceNumber + " z powodu błędów. \r\n");
+                                        Cl_Common.Messages.Message("Faktura o numerze " + vrlInvoiceHeader.InvoiceNumber + " nie została zaimportowana z powodu błędów.");
                                     }
 
                                     // COM release not used objects
@@ -1285,20 +1285,20 @@ namespace KomunikacjaZEDI.Invoices.View
             // Each check opens and closes its own connection.
             bool vrlStatus = false;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
-            SqlCommand _command = new SqlCommand();
-            _command.CommandText = "select tw_Zablokowany from tw__Towar WHERE tw_Id = " + vrpTwId + " AND tw_Zablokowany = 1";
-            _command.CommandType = CommandType.Text;
+            SqlCommand vrlCommand = new SqlCommand();
+            vrlCommand.CommandText = "select tw_Zablokowany from tw__Towar WHERE tw_Id = " + vrpTwId + " AND tw_Zablokowany = 1";
+            vrlCommand.CommandType = CommandType.Text;
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrlStatus = Convert.ToBoolean(_command.ExecuteScalar());
+                vrlStatus = Convert.ToBoolean(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1307,11 +1307,11 @@ namespace KomunikacjaZEDI.Invoices.View
             finally
             {
                 // The connection is closed only if it was opened.
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
+                    if (vrlConn.State == ConnectionState.Open)
 
-                        _conn.Close();
+                        vrlConn.Close();
                 }
             }
 
@@ -1321,31 +1321,31 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <summary>
         /// Sprawdza czy dokument istnieje
         /// </summary>
-        /// <param name="vrlNrDok">Oryginalny numer dokumentu</param>
+        /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <returns>Liczba dokumentów o podanym numerze oryginalnym</returns>
-        private int CheckIfDocumentExist(string vrlNrDok)
+        private int CheckIfDocumentExist(string vrpNrDok)
         {
             int vrlCountOfDocumentsWithInvoiceNumber = 0;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
-            SqlCommand _command = new SqlCommand();
+            SqlCommand vrlCommand = new SqlCommand();
             // Counts every document whose dok_NrPelnyOryg equals the invoice number, whatever its
             // type.
-            _command.CommandText = "select COUNT(dok_id) from dok__Dokument where dok_NrPelnyOryg = @NrDok";
-            _command.CommandType = CommandType.Text;
+            vrlCommand.CommandText = "select COUNT(dok_id) from dok__Dokument where dok_NrPelnyOryg = @NrDok";
+            vrlCommand.CommandType = CommandType.Text;
             // A null number is sent as an empty string, because AddWithValue with null leaves the
             // parameter without a value.
-            _command.Parameters.AddWithValue("@NrDok", vrlNrDok ?? string.Empty);
+            vrlCommand.Parameters.AddWithValue("@NrDok", vrpNrDok ?? string.Empty);
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrlCountOfDocumentsWithInvoiceNumber = Convert.ToInt32(_command.ExecuteScalar());
+                vrlCountOfDocumentsWithInvoiceNumber = Convert.ToInt32(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1353,10 +1353,10 @@ namespace KomunikacjaZEDI.Invoices.View
             }
             finally
             {
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
-                        _conn.Close();
+                    if (vrlConn.State == ConnectionState.Open)
+                        vrlConn.Close();
                 }
             }
 
@@ -1366,28 +1366,28 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <summary>
         /// Pobiera identyfikator kategorii dokumentu oryginalnego
         /// </summary>
-        /// <param name="vrlNrDok">Oryginalny numer dokumentu</param>
+        /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <returns>ID kategorii dokumentu</returns>
-        private int GetDocumentCategoryByOrginalNumber(string vrlNrDok)
+        private int GetDocumentCategoryByOrginalNumber(string vrpNrDok)
         {
-            int vrIdDocumentCategory = 0;
+            int vrlIdDocumentCategory = 0;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
-            SqlCommand _command = new SqlCommand();
-            _command.CommandText = "select top 1 dok_KatId from dok__Dokument where dok_NrPelnyOryg = @NrDok";
-            _command.CommandType = CommandType.Text;
+            SqlCommand vrlCommand = new SqlCommand();
+            vrlCommand.CommandText = "select top 1 dok_KatId from dok__Dokument where dok_NrPelnyOryg = @NrDok";
+            vrlCommand.CommandType = CommandType.Text;
             // A null number is sent as an empty string.
-            _command.Parameters.AddWithValue("@NrDok", vrlNrDok ?? string.Empty);
+            vrlCommand.Parameters.AddWithValue("@NrDok", vrpNrDok ?? string.Empty);
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrIdDocumentCategory = Convert.ToInt32(_command.ExecuteScalar());
+                vrlIdDocumentCategory = Convert.ToInt32(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1395,65 +1395,65 @@ namespace KomunikacjaZEDI.Invoices.View
             }
             finally
             {
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
-                        _conn.Close();
+                    if (vrlConn.State == ConnectionState.Open)
+                        vrlConn.Close();
                 }
             }
 
-            return vrIdDocumentCategory;
+            return vrlIdDocumentCategory;
         }
 
         /// <summary>
         /// Pobiera na podstawie numeru oryginalnego najnowszy dokument
         /// </summary>
-        /// <param name="vrlNrDok">Oryginalny numer dokumentu</param>
+        /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <param name="vrpOrderDate">Data zamówienia, stąd pochodzi dokument nowy</param>
-        /// <param name="vrpVeryfyByDate">Zezwolenie na weryfikację daty</param>
+        /// <param name="vrpVerifyByDate">Zezwolenie na weryfikację daty</param>
         /// <returns>Identyfikator dokumenatu referencyjnego</returns>
-        private int GetDocumentByOrginalNumber(string vrlNrDok, DateTime vrpOrderDate, bool vrpVeryfyByDate)
+        private int GetDocumentByOrginalNumber(string vrpNrDok, DateTime vrpOrderDate, bool vrpVerifyByDate)
         {
-            int vrIdDocument = 0;
+            int vrlIdDocument = 0;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
             // The date window is added only when the user asked for date verification in the
             // parameters dialog.
-            SqlCommand _command = new SqlCommand();
+            SqlCommand vrlCommand = new SqlCommand();
             // Sprawdzanie z dodatkowym parametrem daty dokumentu
-            if (vrpVeryfyByDate)
+            if (vrpVerifyByDate)
             {
                 // TOP 1 with ORDER BY dok_id DESC picks the most recently inserted document with
                 // this original number inside the date window. Older documents with the same
                 // number are never linked.
-                _command.CommandText = "select top 1 dok_id from dok__Dokument where " +
+                vrlCommand.CommandText = "select top 1 dok_id from dok__Dokument where " +
                     "dok_NrPelnyOryg = @NrDok " +
                     "and dok_DataWyst between @DataOd and @DataDo " +
                     "order by dok_id desc";
                 // The window is cut to whole days. For an order at 15:30 on day D it runs from
                 // midnight of D−2 to midnight of D+2. A document issued at any time on D+2 after
                 // midnight falls outside it.
-                _command.Parameters.Add("@DataOd", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(-2).Date;
-                _command.Parameters.Add("@DataDo", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(2).Date;
+                vrlCommand.Parameters.Add("@DataOd", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(-2).Date;
+                vrlCommand.Parameters.Add("@DataDo", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(2).Date;
             }
             else
             {
-                _command.CommandText = "select top 1 dok_id from dok__Dokument where dok_NrPelnyOryg = @NrDok " +
+                vrlCommand.CommandText = "select top 1 dok_id from dok__Dokument where dok_NrPelnyOryg = @NrDok " +
                     "order by dok_id desc";
             }
-            _command.CommandType = CommandType.Text;
+            vrlCommand.CommandType = CommandType.Text;
             // The same number parameter serves both query variants.
-            _command.Parameters.AddWithValue("@NrDok", vrlNrDok ?? string.Empty);
+            vrlCommand.Parameters.AddWithValue("@NrDok", vrpNrDok ?? string.Empty);
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrIdDocument = Convert.ToInt32(_command.ExecuteScalar());
+                vrlIdDocument = Convert.ToInt32(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1461,14 +1461,14 @@ namespace KomunikacjaZEDI.Invoices.View
             }
             finally
             {
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
-                        _conn.Close();
+                    if (vrlConn.State == ConnectionState.Open)
+                        vrlConn.Close();
                 }
             }
 
-            return vrIdDocument;
+            return vrlIdDocument;
         }
 
         /// <summary>
@@ -1554,7 +1554,7 @@ namespace KomunikacjaZEDI.Invoices.View
                     }
 
                     // Sprawdzanie czy załadowany jest parametr wyszukiwania
-                    int vrNrDostawcy = 0;
+                    int vrlNrDostawcy = 0;
                     // Headers and Seller rows are paired by position: the n-th header gets the
                     // Name of the n-th Seller row in the merged DataSet. This holds only while
                     // every file adds exactly one header and one seller in the same order. If
@@ -1565,8 +1565,8 @@ namespace KomunikacjaZEDI.Invoices.View
                         // Reloading always clears the selection.
                         vrcLineHeader.importuj = false;
                         // The seller name fills the "Dostawca" grid column.
-                        vrcLineHeader.Nazwa = _Document_Invoice.Seller[vrNrDostawcy].Name;
-                        vrNrDostawcy++;
+                        vrcLineHeader.Nazwa = _Document_Invoice.Seller[vrlNrDostawcy].Name;
+                        vrlNrDostawcy++;
                     }
                 }
                 catch (Exception vrlExcep)
@@ -1691,7 +1691,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <returns>String z wybranym indentyfikatorem</returns>
         private string FieldIdentifier(Faktury._Document_Invoice._Line_ItemRow vrpLineDetail)
         {
-            string vrpStrField = string.Empty;
+            string vrlStrField = string.Empty;
 
             // Any value other than 0 or 1 yields an empty code, so every line is treated as having
             // no identifier.
@@ -1699,18 +1699,18 @@ namespace KomunikacjaZEDI.Invoices.View
             {
                 case 0:
                     {
-                        vrpStrField = vrpLineDetail.EAN;
+                        vrlStrField = vrpLineDetail.EAN;
                     }
                     break;
                 case 1:
                     {
-                        vrpStrField = vrpLineDetail.SupplierItemCode;
+                        vrlStrField = vrpLineDetail.SupplierItemCode;
                     }
                     break;
                 default: { } break;
             }
 
-            return vrpStrField;
+            return vrlStrField;
         }
 
         #endregion
@@ -1736,10 +1736,10 @@ namespace KomunikacjaZEDI.Invoices.View
         private void ttbClear_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // Removing checked faktury field 
-            foreach (Faktury._Document_Invoice._Invoice_HeaderRow ITvrcInvoice_Header in this._Document_Invoice._Invoice_Header)
+            foreach (Faktury._Document_Invoice._Invoice_HeaderRow vrlInvoiceHeader in this._Document_Invoice._Invoice_Header)
             {
                 // Unticks every invoice, including those hidden by the filter.
-                ITvrcInvoice_Header.importuj = false;
+                vrlInvoiceHeader.importuj = false;
             }
 
             // Refreshing data of grid view
