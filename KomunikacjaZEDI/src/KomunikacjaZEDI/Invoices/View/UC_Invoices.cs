@@ -70,7 +70,7 @@ namespace KomunikacjaZEDI.Invoices.View
             // Tworzymy logowanie wywołania
             StringBuilder stbLog = new StringBuilder();
             // Tworzymy zmienną informującą o powodzeniu importu
-            int vrlIloscPozycjiFaktury = 0;
+            int vrlIloscBledowFaktury = 0;
             // Błędy faktur przetworzonych wcześniej w tym imporcie
             int vrlIloscBledowPoprzednichFaktur = 0;
 
@@ -161,13 +161,13 @@ namespace KomunikacjaZEDI.Invoices.View
                                     stbLog.Append("Rozpoczynam import faktury o numerze " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
                                     // Zlicza błędne pozycje faktury
-                                    vrlIloscBledowPoprzednichFaktur += vrlIloscPozycjiFaktury;
-                                    vrlIloscPozycjiFaktury = 0;
+                                    vrlIloscBledowPoprzednichFaktur += vrlIloscBledowFaktury;
+                                    vrlIloscBledowFaktury = 0;
 
                                     // Identyfikator Kontrahenta w bazie danych (dla FA)
                                     int vrlKontrahentId = 0;
 
-                                    string vrlStrRegON = "";
+                                    string vrlStrNIP = "";
                                     string vrlStrILN = "";
 
                                     // Wypełnia nazwę dokumentu dla okienka na dole formy
@@ -178,7 +178,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     {
                                         if (Cl_Common.Messages.Question("W bazie danych znajduje się już dokument o numerze oryginalnym: " + vrlInvoiceHeader.InvoiceNumber + ". Czy przerwać import?"))
                                         {
-                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                             stbLog.Append("Przerwano import dokumentu o numerze " + vrlInvoiceHeader.InvoiceNumber + " ponieważ występuje on już w bazie danych. \r\n");
                                             // This break leaves the loop over all headers, not
                                             // just this invoice. Invoices selected after this one
@@ -203,7 +203,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     }
 
                                     // Linie faktury
-                                    Faktury._Document_Invoice._Invoice_LinesRow vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
+                                    Faktury._Document_Invoice._Invoice_LinesRow vrlDataRowLiniiFaktury = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     // Identyfikacja kontrahenta
 
@@ -219,10 +219,10 @@ namespace KomunikacjaZEDI.Invoices.View
                                             // element is used.
                                             if (vrlRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
                                             {
-                                                vrlStrRegON = vrlRowDanychKontrahenta.TaxID;
+                                                vrlStrNIP = vrlRowDanychKontrahenta.TaxID;
 
                                                 // Pobieramy ID Kontrahety na podstawie wzięetego z Faktury NIP (Part Identifier)
-                                                vrlKontrahentId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdKontrahenta(vrlStrRegON.Replace("-", "")));
+                                                vrlKontrahentId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdKontrahenta(vrlStrNIP.Replace("-", "")));
 
                                                 break;
                                             }
@@ -231,11 +231,11 @@ namespace KomunikacjaZEDI.Invoices.View
                                         // Czy istnieje Kontrahent o podanym NIPie
                                         if (vrlKontrahentId == 0)
                                         {
-                                            Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrRegON + ".");
-                                            stbLog.Append("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrRegON + ".");
+                                            Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrNIP + ".");
+                                            stbLog.Append("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrNIP + ".");
                                             // An invoice whose supplier is not found is skipped
                                             // and counted as an error.
-                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                             continue;
                                         }
 
@@ -301,7 +301,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                         {
                                             Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze REGON: " + vrlStrILN + ".");
                                             stbLog.Append("Nie odnaleziono kontrahenta o numerze REGON: " + vrlStrILN + ".");
-                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                             continue;
                                         }
 
@@ -474,13 +474,13 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // Dodawanie pozycji
                                     stbLog.Append("Rozpoczynam dodawanie pozycji do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
-                                    vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
+                                    vrlDataRowLiniiFaktury = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     foreach (Faktury._Document_Invoice.LineRow vrcLineHeader in this._Document_Invoice.Line)
                                     {
                                         if (!vrcLineHeader.Is_Invoice_Lines_IdNull())
                                         {
-                                            if (vrcLineHeader._Invoice_Lines_Id == vrlDataRowLiniiPrzedzialow._Invoice_Lines_Id)
+                                            if (vrcLineHeader._Invoice_Lines_Id == vrlDataRowLiniiFaktury._Invoice_Lines_Id)
                                             {
                                                 // Only Line-Item rows of Line rows that belong to
                                                 // this invoice's Invoice-Lines element are used.
@@ -578,7 +578,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             }
                                                                             else
                                                                             {
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                                 stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
@@ -605,7 +605,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             if (vrcTowar.Identyfikator.ToString() == "")
                                                                             {
                                                                                 Cl_Common.Messages.Message("Anulowano dodawanie towaru.");
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                                 stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
@@ -635,7 +635,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                                     stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                     break;
                                                                                 }
@@ -644,7 +644,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                         if (vrlProductList.DialogResult == DialogResult.Cancel)
                                                                         {
-                                                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                             stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                             break;
                                                                         }
@@ -652,7 +652,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     catch (Exception vrlExcep)
                                                                     {
                                                                         Cl_Common.Log.HandleException(vrlExcep);
-                                                                        vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                        vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     }
                                                                     finally
                                                                     {
@@ -685,7 +685,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 else
                                                                 {
                                                                     // Anulowano dodawanie towaru
-                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     // Declining the question counts the line as an
                                                                     // error.
                                                                     stbLog.Append("Nie podano kodu EAN dla towaru \"" + vrlLineDetail.ItemDescription + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
@@ -694,7 +694,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             }
                                                             else
                                                             {
-                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                 stbLog.Append("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + vrlLineDetail.ItemDescription + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
@@ -786,7 +786,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 {
                                                                     // A line that failed half way counts as an error, like a line that was not added.
                                                                     Cl_Common.Log.HandleException(vrlExcep);
-                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                 }
                                                                 finally
                                                                 {
@@ -824,7 +824,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             }
                                                             else
                                                             {
-                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                 stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + " został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
@@ -900,7 +900,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             }
                                                                             else
                                                                             {
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                                 stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
@@ -930,7 +930,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             if (vrcTowar.Identyfikator.ToString() == "")
                                                                             {
                                                                                 Cl_Common.Messages.Message("Anulowano dodawanie towaru.");
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                                 stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
@@ -956,7 +956,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                                     stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                     break;
                                                                                 }
@@ -965,7 +965,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                         if (vrlProductList.DialogResult == DialogResult.Cancel)
                                                                         {
-                                                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                             stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                             break;
                                                                         }
@@ -973,7 +973,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     catch (Exception vrlExcep)
                                                                     {
                                                                         Cl_Common.Log.HandleException(vrlExcep);
-                                                                        vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                        vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     }
                                                                     finally
                                                                     {
@@ -1002,7 +1002,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 }
                                                                 else
                                                                 {
-                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     break;
                                                                 }
@@ -1010,7 +1010,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             }
                                                             else
                                                             {
-                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                 stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail) + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
@@ -1073,7 +1073,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // With cnsBladTow set, a document with failed lines is saved
                                     // as well; otherwise only an invoice without a single counted
                                     // error is saved.
-                                    if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsBladTow]) || vrlIloscPozycjiFaktury == 0)
+                                    if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsBladTow]) || vrlIloscBledowFaktury == 0)
                                     {
                                         // Import dokumentu
                                         stbLog.Append("Zapisuje dokument: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
@@ -1093,7 +1093,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                             }
                                         }
 
-                                        if (vrlIloscPozycjiFaktury == 0)
+                                        if (vrlIloscBledowFaktury == 0)
                                         {
                                             stbLog.Append("Zaimportowano fakturę o numerze " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         }
@@ -1264,7 +1264,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                 // The counter is reset for each invoice, after adding its errors to those of the
                 // earlier invoices, so this message reflects every invoice processed.
-                if (vrlIloscPozycjiFaktury + vrlIloscBledowPoprzednichFaktur == 0)
+                if (vrlIloscBledowFaktury + vrlIloscBledowPoprzednichFaktur == 0)
                     Cl_Common.Messages.Message("Zakończono import faktur.");
                 else
                     Cl_Common.Messages.Message("Podczas importu pojawiły się błędy. Szczegóły znajdują się w raporcie w katalogu z fakturami.");
