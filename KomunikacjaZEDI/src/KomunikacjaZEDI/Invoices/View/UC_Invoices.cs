@@ -13,6 +13,7 @@ using elmeTia.Controls.FormManager.Helper;
 using KomunikacjaZEDICommon;
 using InsERT;
 using elmeTia.Utilities;
+using KomunikacjaZEDI.Administration;
 using KomunikacjaZEDI.Ftp;
 using System.Data.SqlClient;
 
@@ -208,7 +209,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // Identyfikacja kontrahenta
 
                                     // SQL
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsTypKon]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsTypKon]) == Cl_CustomerIdentify.cnsVatNumber.TypeValue)
                                     {
                                         #region Identyfikacja kontrahenta wg NIP
 
@@ -312,7 +313,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     stbLog.Append("Dodaje dokument przez sfere: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
                                     // Wybierz typ dokumentu
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == Cl_DocumentType.cnsPurchaseInvoice.TypeValue)
                                     {
                                         vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajFZ();
                                         stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
@@ -454,15 +455,15 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // cnsSKUTEK 0, 1 and 2 choose the status; any other value
                                     // leaves the status the new document starts with. Import
                                     // checks at the start that this parameter is set.
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == Cl_WarehouseEffect.cnsCalledWarehouseEffect.TypeValue)
                                     {
                                         vrcSuDokument.StatusDokumentu = InsERT.SubiektDokumentStatusEnum.subDokumentZatwierdzony;
                                     }
-                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == 1)
+                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == Cl_WarehouseEffect.cnsPostponedWarehouseEffect.TypeValue)
                                     {
                                         vrcSuDokument.StatusDokumentu = InsERT.SubiektDokumentStatusEnum.subDokumentZrealizowany;
                                     }
-                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == 2)
+                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == Cl_WarehouseEffect.cnsWithdrawnWarehouseEffect.TypeValue)
                                     {
                                         // Niezatwierdzony
                                         vrcSuDokument.StatusDokumentu = InsERT.SubiektDokumentStatusEnum.subDokumentNiezatwierdzony;
@@ -505,8 +506,8 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             // (cnsFieldIdent 0) and matched by EAN
                                                             // (cnsMatchFieldBy 3). In every other setup a line
                                                             // without a code only counts as an error.
-                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == 0 &&
-                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == 3)
+                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == Cl_ProductIdentification.cnsEAN.TypeValue &&
+                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == Cl_ProductIdentifierLocation.cnsBasicBarcode.TypeValue)
                                                             {
 
                                                                 if (Cl_Common.Messages.Question("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + vrlLineDetail.ItemDescription + "\".\nDodać towar do bazy danych lub powiązać go z istniejącym towarem?"))
@@ -831,8 +832,8 @@ namespace KomunikacjaZEDI.Invoices.View
                                                         }
                                                         else
                                                         {
-                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == 0 &&
-                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == 3)
+                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == Cl_ProductIdentification.cnsEAN.TypeValue &&
+                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == Cl_ProductIdentifierLocation.cnsBasicBarcode.TypeValue)
                                                             {
 
                                                                 // Offered only in the EAN-to-EAN setup, as for lines
@@ -1028,7 +1029,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // switched off above, totals are brought up to date here.
                                     vrcSuDokument.Przelicz();
 
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == Cl_DocumentType.cnsPurchaseInvoice.TypeValue)
                                     {
                                         // Payment split applies only to document type 0. -1 puts
                                         // the gross amount in cash, 0 puts it in credit with the
