@@ -719,11 +719,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             cmd.Parameters.Add("@matchifield", SqlDbType.Int);
                                                             // SqlParameter with Size 50 cuts longer string
                                                             // values to 50 characters before they are sent.
-                                                            // DodKK and MatchFieldBy are read here by string key
-                                                            // rather than through Cl_ParameterName.
                                                             cmd.Parameters["@fieldvalue"].Value = vrlStrIdentifier;
-                                                            cmd.Parameters["@BracDodatkowe"].Value = Cl_Common.Parameter["DodKK"];
-                                                            cmd.Parameters["@matchifield"].Value = Cl_Common.Parameter["MatchFieldBy"];
+                                                            cmd.Parameters["@BracDodatkowe"].Value = Cl_Common.Parameter[Cl_ParameterName.cnsDodKK];
+                                                            cmd.Parameters["@matchifield"].Value = Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy];
 
                                                             // With no product found, or after a logged database
                                                             // error, the id stays 0. The line then goes to the
