@@ -315,13 +315,13 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // Wybierz typ dokumentu
                                     if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == Cl_DocumentType.cnsPurchaseInvoice.TypeValue)
                                     {
-                                        vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajFZ();
+                                        vrcSuDokument = vrcSuDokumentyManager.DodajFZ();
                                         stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.KontrahentId = vrlKontrahentId;
                                     }
                                     else
                                     {
-                                        vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajPZv();
+                                        vrcSuDokument = vrcSuDokumentyManager.DodajPZv();
                                         stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.KontrahentId = vrlKontrahentId; vrcSuDokument.OdbiorcaId = vrlKontrahentId;
                                     }
@@ -525,7 +525,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         // no position and counts no error.
                                                                         if (vrlProductList.DialogResult == DialogResult.OK)
                                                                         {
-                                                                            vrcTowar = (InsERT.Towar)vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
+                                                                            vrcTowar = vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
                                                                             // The id used for the position is the chosen product's
                                                                             // own id, also when it has no basic barcode.
                                                                             vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
@@ -846,7 +846,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                         if (vrlProductList.DialogResult == DialogResult.OK)
                                                                         {
-                                                                            vrcTowar = (InsERT.Towar)vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
+                                                                            vrcTowar = vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
 
                                                                             stbLog.Append("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + vrlLineDetail.ItemDescription + ") powiązano z towarem o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
