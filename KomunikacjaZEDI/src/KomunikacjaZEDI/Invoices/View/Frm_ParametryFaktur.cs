@@ -104,7 +104,7 @@ namespace KomunikacjaZEDI.Invoices.View
             get { return this.frbitDrukujFaktury.Checked; }
         }
 
-        public bool VeryfyDate
+        public bool VerifyDate
         {
             get { return this.frbitVerifyDate.Checked; }
         }

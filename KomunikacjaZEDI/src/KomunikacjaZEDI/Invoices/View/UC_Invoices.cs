@@ -130,7 +130,7 @@ namespace KomunikacjaZEDI.Invoices.View
                         bool vrlParamDruk = vrlFrmDialog.ParametryDrukowania;
 
                         // Weryfikacja daty zamówienia dla dokumentu powiązanego
-                        bool vrlVerifyDate = vrlFrmDialog.VeryfyDate;
+                        bool vrlVerifyDate = vrlFrmDialog.VerifyDate;
 
                         // Dodatkowa zmienna sprawdzająca zaznaczenie
                         bool vrlIsChecked = false;
@@ -346,7 +346,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                         }
 
                                         // Identyfikator dokumentu powiązane
-                                        int vrlIdDokumentuPowiazanego = this.GetDocumentByOrginalNumber(
+                                        int vrlIdDokumentuPowiazanego = this.GetDocumentByOriginalNumber(
                                             vrlInvoiceHeader.BuyerOrderNumber,
                                             vrlDataDodawanegoDokumentu,
                                             vrlVerifyDate);
@@ -358,7 +358,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                             vrcSuDokument.NaPodstawie(vrlIdDokumentuPowiazanego);
                                         }
                                         // Dodaje kategorie powiązanego dokumentu 
-                                        int vrlIdKategoriiPowiazanego = this.GetDocumentCategoryByOrginalNumber(
+                                        int vrlIdKategoriiPowiazanego = this.GetDocumentCategoryByOriginalNumber(
                                             vrlInvoiceHeader.BuyerOrderNumber);
                                         // The category comes from a separate query with no date
                                         // window. It can be set even when no linked document was
@@ -1367,7 +1367,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// </summary>
         /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <returns>ID kategorii dokumentu</returns>
-        private int GetDocumentCategoryByOrginalNumber(string vrpNrDok)
+        private int GetDocumentCategoryByOriginalNumber(string vrpNrDok)
         {
             int vrlIdDocumentCategory = 0;
 
@@ -1411,7 +1411,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <param name="vrpOrderDate">Data zamówienia, stąd pochodzi dokument nowy</param>
         /// <param name="vrpVerifyByDate">Zezwolenie na weryfikację daty</param>
         /// <returns>Identyfikator dokumenatu referencyjnego</returns>
-        private int GetDocumentByOrginalNumber(string vrpNrDok, DateTime vrpOrderDate, bool vrpVerifyByDate)
+        private int GetDocumentByOriginalNumber(string vrpNrDok, DateTime vrpOrderDate, bool vrpVerifyByDate)
         {
             int vrlIdDocument = 0;
 
