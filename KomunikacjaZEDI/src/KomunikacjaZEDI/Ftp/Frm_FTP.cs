@@ -19,17 +19,17 @@ namespace KomunikacjaZEDI.Ftp
         private String komunikat;
         private List<String> listaXML;
         private int liczbaPlikow;
-        private Boolean vrlPobierzWyslij;
+        private Boolean vrcWyslij;
         private int vrcBledy;
         private StringBuilder vrcRaport;
 
         /// <summary>
         /// true uploads the .xml files from the local folder, false downloads them from the server.
         /// </summary>
-        public Frm_FTP(Boolean vrpPobierzWyslij)
+        public Frm_FTP(Boolean vrpWyslij)
         {
             InitializeComponent();
-            this.vrlPobierzWyslij = vrpPobierzWyslij;
+            this.vrcWyslij = vrpWyslij;
             this.vrcBledy = 0;
             this.vrcRaport = new StringBuilder();
         }
@@ -74,7 +74,7 @@ namespace KomunikacjaZEDI.Ftp
                 this.ftp.DCompleted += new Cl_KlientFTP.DCompletedEventHandler(ftp_DCompleted);
                 this.ftp.DProgressChanged += new Cl_KlientFTP.DProgressChangedEventHandler(ftp_DProgressChanged);
 
-                if (this.vrlPobierzWyslij)
+                if (this.vrcWyslij)
                 {
                     DirectoryInfo info = new DirectoryInfo(Cl_Common.Parameter[KomunikacjaZEDICommon.Cl_ParameterName.cnsKZ].ToString());
                     foreach (FileInfo fi in info.GetFiles("*.xml"))
@@ -136,7 +136,7 @@ namespace KomunikacjaZEDI.Ftp
 
         private void ZmienTekst(int licznik)
         {
-            if (vrlPobierzWyslij)
+            if (vrcWyslij)
                 this.label1.Text = "Zapisywanie zamówien... (" + licznik + " z " + this.liczbaPlikow + ")";
             else
                 this.label1.Text = "Pobieranie zamówien... (" + licznik + " z " + this.liczbaPlikow + ")";
@@ -185,7 +185,7 @@ namespace KomunikacjaZEDI.Ftp
             try
             {
                 String plik = System.Convert.ToString(e.Argument);
-                if (this.vrlPobierzWyslij)
+                if (this.vrcWyslij)
                 {
                     ftp.WyslijSynchronicznie(plik, Cl_Common.Parameter[KomunikacjaZEDICommon.Cl_ParameterName.cnsKZ].ToString() + "\\" + plik, w, e);
                     if (System.Convert.ToBoolean(Cl_Common.Parameter[KomunikacjaZEDICommon.Cl_ParameterName.cnsEPU]))
