@@ -127,33 +127,33 @@ namespace elmeTia
             try
             {
                 //Pobranie informacji do plikach i katalogach w obecnym adresie
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(ftpsciezka);
-                request.Method = "NLST";
-                request.Credentials = new NetworkCredential(username, haslo);
-                request.KeepAlive = false;
-                request.UsePassive = trybPasywny;
+                FtpWebRequest requestNazwy = (FtpWebRequest)WebRequest.Create(ftpsciezka);
+                requestNazwy.Method = "NLST";
+                requestNazwy.Credentials = new NetworkCredential(username, haslo);
+                requestNazwy.KeepAlive = false;
+                requestNazwy.UsePassive = trybPasywny;
                 //Pobranei informacji o rodzaju danych
-                FtpWebRequest request2 = (FtpWebRequest)WebRequest.Create(ftpsciezka);
-                request2.Method = "LIST";
-                request2.Credentials = new NetworkCredential(username, haslo);
-                request2.KeepAlive = false;
-                request2.UsePassive = trybPasywny;
+                FtpWebRequest requestSzczegoly = (FtpWebRequest)WebRequest.Create(ftpsciezka);
+                requestSzczegoly.Method = "LIST";
+                requestSzczegoly.Credentials = new NetworkCredential(username, haslo);
+                requestSzczegoly.KeepAlive = false;
+                requestSzczegoly.UsePassive = trybPasywny;
 
-                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
-                using (FtpWebResponse response2 = (FtpWebResponse)request2.GetResponse())
+                using (FtpWebResponse responseNazwy = (FtpWebResponse)requestNazwy.GetResponse())
+                using (FtpWebResponse responseSzczegoly = (FtpWebResponse)requestSzczegoly.GetResponse())
                 {
-                    Stream rStream = response.GetResponseStream();
-                    Stream rStream2 = response2.GetResponseStream();
+                    Stream streamNazwy = responseNazwy.GetResponseStream();
+                    Stream streamSzczegoly = responseSzczegoly.GetResponseStream();
 
-                    using (StreamReader readStream2 = new StreamReader(rStream))
+                    using (StreamReader readerNazwy = new StreamReader(streamNazwy))
                     {
                         string katalogPlik = null;
-                        while ((katalogPlik = readStream2.ReadLine()) != null) lista.Add(katalogPlik);
+                        while ((katalogPlik = readerNazwy.ReadLine()) != null) lista.Add(katalogPlik);
                     }
-                    using (StreamReader readStream = new StreamReader(rStream2))
+                    using (StreamReader readerSzczegoly = new StreamReader(streamSzczegoly))
                     {
                         string katalogPlik = null;
-                        while ((katalogPlik = readStream.ReadLine()) != null)
+                        while ((katalogPlik = readerSzczegoly.ReadLine()) != null)
                         {
                             // Rozdzielenie elementow tekstu (nazwa, dane techniczne)
                             // Dla katalogow zwracany jest string <DIR> pomiedzy danymi technicznymi a nazwą 
