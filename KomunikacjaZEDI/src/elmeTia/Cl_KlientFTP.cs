@@ -184,13 +184,13 @@ namespace elmeTia
         /// Metoda zmienia biezacy katalog na serwerze i zwraca jego zawartosc.
         /// </summary>
         /// <param name="katalog">Wskazany katalog do odswiezenia.</param>
-        public ArrayList ZmienKatalog(string katalog, bool vrpKatalog)
+        public ArrayList ZmienKatalog(string katalog, bool vrpTylkoKatalogi)
         {
             if (katalog.StartsWith("ftp://")) ftpsciezka = katalog;
             else ftpsciezka = "ftp://" + katalog;
 
             // true returns only folders, false returns every entry.
-            if (vrpKatalog)
+            if (vrpTylkoKatalogi)
                 return PobierzKatalogi();
             else
                 return PobierzZawartosc();
@@ -199,7 +199,7 @@ namespace elmeTia
         /// <summary>
         /// Metoda powoduje wyswietlenie listy obiektow wczesniejszego folderu.
         /// </summary>
-        public ArrayList ZmienKatalogUp(bool vrpKatalog)
+        public ArrayList ZmienKatalogUp(bool vrpTylkoKatalogi)
         {
             // At the root the path is left unchanged, so going up from the top just lists the root
             // again.
@@ -208,14 +208,14 @@ namespace elmeTia
                 //Obsluga sciezki dla serwera
                 ftpsciezka = ftpsciezka.Remove(ftpsciezka.LastIndexOf('/'), ftpsciezka.Length - ftpsciezka.LastIndexOf('/'));
                
-                if (vrpKatalog)
+                if (vrpTylkoKatalogi)
                     return PobierzKatalogi();
                 else
                     return PobierzZawartosc();
             }
             else
             {
-                if (vrpKatalog)
+                if (vrpTylkoKatalogi)
                     return PobierzKatalogi();
                 else
                     return PobierzZawartosc();
@@ -478,12 +478,12 @@ namespace elmeTia
 
         #region Obsluga zdarzenia wysylania pliku na serwer FTP
         public delegate void UpCompletedEventHandler(object sender, UploadFileCompletedEventArgs e);
-        public event UpCompletedEventHandler UpComleted;
+        public event UpCompletedEventHandler UpCompleted;
        
         protected virtual void OnUpCompleted(object sender, UploadFileCompletedEventArgs e)
         {
-            if (UpComleted != null)
-                UpComleted(sender, e);
+            if (UpCompleted != null)
+                UpCompleted(sender, e);
         }
 
         public delegate void UpProgressChangedEventHandler(object sender, UploadProgressChangedEventArgs e);
