@@ -431,12 +431,10 @@ namespace elmeTia
             //Obsluga operacji wysylania pliku na serwer FTP
             try
             {
-                // This cache policy is created but never given to the WebClient.
-                System.Net.Cache.RequestCachePolicy noCache = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.Reload);
                 WebClient klient = new WebClient();               
                 FileInfo plik = new FileInfo(nazwaPliku);
                 // The target keeps only the local file name, placed in the current server folder.
-                Uri adres = new Uri((BiezacaSciezka + "/" + plik.Name).ToString());
+                Uri adres = new Uri(BiezacaSciezka + "/" + plik.Name);
                 klient.Credentials = new NetworkCredential(username, haslo);
                 // Set to false only when the local file exists and the upload starts.
                 wyslane = !plik.Exists;
