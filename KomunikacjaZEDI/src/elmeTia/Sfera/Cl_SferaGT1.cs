@@ -84,7 +84,7 @@ namespace elmeTia.Sfera
                     ogt.Operator = subOperator;
 
                     ogt.OperatorHaslo = subOperatorHaslo;
-                    sub = (Subiekt)ogt.Uruchom(0, 6);
+                    sub = (Subiekt)ogt.Uruchom(0, (Int32)UruchomEnum.gtaUruchomNowy | (Int32)UruchomEnum.gtaUruchomWTle);
                     return 0;
                 }
                 catch (Exception e)
@@ -120,7 +120,7 @@ namespace elmeTia.Sfera
                     ogt.Operator = subOperator;
                     
                     ogt.OperatorHaslo = subOperatorHaslo;                    
-                    sub = (Subiekt)ogt.Uruchom(0, 6);
+                    sub = (Subiekt)ogt.Uruchom(0, (Int32)UruchomEnum.gtaUruchomNowy | (Int32)UruchomEnum.gtaUruchomWTle);
 
                     // The warehouse is set only after a successful start; if this fails, sub stays
                     // set and a later Polacz returns 2.
