@@ -44,12 +44,12 @@ namespace Tests.Program
         }
 
         [Fact]
-        public void SferaGT1_SqlLoginConnectionString_BothOverloadsLogInWithItsDatabaseUserAndPassword()
+        public void SferaGT_SqlLoginConnectionString_BothOverloadsLogInWithItsDatabaseUserAndPassword()
         {
             string vrlDatabase = new SqlConnectionStringBuilder(TestDatabase.Create()).InitialCatalog;
             Zedi.Sql("INSERT INTO pd_Uzytkownik (uz_Imie, uz_Nazwisko, uz_Identyfikator) VALUES ('Jan', 'Nowak', 'Szef'); INSERT INTO sl_Magazyn (mag_Symbol) VALUES ('MAG')");
             string vrlConnection = "Data Source=" + TestDatabase.Server + ";User ID=Edi;Password=TajneHaslo;Initial Catalog=" + vrlDatabase;
-            Type vrlType = typeof(KomunikacjaZEDI.Ftp.Frm_FTP).Assembly.GetType("elmeTia.Sfera.Cl_SferaGT1");
+            Type vrlType = typeof(KomunikacjaZEDI.Ftp.Frm_FTP).Assembly.GetType("elmeTia.Sfera.Cl_SferaGT");
             foreach (object[] vrlArguments in new[] { new object[] { vrlConnection, "Szef", "" }, new object[] { vrlConnection, "Szef", "", 1 } })
             {
                 using (IDisposable vrlSfera = (IDisposable)Activator.CreateInstance(vrlType, true))

@@ -8,12 +8,12 @@ namespace elmeTia.Sfera
     /// Wraps one Sfera session: ogt holds the login settings and sub is the running application
     /// object, non-null only while logged in.
     /// </summary>
-    class Cl_SferaGT1 : IDisposable
+    class Cl_SferaGT : IDisposable
     {
         public Subiekt sub;
         private GT ogt;
 
-        public Cl_SferaGT1()
+        public Cl_SferaGT()
         {
             ogt = new InsERT.GTClass();
             sub = null;
