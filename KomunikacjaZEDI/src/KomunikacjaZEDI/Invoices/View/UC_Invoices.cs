@@ -376,9 +376,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                             // Pobieranie pozycji faktury
                                             vrcSuPozycjeForUpdate = (InsERT.SuPozycje)vrcSuDokument.Pozycje;
                                             // Przechodzę wszystkie pozycje i zeruję je
-                                            for (int vrlInt = 1; vrlInt <= vrcSuPozycjeForUpdate.Liczba; ++vrlInt)
+                                            for (int vrlPozycjaIndex = 1; vrlPozycjaIndex <= vrcSuPozycjeForUpdate.Liczba; ++vrlPozycjaIndex)
                                             {
-                                                vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycjeForUpdate.get_Element(vrlInt);
+                                                vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycjeForUpdate.get_Element(vrlPozycjaIndex);
                                                 stbLog.Append("Zeruje pozycje: " + vrcSuPozycja.TowarSymbol + ". \r\n");
                                                 vrcSuPozycja.IloscJm = 0;
                                                 if (vrcSuPozycja != null)
@@ -752,9 +752,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                     // Sprawdzam czy pozycja nie została już dodana
                                                                     // Only a position still at quantity 0 (taken from the order and zeroed)
                                                                     // is reused; a position filled by an earlier line stays as it is.
-                                                                    for (Int32 vrlInt32i = 1; vrlInt32i <= vrcSuPozycje.Liczba; ++vrlInt32i)
+                                                                    for (Int32 vrlPozycjaIndex = 1; vrlPozycjaIndex <= vrcSuPozycje.Liczba; ++vrlPozycjaIndex)
                                                                     {
-                                                                        vrcIstnejacaSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.get_Element(vrlInt32i);
+                                                                        vrcIstnejacaSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.get_Element(vrlPozycjaIndex);
 
                                                                         if ((Int32)vrcIstnejacaSuPozycja.TowarId == vrlIntTowarId && vrcIstnejacaSuPozycja.IloscJm == 0)
                                                                         {
