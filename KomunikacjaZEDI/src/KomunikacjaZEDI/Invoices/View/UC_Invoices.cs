@@ -37,7 +37,7 @@ namespace KomunikacjaZEDI.Invoices.View
         {
             InitializeComponent();
             // Must run after InitializeComponent; the QA adapter is needed by Import.
-            LoadParameters();
+            CreateQueriesAdapter();
         }
 
         #endregion
@@ -45,9 +45,9 @@ namespace KomunikacjaZEDI.Invoices.View
         #region Private Methods
 
         /// <summary>
-        /// Załadowanie danych do kontrolek
+        /// Utworzenie adaptera zapytań do bazy Subiekta
         /// </summary>
-        private void LoadParameters()
+        private void CreateQueriesAdapter()
         {
             try
             {
