@@ -127,33 +127,33 @@ namespace elmeTia
             try
             {
                 //Pobranie informacji do plikach i katalogach w obecnym adresie
-                FtpWebRequest request = (FtpWebRequest)WebRequest.Create(ftpsciezka);
-                request.Method = "NLST";
-                request.Credentials = new NetworkCredential(username, haslo);
-                request.KeepAlive = false;
-                request.UsePassive = trybPasywny;
+                FtpWebRequest requestNazwy = (FtpWebRequest)WebRequest.Create(ftpsciezka);
+                requestNazwy.Method = "NLST";
+                requestNazwy.Credentials = new NetworkCredential(username, haslo);
+                requestNazwy.KeepAlive = false;
+                requestNazwy.UsePassive = trybPasywny;
                 //Pobranei informacji o rodzaju danych
-                FtpWebRequest request2 = (FtpWebRequest)WebRequest.Create(ftpsciezka);
-                request2.Method = "LIST";
-                request2.Credentials = new NetworkCredential(username, haslo);
-                request2.KeepAlive = false;
-                request2.UsePassive = trybPasywny;
+                FtpWebRequest requestSzczegoly = (FtpWebRequest)WebRequest.Create(ftpsciezka);
+                requestSzczegoly.Method = "LIST";
+                requestSzczegoly.Credentials = new NetworkCredential(username, haslo);
+                requestSzczegoly.KeepAlive = false;
+                requestSzczegoly.UsePassive = trybPasywny;
 
-                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
-                using (FtpWebResponse response2 = (FtpWebResponse)request2.GetResponse())
+                using (FtpWebResponse responseNazwy = (FtpWebResponse)requestNazwy.GetResponse())
+                using (FtpWebResponse responseSzczegoly = (FtpWebResponse)requestSzczegoly.GetResponse())
                 {
-                    Stream rStream = response.GetResponseStream();
-                    Stream rStream2 = response2.GetResponseStream();
+                    Stream streamNazwy = responseNazwy.GetResponseStream();
+                    Stream streamSzczegoly = responseSzczegoly.GetResponseStream();
 
-                    using (StreamReader readStream2 = new StreamReader(rStream))
+                    using (StreamReader readerNazwy = new StreamReader(streamNazwy))
                     {
                         string katalogPlik = null;
-                        while ((katalogPlik = readStream2.ReadLine()) != null) lista.Add(katalogPlik);
+                        while ((katalogPlik = readerNazwy.ReadLine()) != null) lista.Add(katalogPlik);
                     }
-                    using (StreamReader readStream = new StreamReader(rStream2))
+                    using (StreamReader readerSzczegoly = new StreamReader(streamSzczegoly))
                     {
                         string katalogPlik = null;
-                        while ((katalogPlik = readStream.ReadLine()) != null)
+                        while ((katalogPlik = readerSzczegoly.ReadLine()) != null)
                         {
                             // Rozdzielenie elementow tekstu (nazwa, dane techniczne)
                             // Dla katalogow zwracany jest string <DIR> pomiedzy danymi technicznymi a nazwą 
@@ -184,13 +184,13 @@ namespace elmeTia
         /// Metoda zmienia biezacy katalog na serwerze i zwraca jego zawartosc.
         /// </summary>
         /// <param name="katalog">Wskazany katalog do odswiezenia.</param>
-        public ArrayList ZmienKatalog(string katalog, bool vrpKatalog)
+        public ArrayList ZmienKatalog(string katalog, bool vrpTylkoKatalogi)
         {
             if (katalog.StartsWith("ftp://")) ftpsciezka = katalog;
             else ftpsciezka = "ftp://" + katalog;
 
             // true returns only folders, false returns every entry.
-            if (vrpKatalog)
+            if (vrpTylkoKatalogi)
                 return PobierzKatalogi();
             else
                 return PobierzZawartosc();
@@ -199,7 +199,7 @@ namespace elmeTia
         /// <summary>
         /// Metoda powoduje wyswietlenie listy obiektow wczesniejszego folderu.
         /// </summary>
-        public ArrayList ZmienKatalogUp(bool vrpKatalog)
+        public ArrayList ZmienKatalogUp(bool vrpTylkoKatalogi)
         {
             // At the root the path is left unchanged, so going up from the top just lists the root
             // again.
@@ -208,14 +208,14 @@ namespace elmeTia
                 //Obsluga sciezki dla serwera
                 ftpsciezka = ftpsciezka.Remove(ftpsciezka.LastIndexOf('/'), ftpsciezka.Length - ftpsciezka.LastIndexOf('/'));
                
-                if (vrpKatalog)
+                if (vrpTylkoKatalogi)
                     return PobierzKatalogi();
                 else
                     return PobierzZawartosc();
             }
             else
             {
-                if (vrpKatalog)
+                if (vrpTylkoKatalogi)
                     return PobierzKatalogi();
                 else
                     return PobierzZawartosc();
@@ -431,12 +431,10 @@ namespace elmeTia
             //Obsluga operacji wysylania pliku na serwer FTP
             try
             {
-                // This cache policy is created but never given to the WebClient.
-                System.Net.Cache.RequestCachePolicy noCache = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.Reload);
                 WebClient klient = new WebClient();               
                 FileInfo plik = new FileInfo(nazwaPliku);
                 // The target keeps only the local file name, placed in the current server folder.
-                Uri adres = new Uri((BiezacaSciezka + "/" + plik.Name).ToString());
+                Uri adres = new Uri(BiezacaSciezka + "/" + plik.Name);
                 klient.Credentials = new NetworkCredential(username, haslo);
                 // Set to false only when the local file exists and the upload starts.
                 wyslane = !plik.Exists;
@@ -478,12 +476,12 @@ namespace elmeTia
 
         #region Obsluga zdarzenia wysylania pliku na serwer FTP
         public delegate void UpCompletedEventHandler(object sender, UploadFileCompletedEventArgs e);
-        public event UpCompletedEventHandler UpComleted;
+        public event UpCompletedEventHandler UpCompleted;
        
         protected virtual void OnUpCompleted(object sender, UploadFileCompletedEventArgs e)
         {
-            if (UpComleted != null)
-                UpComleted(sender, e);
+            if (UpCompleted != null)
+                UpCompleted(sender, e);
         }
 
         public delegate void UpProgressChangedEventHandler(object sender, UploadProgressChangedEventArgs e);

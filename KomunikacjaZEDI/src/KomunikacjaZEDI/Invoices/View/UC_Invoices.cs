@@ -13,6 +13,7 @@ using elmeTia.Controls.FormManager.Helper;
 using KomunikacjaZEDICommon;
 using InsERT;
 using elmeTia.Utilities;
+using KomunikacjaZEDI.Administration;
 using KomunikacjaZEDI.Ftp;
 using System.Data.SqlClient;
 
@@ -23,7 +24,7 @@ namespace KomunikacjaZEDI.Invoices.View
         #region Fields
 
         // Obsługa QA
-        DS_SubiektTableAdapters.QueriesTableAdapter vrcQA = null;
+        DS_SubiektTableAdapters.QueriesTableAdapter vrcQueriesAdapter = null;
 
         // Lokalna zmienna przechowująca numer bierzącego dokumentu
         string vrcDocName = null;
@@ -36,7 +37,7 @@ namespace KomunikacjaZEDI.Invoices.View
         {
             InitializeComponent();
             // Must run after InitializeComponent; the QA adapter is needed by Import.
-            LoadParameters();
+            CreateQueriesAdapter();
         }
 
         #endregion
@@ -44,21 +45,21 @@ namespace KomunikacjaZEDI.Invoices.View
         #region Private Methods
 
         /// <summary>
-        /// Załadowanie danych do kontrolek
+        /// Utworzenie adaptera zapytań do bazy Subiekta
         /// </summary>
-        private void LoadParameters()
+        private void CreateQueriesAdapter()
         {
             try
             {
                 // Wywołanie obsługi QA
-                vrcQA = new DS_SubiektTableAdapters.QueriesTableAdapter();
+                vrcQueriesAdapter = new DS_SubiektTableAdapters.QueriesTableAdapter();
                 // The adapter is passed by reference so the helper can set it up or replace it. If
-                // this throws, the error is logged and vrcQA keeps the adapter created above.
-                Cl_Utilities.GetInstanceQueriesAdapter(ref vrcQA);
+                // this throws, the error is logged and vrcQueriesAdapter keeps the adapter created above.
+                Cl_Utilities.GetInstanceQueriesAdapter(ref vrcQueriesAdapter);
             }
-            catch (Exception vrpExcep)
+            catch (Exception vrlExcep)
             {
-                Cl_Common.Log.HandleException(vrpExcep);
+                Cl_Common.Log.HandleException(vrlExcep);
             }
         }
 
@@ -70,7 +71,7 @@ namespace KomunikacjaZEDI.Invoices.View
             // Tworzymy logowanie wywołania
             StringBuilder stbLog = new StringBuilder();
             // Tworzymy zmienną informującą o powodzeniu importu
-            int vrlIloscPozycjiFaktury = 0;
+            int vrlIloscBledowFaktury = 0;
             // Błędy faktur przetworzonych wcześniej w tym imporcie
             int vrlIloscBledowPoprzednichFaktur = 0;
 
@@ -114,22 +115,22 @@ namespace KomunikacjaZEDI.Invoices.View
                         // Parametry formatek
 
                         // Sposób płatności
-                        int vrNumerPlatnosci = vrlFrmDialog.FormaPlatnosci;
+                        int vrlNumerPlatnosci = vrlFrmDialog.FormaPlatnosci;
 
                         // Typ płatności
-                        int vrTypPlatnosci = vrlFrmDialog.TypPlatnosci;
+                        int vrlTypPlatnosci = vrlFrmDialog.TypPlatnosci;
 
                         // Drukuj dokument
-                        bool vrpDrukuj = vrlFrmDialog.Drukuj;
+                        bool vrlDrukuj = vrlFrmDialog.Drukuj;
 
                         // Id Magazynu
-                        int vrpMagazynId = vrlFrmDialog.Warehouse;
+                        int vrlMagazynId = vrlFrmDialog.Warehouse;
 
                         // Parametry drukowania
-                        bool vrpParamDruk = vrlFrmDialog.ParametryDrukowania;
+                        bool vrlParamDruk = vrlFrmDialog.ParametryDrukowania;
 
                         // Weryfikacja daty zamówienia dla dokumentu powiązanego
-                        bool vrpVeryfyDate = vrlFrmDialog.VeryfyDate;
+                        bool vrlVerifyDate = vrlFrmDialog.VerifyDate;
 
                         // Dodatkowa zmienna sprawdzająca zaznaczenie
                         bool vrlIsChecked = false;
@@ -141,45 +142,45 @@ namespace KomunikacjaZEDI.Invoices.View
                         using (elmeTia.Utilities.Sphere.Cl_Sphere vrcSphere = new elmeTia.Utilities.Sphere.Cl_Sphere(Cl_Common.Common.LicenseDetails.System))
                         {
                             // Ustawienie parametru Id Magazynu
-                            vrcSphere.WarehouseID = vrpMagazynId;
+                            vrcSphere.WarehouseID = vrlMagazynId;
 
                             // Inicjalizacja menadżerów
                             vrcSuDokumentyManager = vrcSphere.SuDokumentyManager;
                             vrcTowaryManager = vrcSphere.TowaryManager;
 
                             // Pętla poprzez Header Faktury
-                            foreach (Faktury._Document_Invoice._Invoice_HeaderRow ITvrcInvoice_Header in this._Document_Invoice._Invoice_Header)
+                            foreach (Faktury._Document_Invoice._Invoice_HeaderRow vrlInvoiceHeader in this._Document_Invoice._Invoice_Header)
                             {
                                 // Sprawdzamy czy dokument został wybrany
-                                if (ITvrcInvoice_Header.importuj == true)
+                                if (vrlInvoiceHeader.importuj == true)
                                 {
                                     // Badge
                                     vrlIsChecked = true;
 
                                     // Every step is appended to stbLog, which becomes the import
                                     // report written at the end.
-                                    stbLog.Append("Rozpoczynam import faktury o numerze " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Rozpoczynam import faktury o numerze " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
                                     // Zlicza błędne pozycje faktury
-                                    vrlIloscBledowPoprzednichFaktur += vrlIloscPozycjiFaktury;
-                                    vrlIloscPozycjiFaktury = 0;
+                                    vrlIloscBledowPoprzednichFaktur += vrlIloscBledowFaktury;
+                                    vrlIloscBledowFaktury = 0;
 
                                     // Identyfikator Kontrahenta w bazie danych (dla FA)
                                     int vrlKontrahentId = 0;
 
-                                    string vrlStrRegON = "";
+                                    string vrlStrNIP = "";
                                     string vrlStrILN = "";
 
                                     // Wypełnia nazwę dokumentu dla okienka na dole formy
-                                    vrcDocName = ITvrcInvoice_Header.InvoiceNumber;
+                                    vrcDocName = vrlInvoiceHeader.InvoiceNumber;
 
                                     // Sprawdza czy istnieje dokument o takim numerze oryginalnym
-                                    if (CheckIfDocumentExist(ITvrcInvoice_Header.InvoiceNumber) > 0)
+                                    if (CheckIfDocumentExist(vrlInvoiceHeader.InvoiceNumber) > 0)
                                     {
-                                        if (Cl_Common.Messages.Question("W bazie danych znajduje się już dokument o numerze oryginalnym: " + ITvrcInvoice_Header.InvoiceNumber + ". Czy przerwać import?"))
+                                        if (Cl_Common.Messages.Question("W bazie danych znajduje się już dokument o numerze oryginalnym: " + vrlInvoiceHeader.InvoiceNumber + ". Czy przerwać import?"))
                                         {
-                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                            stbLog.Append("Przerwano import dokumentu o numerze " + ITvrcInvoice_Header.InvoiceNumber + " ponieważ występuje on już w bazie danych. \r\n");
+                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                            stbLog.Append("Przerwano import dokumentu o numerze " + vrlInvoiceHeader.InvoiceNumber + " ponieważ występuje on już w bazie danych. \r\n");
                                             // This break leaves the loop over all headers, not
                                             // just this invoice. Invoices selected after this one
                                             // are not imported in this run. The raised counter
@@ -188,41 +189,41 @@ namespace KomunikacjaZEDI.Invoices.View
                                         }
                                         else
                                         {
-                                            stbLog.Append("Dokument o numerze oryginalnym: " + ITvrcInvoice_Header.InvoiceNumber + " występuje już w bazie danych. Został zaimportowany ponownie. \r\n");
+                                            stbLog.Append("Dokument o numerze oryginalnym: " + vrlInvoiceHeader.InvoiceNumber + " występuje już w bazie danych. Został zaimportowany ponownie. \r\n");
                                         }
                                     }
 
                                     // Seller
-                                    Faktury._Document_Invoice._Invoice_PartiesRow vrlDataRowDanychKontrahenta = (Faktury._Document_Invoice._Invoice_PartiesRow)this._Document_Invoice._Invoice_Parties.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                    Faktury._Document_Invoice._Invoice_PartiesRow vrlDataRowDanychKontrahenta = (Faktury._Document_Invoice._Invoice_PartiesRow)this._Document_Invoice._Invoice_Parties.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     // Dane o dostawie
                                     Faktury._Document_Invoice.DeliveryRow vrlDataRowDanychDostawy = null;
-                                    if (this._Document_Invoice.Delivery.Select("id = " + ITvrcInvoice_Header.id.ToString()).Length > 0)
+                                    if (this._Document_Invoice.Delivery.Select("id = " + vrlInvoiceHeader.id.ToString()).Length > 0)
                                     {
-                                        vrlDataRowDanychDostawy = (Faktury._Document_Invoice.DeliveryRow)this._Document_Invoice.Delivery.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                        vrlDataRowDanychDostawy = (Faktury._Document_Invoice.DeliveryRow)this._Document_Invoice.Delivery.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
                                     }
 
                                     // Linie faktury
-                                    Faktury._Document_Invoice._Invoice_LinesRow vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                    Faktury._Document_Invoice._Invoice_LinesRow vrlDataRowLiniiFaktury = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     // Identyfikacja kontrahenta
 
                                     // SQL
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsTypKon]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsTypKon]) == Cl_CustomerIdentify.cnsVatNumber.TypeValue)
                                     {
                                         #region Identyfikacja kontrahenta wg NIP
 
                                         // Parametr wyszukiwania kontrahenta na podstawie NIP
-                                        foreach (Faktury._Document_Invoice.SellerRow ITvrcRowDanychKontrahenta in this._Document_Invoice.Seller)
+                                        foreach (Faktury._Document_Invoice.SellerRow vrlRowDanychKontrahenta in this._Document_Invoice.Seller)
                                         {
                                             // Only the Seller row of this invoice's Parties
                                             // element is used.
-                                            if (ITvrcRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
+                                            if (vrlRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
                                             {
-                                                vrlStrRegON = ITvrcRowDanychKontrahenta.TaxID;
+                                                vrlStrNIP = vrlRowDanychKontrahenta.TaxID;
 
                                                 // Pobieramy ID Kontrahety na podstawie wzięetego z Faktury NIP (Part Identifier)
-                                                vrlKontrahentId = Convert.ToInt32(vrcQA.PobierzIdKontrahenta(vrlStrRegON.Replace("-", "")));
+                                                vrlKontrahentId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdKontrahenta(vrlStrNIP.Replace("-", "")));
 
                                                 break;
                                             }
@@ -231,11 +232,11 @@ namespace KomunikacjaZEDI.Invoices.View
                                         // Czy istnieje Kontrahent o podanym NIPie
                                         if (vrlKontrahentId == 0)
                                         {
-                                            Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrRegON + ".");
-                                            stbLog.Append("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrRegON + ".");
+                                            Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrNIP + ".");
+                                            stbLog.Append("Nie odnaleziono kontrahenta o numerze NIP: " + vrlStrNIP + ".");
                                             // An invoice whose supplier is not found is skipped
                                             // and counted as an error.
-                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                             continue;
                                         }
 
@@ -254,11 +255,11 @@ namespace KomunikacjaZEDI.Invoices.View
                                             if (conn.State != ConnectionState.Open) conn.Open();
 
                                             // Parametr wyszukiwania kontrahenta na podstawie NIP
-                                            foreach (Faktury._Document_Invoice.SellerRow ITvrcRowDanychKontrahenta in this._Document_Invoice.Seller)
+                                            foreach (Faktury._Document_Invoice.SellerRow vrlRowDanychKontrahenta in this._Document_Invoice.Seller)
                                             {
-                                                if (ITvrcRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
+                                                if (vrlRowDanychKontrahenta._Invoice_Parties_Id == vrlDataRowDanychKontrahenta._Invoice_Parties_Id)
                                                 {
-                                                    vrlStrILN = ITvrcRowDanychKontrahenta.ILN;
+                                                    vrlStrILN = vrlRowDanychKontrahenta.ILN;
 
                                                     // An empty ILN ends the search with the id still 0.
                                                     // The invoice is then skipped with the "not found"
@@ -301,7 +302,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                         {
                                             Cl_Common.Messages.Warning("Nie odnaleziono kontrahenta o numerze REGON: " + vrlStrILN + ".");
                                             stbLog.Append("Nie odnaleziono kontrahenta o numerze REGON: " + vrlStrILN + ".");
-                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                             continue;
                                         }
 
@@ -309,56 +310,56 @@ namespace KomunikacjaZEDI.Invoices.View
                                     }
 
                                     // Numer kontrahenta
-                                    stbLog.Append("Dodaje dokument przez sfere: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Dodaje dokument przez sfere: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
                                     // Wybierz typ dokumentu
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == Cl_DocumentType.cnsPurchaseInvoice.TypeValue)
                                     {
-                                        vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajFZ();
-                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                        vrcSuDokument = vrcSuDokumentyManager.DodajFZ();
+                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.KontrahentId = vrlKontrahentId;
                                     }
                                     else
                                     {
-                                        vrcSuDokument = (InsERT.SuDokument)vrcSuDokumentyManager.DodajPZv();
-                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                        vrcSuDokument = vrcSuDokumentyManager.DodajPZv();
+                                        stbLog.Append("Dodaje kontrahenta do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.KontrahentId = vrlKontrahentId; vrcSuDokument.OdbiorcaId = vrlKontrahentId;
                                     }
 
                                     // Zerowanie pozycji
                                     // Sprawdzam czy istnieje wartość / jeżeli nie to omijam ten punkt
-                                    if (ITvrcInvoice_Header.BuyerOrderNumber != null &&
-                                        ITvrcInvoice_Header.BuyerOrderNumber != ""
+                                    if (vrlInvoiceHeader.BuyerOrderNumber != null &&
+                                        vrlInvoiceHeader.BuyerOrderNumber != ""
                                         )
                                     {
                                         // Data dodawanego dokumentu
                                         DateTime vrlDataDodawanegoDokumentu = System.DateTime.Now;
                                         // Sprawdzam czy podano datę zamówienia
-                                        if (ITvrcInvoice_Header.BuyerOrderDate != null &&
-                                            ITvrcInvoice_Header.BuyerOrderDate != ""
+                                        if (vrlInvoiceHeader.BuyerOrderDate != null &&
+                                            vrlInvoiceHeader.BuyerOrderDate != ""
                                             )
                                         {
                                             // BuyerOrderDate is parsed with the current culture.
                                             // When it is missing, the current time is used as the
                                             // order date for the linked document search.
-                                            vrlDataDodawanegoDokumentu = Convert.ToDateTime(ITvrcInvoice_Header.BuyerOrderDate);
+                                            vrlDataDodawanegoDokumentu = Convert.ToDateTime(vrlInvoiceHeader.BuyerOrderDate);
                                         }
 
                                         // Identyfikator dokumentu powiązane
-                                        int vrpIdDokumentuPowiązanego = this.GetDocumentByOrginalNumber(
-                                            ITvrcInvoice_Header.BuyerOrderNumber,
+                                        int vrlIdDokumentuPowiazanego = this.GetDocumentByOriginalNumber(
+                                            vrlInvoiceHeader.BuyerOrderNumber,
                                             vrlDataDodawanegoDokumentu,
-                                            vrpVeryfyDate);
+                                            vrlVerifyDate);
                                         // Sprawdzam czy dokument istnieje
-                                        if (vrpIdDokumentuPowiązanego != 0)
+                                        if (vrlIdDokumentuPowiazanego != 0)
                                         {
                                             // Basing the document on the order copies its
                                             // positions, which the next step zeroes.
-                                            vrcSuDokument.NaPodstawie(vrpIdDokumentuPowiązanego);
+                                            vrcSuDokument.NaPodstawie(vrlIdDokumentuPowiazanego);
                                         }
                                         // Dodaje kategorie powiązanego dokumentu 
-                                        int vrlIdKategoriiPowiazanego = this.GetDocumentCategoryByOrginalNumber(
-                                            ITvrcInvoice_Header.BuyerOrderNumber);
+                                        int vrlIdKategoriiPowiazanego = this.GetDocumentCategoryByOriginalNumber(
+                                            vrlInvoiceHeader.BuyerOrderNumber);
                                         // The category comes from a separate query with no date
                                         // window. It can be set even when no linked document was
                                         // found above.
@@ -375,9 +376,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                             // Pobieranie pozycji faktury
                                             vrcSuPozycjeForUpdate = (InsERT.SuPozycje)vrcSuDokument.Pozycje;
                                             // Przechodzę wszystkie pozycje i zeruję je
-                                            for (int vrlInt = 1; vrlInt <= vrcSuPozycjeForUpdate.Liczba; ++vrlInt)
+                                            for (int vrlPozycjaIndex = 1; vrlPozycjaIndex <= vrcSuPozycjeForUpdate.Liczba; ++vrlPozycjaIndex)
                                             {
-                                                vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycjeForUpdate.get_Element(vrlInt);
+                                                vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycjeForUpdate.get_Element(vrlPozycjaIndex);
                                                 stbLog.Append("Zeruje pozycje: " + vrcSuPozycja.TowarSymbol + ". \r\n");
                                                 vrcSuPozycja.IloscJm = 0;
                                                 if (vrcSuPozycja != null)
@@ -411,58 +412,58 @@ namespace KomunikacjaZEDI.Invoices.View
                                     vrcSuDokument.MiejsceWystawienia = Cl_Common.Parameter[Cl_ParameterName.cnsCity];
                                     // CheckIfDocumentExist looks for this same invoice number in
                                     // dok_NrPelnyOryg on later runs.
-                                    vrcSuDokument.NumerOryginalny = ITvrcInvoice_Header.InvoiceNumber;
+                                    vrcSuDokument.NumerOryginalny = vrlInvoiceHeader.InvoiceNumber;
 
                                     // Data wystawienia
-                                    if (ITvrcInvoice_Header.SalesDate != null)
+                                    if (vrlInvoiceHeader.SalesDate != null)
                                     {
                                         // The issue date is the sales date; if there is none, the
                                         // invoice date is used.
-                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(ITvrcInvoice_Header.SalesDate);
+                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(vrlInvoiceHeader.SalesDate);
                                     }
                                     else
                                     {
-                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate);
+                                        vrcSuDokument.DataWystawienia = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate);
                                     }
 
                                     // Czy ustawić datę dostawy równą dacie dokumentu
                                     if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsOneDate]))
                                     {
-                                        vrcSuDokument.DataOtrzymania = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate);
-                                        vrcSuDokument.DataZakonczeniaDostawy = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate);
+                                        vrcSuDokument.DataOtrzymania = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate);
+                                        vrcSuDokument.DataZakonczeniaDostawy = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate);
                                     }
 
                                     // Waluta dokumentu
-                                    if (ITvrcInvoice_Header.InvoiceCurrency != "PLN")
+                                    if (vrlInvoiceHeader.InvoiceCurrency != "PLN")
                                     {
-                                        vrcSuDokument.WalutaSymbol = ITvrcInvoice_Header.InvoiceCurrency;
+                                        vrcSuDokument.WalutaSymbol = vrlInvoiceHeader.InvoiceCurrency;
                                         // The exchange rate date is the day before the invoice
                                         // date; an invoice dated day D uses the rate of day D−1.
                                         // The date is set again before the second fetch. This
                                         // happens only for currencies other than "PLN".
-                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate).AddDays(-1);
+                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate).AddDays(-1);
                                         vrcSuDokument.PobierzKursWalutyWgParametrow();
-                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(ITvrcInvoice_Header.InvoiceDate).AddDays(-1);
+                                        vrcSuDokument.WalutaDataKursu = Convert.ToDateTime(vrlInvoiceHeader.InvoiceDate).AddDays(-1);
                                         vrcSuDokument.PobierzKursCenyWgParametrow();
                                     }
 
                                     // Ustawienie komenatrza do dokumentu jako numer dokumentu powiązanego
-                                    vrcSuDokument.Uwagi = ITvrcInvoice_Header.BuyerOrderNumber;
+                                    vrcSuDokument.Uwagi = vrlInvoiceHeader.BuyerOrderNumber;
 
                                     // Ustawienie statusu dokumentu
-                                    stbLog.Append("Ustawiam status dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Ustawiam status dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                     // cnsSKUTEK 0, 1 and 2 choose the status; any other value
                                     // leaves the status the new document starts with. Import
                                     // checks at the start that this parameter is set.
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == Cl_WarehouseEffect.cnsCalledWarehouseEffect.TypeValue)
                                     {
                                         vrcSuDokument.StatusDokumentu = InsERT.SubiektDokumentStatusEnum.subDokumentZatwierdzony;
                                     }
-                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == 1)
+                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == Cl_WarehouseEffect.cnsPostponedWarehouseEffect.TypeValue)
                                     {
                                         vrcSuDokument.StatusDokumentu = InsERT.SubiektDokumentStatusEnum.subDokumentZrealizowany;
                                     }
-                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == 2)
+                                    else if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsSKUTEK]) == Cl_WarehouseEffect.cnsWithdrawnWarehouseEffect.TypeValue)
                                     {
                                         // Niezatwierdzony
                                         vrcSuDokument.StatusDokumentu = InsERT.SubiektDokumentStatusEnum.subDokumentNiezatwierdzony;
@@ -472,29 +473,29 @@ namespace KomunikacjaZEDI.Invoices.View
                                     vrcSuPozycje = (InsERT.SuPozycje)vrcSuDokument.Pozycje;
 
                                     // Dodawanie pozycji
-                                    stbLog.Append("Rozpoczynam dodawanie pozycji do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Rozpoczynam dodawanie pozycji do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
 
-                                    vrlDataRowLiniiPrzedzialow = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + ITvrcInvoice_Header.id.ToString()).ElementAt(0);
+                                    vrlDataRowLiniiFaktury = (Faktury._Document_Invoice._Invoice_LinesRow)this._Document_Invoice._Invoice_Lines.Select("id = " + vrlInvoiceHeader.id.ToString()).ElementAt(0);
 
                                     foreach (Faktury._Document_Invoice.LineRow vrcLineHeader in this._Document_Invoice.Line)
                                     {
                                         if (!vrcLineHeader.Is_Invoice_Lines_IdNull())
                                         {
-                                            if (vrcLineHeader._Invoice_Lines_Id == vrlDataRowLiniiPrzedzialow._Invoice_Lines_Id)
+                                            if (vrcLineHeader._Invoice_Lines_Id == vrlDataRowLiniiFaktury._Invoice_Lines_Id)
                                             {
                                                 // Only Line-Item rows of Line rows that belong to
                                                 // this invoice's Invoice-Lines element are used.
                                                 // Every outcome below ends in a break, so at most
                                                 // one Line-Item per Line is processed.
-                                                foreach (Faktury._Document_Invoice._Line_ItemRow ITvrcLineDetail in this._Document_Invoice._Line_Item)
+                                                foreach (Faktury._Document_Invoice._Line_ItemRow vrlLineDetail in this._Document_Invoice._Line_Item)
                                                 {
-                                                    if (ITvrcLineDetail.Line_Id == vrcLineHeader.Line_Id)
+                                                    if (vrlLineDetail.Line_Id == vrcLineHeader.Line_Id)
                                                     {
 
                                                         string vrlStrIdentifier = string.Empty;
                                                         // The identifier is the EAN or the supplier code,
                                                         // depending on cnsFieldIdent.
-                                                        vrlStrIdentifier = FieldIdentifier(ITvrcLineDetail);
+                                                        vrlStrIdentifier = FieldIdentifier(vrlLineDetail);
 
                                                         int vrlIntTowarId = 0;
 
@@ -505,16 +506,16 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             // (cnsFieldIdent 0) and matched by EAN
                                                             // (cnsMatchFieldBy 3). In every other setup a line
                                                             // without a code only counts as an error.
-                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == 0 &&
-                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == 3)
+                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == Cl_ProductIdentification.cnsEAN.TypeValue &&
+                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == Cl_ProductIdentifierLocation.cnsBasicBarcode.TypeValue)
                                                             {
 
-                                                                if (Cl_Common.Messages.Question("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + ITvrcLineDetail.ItemDescription + "\".\nDodać towar do bazy danych lub powiązać go z istniejącym towarem?"))
+                                                                if (Cl_Common.Messages.Question("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + vrlLineDetail.ItemDescription + "\".\nDodać towar do bazy danych lub powiązać go z istniejącym towarem?"))
                                                                 {
                                                                     try
                                                                     {
                                                                         Frm_ProductList vrlProductList = new Frm_ProductList();
-                                                                        vrlProductList.Text = "Wybór towaru - " + ITvrcLineDetail.ItemDescription + " kod " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail);
+                                                                        vrlProductList.Text = "Wybór towaru - " + vrlLineDetail.ItemDescription + " kod " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail);
 
                                                                         vrlProductList.ShowDialog();
 
@@ -524,7 +525,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         // no position and counts no error.
                                                                         if (vrlProductList.DialogResult == DialogResult.OK)
                                                                         {
-                                                                            vrcTowar = (InsERT.Towar)vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
+                                                                            vrcTowar = vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
                                                                             // The id used for the position is the chosen product's
                                                                             // own id, also when it has no basic barcode.
                                                                             vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
@@ -533,18 +534,18 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             // the position is added.
                                                                             vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
                                                                             vrcTowar.Zapisz();
-                                                                            if (!CheckIfActive(vrlIntTowarId))
+                                                                            if (!CheckIfBlocked(vrlIntTowarId))
                                                                             {
-                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                 vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                if (!ITvrcLineDetail.IsUnitOfMeasureNull())
+                                                                                if (!vrlLineDetail.IsUnitOfMeasureNull())
                                                                                 {
-                                                                                    if (ITvrcLineDetail.UnitOfMeasure == "KMG")
+                                                                                    if (vrlLineDetail.UnitOfMeasure == "KMG")
                                                                                     {
                                                                                         vrcSuPozycja.Jm = "kg";
                                                                                     }
-                                                                                    else if (ITvrcLineDetail.UnitOfMeasure == "LTR")
+                                                                                    else if (vrlLineDetail.UnitOfMeasure == "LTR")
                                                                                     {
                                                                                         vrcSuPozycja.Jm = "l";
                                                                                     }
@@ -557,29 +558,29 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 // "12,50" and parses as 12.5 there. Under a culture
                                                                                 // that uses the comma for grouping, "12,50" would be
                                                                                 // read as 1250.
-                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                 vrcTwZakupy = (InsERT.TwZakupy)vrcTowar.Zakupy;
                                                                                 // The loaded purchase record is used only for the
                                                                                 // price comparison below.
                                                                                 vrcTwZakup = (InsERT.TwZakup)vrcTwZakupy.Wczytaj(12);
-                                                                                stbLog.Append("Towar z faktury o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail) + " (" + ITvrcLineDetail.ItemDescription + ") powiązano z towarem o " + MatchProductBy() + "\"" + vrlStrIdentifier + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Towar z faktury o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail) + " (" + vrlLineDetail.ItemDescription + ") powiązano z towarem o " + MatchProductBy() + "\"" + vrlStrIdentifier + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                                 // A price that differs from the loaded purchase
                                                                                 // record only goes to the report; the invoice price
                                                                                 // is used on the position anyway.
-                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
+                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
                                                                                 {
-                                                                                    stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
 
                                                                                 break;
                                                                             }
                                                                             else
                                                                             {
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                         }
@@ -588,15 +589,15 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         if (vrlProductList.DialogResult == DialogResult.Yes)
                                                                         {
                                                                             vrcTowar = vrcTowaryManager.DodajTowar();
-                                                                            if (!ITvrcLineDetail.IsSupplierItemCodeNull())
+                                                                            if (!vrlLineDetail.IsSupplierItemCodeNull())
                                                                             {
-                                                                                vrcTowar.Symbol = ITvrcLineDetail.SupplierItemCode;
+                                                                                vrcTowar.Symbol = vrlLineDetail.SupplierItemCode;
                                                                             }
-                                                                            if (!ITvrcLineDetail.IsItemDescriptionNull())
+                                                                            if (!vrlLineDetail.IsItemDescriptionNull())
                                                                             {
-                                                                                vrcTowar.Nazwa = ITvrcLineDetail.ItemDescription;
+                                                                                vrcTowar.Nazwa = vrlLineDetail.ItemDescription;
                                                                             }
-                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
                                                                             vrcTowar.Wyswietl(false);
 
                                                                             // An empty Identyfikator after Wyswietl is taken as
@@ -605,8 +606,8 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                             if (vrcTowar.Identyfikator.ToString() == "")
                                                                             {
                                                                                 Cl_Common.Messages.Message("Anulowano dodawanie towaru.");
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                             else
@@ -617,26 +618,26 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 // product's own id; it may have no basic barcode.
                                                                                 vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
 
-                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                                 // The product card is closed only after its id has
                                                                                 // been read.
                                                                                 vrcTowar.Zamknij();
 
-                                                                                if (!CheckIfActive(vrlIntTowarId))
+                                                                                if (!CheckIfBlocked(vrlIntTowarId))
                                                                                 {
-                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                     vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                     break;
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                     break;
                                                                                 }
                                                                             }
@@ -644,15 +645,15 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                         if (vrlProductList.DialogResult == DialogResult.Cancel)
                                                                         {
-                                                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                             break;
                                                                         }
                                                                     }
                                                                     catch (Exception vrlExcep)
                                                                     {
                                                                         Cl_Common.Log.HandleException(vrlExcep);
-                                                                        vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                        vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     }
                                                                     finally
                                                                     {
@@ -685,17 +686,17 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 else
                                                                 {
                                                                     // Anulowano dodawanie towaru
-                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     // Declining the question counts the line as an
                                                                     // error.
-                                                                    stbLog.Append("Nie podano kodu EAN dla towaru \"" + ITvrcLineDetail.ItemDescription + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                    stbLog.Append("Nie podano kodu EAN dla towaru \"" + vrlLineDetail.ItemDescription + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     break;
                                                                 }
                                                             }
                                                             else
                                                             {
-                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                stbLog.Append("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + ITvrcLineDetail.ItemDescription + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                stbLog.Append("Nie podano kodu " + IdentifyProductBy() + " dla towaru \"" + vrlLineDetail.ItemDescription + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
                                                         }
@@ -718,11 +719,9 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             cmd.Parameters.Add("@matchifield", SqlDbType.Int);
                                                             // SqlParameter with Size 50 cuts longer string
                                                             // values to 50 characters before they are sent.
-                                                            // DodKK and MatchFieldBy are read here by string key
-                                                            // rather than through Cl_ParameterName.
                                                             cmd.Parameters["@fieldvalue"].Value = vrlStrIdentifier;
-                                                            cmd.Parameters["@BracDodatkowe"].Value = Cl_Common.Parameter["DodKK"];
-                                                            cmd.Parameters["@matchifield"].Value = Cl_Common.Parameter["MatchFieldBy"];
+                                                            cmd.Parameters["@BracDodatkowe"].Value = Cl_Common.Parameter[Cl_ParameterName.cnsDodKK];
+                                                            cmd.Parameters["@matchifield"].Value = Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy];
 
                                                             // With no product found, or after a logged database
                                                             // error, the id stays 0. The line then goes to the
@@ -744,18 +743,18 @@ namespace KomunikacjaZEDI.Invoices.View
                                                         if (vrlIntTowarId != 0)
                                                         {
                                                             // Sprawdza czy towar nie jest zablokowany
-                                                            if (!CheckIfActive(vrlIntTowarId))
+                                                            if (!CheckIfBlocked(vrlIntTowarId))
                                                             {
-                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                 try
                                                                 {
                                                                     // Sprawdzam czy pozycja nie została już dodana
                                                                     // Only a position still at quantity 0 (taken from the order and zeroed)
                                                                     // is reused; a position filled by an earlier line stays as it is.
-                                                                    for (Int32 vrlInt32i = 1; vrlInt32i <= vrcSuPozycje.Liczba; ++vrlInt32i)
+                                                                    for (Int32 vrlPozycjaIndex = 1; vrlPozycjaIndex <= vrcSuPozycje.Liczba; ++vrlPozycjaIndex)
                                                                     {
-                                                                        vrcIstnejacaSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.get_Element(vrlInt32i);
+                                                                        vrcIstnejacaSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.get_Element(vrlPozycjaIndex);
 
                                                                         if ((Int32)vrcIstnejacaSuPozycja.TowarId == vrlIntTowarId && vrcIstnejacaSuPozycja.IloscJm == 0)
                                                                         {
@@ -769,24 +768,24 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
                                                                     }
 
-                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                     vrcTowar = vrcTowaryManager.WczytajTowar(vrlIntTowarId);
 
                                                                     vrcTwZakupy = (InsERT.TwZakupy)vrcTowar.Zakupy;
                                                                     vrcTwZakup = (InsERT.TwZakup)vrcTwZakupy.Wczytaj(12);
 
-                                                                    if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
+                                                                    if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
                                                                     {
-                                                                        stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                        stbLog.Append("Cena towaru o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     }
                                                                 }
                                                                 catch (Exception vrlExcep)
                                                                 {
                                                                     // A line that failed half way counts as an error, like a line that was not added.
                                                                     Cl_Common.Log.HandleException(vrlExcep);
-                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                 }
                                                                 finally
                                                                 {
@@ -824,32 +823,32 @@ namespace KomunikacjaZEDI.Invoices.View
                                                             }
                                                             else
                                                             {
-                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + " został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                stbLog.Append("Towar o kodzie " + IdentifyProductBy() + ": " + vrlStrIdentifier + " został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
                                                         }
                                                         else
                                                         {
-                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == 0 &&
-                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == 3)
+                                                            if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsFieldIdent]) == Cl_ProductIdentification.cnsEAN.TypeValue &&
+                                                                Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsMatchFieldBy]) == Cl_ProductIdentifierLocation.cnsBasicBarcode.TypeValue)
                                                             {
 
                                                                 // Offered only in the EAN-to-EAN setup, as for lines
                                                                 // without a code.
-                                                                if (Cl_Common.Messages.Question("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + ITvrcLineDetail.ItemDescription + ") nie istnieje.\nPowiązać go z istniejącym towarem?"))
+                                                                if (Cl_Common.Messages.Question("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + vrlLineDetail.ItemDescription + ") nie istnieje.\nPowiązać go z istniejącym towarem?"))
                                                                 {
                                                                     try
                                                                     {
                                                                         Frm_ProductList vrlProductList = new Frm_ProductList();
-                                                                        vrlProductList.Text = "Wybór towaru - " + ITvrcLineDetail.ItemDescription + " kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail);
+                                                                        vrlProductList.Text = "Wybór towaru - " + vrlLineDetail.ItemDescription + " kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail);
                                                                         vrlProductList.ShowDialog();
 
                                                                         if (vrlProductList.DialogResult == DialogResult.OK)
                                                                         {
-                                                                            vrcTowar = (InsERT.Towar)vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
+                                                                            vrcTowar = vrcTowaryManager.WczytajTowar(vrlProductList.SelectedObject.Id);
 
-                                                                            stbLog.Append("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + ITvrcLineDetail.ItemDescription + ") powiązano z towarem o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                            stbLog.Append("Towar o kodzie EAN \"" + vrlStrIdentifier + "\" (" + vrlLineDetail.ItemDescription + ") powiązano z towarem o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" (" + vrcTowar.Nazwa + ") znajdującym się w bazie (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                             // A product without a basic barcode may take the
                                                                             // invoice EAN as its basic one; otherwise the EAN
@@ -861,7 +860,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 if (Cl_Common.Messages.Question("Dodać kod EAN \"" + vrlStrIdentifier + "\" jako podstawowy kod kreskowy towaru?"))
                                                                                 {
                                                                                     vrcTowar.KodyKreskowe.Podstawowy = vrlStrIdentifier;
-                                                                                    stbLog.Append("Do towaru dodano podstawowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Do towaru dodano podstawowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
                                                                             }
                                                                             else
@@ -869,7 +868,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                                 if (Cl_Common.Messages.Question("Dodać kod EAN \"" + vrlStrIdentifier + "\" do listy dodatkowych kodów kreskowych towaru?"))
                                                                                 {
                                                                                     vrcTowar.KodyKreskowe.Dodaj(vrlStrIdentifier);
-                                                                                    stbLog.Append("Do towaru o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" dodano dodatkowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Do towaru o kodzie EAN \"" + (vrcTowar.KodyKreskowe.Podstawowy).ToString() + "\" dodano dodatkowy kod kreskowy \"" + vrlStrIdentifier + "\" (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
                                                                             }
 
@@ -880,28 +879,28 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                             vrlIntTowarId = Convert.ToInt32(vrcTowar.Identyfikator);
 
-                                                                            if (!this.CheckIfActive(vrlIntTowarId))
+                                                                            if (!this.CheckIfBlocked(vrlIntTowarId))
                                                                             {
-                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                 vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                 vrcTwZakupy = (InsERT.TwZakupy)vrcTowar.Zakupy;
                                                                                 vrcTwZakup = (InsERT.TwZakup)vrcTwZakupy.Wczytaj(12);
 
-                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
+                                                                                if (Convert.ToDecimal(vrcTwZakup.Wartosc) != Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",")))
                                                                                 {
-                                                                                    stbLog.Append("Cena towaru o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    stbLog.Append("Cena towaru o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") różni się od ostatniej ceny zakupu. Poprzednia cena: " + Convert.ToDecimal(vrcTwZakup.Wartosc).ToString("#0.00#") + ". Obecna cena: " + vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ",") + " (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 }
 
                                                                                 break;
                                                                             }
                                                                             else
                                                                             {
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                                stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                         }
@@ -911,53 +910,53 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                         {
                                                                             vrcTowar = vrcTowaryManager.DodajTowar();
 
-                                                                            if (!ITvrcLineDetail.IsSupplierItemCodeNull())
+                                                                            if (!vrlLineDetail.IsSupplierItemCodeNull())
                                                                             {
-                                                                                vrcTowar.Symbol = ITvrcLineDetail.SupplierItemCode;
+                                                                                vrcTowar.Symbol = vrlLineDetail.SupplierItemCode;
                                                                             }
                                                                             // The invoice EAN becomes the new product's basic
                                                                             // barcode. The name is taken only when the
                                                                             // description is not blank, and the card price is
                                                                             // the invoice unit net price.
-                                                                            vrcTowar.KodyKreskowe.Podstawowy = ITvrcLineDetail.EAN;
-                                                                            if (!ITvrcLineDetail.IsItemDescriptionNull() && ITvrcLineDetail.ItemDescription.Trim().Length > 0)
+                                                                            vrcTowar.KodyKreskowe.Podstawowy = vrlLineDetail.EAN;
+                                                                            if (!vrlLineDetail.IsItemDescriptionNull() && vrlLineDetail.ItemDescription.Trim().Length > 0)
                                                                             {
-                                                                                vrcTowar.Nazwa = ITvrcLineDetail.ItemDescription;
+                                                                                vrcTowar.Nazwa = vrlLineDetail.ItemDescription;
                                                                             }
-                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                            vrcTowar.CenaKartotekowa = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
                                                                             vrcTowar.Wyswietl(false);
 
                                                                             if (vrcTowar.Identyfikator.ToString() == "")
                                                                             {
                                                                                 Cl_Common.Messages.Message("Anulowano dodawanie towaru.");
-                                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                 break;
                                                                             }
                                                                             else
                                                                             {
                                                                                 vrlStrIdentifier = (vrcTowar.KodyKreskowe.Podstawowy).ToString();
 
-                                                                                vrlIntTowarId = Convert.ToInt32(vrcQA.PobierzIdTowaru(vrlStrIdentifier));
+                                                                                vrlIntTowarId = Convert.ToInt32(vrcQueriesAdapter.PobierzIdTowaru(vrlStrIdentifier));
 
-                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                stbLog.Append("Dodaje do bazy danych towar o  kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
 
                                                                                 vrcTowar.Zamknij();
 
-                                                                                if (!CheckIfActive(vrlIntTowarId))
+                                                                                if (!CheckIfBlocked(vrlIntTowarId))
                                                                                 {
-                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + ITvrcInvoice_Header.InvoiceNumber + " (linia " + ITvrcLineDetail.LineNumber + "). \r\n");
+                                                                                    stbLog.Append("Dodaje pozycje do dokumentu: " + vrlInvoiceHeader.InvoiceNumber + " (linia " + vrlLineDetail.LineNumber + "). \r\n");
                                                                                     vrcSuPozycja = (InsERT.SuPozycja)vrcSuPozycje.Dodaj(vrlIntTowarId);
 
-                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(ITvrcLineDetail.InvoiceQuantity.Replace(".", ","));
-                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(ITvrcLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
+                                                                                    vrcSuPozycja.IloscJm = Convert.ToDecimal(vrlLineDetail.InvoiceQuantity.Replace(".", ","));
+                                                                                    vrcSuPozycja.CenaNettoPrzedRabatem = Convert.ToDecimal(vrlLineDetail.InvoiceUnitNetPrice.Replace(".", ","));
 
                                                                                     break;
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                                    stbLog.Append("Towar o kodzie EAN: " + vrlStrIdentifier + "(" + vrcTowar.Nazwa + ") został zablokowany (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                                     break;
                                                                                 }
                                                                             }
@@ -965,15 +964,15 @@ namespace KomunikacjaZEDI.Invoices.View
 
                                                                         if (vrlProductList.DialogResult == DialogResult.Cancel)
                                                                         {
-                                                                            vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                            vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                            stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                             break;
                                                                         }
                                                                     }
                                                                     catch (Exception vrlExcep)
                                                                     {
                                                                         Cl_Common.Log.HandleException(vrlExcep);
-                                                                        vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
+                                                                        vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
                                                                     }
                                                                     finally
                                                                     {
@@ -1002,16 +1001,16 @@ namespace KomunikacjaZEDI.Invoices.View
                                                                 }
                                                                 else
                                                                 {
-                                                                    vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                    stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + ITvrcLineDetail.EAN + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                    vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                    stbLog.Append("Nie udało się pobrać towaru o kodzie EAN: " + vrlLineDetail.EAN + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                     break;
                                                                 }
 
                                                             }
                                                             else
                                                             {
-                                                                vrlIloscPozycjiFaktury = vrlIloscPozycjiFaktury + 1;
-                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(ITvrcLineDetail) + "(" + ITvrcLineDetail.ItemDescription + ") (linia " + ITvrcLineDetail.LineNumber + ").\r\n");
+                                                                vrlIloscBledowFaktury = vrlIloscBledowFaktury + 1;
+                                                                stbLog.Append("Nie udało się pobrać towaru o kodzie " + IdentifyProductBy() + ": " + FieldIdentifier(vrlLineDetail) + "(" + vrlLineDetail.ItemDescription + ") (linia " + vrlLineDetail.LineNumber + ").\r\n");
                                                                 break;
                                                             }
                                                         }
@@ -1022,39 +1021,39 @@ namespace KomunikacjaZEDI.Invoices.View
                                     }
 
                                     // Przeliczenie
-                                    stbLog.Append("Przeliczam dokument: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                    stbLog.Append("Przeliczam dokument: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                     // The payment amounts below copy WartoscBrutto, so they must
                                     // be set after this recalculation. With AutoPrzeliczanie
                                     // switched off above, totals are brought up to date here.
                                     vrcSuDokument.Przelicz();
 
-                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == 0)
+                                    if (Convert.ToInt32(Cl_Common.Parameter[Cl_ParameterName.cnsDokTyp]) == Cl_DocumentType.cnsPurchaseInvoice.TypeValue)
                                     {
                                         // Payment split applies only to document type 0. -1 puts
                                         // the gross amount in cash, 0 puts it in credit with the
                                         // chosen form, and 2 puts it on card with the chosen form.
                                         // Any other value leaves the payment fields as the
                                         // document has them.
-                                        if (vrTypPlatnosci == -1)   // Gotówka
+                                        if (vrlTypPlatnosci == -1)   // Gotówka
                                         {
                                             vrcSuDokument.PlatnoscGotowkaKwota = vrcSuDokument.WartoscBrutto;
                                             vrcSuDokument.PlatnoscKartaKwota = 0;
                                             vrcSuDokument.PlatnoscRatyKwota = 0;
                                             vrcSuDokument.PlatnoscKredytKwota = 0;
                                         }
-                                        else if (vrTypPlatnosci == 0)   // Przelew
+                                        else if (vrlTypPlatnosci == 0)   // Przelew
                                         {
                                             vrcSuDokument.PlatnoscGotowkaKwota = 0;
                                             vrcSuDokument.PlatnoscKartaKwota = 0;
                                             vrcSuDokument.PlatnoscRatyKwota = 0;
                                             vrcSuDokument.PlatnoscKredytKwota = vrcSuDokument.WartoscBrutto;
-                                            vrcSuDokument.PlatnoscKredytId = vrNumerPlatnosci;
+                                            vrcSuDokument.PlatnoscKredytId = vrlNumerPlatnosci;
                                         }
-                                        else if (vrTypPlatnosci == 2)   // Karta
+                                        else if (vrlTypPlatnosci == 2)   // Karta
                                         {
                                             vrcSuDokument.PlatnoscGotowkaKwota = 0;
                                             vrcSuDokument.PlatnoscKartaKwota = vrcSuDokument.WartoscBrutto;
-                                            vrcSuDokument.PlatnoscKartaId = vrNumerPlatnosci;
+                                            vrcSuDokument.PlatnoscKartaId = vrlNumerPlatnosci;
                                             vrcSuDokument.PlatnoscRatyKwota = 0;
                                             vrcSuDokument.PlatnoscKredytKwota = 0;
                                         }
@@ -1064,19 +1063,19 @@ namespace KomunikacjaZEDI.Invoices.View
                                     // Whenever a due date is present, the credit term is set and
                                     // the credit amount becomes the part of the gross value not
                                     // paid in cash or by card.
-                                    if (ITvrcInvoice_Header.InvoicePaymentDueDate != null)
+                                    if (vrlInvoiceHeader.InvoicePaymentDueDate != null)
                                     {
-                                        vrcSuDokument.PlatnoscKredytTermin = ITvrcInvoice_Header.InvoicePaymentDueDate;
+                                        vrcSuDokument.PlatnoscKredytTermin = vrlInvoiceHeader.InvoicePaymentDueDate;
                                         vrcSuDokument.PlatnoscKredytKwota = vrcSuDokument.WartoscBrutto - vrcSuDokument.PlatnoscGotowkaKwota - vrcSuDokument.PlatnoscKartaKwota;
                                     }
 
                                     // With cnsBladTow set, a document with failed lines is saved
                                     // as well; otherwise only an invoice without a single counted
                                     // error is saved.
-                                    if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsBladTow]) || vrlIloscPozycjiFaktury == 0)
+                                    if (Convert.ToBoolean(Cl_Common.Parameter[Cl_ParameterName.cnsBladTow]) || vrlIloscBledowFaktury == 0)
                                     {
                                         // Import dokumentu
-                                        stbLog.Append("Zapisuje dokument: " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                        stbLog.Append("Zapisuje dokument: " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         vrcSuDokument.Zapisz();
 
                                         if (vrlDataRowDanychDostawy != null)
@@ -1093,18 +1092,18 @@ namespace KomunikacjaZEDI.Invoices.View
                                             }
                                         }
 
-                                        if (vrlIloscPozycjiFaktury == 0)
+                                        if (vrlIloscBledowFaktury == 0)
                                         {
-                                            stbLog.Append("Zaimportowano fakturę o numerze " + ITvrcInvoice_Header.InvoiceNumber + ". \r\n");
+                                            stbLog.Append("Zaimportowano fakturę o numerze " + vrlInvoiceHeader.InvoiceNumber + ". \r\n");
                                         }
                                         else
                                         {
-                                            stbLog.Append("Zaimportowano fakturę o numerze " + ITvrcInvoice_Header.InvoiceNumber + " z błędami. \r\n");
+                                            stbLog.Append("Zaimportowano fakturę o numerze " + vrlInvoiceHeader.InvoiceNumber + " z błędami. \r\n");
                                         }
 
                                         #region Przenoszenie pliku
 
-                                        FileInfo vrcFile = new FileInfo(ITvrcInvoice_Header.plik);
+                                        FileInfo vrcFile = new FileInfo(vrlInvoiceHeader.plik);
 
                                         // The target is the cnsKFZ folder plus the file name after
                                         // the last backslash; for example, "C:\in\fv1.xml" is
@@ -1121,7 +1120,7 @@ namespace KomunikacjaZEDI.Invoices.View
                                         {
                                             // The file stays in the source folder and is listed
                                             // again after reload.
-                                            Cl_Common.Messages.Message("W podanej lokalizacji istnieje już plik : " + ITvrcInvoice_Header.plik + ".");
+                                            Cl_Common.Messages.Message("W podanej lokalizacji istnieje już plik : " + vrlInvoiceHeader.plik + ".");
                                         }
 
                                         #endregion
@@ -1130,8 +1129,8 @@ namespace KomunikacjaZEDI.Invoices.View
                                     {
                                         // The unsaved document is only released below; no file is
                                         // moved.
-                                        stbLog.Append("Przerwano import faktury o numerze " + ITvrcInvoice_Header.InvoiceNumber + " z powodu błędów. \r\n");
-                                        Cl_Common.Messages.Message("Faktura o numerze " + ITvrcInvoice_Header.InvoiceNumber + " nie została zaimportowana z powodu błędów.");
+                                        stbLog.Append("Przerwano import faktury o numerze " + vrlInvoiceHeader.InvoiceNumber + " z powodu błędów. \r\n");
+                                        Cl_Common.Messages.Message("Faktura o numerze " + vrlInvoiceHeader.InvoiceNumber + " nie została zaimportowana z powodu błędów.");
                                     }
 
                                     // COM release not used objects
@@ -1264,7 +1263,7 @@ namespace KomunikacjaZEDI.Invoices.View
 
                 // The counter is reset for each invoice, after adding its errors to those of the
                 // earlier invoices, so this message reflects every invoice processed.
-                if (vrlIloscPozycjiFaktury + vrlIloscBledowPoprzednichFaktur == 0)
+                if (vrlIloscBledowFaktury + vrlIloscBledowPoprzednichFaktur == 0)
                     Cl_Common.Messages.Message("Zakończono import faktur.");
                 else
                     Cl_Common.Messages.Message("Podczas importu pojawiły się błędy. Szczegóły znajdują się w raporcie w katalogu z fakturami.");
@@ -1280,25 +1279,25 @@ namespace KomunikacjaZEDI.Invoices.View
         /// Sprawdza czy towar jest zablokowany
         /// </summary>
         /// <returns>True jeżeli tak ; false jeżeli nie</returns>
-        private bool CheckIfActive(int vrpTwId)
+        private bool CheckIfBlocked(int vrpTwId)
         {
             // Each check opens and closes its own connection.
             bool vrlStatus = false;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
-            SqlCommand _command = new SqlCommand();
-            _command.CommandText = "select tw_Zablokowany from tw__Towar WHERE tw_Id = " + vrpTwId + " AND tw_Zablokowany = 1";
-            _command.CommandType = CommandType.Text;
+            SqlCommand vrlCommand = new SqlCommand();
+            vrlCommand.CommandText = "select tw_Zablokowany from tw__Towar WHERE tw_Id = " + vrpTwId + " AND tw_Zablokowany = 1";
+            vrlCommand.CommandType = CommandType.Text;
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrlStatus = Convert.ToBoolean(_command.ExecuteScalar());
+                vrlStatus = Convert.ToBoolean(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1307,11 +1306,11 @@ namespace KomunikacjaZEDI.Invoices.View
             finally
             {
                 // The connection is closed only if it was opened.
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
+                    if (vrlConn.State == ConnectionState.Open)
 
-                        _conn.Close();
+                        vrlConn.Close();
                 }
             }
 
@@ -1321,31 +1320,31 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <summary>
         /// Sprawdza czy dokument istnieje
         /// </summary>
-        /// <param name="vrlNrDok">Oryginalny numer dokumentu</param>
+        /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <returns>Liczba dokumentów o podanym numerze oryginalnym</returns>
-        private int CheckIfDocumentExist(string vrlNrDok)
+        private int CheckIfDocumentExist(string vrpNrDok)
         {
             int vrlCountOfDocumentsWithInvoiceNumber = 0;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
-            SqlCommand _command = new SqlCommand();
+            SqlCommand vrlCommand = new SqlCommand();
             // Counts every document whose dok_NrPelnyOryg equals the invoice number, whatever its
             // type.
-            _command.CommandText = "select COUNT(dok_id) from dok__Dokument where dok_NrPelnyOryg = @NrDok";
-            _command.CommandType = CommandType.Text;
+            vrlCommand.CommandText = "select COUNT(dok_id) from dok__Dokument where dok_NrPelnyOryg = @NrDok";
+            vrlCommand.CommandType = CommandType.Text;
             // A null number is sent as an empty string, because AddWithValue with null leaves the
             // parameter without a value.
-            _command.Parameters.AddWithValue("@NrDok", vrlNrDok ?? string.Empty);
+            vrlCommand.Parameters.AddWithValue("@NrDok", vrpNrDok ?? string.Empty);
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrlCountOfDocumentsWithInvoiceNumber = Convert.ToInt32(_command.ExecuteScalar());
+                vrlCountOfDocumentsWithInvoiceNumber = Convert.ToInt32(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1353,10 +1352,10 @@ namespace KomunikacjaZEDI.Invoices.View
             }
             finally
             {
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
-                        _conn.Close();
+                    if (vrlConn.State == ConnectionState.Open)
+                        vrlConn.Close();
                 }
             }
 
@@ -1366,28 +1365,28 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <summary>
         /// Pobiera identyfikator kategorii dokumentu oryginalnego
         /// </summary>
-        /// <param name="vrlNrDok">Oryginalny numer dokumentu</param>
+        /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <returns>ID kategorii dokumentu</returns>
-        private int GetDocumentCategoryByOrginalNumber(string vrlNrDok)
+        private int GetDocumentCategoryByOriginalNumber(string vrpNrDok)
         {
-            int vrIdDocumentCategory = 0;
+            int vrlIdDocumentCategory = 0;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
-            SqlCommand _command = new SqlCommand();
-            _command.CommandText = "select top 1 dok_KatId from dok__Dokument where dok_NrPelnyOryg = @NrDok";
-            _command.CommandType = CommandType.Text;
+            SqlCommand vrlCommand = new SqlCommand();
+            vrlCommand.CommandText = "select top 1 dok_KatId from dok__Dokument where dok_NrPelnyOryg = @NrDok";
+            vrlCommand.CommandType = CommandType.Text;
             // A null number is sent as an empty string.
-            _command.Parameters.AddWithValue("@NrDok", vrlNrDok ?? string.Empty);
+            vrlCommand.Parameters.AddWithValue("@NrDok", vrpNrDok ?? string.Empty);
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrIdDocumentCategory = Convert.ToInt32(_command.ExecuteScalar());
+                vrlIdDocumentCategory = Convert.ToInt32(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1395,65 +1394,65 @@ namespace KomunikacjaZEDI.Invoices.View
             }
             finally
             {
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
-                        _conn.Close();
+                    if (vrlConn.State == ConnectionState.Open)
+                        vrlConn.Close();
                 }
             }
 
-            return vrIdDocumentCategory;
+            return vrlIdDocumentCategory;
         }
 
         /// <summary>
         /// Pobiera na podstawie numeru oryginalnego najnowszy dokument
         /// </summary>
-        /// <param name="vrlNrDok">Oryginalny numer dokumentu</param>
+        /// <param name="vrpNrDok">Oryginalny numer dokumentu</param>
         /// <param name="vrpOrderDate">Data zamówienia, stąd pochodzi dokument nowy</param>
-        /// <param name="vrpVeryfyByDate">Zezwolenie na weryfikację daty</param>
+        /// <param name="vrpVerifyByDate">Zezwolenie na weryfikację daty</param>
         /// <returns>Identyfikator dokumenatu referencyjnego</returns>
-        private int GetDocumentByOrginalNumber(string vrlNrDok, DateTime vrpOrderDate, bool vrpVeryfyByDate)
+        private int GetDocumentByOriginalNumber(string vrpNrDok, DateTime vrpOrderDate, bool vrpVerifyByDate)
         {
-            int vrIdDocument = 0;
+            int vrlIdDocument = 0;
 
-            SqlConnection _conn = new SqlConnection();
-            _conn.ConnectionString = Cl_Connection.ConnectionString;
+            SqlConnection vrlConn = new SqlConnection();
+            vrlConn.ConnectionString = Cl_Connection.ConnectionString;
 
             // The date window is added only when the user asked for date verification in the
             // parameters dialog.
-            SqlCommand _command = new SqlCommand();
+            SqlCommand vrlCommand = new SqlCommand();
             // Sprawdzanie z dodatkowym parametrem daty dokumentu
-            if (vrpVeryfyByDate)
+            if (vrpVerifyByDate)
             {
                 // TOP 1 with ORDER BY dok_id DESC picks the most recently inserted document with
                 // this original number inside the date window. Older documents with the same
                 // number are never linked.
-                _command.CommandText = "select top 1 dok_id from dok__Dokument where " +
+                vrlCommand.CommandText = "select top 1 dok_id from dok__Dokument where " +
                     "dok_NrPelnyOryg = @NrDok " +
                     "and dok_DataWyst between @DataOd and @DataDo " +
                     "order by dok_id desc";
                 // The window is cut to whole days. For an order at 15:30 on day D it runs from
                 // midnight of D−2 to midnight of D+2. A document issued at any time on D+2 after
                 // midnight falls outside it.
-                _command.Parameters.Add("@DataOd", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(-2).Date;
-                _command.Parameters.Add("@DataDo", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(2).Date;
+                vrlCommand.Parameters.Add("@DataOd", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(-2).Date;
+                vrlCommand.Parameters.Add("@DataDo", SqlDbType.DateTime).Value = vrpOrderDate.AddDays(2).Date;
             }
             else
             {
-                _command.CommandText = "select top 1 dok_id from dok__Dokument where dok_NrPelnyOryg = @NrDok " +
+                vrlCommand.CommandText = "select top 1 dok_id from dok__Dokument where dok_NrPelnyOryg = @NrDok " +
                     "order by dok_id desc";
             }
-            _command.CommandType = CommandType.Text;
+            vrlCommand.CommandType = CommandType.Text;
             // The same number parameter serves both query variants.
-            _command.Parameters.AddWithValue("@NrDok", vrlNrDok ?? string.Empty);
+            vrlCommand.Parameters.AddWithValue("@NrDok", vrpNrDok ?? string.Empty);
 
             try
             {
-                _conn.Open();
-                _command.Connection = _conn;
+                vrlConn.Open();
+                vrlCommand.Connection = vrlConn;
 
                 // Pobieramy wymaganą wartość
-                vrIdDocument = Convert.ToInt32(_command.ExecuteScalar());
+                vrlIdDocument = Convert.ToInt32(vrlCommand.ExecuteScalar());
             }
             catch (Exception vrlExcep)
             {
@@ -1461,14 +1460,14 @@ namespace KomunikacjaZEDI.Invoices.View
             }
             finally
             {
-                if (_conn != null)
+                if (vrlConn != null)
                 {
-                    if (_conn.State == ConnectionState.Open)
-                        _conn.Close();
+                    if (vrlConn.State == ConnectionState.Open)
+                        vrlConn.Close();
                 }
             }
 
-            return vrIdDocument;
+            return vrlIdDocument;
         }
 
         /// <summary>
@@ -1554,7 +1553,7 @@ namespace KomunikacjaZEDI.Invoices.View
                     }
 
                     // Sprawdzanie czy załadowany jest parametr wyszukiwania
-                    int vrNrDostawcy = 0;
+                    int vrlNrDostawcy = 0;
                     // Headers and Seller rows are paired by position: the n-th header gets the
                     // Name of the n-th Seller row in the merged DataSet. This holds only while
                     // every file adds exactly one header and one seller in the same order. If
@@ -1565,8 +1564,8 @@ namespace KomunikacjaZEDI.Invoices.View
                         // Reloading always clears the selection.
                         vrcLineHeader.importuj = false;
                         // The seller name fills the "Dostawca" grid column.
-                        vrcLineHeader.Nazwa = _Document_Invoice.Seller[vrNrDostawcy].Name;
-                        vrNrDostawcy++;
+                        vrcLineHeader.Nazwa = _Document_Invoice.Seller[vrlNrDostawcy].Name;
+                        vrlNrDostawcy++;
                     }
                 }
                 catch (Exception vrlExcep)
@@ -1691,7 +1690,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// <returns>String z wybranym indentyfikatorem</returns>
         private string FieldIdentifier(Faktury._Document_Invoice._Line_ItemRow vrpLineDetail)
         {
-            string vrpStrField = string.Empty;
+            string vrlStrField = string.Empty;
 
             // Any value other than 0 or 1 yields an empty code, so every line is treated as having
             // no identifier.
@@ -1699,18 +1698,18 @@ namespace KomunikacjaZEDI.Invoices.View
             {
                 case 0:
                     {
-                        vrpStrField = vrpLineDetail.EAN;
+                        vrlStrField = vrpLineDetail.EAN;
                     }
                     break;
                 case 1:
                     {
-                        vrpStrField = vrpLineDetail.SupplierItemCode;
+                        vrlStrField = vrpLineDetail.SupplierItemCode;
                     }
                     break;
                 default: { } break;
             }
 
-            return vrpStrField;
+            return vrlStrField;
         }
 
         #endregion
@@ -1736,10 +1735,10 @@ namespace KomunikacjaZEDI.Invoices.View
         private void ttbClear_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // Removing checked faktury field 
-            foreach (Faktury._Document_Invoice._Invoice_HeaderRow ITvrcInvoice_Header in this._Document_Invoice._Invoice_Header)
+            foreach (Faktury._Document_Invoice._Invoice_HeaderRow vrlInvoiceHeader in this._Document_Invoice._Invoice_Header)
             {
                 // Unticks every invoice, including those hidden by the filter.
-                ITvrcInvoice_Header.importuj = false;
+                vrlInvoiceHeader.importuj = false;
             }
 
             // Refreshing data of grid view
@@ -1765,7 +1764,7 @@ namespace KomunikacjaZEDI.Invoices.View
         /// </summary>
         /// <param name="sender">Object</param>
         /// <param name="e">ItemClickEventArgs</param>
-        private void tbbLoadFromFtp_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void ttbLoadFromFtp_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // FTP download needs all four connection parameters; otherwise the configuration
             // screen is offered.
