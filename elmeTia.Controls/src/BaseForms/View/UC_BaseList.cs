@@ -43,7 +43,7 @@ namespace elmeTia.Controls.BaseForms.View
             DisabledObjects = new Dictionary<int, string>();
             ButtonsHeightPosition = E_ButtonsHeight.Top;
             IsViewControl = false;
-            Cl_AllowChangeGridPropertiesHelper.SetDefault(this, E_ControlType.GridView);
+            Cl_AllowChangeGridPropertiesHelper.SetDefault(this, E_ControlType.Grid);
 
             // The presenter is created here only for derived types. The base type goes through
             // CreatePresenter again in Load, so a presenter assigned through PresenterBase before

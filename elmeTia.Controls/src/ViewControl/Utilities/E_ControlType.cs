@@ -3,7 +3,6 @@ namespace elmeTia.Controls.ViewControl.Utilities
     public enum E_ControlType
     {
         Grid = 0,
-        GridView = Grid,
         PivotGrid = 1
     }
 }

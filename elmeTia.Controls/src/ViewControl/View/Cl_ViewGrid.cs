@@ -37,7 +37,7 @@ namespace elmeTia.Controls.ViewControl.View
 						// LoadInThread is set before the presenter and manager are built, so they
 						// see the default of true if they read it while being constructed.
 						LoadInThread = true;
-						Cl_AllowChangeGridPropertiesHelper.SetDefault(this, E_ControlType.GridView);
+						Cl_AllowChangeGridPropertiesHelper.SetDefault(this, E_ControlType.Grid);
 						// The presenter and manager each receive this control in their
 						// constructors. Both fields are readonly, so they stay the same objects
 						// for the control's whole life.
