@@ -1,7 +1,10 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using KomunikacjaZEDI.Invoices.View;
 using KomunikacjaZEDICommon;
@@ -42,6 +45,44 @@ namespace Tests.Program
                 Assert.All(Enumerable.Range(0, vrlGrid.RowCount), i => Assert.True((bool)vrlGrid.GetDataRow(i)["importuj"]));
                 vrlInvoices.GetBarManager().Items.First(i => i.Name == "ttbClear").PerformClick();
                 Assert.All(Enumerable.Range(0, vrlGrid.RowCount), i => Assert.False((bool)vrlGrid.GetDataRow(i)["importuj"]));
+            }
+        }
+
+        /// <summary>A click on a row's check box, as the mouse gives it to the grid.</summary>
+        private static void ClickCheckBox(DataGridView vrpGrid, int vrpRow)
+        {
+            Rectangle vrlCell = vrpGrid.GetCellDisplayRectangle(vrpGrid.Columns.Cast<DataGridViewColumn>().First(c => c is DataGridViewCheckBoxColumn).Index, vrpRow, false);
+            MouseEventArgs vrlMouse = new MouseEventArgs(MouseButtons.Left, 1, vrlCell.X + vrlCell.Width / 2, vrlCell.Y + vrlCell.Height / 2, 0);
+            foreach (string vrlEvent in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                typeof(DataGridView).GetMethod(vrlEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(vrpGrid, new object[] { vrlMouse });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void Invoices_TickedRowThenReload_KeepsARowPerFile_TickAndSelectAllWork()
+        {
+            Zedi.Database();
+            string vrlInbox = Zedi.Folder();
+            for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(vrlInbox, "FV_" + i + ".xml"), Invoice("FV " + i, "2024-03-0" + i, "Hurtownia"));
+            Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrlInbox;
+            using (Form vrlHost = new Form())
+            using (UC_Invoices vrlInvoices = new UC_Invoices())
+            {
+                vrlHost.Controls.Add(vrlInvoices);
+                vrlHost.Show();
+                Application.DoEvents();
+                GridView vrlGrid = Zedi.Field<GridView>(vrlInvoices, "grvInvoices");
+                DataGridView vrlRows = Zedi.Field<DataGridView>(Zedi.Field<GridControl>(vrlInvoices, "grcInvoices"), "Grid");
+                ClickCheckBox(vrlRows, 1);
+                Assert.True((bool)vrlGrid.GetDataRow(1)["importuj"]);
+
+                vrlInvoices.RefreshPanel();
+                Application.DoEvents();
+                Assert.Equal(new[] { "FV 1", "FV 2", "FV 3" }, Enumerable.Range(0, vrlGrid.RowCount).Select(i => (string)vrlGrid.GetDataRow(i)["InvoiceNumber"]).OrderBy(s => s));
+                ClickCheckBox(vrlRows, 0);
+                Assert.True((bool)vrlGrid.GetDataRow(0)["importuj"]);
+                vrlInvoices.GetBarManager().Items.First(i => i.Name == "mmiChoiceAll").PerformClick();
+                Assert.All(Enumerable.Range(0, 3), i => Assert.True((bool)vrlGrid.GetDataRow(i)["importuj"]));
             }
         }
     }

@@ -67,7 +67,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 vrcInit--;
             }
             BuildColumns();
-            if (vrcGrid.DataSource != dataSource) vrcGrid.DataSource = dataSource;
+            if (vrcGrid.DataSource != dataSource)
+            {
+                // Subscribed before the DataGridView binds, so the editor closes before the grid hears of the change.
+                if (dataSource != null) { vrcGrid.BindingContext[dataSource].PositionChanged -= CloseEditor; vrcGrid.BindingContext[dataSource].PositionChanged += CloseEditor; }
+                vrcGrid.DataSource = dataSource;
+            }
             else Manager?.Refresh();
             if (Manager != null) { Manager.MetaDataChanged -= ClampPosition; Manager.MetaDataChanged += ClampPosition; }
             ApplyOptions();
@@ -75,6 +80,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         /// <summary>A list swapped under a BindingSource rebuilds Mono's rows before the manager's position is clamped to the new end: refreshing the manager clamps it first.</summary>
         static void ClampPosition(object sender, EventArgs e) { var m = (CurrencyManager)sender; if (m.Position >= m.Count) m.Refresh(); }
+
+        /// <summary>The editor closes unposted when the list no longer holds its row (cleared or reset under it), as the real grid closes it when its data is reloaded:
+        /// Mono's DataGridView would post it to the lost row, fail, and keep its current cell past its rows.</summary>
+        void CloseEditor(object sender, EventArgs e)
+        {
+            if (vrcGrid != null && vrcGrid.IsCurrentCellInEditMode && vrcGrid.CurrentCellAddress.Y >= ((BindingManagerBase)sender).Count) vrcGrid.CancelEdit();
+        }
 
         internal void Detach()
         {
