@@ -70,7 +70,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (vrcGrid.DataSource != dataSource)
             {
                 // Subscribed before the DataGridView binds, so the editor closes before the grid hears of the change.
-                if (dataSource != null) { vrcGrid.BindingContext[dataSource].PositionChanged -= CloseEditor; vrcGrid.BindingContext[dataSource].PositionChanged += CloseEditor; }
+                if (dataSource != null) { var m = vrcGrid.BindingContext[dataSource]; m.PositionChanged -= CloseEditor; m.PositionChanged += CloseEditor; }
                 vrcGrid.DataSource = dataSource;
             }
             else Manager?.Refresh();
