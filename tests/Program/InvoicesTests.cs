@@ -85,5 +85,25 @@ namespace Tests.Program
                 Assert.All(Enumerable.Range(0, 3), i => Assert.True((bool)vrlGrid.GetDataRow(i)["importuj"]));
             }
         }
+
+        [Fact]
+        public void Invoices_ClickedTickThenClear_LeavesNoInvoiceTicked()
+        {
+            Zedi.Database();
+            string vrlInbox = Zedi.Folder();
+            for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(vrlInbox, "FV_" + i + ".xml"), Invoice("FV " + i, "2024-03-0" + i, "Hurtownia"));
+            Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrlInbox;
+            using (Form vrlHost = new Form())
+            using (UC_Invoices vrlInvoices = new UC_Invoices())
+            {
+                vrlHost.Controls.Add(vrlInvoices);
+                vrlHost.Show();
+                Application.DoEvents();
+                ClickCheckBox(Zedi.Field<DataGridView>(Zedi.Field<GridControl>(vrlInvoices, "grcInvoices"), "Grid"), 1);
+                vrlInvoices.GetBarManager().Items.First(i => i.Name == "ttbClear").PerformClick();
+                Application.DoEvents();
+                Assert.All(Zedi.Field<KomunikacjaZEDI.Faktury._Document_Invoice>(vrlInvoices, "_Document_Invoice")._Invoice_Header, r => Assert.False(r.importuj));
+            }
+        }
     }
 }

@@ -272,8 +272,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             return rows.Length > 0 || FocusedRowHandle < 0 ? rows : new[] { FocusedRowHandle };
         }
 
+        /// <summary>An open editor closes unposted first, as the real grid reloads the view from its data source: Mono's DataGridView would post the editor's old value back into the row.</summary>
         public override void RefreshData()
         {
+            if (vrcGrid != null && vrcGrid.IsCurrentCellInEditMode) vrcGrid.CancelEdit();
             Manager?.Refresh();
             vrcGrid?.Invalidate();
         }
