@@ -58,19 +58,26 @@ namespace Tests.Program
             Application.DoEvents();
         }
 
-        [Fact]
-        public void Invoices_TickedRowThenReload_KeepsARowPerFile_TickAndSelectAllWork()
+        /// <summary>The panel on a shown form, listing FV 1, FV 2 and FV 3 from a new invoices folder.</summary>
+        private static UC_Invoices ShowThreeInvoices(Form vrpHost)
         {
             Zedi.Database();
             string vrlInbox = Zedi.Folder();
             for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(vrlInbox, "FV_" + i + ".xml"), Invoice("FV " + i, "2024-03-0" + i, "Hurtownia"));
             Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrlInbox;
+            UC_Invoices vrlInvoices = new UC_Invoices();
+            vrpHost.Controls.Add(vrlInvoices);
+            vrpHost.Show();
+            Application.DoEvents();
+            return vrlInvoices;
+        }
+
+        [Fact]
+        public void Invoices_TickedRowThenReload_KeepsARowPerFile_TickAndSelectAllWork()
+        {
             using (Form vrlHost = new Form())
-            using (UC_Invoices vrlInvoices = new UC_Invoices())
             {
-                vrlHost.Controls.Add(vrlInvoices);
-                vrlHost.Show();
-                Application.DoEvents();
+                UC_Invoices vrlInvoices = ShowThreeInvoices(vrlHost);
                 GridView vrlGrid = Zedi.Field<GridView>(vrlInvoices, "grvInvoices");
                 DataGridView vrlRows = Zedi.Field<DataGridView>(Zedi.Field<GridControl>(vrlInvoices, "grcInvoices"), "Grid");
                 ClickCheckBox(vrlRows, 1);
@@ -89,16 +96,9 @@ namespace Tests.Program
         [Fact]
         public void Invoices_ClickedTickThenClear_LeavesNoInvoiceTicked()
         {
-            Zedi.Database();
-            string vrlInbox = Zedi.Folder();
-            for (int i = 1; i <= 3; i++) File.WriteAllText(Path.Combine(vrlInbox, "FV_" + i + ".xml"), Invoice("FV " + i, "2024-03-0" + i, "Hurtownia"));
-            Cl_Common.Parameter[Cl_ParameterName.cnsKF] = vrlInbox;
             using (Form vrlHost = new Form())
-            using (UC_Invoices vrlInvoices = new UC_Invoices())
             {
-                vrlHost.Controls.Add(vrlInvoices);
-                vrlHost.Show();
-                Application.DoEvents();
+                UC_Invoices vrlInvoices = ShowThreeInvoices(vrlHost);
                 ClickCheckBox(Zedi.Field<DataGridView>(Zedi.Field<GridControl>(vrlInvoices, "grcInvoices"), "Grid"), 1);
                 vrlInvoices.GetBarManager().Items.First(i => i.Name == "ttbClear").PerformClick();
                 Application.DoEvents();
